@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holder for a background-music clip.
+/// </summary>
+public class BGMAudioClip
+{
+	public AudioClip	m_Clip;
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are implicit, so inserting a step renumbers every later one and any stored or compared
+/// numbers.
+/// </summary>
+public enum	EBATTLE_STEP
+{
+	eBATTLE_STEP_INIT = 0,
+	eBATTLE_STEP_INIT_FADEIN,		//! 戦闘開始演出
+
+	eBATTLE_STEP_GAME_EVOL_START,	//! 進化開始演出
+
+	eBATTLE_STEP_GAME_EVOL_END,		//! 進化終了演出
+
+	eBATTLE_STEP_INIT_START,
+
+	eBATTLE_STEP_GAME_SELECT_ACTION, //! プレイヤー選択して味方からを選択させる 
+
+	eBATTLE_STEP_GAME_ENEMY_TURN_FIRST, 
+	eBATTLE_STEP_GAME_ENEMY_TURN_FIRST_END, 
+	
+	//! 行動順
+	eBATTLE_STEP_GAME_INITIATIVE_TITLE,
+	eBATTLE_STEP_GAME_INITIATIVE,
+	eBATTLE_STEP_GAME_INITIATIVE_ATTACK,
+	eBATTLE_STEP_GAME_INITIATIVE_END,
+
+	eBATTLE_STEP_GAME_PHASE_PLAYER_START,
+
+	eBATTLE_STEP_GAME_THINK,		//! 思考フェーズ。
+
+	eBATTLE_STEP_GAME_INPUT,		//! 入力フェーズ。
+
+	eBATTLE_STEP_GAME_SKILL_SORT,	//! 演出前のスキル整理.
+
+	//! 行動前カウントのフェード In out
+	eBATTLE_STEP_GAME_COUNT_FADE_IN,
+	eBATTLE_STEP_GAME_COUNT_FADE_OUT,
+
+	//! Action開始ファネル
+	eBATTLE_STEP_GAME_ACTION_TITLE_IN,
+	
+	//! Action演出
+	eBATTLE_STEP_GAME_ACTION,
+
+	//! Action終了
+	eBATTLE_STEP_GAME_ACTION_FINISH,
+
+	
+	//! Action終了ファネル
+	eBATTLE_STEP_GAME_ACTION_TITLE_OUT,
+	
+	//! リーダースキル演出 
+	eBATTLE_STEP_GAME_BOOST_SKILL_TITLE,
+	eBATTLE_STEP_GAME_BOOST_SKILL,
+	eBATTLE_STEP_GAME_BOOST_SKILL_FINISH,
+
+	//! アクティブスキル演出
+	eBATTLE_STEP_GAME_ACTION_SKILL_TITLE,
+	eBATTLE_STEP_GAME_ACTION_SKILL,
+	eBATTLE_STEP_GAME_ACTION_SKILL_FINISH,
+
+	//! パッシブスキル演出
+	eBATTLE_STEP_GAME_PASSIVE_SKILL_TITLE,
+	eBATTLE_STEP_GAME_PASSIVE_SKILL,
+	eBATTLE_STEP_GAME_PASSIVE_SKILL_FINISH,			
+
+	//! リンクパッシブ演出
+	eBATTLE_STEP_GAME_LINK_PASSIVE_TITLE,
+	eBATTLE_STEP_GAME_LINK_PASSIVE,
+	eBATTLE_STEP_GAME_LINK_PASSIVE_FINISH,	
+	
+	//! 行動後の確定待ち。
+	eBATTLE_STEP_GAME_ACTION_END,
+
+	eBATTLE_STEP_GAME_PHASE_ENEMY_START,
+
+	//! 状態異常更新.
+	eBATTLE_STEP_GAME_AILMENTUPDATE,
+
+	//! 章ごとの敵ターンごとの更新.
+	eBATTLE_STEP_GAME_ENEMY_TURNUPDATE,
+
+	eBATTLE_STEP_GAME_ENEMY_TURN,			//! 敵の行動を行う。
+
+	eBATTLE_STEP_GAME_PHASE_ENEMY_END,
+
+	eBATTLE_STEP_GAME_COUNTER_PLAYER,	//! 敵が死亡した後の次の味方への交代
+
+	eBATTLE_STEP_GAME_RESULT,
+
+	eBATTLE_STEP_GAME_CLEAR, 			//! バトル画面終了.戦闘終了
+
+	eBATTLE_STEP_DEAD_GAMEOVER, 
+	eBATTLE_STEP_DEAD_GAMEOVER_WAIT,
+	
+	eBATTLE_STEP_DEAD_CONTINUE,
+	eBATTLE_STEP_DEAD_RETIRE,
+
+	eBATTLE_STEP_LIMITBREAK,
+	eBATTLE_STEP_LIMITBREAK_WAIT,
+	eBATTLE_STEP_LIMITBREAK_END,
+
+	/// <summary>
+	/// Listed after the limit-break steps, so enum order does not follow the order steps run in.
+	/// </summary>
+	eBATTLE_STEP_GAME_ENEMY_REACTION_START,	//! 味方が行動する前に、敵が反応する。
+	eBATTLE_STEP_GAME_ENEMY_REACTION,	//! 味方が行動する前に、敵が反応する。
+	eBATTLE_STEP_GAME_ENEMY_REACTION_END,	//! 味方が行動する前に、敵が反応する。
+
+	eBATTLE_STEP_ERROR,
+
+	/// <summary>
+	/// eBATTLE_STEP_MAX is the step count and must stay last.
+	/// </summary>
+	eBATTLE_STEP_MAX	,
+}

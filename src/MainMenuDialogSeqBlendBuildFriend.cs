@@ -1,0 +1,144 @@
+using UnityEngine;
+
+/// <summary>
+/// Pop-up for a friend unit picked on the power-up screen. Select confirms the pick, Detail opens
+/// the unit detail screen and return cancels.
+/// </summary>
+public class MainMenuDialogSeqBlendBuildFriend : LayoutSwitchSeq
+{
+    private Dialog			m_UnitDialog = null;
+
+	public MainMenuDialogSeqBlendBuildFriend()
+	{
+	}
+
+	public void Update()
+	{
+		// レイアウト起動中.
+		if(LayoutSwitchUpdate() == false) {
+			return;
+		}
+
+        // All three flags start false, so after the tutorial every button and return is handled.
+        // While the tutorial is unfinished, only the Select button is accepted.
+        bool bButtonEnableOuter = false;
+        bool bButtonEnableInner = false;
+        bool bReturnEnable = false;
+
+        if (Singleton<TutorialManager>.Instance != null) {
+            if (!Singleton<TutorialManager>.Instance.TutorialChkAllFinish()) {
+                // チュートリアル終了していない.
+                bButtonEnableOuter = false;
+                bButtonEnableInner = true;
+                bReturnEnable = true;
+            }
+        }
+        if (m_UnitDialog != null) {
+            if (!bReturnEnable) {
+                bool bRet = false;
+                // The back key counts as a return even when the dialog has recorded no button
+                // press.
+                if (Input2DManager.Instance.m_BackButonInputTrigger || m_UnitDialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_RET) {
+                    bRet = true;
+                }
+                if (bRet) {
+                    m_UnitDialog.Close();
+                    m_UnitDialog = null;
+                    SoundUtil.PlaySE(SEID.SE_MENU_RET);
+
+                    Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+                    // Cancelling clears the OK flag, so a confirm from an earlier dialog does not
+                    // carry over.
+                    MainMenuParam.m_DialogBlendBuildFriendOK = false;
+                    return;
+                }
+            }
+            // bButtonEnableOuter is never set true, so Select is accepted in every state,
+            // including the tutorial.
+            if (!bButtonEnableOuter && m_UnitDialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {
+                MainMenuParam.m_DialogBlendBuildFriendOK = true;
+                m_UnitDialog.Close();
+                m_UnitDialog = null;
+                SoundUtil.PlaySE(SEID.SE_MENU_OK2);
+
+                Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+                return;
+            }
+            if (!bButtonEnableInner && m_UnitDialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_02) {
+                // With no friend data, the detail switch is skipped but the dialog still closes
+                // and ends.
+                if (MainMenuParam.m_DialogBlendBuildFriend != null) {
+                    MainMenuParam.m_CharaDetailCharaLevel = MainMenuParam.m_DialogBlendBuildFriend.unit.level;
+                    MainMenuParam.m_CharaDetailCharaID = MainMenuParam.m_DialogBlendBuildFriend.unit.id;
+                    MainMenuParam.m_CharaDetailCharaExp = MainMenuParam.m_DialogBlendBuildFriend.unit.exp;
+                    MainMenuParam.m_CharaDetailCharaAddPow = MainMenuParam.m_DialogBlendBuildFriend.unit.add_pow;
+                    MainMenuParam.m_CharaDetailCharaAddHP = MainMenuParam.m_DialogBlendBuildFriend.unit.add_hp;
+                    MainMenuParam.m_CharaDetailCharaLBSkillLV = MainMenuParam.m_DialogBlendBuildFriend.unit.limitbreak_lv;
+                    // The link fields come straight from unit_link, so a friend entry needs
+                    // unit_link set whenever unit is set.
+                    MainMenuParam.m_CharaDetailCharaLinkTYPE = MainMenuParam.m_DialogBlendBuildFriend.unit_link.link_info;
+                    MainMenuParam.m_CharaDetailCharaLinkID = MainMenuParam.m_DialogBlendBuildFriend.unit_link.id;
+                    MainMenuParam.m_CharaDetailCharaLinkLv = MainMenuParam.m_DialogBlendBuildFriend.unit_link.level;
+                    MainMenuParam.m_CharaDetailCharaLinkAddPow = MainMenuParam.m_DialogBlendBuildFriend.unit_link.add_pow;
+                    MainMenuParam.m_CharaDetailCharaLinkAddHP = MainMenuParam.m_DialogBlendBuildFriend.unit_link.add_hp;
+                    // The link point is read from the main unit, not from unit_link.
+                    MainMenuParam.m_CharaDetailCharaLinkPoint = MainMenuParam.m_DialogBlendBuildFriend.unit.link_point;
+                    // The detail screen returns to the power-up screen when it closes.
+                    MainMenuParam.m_CharaDetailBack = MAINMENU_SEQ.SEQ_PARTY_BUILDUP2;
+                    Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_CHARA_DETAIL);
+                }
+                m_UnitDialog.Close();
+                m_UnitDialog = null;
+                SoundUtil.PlaySE(SEID.SE_MENU_OK);
+
+                Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+                return;
+            }
+        }
+    }
+
+	// レイアウト起動.
+	protected override void LayoutSwitchSetting(bool bActive)
+	{
+		base.LayoutSwitchSetting(bActive);
+		if(bActive == false) {
+			return;
+		}
+        // A missing friend ends the dialog before it opens, so m_UnitDialog stays null and Update
+        // does nothing.
+        if (MainMenuParam.m_DialogBlendBuildFriend == null) {
+            Debug.LogError("Dialog Build Base Error!");
+            MainMenuParam.m_DialogBlendBuildFriendOK = false;
+            Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+            return;
+        }
+
+        // The master data lookup only checks that the unit exists; its result is not used after
+        // that.
+        MasterDataParamChara charaBase = MasterDataUtil.GetCharaParamFromID(MainMenuParam.m_DialogBlendBuildFriend.unit.id);
+        if (charaBase == null) {
+            Debug.LogError("Dialog Build Base MasterData None!! - " + MainMenuParam.m_DialogBlendBuildFriend.unit.id);
+            MainMenuParam.m_DialogBlendBuildFriendOK = false;
+            Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+            return;
+        }
+
+        DialogUnitStatus dialog_unit_status = new DialogUnitStatus();
+        dialog_unit_status.button_message1 = GameTextUtil.GetText("UNIT_SELECT_BTN_SELECT");
+        dialog_unit_status.button_message2 = GameTextUtil.GetText("UNIT_SELECT_BTN_DETAIL");
+        dialog_unit_status.friend_status = MainMenuParam.m_DialogBlendBuildFriend;
+        dialog_unit_status.wall_enable = true;
+
+        if (Singleton<TutorialManager>.Instance != null) {
+            // The tutorial arrow is shown only on the friend-tap step of the power-up tutorial.
+            if (Singleton<TutorialManager>.Instance.m_TutorialStepWork == TUTORIAL_STEP.STEP_NEW_5140_20_BUILD_FRIEND_TAP) {
+                dialog_unit_status.tutorial_arrow = true;
+            }
+        }
+
+        m_UnitDialog = Singleton<DialogManager>.Instance.DialogRequestOpen(dialog_unit_status);
+        // The dialog must not close itself on a button press, so that Update can read
+        // m_DialogPushButton and close it here.
+        m_UnitDialog.SetButtonSelectAutoClose(false);
+    }
+}

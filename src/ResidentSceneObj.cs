@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+//----------------------------------------
+// 常駐オブジェクト
+//----------------------------------------
+public class ResidentSceneObj : Singleton<RandManager>
+{
+}
