@@ -1,10 +1,4 @@
 using UnityEngine;
-using CommonLogic;
-using CommonDefine;
-using SMNetwork;
-using Network;
-using Video;
-using NativePlugins;
 
 public partial class BattleManager : Singleton<BattleManager>
 {
@@ -80,7 +74,7 @@ public partial class BattleManager : Singleton<BattleManager>
 								}
 								// カードオブジェクトの設定
 								m_ObjectCardParam[puNo].m_CardElement    = fieldPanelElem[i];
-								m_ObjectCardParam[puNo].m_CardState      = (int)EBATTLE_CARD_STATE.eFIELD;
+								m_ObjectCardParam[puNo].m_CardState      = BattleCard.CARD_STATE_FIELD;
 								ChangeCardDesign(puNo);
 								m_ObjectCardArray[puNo].SetEnable(true);
 								// フィールドオブジェクトの設定
@@ -267,7 +261,7 @@ public partial class BattleManager : Singleton<BattleManager>
 				m_BattleHandCardArray[i].SetEnable(true);
 				// Each hand slot i plays the deal animation eCARDANIM_TAGURU_1 + i, so the
 				// animation enum needs one consecutive entry per hand slot.
-				m_BattleHandCardArray[i].PlayAnim((BattleCardObject.ECARDANIM_TYPE)(BattleCardObject.ECARDANIM_TYPE.eCARDANIM_TAGURU_1 + i));
+				m_BattleHandCardArray[i].PlayAnim((BattleCardObject.ECARDANIM_TYPE)(BattleCardObject.ECARDANIM_TYPE.eCARDANIM_COST_IN_0 + i));
 			}
 			return EBATTLE_STEP.eBATTLE_STEP_MAX;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SkillSystem;
 
 //============================================================================
 // <<クラス>>バトル管理処理
@@ -60,7 +59,7 @@ public partial class BattleManager : Singleton<BattleManager>
 		if(Singleton<TutorialManager>.Instance != null &&
 			Singleton<TutorialManager>.Instance.TutorialChkGroupFinish(tutorialGroupActive) == false &&
 			Singleton<TutorialManager>.Instance.TutorialChkGroupActive(tutorialGroupActive) == true &&
-			Singleton<TutorialManager>.Instance.m_TutorialStepWork == TUTORIAL_STEP.NONE)
+			Singleton<TutorialManager>.Instance.m_TutorialStepWork == TUTORIAL_STEP.STEP_EMPTY)
 		{
 			Singleton<TutorialManager>.Instance.TutorialStepStart(Singleton<TutorialManager>.Instance.m_TutorialStepNext);
 		}
@@ -241,7 +240,7 @@ public partial class BattleManager : Singleton<BattleManager>
 						m_BattleHandCardParam[nHandTouch] 					= null;
 						// The field entry is marked used at once, which keeps it from being picked
 						// again this turn.
-						m_BattleFieldCardParam[m_BattleFieldTouch][j].m_CardState	= BattleCard.ECARD_STATE.eCARDSTATE_USED;
+						m_BattleFieldCardParam[m_BattleFieldTouch][j].m_CardState	= BattleCard.CARD_STATE_FIELD;
 
 						if(m_bPutSuccess == true)
 						{
@@ -257,13 +256,13 @@ public partial class BattleManager : Singleton<BattleManager>
 							ChangeCard(next);
 						
 							if(m_BattleHandCardParamNext[nHandTouch] == null ||
-								m_BattleHandCardParamNext[nHandTouch].m_CardState != BattleCard.ECARD_STATE.eCARDSTATE_CHANGE){
+								m_BattleHandCardParamNext[nHandTouch].m_CardState != BattleCard.CARD_STATE_NEXT){
 								Debug.LogError("Next Cost Error!");
 							}
 
 							m_BattleHandCardArray[nHandTouch] 								= m_BattleHandCardArrayNext[nHandTouch];
 							m_BattleHandCardParam[nHandTouch] 								= m_BattleHandCardParamNext[nHandTouch];
-							m_BattleHandCardParam[nHandTouch].m_CardState					= BattleCard.ECARD_STATE.eCARDSTATE_VIEW;
+							m_BattleHandCardParam[nHandTouch].m_CardState					= BattleCard.CARD_STATE_ACTIVE;
 
 						
 							// ネクストカード移動
@@ -274,7 +273,7 @@ public partial class BattleManager : Singleton<BattleManager>
 							// 座標設定
 							m_BattleHandCardArrayNext[nHandTouch].m_cTrans.localPosition	= m_BattleCollideHandNext[nHandTouch].localPosition;
 							m_BattleHandCardArrayNext[nHandTouch].m_cTrans.localScale		= m_BattleCollideHandNext[nHandTouch].localScale;
-							m_BattleHandCardParamNext[nHandTouch].m_CardState				= BattleCard.ECARD_STATE.eCARDSTATE_CHANGE;
+							m_BattleHandCardParamNext[nHandTouch].m_CardState				= BattleCard.CARD_STATE_NEXT;
 							m_BattleHandCardArrayNext[nHandTouch].SetEnable(true);
 						}
 						// Only one slot is filled per selected card; the break moves on to the

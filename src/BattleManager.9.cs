@@ -1,13 +1,6 @@
 using System;
 using UnityEngine;
 
-public enum EBOOST_CLEAR_MODE
-{
-    eNORMAL = 0,
-    eALL,
-    eMAX
-};
-
 public partial class BattleManager : Singleton<BattleManager>
 {
     /// <summary>
@@ -21,10 +14,10 @@ public partial class BattleManager : Singleton<BattleManager>
         {
             if (!bHandClear)
             {
-                if (m_ObjectCardParam[i].m_CardState == BattleCard.BATTLE_CARD_HAND) continue;
-                if (m_ObjectCardParam[i].m_CardState == BattleCard.BATTLE_CARD_HAND_NEXT) continue;
+                if (m_ObjectCardParam[i].m_CardState == BattleCard.CARD_STATE_ACTIVE) continue;
+                if (m_ObjectCardParam[i].m_CardState == BattleCard.CARD_STATE_NEXT) continue;
             }
-            m_ObjectCardParam[i].m_CardState = BattleCard.BATTLE_CARD_NONE;
+            m_ObjectCardParam[i].m_CardState = BattleCard.CARD_STATE_NONE;
             m_ObjectCardArray[i].SetEnable(false);
         }
 
@@ -54,7 +47,7 @@ public partial class BattleManager : Singleton<BattleManager>
             }
             m_BattleHandCardArray[i].SetEnable(true);
             m_BattleHandCardArray[i].m_cTrans.localPosition = m_BattleCollideHand[i].localPosition;
-            m_BattleHandCardParam[i].m_CardState = BattleCard.BATTLE_CARD_HAND;
+            m_BattleHandCardParam[i].m_CardState = BattleCard.CARD_STATE_ACTIVE;
         }
 
         // The next-hand row is iterated by the length of the hand array, so both rows must be the
@@ -74,7 +67,7 @@ public partial class BattleManager : Singleton<BattleManager>
             m_BattleHandCardArrayNext[i].SetEnable(true);
             m_BattleHandCardArrayNext[i].m_cTrans.localPosition = m_BattleCollideHandNext[i].localPosition;
             m_BattleHandCardArrayNext[i].m_cTrans.localScale = m_BattleCollideHandNext[i].localScale;
-            m_BattleHandCardParamNext[i].m_CardState = BattleCard.BATTLE_CARD_HAND_NEXT;
+            m_BattleHandCardParamNext[i].m_CardState = BattleCard.CARD_STATE_NEXT;
         }
     }
 
@@ -128,12 +121,12 @@ public partial class BattleManager : Singleton<BattleManager>
         if (active == null) return false;
         if (active.skill_type == SkillDataType.NONE) return false;
 
-        if (m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillReqState != BattleSkillReq.HAS_NONE)
+        if (m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillReqState != BattleSkillReq.SKILL_REQ_STATE_NONE)
         {
             Debug.LogError("AttackRequest Buffer Used!?");
             return false;
         }
-        m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillReqState = BattleSkillReq.HAS_ENABLE;
+        m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillReqState = BattleSkillReq.SKILL_REQ_STATE_REQUESTED;
         m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillParamCharaNum = nCharaNum;
         m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillParamFieldNum = nFieldNum;
         m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillParamSkillID = unSkillID;
@@ -153,7 +146,7 @@ public partial class BattleManager : Singleton<BattleManager>
         for (int i = 0; i < m_SkillWorkReq[nBuffer].Length; i++)
         {
             if (m_SkillWorkReq[nBuffer][i] == null) continue;
-            m_SkillWorkReq[nBuffer][i].m_SkillReqState = BattleSkillReq.HAS_NONE;
+            m_SkillWorkReq[nBuffer][i].m_SkillReqState = BattleSkillReq.SKILL_REQ_STATE_NONE;
         }
         if (m_SkillLink.linkReqInputNum > 0)
         {
@@ -193,7 +186,7 @@ public partial class BattleManager : Singleton<BattleManager>
         for (int i = 0; i < m_SkillWorkReqInputNum[m_SkillWorkReqInputedID]; i++)
         {
             m_AttackFixReq[i] = new BattleSkillReq(m_SkillWorkReq[m_SkillWorkReqInputedID][i]);
-            m_AttackFixReq[i].m_SkillReqState = BattleSkillReq.HAS_ENABLE;
+            m_AttackFixReq[i].m_SkillReqState = BattleSkillReq.SKILL_REQ_STATE_REQUESTED;
             m_AttackFixReqInputNum++;
         }
     }

@@ -2,8 +2,6 @@
 
 using System;
 using UnityEngine;
-using SMVarManager;
-using Network;
 
 ////////////////////////////////////////////////////////////////
 
@@ -119,7 +117,7 @@ public partial class BattleManager : Singleton<BattleManager>
 	public int   m_SkillComboCount     = 0;							//!<	コンボ数
 	private uint m_SkillComboCountSound= 0; 
 
-	private ECOMBO_STATE    m_SkillComboState = ECOMBO_STATE.ECOMBO_STATE_NONE;	//!<	コンボチェック
+	private ECOMBO_STATE    m_SkillComboState = ECOMBO_STATE.eNONE;	//!<	コンボチェック
 
 	private Animation m_SkillComboAnim    = null;					//!<	アニメ
 	private UISprite  m_SkillComboSprite0 = null;					//!<	数字

@@ -45,9 +45,9 @@ public class DialogFriend : Dialog {
 
 		// The button children are registered here with no sound, and ObjectInitialize later reads
 		// the same nodes as text labels.
-		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_1"), Dialog.EDIALOG_BTN.eDIALOG_BTN_01, SEID.SE_NONE);
-		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_2"), Dialog.EDIALOG_BTN.eDIALOG_BTN_02, SEID.SE_NONE);
-		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_3"), Dialog.EDIALOG_BTN.eDIALOG_BTN_03, SEID.SE_NONE);
+		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_1"), EDIALOG_BTN.eDIALOG_BTN_01, SEID.SE_NONE);
+		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_2"), EDIALOG_BTN.eDIALOG_BTN_02, SEID.SE_NONE);
+		SetButtonObject(UnityUtil.GetChildNode(gameObject, "Button_3"), EDIALOG_BTN.eDIALOG_BTN_03, SEID.SE_NONE);
 	}
 	
 	/**

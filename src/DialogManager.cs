@@ -412,12 +412,12 @@ public class DialogManager : Singleton<DialogManager>
 		return cMultiDialog;
 	}
 	
-	public static Dialog Open1B(string strTitleKey, string strMsgKey, string strBtnKey, bool bWall, bool bSE)
+	public static Dialog Open1B(string strTitleKey, string strMsgKey, string strBtnKey, bool bWall = true, bool bSE = true)
 	{
 		return Open1B_Direct(GameTextUtil.GetText(strTitleKey), GameTextUtil.GetText(strMsgKey), strBtnKey, bWall, bSE);
 	}
 	
-	public static Dialog Open1B_Direct(string strTitle, string strMsg, string strBtnKey, bool bWall, bool bSE)
+	public static Dialog Open1B_Direct(string strTitle, string strMsg, string strBtnKey, bool bWall = true, bool bSE = true)
 	{
 		if (Singleton<DialogManager>.Instance == null)
 		{
@@ -441,7 +441,7 @@ public class DialogManager : Singleton<DialogManager>
 		return cMultiDialog;
 	}
 	
-	public static Dialog Open2B(string strTitleKey, string strMsgKey, string strBtnKey1, string strBtnKey2, bool bWall, bool bSE)
+	public static Dialog Open2B(string strTitleKey, string strMsgKey, string strBtnKey1, string strBtnKey2, bool bWall = true, bool bSE = true)
 	{
 		return Open2B_Direct(GameTextUtil.GetText(strTitleKey), GameTextUtil.GetText(strMsgKey), strBtnKey1, strBtnKey2, bWall, bSE);
 	}
@@ -469,7 +469,7 @@ public class DialogManager : Singleton<DialogManager>
 		return cMultiDialog;
 	}
 
-	public static Dialog Open2B2(string strTitleKey, string strMsgKey, string strBtnKey1, string strBtnKey2, bool bWall, bool bSE)
+	public static Dialog Open2B2(string strTitleKey, string strMsgKey, string strBtnKey1, string strBtnKey2, bool bWall = true, bool bSE = true)
 	{
 		return Open2B2_Direct(GameTextUtil.GetText(strTitleKey), GameTextUtil.GetText(strMsgKey), strBtnKey1, strBtnKey2, bWall, bSE);
 	}
@@ -542,7 +542,7 @@ public class DialogManager : Singleton<DialogManager>
 	/// <summary>
 	/// There is no SE switch here, so the sounds stay as SetParamDialog2BBig sets them.
 	/// </summary>
-	public static Dialog Open2B_Big_Direct(string strTitle, string strMsg, string strBtnKey1, string strBtnKey2, bool bWall)
+	public static Dialog Open2B_Big_Direct(string strTitle, string strMsg, string strBtnKey1, string strBtnKey2, bool bWall = true)
 	{
 		if (Singleton<DialogManager>.Instance == null)
 		{

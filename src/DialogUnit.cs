@@ -425,7 +425,7 @@ public class DialogUnit : Dialog
 			
 			// A friend's unit has a partner only when it is the main side of a link. Otherwise it
 			// is shown without a sub unit.
-			if(cMainUnitData.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+			if(cMainUnitData.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 				cSubUnitData = cDialogStatus.friend_status.unit_link;
 			}
 			
@@ -524,7 +524,7 @@ public class DialogUnit : Dialog
 
 			// The skill rate is shown only when the shown unit is the main side. A sub-side unit
 			// hides the whole rate row.
-			if(cMainUnitData.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+			if(cMainUnitData.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 				float odds = GetLinkSkillOdds(cMainUnitData, cSubUnitData);
 				
 				if(m_SubUnitSkillOddsCaptionLabel != null) {
@@ -646,7 +646,7 @@ public class DialogUnit : Dialog
 
 		// Link bonuses count toward HP and attack only for the main side of an existing link.
 		// Otherwise zeros are passed, so the stats are the unit's own.
-		if(cMainUnitData.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT && cSubUnitData != null) {
+		if(cMainUnitData.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK && cSubUnitData != null) {
 			cChara.CharaSetupFromID(	cMainUnitData.id,
 										(int)cMainUnitData.level,
 										(int)cMainUnitData.limitbreak_lv,
@@ -882,10 +882,10 @@ public class DialogUnit : Dialog
 		if(cUnitDataA == null || cUnitDataB == null) {
 			return 0.0f;
 		}
-		if(cUnitDataA.link_info == ServerDataDefine.UNIT_LINK_TYPE_NONE) {
+		if(cUnitDataA.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE) {
 			return 0.0f;
 		}
-		if(cUnitDataB.link_info == ServerDataDefine.UNIT_LINK_TYPE_NONE) {
+		if(cUnitDataB.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE) {
 			return 0.0f;
 		}
 		if(cUnitDataA.link_unique_id != cUnitDataB.unique_id) {
@@ -895,13 +895,13 @@ public class DialogUnit : Dialog
 			return 0.0f;
 		}
 
-		if(cUnitDataA.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+		if(cUnitDataA.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 			cMainUnit = cUnitDataA;
 		} else {
 			cSubUnit = cUnitDataA;
 		}
 		
-		if(cUnitDataB.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+		if(cUnitDataB.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 			cMainUnit = cUnitDataB;
 		} else {
 			cSubUnit = cUnitDataB;
@@ -933,10 +933,10 @@ public class DialogUnit : Dialog
 		if(cUnitDataA == null || cUnitDataB == null) {
 			return 0.0f;
 		}
-		if(cUnitDataA.link_info == ServerDataDefine.UNIT_LINK_TYPE_NONE) {
+		if(cUnitDataA.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE) {
 			return 0.0f;
 		}
-		if(cUnitDataB.link_info == ServerDataDefine.UNIT_LINK_TYPE_NONE) {
+		if(cUnitDataB.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE) {
 			return 0.0f;
 		}
 		if(cUnitDataA.link_unique_id != cUnitDataB.unique_id) {
@@ -946,13 +946,13 @@ public class DialogUnit : Dialog
 			return 0.0f;
 		}
 
-		if(cUnitDataA.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+		if(cUnitDataA.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 			cMainUnit = cUnitDataA;
 		} else {
 			cSubUnit = cUnitDataA;
 		}
 		
-		if(cUnitDataB.link_info == ServerDataDefine.UNIT_LINK_TYPE_MAIN_UNIT) {
+		if(cUnitDataB.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 			cMainUnit = cUnitDataB;
 		} else {
 			cSubUnit = cUnitDataB;

@@ -193,7 +193,7 @@ public class GachaResourceMaster : Singleton<GachaResourceMaster>
 			
 			// ロード中は継続.
 			if( assetBundleResource.m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING ||
-				assetBundleResource.m_ResultStep == ASSETBUNDLE_STEP.INIT )
+				assetBundleResource.m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT )
 			{
 				continue;
 			}

@@ -315,7 +315,7 @@ public class InGameCard
 			{
 				// In the FRONT state the renderers named Back are shown and the Mesh renderer is
 				// hidden; the BACK state is the reverse.
-				if( panelState == EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_FRONT )
+				if( panelState == EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_USED )
 				{
 					if( reverseAnim.m_cPanelRendererMesh.enabled == true )
 						reverseAnim.m_cPanelRendererMesh.enabled = false;
@@ -349,11 +349,11 @@ public class InGameCard
 
 		if (flip)
 		{
-			panelnextstate = EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_FRONT;
+			panelnextstate = EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_USED;
 		}
 		else
 		{
-			panelnextstate = EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_BACK;
+			panelnextstate = EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_NONE;
 		}
 
 		// Returning here skips UpdateGameCard when the side does not change.
@@ -369,7 +369,7 @@ public class InGameCard
 
 	public bool IsFront()
 	{
-		if (panelState == EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_FRONT)
+		if (panelState == EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_USED)
 		{
 			return true;
 		}

@@ -1,12 +1,7 @@
 using UnityEngine;
 
 
-using NSNetworkUtility;
-using NSNetwork;
 
-using Gacha;
-using NSMessageBox;
-using NSProfileCostume;
 
 public partial class InGameManager : Singleton<InGameManager>
 {

@@ -314,7 +314,7 @@ public partial class InGameManager : Singleton<InGameManager>
 				// Per-turn healing from the ailment system applies only when the party is not
 				// poisoned. Poison damage is applied after that, and then the field ailment timers
 				// tick down once.
-				bool bPoison = StatusAilmentUtil.ChkStatusAilmentCondition(m_PlayerPartyCharaAilment, STATUS_AILMENT_SLOT.POISON);
+				bool bPoison = StatusAilmentUtil.ChkStatusAilmentCondition(m_PlayerPartyCharaAilment, 1);
 				if (bPoison == false)
 				{
 					// PosisonのHP回復
@@ -1126,21 +1126,21 @@ public partial class InGameManager : Singleton<InGameManager>
 		}
 		
 		// イベントが敵であること
-		if (m_inGameCard[nCheckCardID].panelType != InGameCard.Type.ENEMY)
+		if (m_inGameCard[nCheckCardID].panelType != (int)InGameDefine.EEVENT.BATTLE)
 		{
 			return false;
 		}
 
 		// 裏は除く
-		if (m_inGameCard[nCheckCardID].panelDisplay == InGameControllCard.DISPLAY_NONE ||
-		    m_inGameCard[nCheckCardID].panelDisplay == InGameControllCard.DISPLAY_JUNCTURE ||
-		    m_inGameCard[nCheckCardID].panelDisplay == InGameControllCard.DISPLAY_NOSIGNAL)
+		if (m_inGameCard[nCheckCardID].panelDisplay == FieldCell.CELL_DISPLAY_BLANK ||
+		    m_inGameCard[nCheckCardID].panelDisplay == FieldCell.CELL_DISPLAY_ATENSION ||
+		    m_inGameCard[nCheckCardID].panelDisplay == FieldCell.CELL_DISPLAY_QUESTION_DUMMY)
 		{
 			return false;
 		}
 		
 		// 警戒度が指定状態であること
-		if (m_inGameCard[nCheckCardID].cautionLevel <= (int)InGameControllCard.CautionLevel.LEVEL3)
+		if (m_inGameCard[nCheckCardID].cautionLevel <= (int)ECAUTION_LEVEL.eCAUTION_RED)
 		{
 			return false;
 		}

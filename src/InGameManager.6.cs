@@ -1,17 +1,4 @@
 using UnityEngine;
-using Extensions;
-using Galvitia;
-using EnemyParameter;
-using CharaParameter;
-using SkillParameter;
-using QuestParameter;
-using ArchiveTripParameter;
-using DateCheck;
-using InGameScriptParameter;
-using InGameEventShopParameter;
-using InGameCharaUpgradeParameter;
-using InGameCharaExpUnitParameter;
-using Text;
  
 public partial class InGameManager : Singleton<InGameManager>
 {
@@ -588,7 +575,7 @@ public partial class InGameManager : Singleton<InGameManager>
 					continue;
 				}
 
-				if( m_SkillRequestLimitBreak.m_SkillActivityArray[ i ].m_Type == (int)EActType.HEAL )
+				if( m_SkillRequestLimitBreak.m_SkillActivityArray[ i ].m_Type == 5 )
 				{
 					// 回復用処理
 					InGameUtil.CreateHealTarget( ref m_SkillRequestLimitBreak.m_SkillActivityArray[ i ], false );

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class InGameManager : Singleton<InGameManager>
+public partial class InGameManager : Singleton<InGameManager>
 {
 	[HideInInspector]
 	public float m_TotalDelta;
@@ -283,13 +283,6 @@ public class InGameManager : Singleton<InGameManager>
 	public GameObject[]		m_EffectLBSStanby;			// リミットブレイクスキル推奨待機演出
 
 	//パネルスプライトの保存と復帰
-	public struct PanelSpriteInfo
-	{
-		public int nPosX;
-		public int nPosZ;
-		public string acSpriteName;
-	};
-	
 	/// <summary>
 	/// Panel sprites saved with their cell position so they can be put back later;
 	/// m_bHasPanelSpriteChached tells whether the list holds valid data.

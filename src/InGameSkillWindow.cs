@@ -1,5 +1,4 @@
 using UnityEngine;
-using SMVarious;
 
 public class InGameSkillWindow : Singleton<InGameSkillWindow> {
     /// <summary>

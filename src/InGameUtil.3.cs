@@ -1,4 +1,3 @@
-using UIData;
 
 //  プレイヤースキルのパッシブ判定
 public static partial class InGameUtil

@@ -448,7 +448,7 @@ public static partial class InGameUtil
 	/// Heal equals party max HP times rate, times the boost. Example: 1000 HP at rate 0.3 with
 	/// boost gives 450. A null party gives 0.
 	/// </summary>
-	public static float GetHealValue(CharaParty party, float rate, bool boost, float fLinkBonusBst = 0f)
+	public static float GetHealValue(CharaParty party, float rate, bool boost = false, float fLinkBonusBst = 0f)
 	{
 		float healValue = 0f;
 		if (party == null)
@@ -955,4 +955,383 @@ public static partial class InGameUtil
 	public const int SKILL_EFFECT_MAX = 3;
 
 	private static float[][] m_SkillElementRate = null;
+
+	//============================================================
+	// マスターデータ取得
+	//============================================================
+	public static bool GetMasterDataCharaParamChached(uint id, out MasterDataParamChara param)
+	{
+		param = (id != 0) ? MasterDataUtil.GetCharaParamFromID(id) : null;
+		return param != null;
+	}
+
+	public static bool GetMasterDataSkillActiveChached(uint id, out MasterDataSkillActive param)
+	{
+		param = (id != 0) ? MasterDataUtil.GetActiveSkillParamFromID(id) : null;
+		return param != null;
+	}
+
+	public static bool GetMasterDataSkillPassiveChached(uint id, out MasterDataSkillPassive param)
+	{
+		param = (id != 0) ? MasterDataUtil.GetPassiveSkillParamFromID(id) : null;
+		return param != null;
+	}
+
+	public static bool GetMasterDataSkillLeaderChached(uint id, out MasterDataSkillLeader param)
+	{
+		param = (id != 0) ? MasterDataUtil.GetLeaderSkillParamFromID(id) : null;
+		return param != null;
+	}
+
+	public static bool GetMasterDataSkillLimitBreakChached(uint id, out MasterDataSkillLimitBreak param)
+	{
+		param = (id != 0) ? MasterDataUtil.GetLimitBreakSkillParamFromID(id) : null;
+		return param != null;
+	}
+
+	//! クエスト開始時に保持したエリア情報を優先
+	public static bool GetMasterDataAreaParamChached(uint id, out MasterDataArea param)
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager != null && inGameManager.m_bMasterDataAreaOnQuestStartChached && inGameManager.m_cMasterDataAreaOnQuestStart.fix_id == id)
+		{
+			param = inGameManager.m_cMasterDataAreaOnQuestStart;
+			return true;
+		}
+		param = MasterDataUtil.GetAreaParamFromID(id);
+		return param != null;
+	}
+
+	//============================================================
+	// クエストビルド
+	//============================================================
+	public static ServerDataDefine.PacketStructQuestBuildBattle GetQuestBuildBattle(ServerDataDefine.PacketStructQuestBuild questBuild, int uniqueID)
+	{
+		if (questBuild == null || questBuild.list_battle == null || uniqueID == 0) return null;
+		return System.Array.Find(questBuild.list_battle, x => x != null && x.unique_id == uniqueID);
+	}
+
+	public static ServerDataDefine.PacketStructQuestBuildItem GetQuestBuildItem(ServerDataDefine.PacketStructQuestBuild questBuild, int uniqueID)
+	{
+		if (questBuild == null || questBuild.list_item == null || uniqueID == 0) return null;
+		return System.Array.Find(questBuild.list_item, x => x != null && x.unique_id == uniqueID);
+	}
+
+	public static ServerDataDefine.PacketStructQuestBuildTrap GetQuestBuildTrap(ServerDataDefine.PacketStructQuestBuild questBuild, int uniqueID)
+	{
+		if (questBuild == null || questBuild.list_trap == null || uniqueID == 0) return null;
+		return System.Array.Find(questBuild.list_trap, x => x != null && x.unique_id == uniqueID);
+	}
+
+	public static ServerDataDefine.PacketStructQuestBuildDrop GetQuestBuildDrop(ServerDataDefine.PacketStructQuestBuild questBuild, int uniqueID)
+	{
+		if (questBuild == null || questBuild.list_drop == null || uniqueID == 0) return null;
+		return System.Array.Find(questBuild.list_drop, x => x != null && x.unique_id == uniqueID);
+	}
+
+	//============================================================
+	// フィールド状況（現在の階層）
+	//============================================================
+	public static void GetFieldsStatus(ref FieldsStatus status)
+	{
+		status.m_PanelItem = status.m_PanelItemTotal = status.m_PanelCount = status.m_PanelTotal = 0;
+		status.m_Money = status.m_MoneyTotal = 0;
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager == null || Singleton<FieldManager>.Instance == null) return;
+
+		FieldFloor[] floors = Singleton<FieldManager>.Instance.fieldFloor;
+		if (floors != null && inGameManager.m_QuestFloor >= 0 && inGameManager.m_QuestFloor < floors.Length && floors[inGameManager.m_QuestFloor] != null)
+		{
+			FieldCell[] cells = floors[inGameManager.m_QuestFloor].fieldCell;
+			for (int i = 0; cells != null && i < cells.Length; i++)
+			{
+				if (cells[i] == null) continue;
+				bool opened = !cells[i].cellEnable;
+				status.m_PanelTotal++;
+				if (opened) status.m_PanelCount++;
+				if (cells[i].m_CellEventType != (int)InGameDefine.EEVENT.ITEM) continue;
+				status.m_PanelItemTotal++;
+				if (opened) status.m_PanelItem++;
+			}
+		}
+		if (Singleton<InGameQuestData>.Instance != null)
+		{
+			status.m_Money = Singleton<InGameQuestData>.Instance.GetAcquireMoneyTotalFloor(inGameManager.m_QuestFloor);
+			status.m_MoneyTotal = Singleton<InGameQuestData>.Instance.GetAcquireMoneyTotal();
+		}
+	}
+
+	//! バトル中はバトル開始時の状況を使う
+	public static void GetFieldsStatusChached(ref FieldsStatus status)
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager != null && inGameManager.m_bFieldsStatusOnBattleStartChached)
+		{
+			status = inGameManager.m_cFieldsStatusOnBattleStart;
+			return;
+		}
+		GetFieldsStatus(ref status);
+	}
+
+	//============================================================
+	// 演出
+	//============================================================
+	//! パーティ表示に UI エフェクト
+	public static void InGameCreateUIEffect(GameObject effect)
+	{
+		SceneObjReferGameMain refer = Singleton<SceneObjReferGameMain>.Instance;
+		if (effect == null || refer == null || Singleton<EffectManager>.Instance == null || refer.m_UIInstanceGroupInGameParty == null) return;
+		Vector3 pos = refer.m_UIInstanceGroupInGameParty.transform.position;
+		Singleton<EffectManager>.Instance.CreateEffect2D(ref pos, effect, refer.m_InstanceGroup2DRoot);
+	}
+
+	//! キャラ表示位置に属性のエフェクト
+	private static void InGameCreateCharaEffect(int charaIdx, int element)
+	{
+		SceneObjReferGameMain refer = Singleton<SceneObjReferGameMain>.Instance;
+		if (refer == null || Singleton<EffectManager>.Instance == null || refer.m_UIInstancePartyChara == null) return;
+		if (charaIdx < 0 || charaIdx >= refer.m_UIInstancePartyChara.Length || refer.m_UIInstancePartyChara[charaIdx] == null) return;
+		Vector3 pos = refer.m_UIInstancePartyChara[charaIdx].transform.position;
+		Singleton<EffectManager>.Instance.CreateEffect2D(ref pos, GetEffectLeaderSkill(element), refer.m_InstanceGroup2DRoot);
+	}
+
+	public static void InGameCreateLeaderSkillEffect(int charaIdx)
+	{
+		CharaOnce chara = GetPartyChara(charaIdx);
+		if (chara == null) return;
+		InGameCreateCharaEffect(charaIdx, chara.m_CharaMasterDataParam.element);
+		PlayLeaderSkillSE(0);
+	}
+
+	public static void InGameCreatePassiveSkillEffect(int charaIdx, ESKILLTYPE skillType)
+	{
+		CharaOnce chara = GetPartyChara(charaIdx);
+		if (chara == null) return;
+		int element = chara.m_CharaMasterDataParam.element;
+		if (skillType == ESKILLTYPE.eLINKPASSIVE && chara.m_LinkParam != null && chara.m_LinkParam.m_bHasCharaMasterDataParam)
+		{
+			element = chara.m_LinkParam.m_cCharaMasterDataParam.element;
+		}
+		InGameCreateCharaEffect(charaIdx, element);
+		PlayLeaderSkillSE(0);
+	}
+
+	private static CharaOnce GetPartyChara(int charaIdx)
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager == null || inGameManager.m_PlayerPartyChara == null || charaIdx < 0 || charaIdx >= inGameManager.m_PlayerPartyChara.Length) return null;
+		CharaOnce chara = inGameManager.m_PlayerPartyChara[charaIdx];
+		return (chara != null && chara.m_bHasCharaMasterDataParam) ? chara : null;
+	}
+
+	//! キャラテクスチャの表示位置（マスターの 1/1000 値、スロット 0 が img_4 … スロット 4 が img_0）
+	public static void SetupCharaTextureFocus(ref Material material, ref MasterDataParamChara param, int slot, bool link)
+	{
+		if (material == null || param == null) return;
+		int[] offsetX = { param.img_4_offsetX, param.img_3_offsetX, param.img_2_offsetX, param.img_1_offsetX, param.img_0_offsetX };
+		int[] offsetY = { param.img_4_offsetY, param.img_3_offsetY, param.img_2_offsetY, param.img_1_offsetY, param.img_0_offsetY };
+		int[] tiling = { param.img_4_tiling, param.img_3_tiling, param.img_2_tiling, param.img_1_tiling, param.img_0_tiling };
+		if (slot < 0 || slot >= tiling.Length) return;
+		material.SetTextureOffset("_MainTex", new Vector2(offsetX[slot] * 0.001f, offsetY[slot] * 0.001f));
+		material.SetTextureScale("_MainTex", new Vector2(tiling[slot] * 0.001f, tiling[slot] * 0.001f));
+	}
+
+	//! スキルの威力から演出の段階を決める（1:単体攻撃 2:全体攻撃 5:回復）
+	public static void SetSkillEffectToValue(ref int effect, int type, int power)
+	{
+		switch (type)
+		{
+		case 1:
+			effect = (power >= VALUE_ATK_ONCE_HIGH) ? SKILL_EFFECT_HIGH : ((power >= VALUE_ATK_ONCE_MID) ? SKILL_EFFECT_MID : SKILL_EFFECT_LOW);
+			break;
+		case 2:
+			effect = (power >= VALUE_ATK_ALL_HIGH) ? SKILL_EFFECT_HIGH : SKILL_EFFECT_LOW;
+			break;
+		case 5:
+			effect = (power >= VALUE_HEAL_MAX) ? SKILL_EFFECT_MAX : ((power >= VALUE_HEAL_HIGH) ? SKILL_EFFECT_HIGH : ((power >= VALUE_HEAL_MID) ? SKILL_EFFECT_MID : SKILL_EFFECT_LOW));
+			break;
+		}
+	}
+
+	public static bool BattleComboFinishIsPlaying()
+	{
+		SceneObjReferGameMain refer = Singleton<SceneObjReferGameMain>.Instance;
+		if (refer == null || refer.m_UIInstanceComboFinishAnim == null || refer.m_UIInstanceComboFinishAnim.animation == null) return false;
+		return refer.m_UIInstanceComboFinishAnim.animation.isPlaying;
+	}
+
+	//! インゲームBGM：少し遅らせて再生
+	public static void PlayBGM(BGMManager.EBGM_ID eID, bool bFadeIn)
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager == null)
+		{
+			SoundUtil.PlayBGM(eID, bFadeIn);
+			return;
+		}
+		inGameManager.StartCoroutine(PlayBGMDelay(eID, bFadeIn || Singleton<BGMManager>.HasInstance && Singleton<BGMManager>.Instance.isFadeOut));
+	}
+
+	private static System.Collections.IEnumerator PlayBGMDelay(BGMManager.EBGM_ID eID, bool bFadeIn)
+	{
+		yield return new WaitForSeconds((float)DEF_INGAME_BGM_DELAY_DEFAULT);
+		SoundUtil.PlayBGM(eID, bFadeIn);
+	}
+
+	//============================================================
+	// 判定
+	//============================================================
+	//! 情報ウインドウ・メニューを開ける時（移動入力待ち、またはバトルの入力待ち）
+	public static bool ChkInGameOpenWindowTiming()
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager == null) return false;
+		switch (inGameManager.m_InGameStep)
+		{
+		case EINGAME_STEP.eINGAME_STEP_GAME_INPUT:
+			return !inGameManager.m_PlayerMoveActive;
+		case EINGAME_STEP.eINGAME_STEP_BATTLE:
+			BattleManager battleManager = Singleton<BattleManager>.Instance;
+			return battleManager != null && battleManager.m_BattleActive && battleManager.m_BattleStep == EBATTLE_STEP.eBATTLE_STEP_GAME_INPUT && !battleManager.m_InputCountDownStart;
+		}
+		return false;
+	}
+
+	//! コンティニューできるクエストか
+	public static bool ChkNoContinueQuest(uint questID)
+	{
+		MasterDataQuest quest = MasterDataUtil.GetQuestParamFromID(questID);
+		return quest == null || quest.enable_continue != 0;
+	}
+
+	//! 階層のやり直しができるクエストか
+	public static bool ChkNoRetryQuest(uint questID)
+	{
+		MasterDataQuest quest = MasterDataUtil.GetQuestParamFromID(questID);
+		return quest == null || quest.enable_retry != 0;
+	}
+
+	private static MasterDataSkillLimitBreak GetPartyLimitBreakSkill(int charaIdx)
+	{
+		CharaOnce chara = GetPartyChara(charaIdx);
+		MasterDataSkillLimitBreak skill = null;
+		if (chara != null) GetMasterDataSkillLimitBreakChached(chara.m_CharaMasterDataParam.skill_limitbreak, out skill);
+		return skill;
+	}
+
+	//! リミットブレイクスキル発動に使ったターンを減らす
+	public static void DelLimitBreakSkillCost(int charaIdx)
+	{
+		CharaOnce chara = GetPartyChara(charaIdx);
+		if (chara == null) return;
+		chara.m_CharaLimitBreak -= chara.GetLimitBreakCost();
+		if (chara.m_CharaLimitBreak < 0) chara.m_CharaLimitBreak = 0;
+	}
+
+	private static int[] GetLimitBreakAilmentTypes(int charaIdx)
+	{
+		MasterDataSkillLimitBreak skill = GetPartyLimitBreakSkill(charaIdx);
+		if (skill == null) return new int[0];
+		int[] ids = { skill.status_ailment1, skill.status_ailment2, skill.status_ailment3, skill.status_ailment4 };
+		int[] types = new int[ids.Length];
+		for (int i = 0; i < ids.Length; i++)
+		{
+			MasterDataStatusAilmentParam param = (ids[i] != 0) ? MasterDataUtil.GetMasterDataStatusAilmentParam(ids[i]) : null;
+			types[i] = (param != null) ? param.category : 0;
+		}
+		return types;
+	}
+
+	//! スキルで付与する状態異常を味方がすでに持っているか
+	public static bool ChkLimitBreakAilmentStatusPlayer(int charaIdx)
+	{
+		foreach (int type in GetLimitBreakAilmentTypes(charaIdx))
+		{
+			if (StatusAilmentUtil.ChkStatusAilmentPlayer(type)) return true;
+		}
+		return false;
+	}
+
+	//! スキルで付与する状態異常を敵がすでに持っているか
+	public static bool ChkLimitbreakAilmentStatusEnemy(int charaIdx)
+	{
+		foreach (int type in GetLimitBreakAilmentTypes(charaIdx))
+		{
+			if (StatusAilmentUtil.ChkStatusAilmentEnemy(type)) return true;
+		}
+		return false;
+	}
+
+	//! 条件解除スキル：解除できる状態異常がある時だけ使える（value_list[0]:対象 1,3 味方 2,4 敵 5 両方 / [1]:GOOD or BAD）
+	public static bool ChkLimitbreakAilmentStatusCondition(int charaIdx)
+	{
+		MasterDataSkillLimitBreak skill = GetPartyLimitBreakSkill(charaIdx);
+		if (skill == null || skill.value_list == null || skill.value_list.Length < 2) return false;
+		int target = skill.value_list[0];
+		int goodOrBad = skill.value_list[1];
+		if ((target == 1 || target == 3 || target == 5) && Singleton<InGameManager>.Instance != null
+		&& StatusAilmentUtil.ChkStatusAilmentClearType(Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment, goodOrBad)) return true;
+		BattleManager battleManager = Singleton<BattleManager>.Instance;
+		if ((target == 2 || target == 4 || target == 5) && battleManager != null && battleManager.m_EnemyParam != null)
+		{
+			foreach (BattleEnemy enemy in battleManager.m_EnemyParam)
+			{
+				if (enemy != null && !enemy.isDead && StatusAilmentUtil.ChkStatusAilmentClearType(enemy.m_EnemyAilmentID, goodOrBad)) return true;
+			}
+		}
+		return false;
+	}
+
+	//! 指定属性の敵がいるか（ターゲット指定中はその敵のみ）
+	public static bool ChkSpecificElementEnemy(int element, int targetIdx)
+	{
+		BattleManager battleManager = Singleton<BattleManager>.Instance;
+		if (battleManager == null || battleManager.m_EnemyParam == null) return false;
+		for (int i = 0; i < battleManager.m_EnemyParam.Length; i++)
+		{
+			if (targetIdx >= 0 && i != targetIdx) continue;
+			BattleEnemy enemy = battleManager.m_EnemyParam[i];
+			if (enemy != null && !enemy.isDead && enemy.m_EnemyMasterParamChara != null && enemy.m_EnemyMasterParamChara.element == element) return true;
+		}
+		return false;
+	}
+
+	//============================================================
+	// 記録（ターン数・最大ダメージ）
+	// この版の Play Games スタンドインにはリーダーボード・実績の送信が無いので、値を記録するだけ
+	//============================================================
+	public static void IncrementTotalTurn()
+	{
+		if (Singleton<InGameManager>.Instance != null) Singleton<InGameManager>.Instance.m_QuestTotalTurn++;
+	}
+
+	public static void SubmitDamageRanking(int damage)
+	{
+		InGameManager inGameManager = Singleton<InGameManager>.Instance;
+		if (inGameManager != null && damage > inGameManager.m_QuestDamageMax) inGameManager.m_QuestDamageMax = damage;
+	}
+
+	public static void SubmitDamageRanking()
+	{
+		if (Singleton<InGameManager>.Instance != null) Debug.Log("Ranking damage: " + Singleton<InGameManager>.Instance.m_QuestDamageMax);
+	}
+
+	public static void SubmitTotalTurn()
+	{
+		if (Singleton<InGameManager>.Instance != null) Debug.Log("Ranking turn: " + Singleton<InGameManager>.Instance.m_QuestTotalTurn);
+	}
+
+	public static void SubmitTotalFloor()
+	{
+		if (Singleton<InGameManager>.Instance != null) Debug.Log("Ranking floor: " + (Singleton<InGameManager>.Instance.m_QuestFloor + 1));
+	}
+
+	//! コンボ数の実績（5,10,15,20,25）
+	public static void UnlockAchievement_Hnads(int combo)
+	{
+		for (int i = (int)EACHIEVEMENT.eHANDS_05; i <= (int)EACHIEVEMENT.eHANDS_25; i++)
+		{
+			if (combo >= (i + 1) * 5) Debug.Log("Achievement: " + (EACHIEVEMENT)i);
+		}
+	}
 }

@@ -1145,7 +1145,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 				return LitJson.JsonMapper.ToObject<LocalSaveScratch>(sLoadPacket);
 		}
 
-		public void SaveFuncInGameContinue(LocalSaveContinue cContinueParam)
+		public void SaveFuncInGameContinue(LocalSaveContinue cContinueParam = null)
 		{
 				if (cContinueParam == null)
 				{
@@ -1180,7 +1180,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 				return LitJson.JsonMapper.ToObject<LocalSaveContinue>(sLoadPacket);
 		}
 
-		public void SaveFuncInGameReset(LocalSaveReset cResetParam)
+		public void SaveFuncInGameReset(LocalSaveReset cResetParam = null)
 		{
 				if (cResetParam == null)
 				{
@@ -1712,7 +1712,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 		/// A null argument clears both the stored key and the cache. SaveFuncRestoreDelete relies
 		/// on this.
 		/// </summary>
-		public void SaveFuncGoesToGameRestore(SceneGoesParamToGameMainRestore cGoesParam)
+		public void SaveFuncGoesToGameRestore(SceneGoesParamToGameMainRestore cGoesParam = null)
 		{
 				string sSavePacket = string.Empty;
 				if (cGoesParam != null)
@@ -1793,7 +1793,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 				return m_SaveGoesDataToGameMain;
 		}
 		//ゲーム開始情報のセーブ
-		public void SaveFuncGoesToGameStart(SceneGoesParamToGameMain cGoesParam)
+		public void SaveFuncGoesToGameStart(SceneGoesParamToGameMain cGoesParam = null)
 		{
 				string sSavePacket = string.Empty;
 				if (cGoesParam != null)
@@ -1854,7 +1854,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 				return m_SaveGoesDataToMainMenuResult;
 		}
 		//ゲーム終了情報のセーブ
-		public void SaveFuncGoesToMenuResult(SceneGoesParamToMainMenu cGoesParam)
+		public void SaveFuncGoesToMenuResult(SceneGoesParamToMainMenu cGoesParam = null)
 		{
 				string sSavePacket = string.Empty;
 				if (cGoesParam != null)
@@ -1879,7 +1879,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 				return m_SaveGoesDataToMainMenuRetire;
 		}
 		//ゲームリタイヤ情報のセーブ
-		public void SaveFuncGoesToMenuRetire(SceneGoesParamToMainMenuRetire cGoesParam)
+		public void SaveFuncGoesToMenuRetire(SceneGoesParamToMainMenuRetire cGoesParam = null)
 		{
 				string sSavePacket = string.Empty;
 				if (cGoesParam != null)

@@ -41,45 +41,45 @@ public class MainMenuDialogManager : Singleton<MainMenuDialogManager>
 		m_DialogLayout = this.gameObject.AddComponent<LayoutSwitchManager>();
 
 		//	レイアウト数指定
-		m_DialogLayout.SetLayoutMax((int)MM_DIALOG.MAX);
+		m_DialogLayout.SetLayoutMax((int)MM_DIALOG.DIALOG_MAX);
 
 		// Every MM_DIALOG value below MAX gets a slot here. Many dialogs share the "DialogEmpty"
 		// prefab and differ only by the sequence type attached to it. A new dialog needs both an
 		// enum value and a line here.
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.NONE,							DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqWait ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.QUEST_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqQuestFriend ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.BB_BASE,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendBuildBase ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.BB_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendBuildFriend ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.BE_BASE,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendEvolveBase ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.BE_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendEvolveFriend  ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.LINK_BASE,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqLinkBase ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.LINK_UNIT,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqLinkUnit ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.FRIEND_CONSENT,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendConsent ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.FRIEND_REQUEST,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendRequest ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.FRIEND_REQ_CANCEL,DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendRequestCancel ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.FRIEND_FAVORITE,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendFavorite ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.PRESENT_OPEN,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqPresentOpen ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.TRANSFER_ORDER,   DATAPATH_MAINMENU_PAGE + "DialogTransferOrder",	true, m_DialogRoot, typeof( MainMenuDialogSeqTransferOrder ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.TRANSFER_EXEC,    DATAPATH_MAINMENU_PAGE + "DialogTransferExec",		true, m_DialogRoot, typeof( MainMenuDialogSeqTransferExec ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.UNITSELECT,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqUnitSelect	) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.UNITSELECT_AREA,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqUnitSelectArea ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.GUERRILLA_INFO,   DATAPATH_MAINMENU_PAGE + "DialogWebViewInfo",		true, m_DialogRoot, typeof( MainMenuDialogSeqWebViewInfo ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.SORT_SELECT,			DATAPATH_MAINMENU_PAGE + "DialogSortSelect",	true, m_DialogRoot, typeof( MainMenuDialogSeqSortSelect ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.FILTER_SELECT,		DATAPATH_MAINMENU_PAGE + "DialogFilterSelect",	true, m_DialogRoot, typeof( MainMenuDialogSeqFilterSelect ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.MONTHLY_BONUS,			DATAPATH_MAINMENU_PAGE + "DialogMonthlyBonus",	true, m_DialogRoot, typeof( MainMenuDialogSeqMonthlyBonus ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.GACHA_CONFIRM,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqGachaConfirm ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_EMPTY,							DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqWait ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_QUEST_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqQuestFriend ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_BLEND_BUILD_BASE,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendBuildBase ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_BLEND_BUILD_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendBuildFriend ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_BLEND_EVOLVE_BASE,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendEvolveBase ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_BLEND_EVOLVE_FRIEND,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqBlendEvolveFriend  ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_LINK_BASE,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqLinkBase ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_LINK_UNIT,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqLinkUnit ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_FRIEND_CONSENT,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendConsent ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_FRIEND_REQUEST,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendRequest ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_FRIEND_REQUEST_CANCEL,DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendRequestCancel ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_FRIEND_FAVORITE,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqFriendFavorite ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_INFO_PRESENT,		DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqPresentOpen ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_TRANSFER_ORDER,   DATAPATH_MAINMENU_PAGE + "DialogTransferOrder",	true, m_DialogRoot, typeof( MainMenuDialogSeqTransferOrder ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_TRANSFER_EXEC,    DATAPATH_MAINMENU_PAGE + "DialogTransferExec",		true, m_DialogRoot, typeof( MainMenuDialogSeqTransferExec ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_SELECT_UNIT,				DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqUnitSelect	) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_SELECT_UNIT_AREA,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqUnitSelectArea ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_WEBVIEW_INFO,   DATAPATH_MAINMENU_PAGE + "DialogWebViewInfo",		true, m_DialogRoot, typeof( MainMenuDialogSeqWebViewInfo ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_SORT_UNIT_AREA,			DATAPATH_MAINMENU_PAGE + "DialogSortSelect",	true, m_DialogRoot, typeof( MainMenuDialogSeqSortSelect ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_FILTER_UNIT_AREA,		DATAPATH_MAINMENU_PAGE + "DialogFilterSelect",	true, m_DialogRoot, typeof( MainMenuDialogSeqFilterSelect ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_MONTHLY_BONUS,			DATAPATH_MAINMENU_PAGE + "DialogMonthlyBonus",	true, m_DialogRoot, typeof( MainMenuDialogSeqMonthlyBonus ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_GACHA,			DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqGachaConfirm ) );
 		// This prefab has its own children ButtonYes, ButtonNo, DialogTitle, GroupReward,
 		// GroupMission and PresentIcon, which MainMenuDialogSeqAchievementClear looks up by name.
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.ACHIEVEMENT_CLEAR,DATAPATH_MAINMENU_PAGE + "DialogAchievementClear2",true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementClear ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.ACHIEVEMENT_DETAIL,DATAPATH_MAINMENU_PAGE + "DialogAchievementDetail",	true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementDetail ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.ACHIEVEMENT_DETAIL_UNITS,DATAPATH_MAINMENU_PAGE + "DialogAchievementDetailUnits",	true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementDetailUnits ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.STAMINA_RECOVERY,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqStaminaRecovery ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.QUEST_LIMIT,			DATAPATH_MAINMENU_PAGE + "DialogQuestLimit",			true, m_DialogRoot, typeof( MainMenuDialogSeqQuestLimit ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.ENEMY_ABILITY,		DATAPATH_MAINMENU_PAGE + "DialogEnemyAbility",			true, m_DialogRoot, typeof( MainMenuDialogSeqEnemyAbility ) );
-		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.TRANSFER_BACKUP,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",									true, m_DialogRoot, typeof( MainMenuDialogSeqTransferBackup ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_ACHIEVEMENT_CLEAR,DATAPATH_MAINMENU_PAGE + "DialogAchievementClear2",true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementClear ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_ACHIEVEMENT_DETAIL,DATAPATH_MAINMENU_PAGE + "DialogAchievementDetail",	true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementDetail ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_ACHIEVEMENT_DETAIL_UNITS,DATAPATH_MAINMENU_PAGE + "DialogAchievementDetailUnits",	true, m_DialogRoot, typeof( MainMenuDialogSeqAchievementDetailUnits ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_STAMINA_RECOVERY,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",					true, m_DialogRoot, typeof( MainMenuDialogSeqStaminaRecovery ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_QUEST_LIMIT,			DATAPATH_MAINMENU_PAGE + "DialogQuestLimit",			true, m_DialogRoot, typeof( MainMenuDialogSeqQuestLimit ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_QUEST_ENEMY_ABILITY,		DATAPATH_MAINMENU_PAGE + "DialogEnemyAbility",			true, m_DialogRoot, typeof( MainMenuDialogSeqEnemyAbility ) );
+		m_DialogLayout.SetLayoutSwitchFromName(  (int)MM_DIALOG.DIALOG_USER_TRANSFER_BACKUP,	DATAPATH_MAINMENU_PAGE + "DialogEmpty",									true, m_DialogRoot, typeof( MainMenuDialogSeqTransferBackup ) );
 
 		//	NONEタグ
-		m_DialogLayout.AddSwitchRequest((int)MM_DIALOG.NONE, true);
+		m_DialogLayout.AddSwitchRequest((int)MM_DIALOG.DIALOG_EMPTY, true);
 	}
 
 	//	更新
@@ -110,7 +110,7 @@ public class MainMenuDialogManager : Singleton<MainMenuDialogManager>
 	{
 		//	無しを指定する
 		m_DialogLayout.AddSwitchRequest(0, false);
-		// Slot 0 is requested directly. This matches MM_DIALOG.NONE only while that value is 0.
+		// Slot 0 is requested directly. This matches MM_DIALOG.DIALOG_EMPTY only while that value is 0.
 		return true;
 	}
 	
@@ -125,7 +125,7 @@ public class MainMenuDialogManager : Singleton<MainMenuDialogManager>
 	public bool DialogActiveChk()
 	{
 		// Returns false before Start, and false while NONE is current.
-		if( m_DialogLayout != null && m_DialogLayout.GetLayoutCurrent() != (int)MM_DIALOG.NONE )
+		if( m_DialogLayout != null && m_DialogLayout.GetLayoutCurrent() != (int)MM_DIALOG.DIALOG_EMPTY )
 		{
 			return true;
 		}

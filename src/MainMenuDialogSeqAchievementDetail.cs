@@ -57,7 +57,7 @@ public class MainMenuDialogSeqAchievementDetail : LayoutSwitchSeq
 		// pending claim request, then an open quest error dialog, then normal input.
 		if( m_PacketErrDialog != null )
 		{
-			if( m_PacketErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_INVALID )
+			if( m_PacketErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE )
 			{
 				// Closing is left to the dialog itself, since it opens with auto close; only the
 				// reference is dropped here.
@@ -155,7 +155,7 @@ public class MainMenuDialogSeqAchievementDetail : LayoutSwitchSeq
 		}
 		else if( m_EventErrDialog != null )
 		{
-			if( m_EventErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_INVALID )
+			if( m_EventErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE )
 			{
 				m_EventErrDialog.Close();
 				m_EventErrDialog = null;

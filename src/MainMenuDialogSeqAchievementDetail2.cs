@@ -77,7 +77,7 @@ public class MainMenuDialogSeqAchievementDetail2 : LayoutSwitchSeq {
 		// While an error dialog is open, all other input is ignored until the dialog is answered
 		// or closed with the back button.
 		if(m_PacketErrDialog != null) {
-			if(m_PacketErrDialog.m_DialogPushButton != Dialog.DIALOG_PUSH_BUTTON.BUTTON_NONE) {
+			if(m_PacketErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_PacketErrDialog = null;
 				SoundUtil.PlaySE(SEID.SE_MENU_RET);
 			} else if(Input2DManager.Instance.m_BackButonInputTrigger == true) {

@@ -123,7 +123,7 @@ public class MainMenuDialogSeqAchievementDetail3 : LayoutSwitchSeq {
         // button is pressed or back closes it, and only then does normal input resume.
         if (m_PacketErrDialog != null)
         {
-            if (m_PacketErrDialog.m_DialogPushButton != Dialog.DIALOG_BUTTON_FLAG.NONE)
+            if (m_PacketErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
             {
                 m_PacketErrDialog = null;
                 SoundUtil.PlaySE(SEID.SE_MENU_RET);

@@ -65,7 +65,7 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 		// close itself, and Back closes it here.
 		if (this.m_DialogError != null)
 		{
-			if (this.m_DialogError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (this.m_DialogError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_DialogError = null;
 			}
@@ -80,7 +80,7 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 		{
 			// Any button on the success dialog leads to the title screen; there is no way to stay
 			// in this menu after a transfer.
-			if (this.m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (this.m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_DialogSuccess = null;
 				if (this.m_TransferExec != null)

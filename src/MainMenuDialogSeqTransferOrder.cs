@@ -58,7 +58,7 @@ public class MainMenuDialogSeqTransferOrder : LayoutSwitchSeq
 		// Any button on the rank error quits the application; nothing else runs while it is shown.
 		if (this.m_DialogGachaRankError != null)
 		{
-			if (this.m_DialogGachaRankError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (this.m_DialogGachaRankError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_DialogGachaRankError.Close();
 				this.m_DialogGachaRankError = null;

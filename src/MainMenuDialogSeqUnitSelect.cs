@@ -20,7 +20,7 @@ public class MainMenuDialogSeqUnitSelect : LayoutSwitchSeq
 		// step.
 		if (this.m_Dialog != null)
 		{
-			if (this.m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (this.m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_Dialog = null;
 				Singleton<MainMenuDialogManager>.Instance.DialogEnd();

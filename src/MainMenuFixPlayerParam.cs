@@ -517,7 +517,7 @@ public class MainMenuFixPlayerParam : MonoBehaviour
 //キャプション制御
 //
 //
-	public static void CaptionRequest(CAPTION_STRING_DETAIL CaptionDetail, string CaptionSubMsg)
+	public static void CaptionRequest(CAPTION_STRING_DETAIL CaptionDetail, string CaptionSubMsg = null)
 	{
 		// This wraps to 0 explicitly instead of overflowing. Any change from the last handled
 		// value counts as a new request.
@@ -642,7 +642,7 @@ public class MainMenuFixPlayerParam : MonoBehaviour
 //キャラ切り抜き制御
 //
 //
-	public static void CaptionUnitCutinRequest(CAPTION_CUTIN_TYPE CutinType, uint UnitFixID)
+	public static void CaptionUnitCutinRequest(CAPTION_CUTIN_TYPE CutinType, uint UnitFixID = 0)
 	{
 		if (m_CaptionRequestUnitInput == uint.MaxValue)
 		{

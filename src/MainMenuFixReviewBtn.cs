@@ -45,7 +45,7 @@ public class MainMenuFixReviewBtn : MonoBehaviour {
 
 		if(m_ReviewDialogAcquired != null)
 		{
-			if(m_ReviewDialogAcquired.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_INIT)
+			if(m_ReviewDialogAcquired.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				m_ReviewDialogAcquired = null;
 			}
@@ -69,7 +69,7 @@ public class MainMenuFixReviewBtn : MonoBehaviour {
 
 		if(m_ReviewDialog != null)
 		{
-			if(m_ReviewDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_INIT)
+			if(m_ReviewDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				if(m_ReviewDialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01)
 				{

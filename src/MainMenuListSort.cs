@@ -877,7 +877,7 @@ public static class MainMenuListSort
 		return bFilterTarget;
 	}
 	// ソートルール　フレンドユニット抽出対象検知用　ソートルールに存在しないので注意
-	public static ulong SortFriendCreateID_Simple_Filter(PacketStructFriend cFriendA, MasterDataParamChara cCharaMasterData, int nSortType, bool bList2)
+	public static ulong SortFriendCreateID_Simple_Filter(PacketStructFriend cFriendA, MasterDataParamChara cCharaMasterData, int nSortType, bool bList2 = false)
 	{
 		// 属性抽出
 		byte nElement = 9;
@@ -1040,7 +1040,7 @@ public static class MainMenuListSort
 	}
 
 	// ソートルール　YourPartyリスト内　抽出対象検知用　ソートルールに存在しないので注意
-	public static bool CheckSimpleFilterTarget(MasterDataParamChara cCharaMasterData, int nSortType, bool bList2)
+	public static bool CheckSimpleFilterTarget(MasterDataParamChara cCharaMasterData, int nSortType, bool bList2 = false)
 	{
 		// 属性抽出
 		uint nElement = 0;
@@ -1209,7 +1209,7 @@ public static class MainMenuListSort
 	// ==========================================
 	
 	// アイコン用ソートロジック　YourPartyリストのみ使用
-	public static ulong SortUnitNum(PacketStructUnit cUnit ,PacketStructFriend cFriend, MasterDataParamChara cCharaMasterData, bool bFavorite , bool bPartyChk , bool bParty)
+	public static ulong SortUnitNum(PacketStructUnit cUnit ,PacketStructFriend cFriend, MasterDataParamChara cCharaMasterData, bool bFavorite , bool bPartyChk = false , bool bParty = false)
 	{
 		// Returns 0 for any sort category not handled by the selected branch, e.g. Cost for
 		// friends or Login for owned units, so those lists keep a tied order.

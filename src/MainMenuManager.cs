@@ -964,7 +964,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
 
 
 	// 変更要求記憶スタック
-	public bool AddSwitchRequest(MAINMENU_SEQ eNextPage, bool bFast, bool bBack)
+	public bool AddSwitchRequest(MAINMENU_SEQ eNextPage, bool bFast = false, bool bBack = false)
 	{
 		// 入力側が受付側よりも多い値になったら、上限オーバー
 		if ((m_SwitchRequestInput - m_SwitchRequestAccess) >= DEF_PAGE_MEMORY_MAX)

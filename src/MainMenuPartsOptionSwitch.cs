@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameSystem;
 
 /// <summary>
 /// Plain class rather than a component. Until InitObjectLink runs, SetValue does nothing and both

@@ -211,7 +211,7 @@ public class MainMenuSeqCharaDetailNew : MainMenuSeq
 					continue;
 				}
 
-				if( m_AssetResourceList[ i ].m_ResultStep == ASSETBUNDLE_STEP.RECEIVED_LOADING
+				if( m_AssetResourceList[ i ].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 				||	m_AssetResourceList[ i ].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 				{
 					bChkLoadContinue = true;

@@ -132,7 +132,7 @@ public class MainMenuSeqDebugAssetBundle : MainMenuSeq
         {
             if (m_AssetBundleResource[i] != null &&
                 m_AssetBundleResource[i].m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING &&
-                m_AssetBundleResource[i].m_ResultStep != ASSETBUNDLE_STEP.NONE)
+                m_AssetBundleResource[i].m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT)
             {
                 if (m_AssetBundleTestObj[i] != null)
                 {

@@ -65,7 +65,7 @@ public class MainMenuSeqDebugCheckAreaIcon : MainMenuSeq
 				{
 					// Any step other than INIT or LOAD_LOADING counts as finished, including a
 					// failed load; that entry then keeps a null atlas and InitGuiList skips it.
-					if (m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.INIT &&
+					if (m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT &&
 						m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING )
 					{
 						GameObject assetObject = m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultObject as GameObject;

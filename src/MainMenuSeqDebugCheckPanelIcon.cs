@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using SMVarious;
 
 /// <summary>
 /// Debug screen that loads every panel icon atlas, then fills a scrollable grid with one entry per
@@ -75,7 +74,7 @@ public class MainMenuSeqDebugCheckPanelIcon : MainMenuSeq
                 {
                     // A request counts as finished on any step other than NONE or LOAD_LOADING, so
                     // a failed load is also treated as done and just leaves the atlas null.
-                    if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.NONE) &&
+                    if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT) &&
                         (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING))
                     {
                         GameObject go = (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultObject as GameObject);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using SMVarious;
 
 /// <summary>
 /// Debug screen that loads every character icon atlas, then fills a scrollable grid with one entry
@@ -96,7 +95,7 @@ public class MainMenuSeqDebugCheckUnitIcon : MainMenuSeq
                 {
                     // Any step other than NONE or LOAD_LOADING is taken as finished, including a
                     // failed load, which just leaves the atlas null and logs an error.
-                    if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.NONE) &&
+                    if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT) &&
                         (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING))
                     {
                         GameObject go = (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultObject as GameObject);

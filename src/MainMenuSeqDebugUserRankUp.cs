@@ -85,6 +85,6 @@ public class MainMenuSeqDebugUserRankUp : MainMenuSeq
 		base.PageSwitchSetting( bActive , bBack );
 
 		if( bActive == false ){ return; }
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_UNIT_SALE" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_UNIT_SALE" ) );
 	}
 }

@@ -24,7 +24,7 @@ public class MainMenuSeqErrorServerConnectPrev : MainMenuSeq
 		// Once the online-mode dialog is open, any button press returns to the title and nothing
 		// else runs.
 		if( this.m_Dialog != null ){
-			if( this.m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL ){
+			if( this.m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE ){
 				Singleton< SceneManager >.Instance.RequestLoad( ESCENE.eSCENE_TITLE );
 			}
 			return;
@@ -91,7 +91,7 @@ public class MainMenuSeqErrorServerConnectPrev : MainMenuSeq
 
 		if( bActive == false ){ return; }
 
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_WIDEUSE_WAITFOR" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_WIDEUSE_WAITFOR" ) );
 		this.m_PacketUniqueID = 0;
 
 		UnityEngine.Debug.LogError( "Safety Server Connect!" );

@@ -658,24 +658,24 @@ public class MainMenuSeqFriendList : MainMenuSeq
 	// ソート情報変数の設定.
 	private int SortTypeChangeFriend(int nSortType, bool bPremium)
 	{
-		MainMenuParam.m_SortTypeCommon = (int)MainMenuListSort.SortType.Default;
-		int nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;
+		MainMenuParam.m_SortTypeCommon = MainMenuParam.SortCategory.Default;
+		int nSortMode = MainMenuParam.SortCategory.Default;
 		string eSortHeader = string.Empty;
 
 		switch (nSortType)
 		{
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_FILTER:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_NUM_MAX;		eSortHeader = "SORT_TYPE_FILTER";	 break;	//フィルター.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_DEFAULT:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;		eSortHeader = "SORT_TYPE_DEFAULT";		break;	//デフォルト.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_FAVORITE:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_FAVORITE;		eSortHeader = "SORT_TYPE_FAVORITE";		break;	//お気に入り.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_LOGIN_TIME:	nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_LOGIN_TIME;	eSortHeader = "SORT_TYPE_LOGIN_TIME";	break;	//ログイン日時.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_RANK:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_FRIEND_RANK;	eSortHeader = "SORT_TYPE_RANK";			break;	//ランク.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_ELEMENT:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_3;		eSortHeader = "SORT_TYPE_ELEMENT";		break;	//属性.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_KIND:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_4;		eSortHeader = "SORT_TYPE_KIND";			break;	//クラス.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_ATK:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_STATUS_POWER;	eSortHeader = "SORT_TYPE_ATK";			break;	//ATK.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_HP:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_STATUS_HP;		eSortHeader = "SORT_TYPE_HP";			break;	//HP.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_LEVEL:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_5;		eSortHeader = "SORT_TYPE_LEVEL";		break;	//レベル.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_RARE:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_1;		eSortHeader = "SORT_TYPE_RARE";			break;	//レアリティ.
-		default:												nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;		eSortHeader = "SORT_TYPE_DEFAULT";		break;
+		case 99:		nSortMode = MainMenuParam.SortCategory.Filter;		eSortHeader = "SORT_TYPE_FILTER";	 break;	//フィルター.
+		case 0:		nSortMode = MainMenuParam.SortCategory.Default;		eSortHeader = "SORT_TYPE_DEFAULT";		break;	//デフォルト.
+		case 1:		nSortMode = MainMenuParam.SortCategory.Favorite;		eSortHeader = "SORT_TYPE_FAVORITE";		break;	//お気に入り.
+		case 2:	nSortMode = MainMenuParam.SortCategory.Login;	eSortHeader = "SORT_TYPE_LOGIN_TIME";	break;	//ログイン日時.
+		case 3:			nSortMode = MainMenuParam.SortCategory.Rank;	eSortHeader = "SORT_TYPE_RANK";			break;	//ランク.
+		case 4:		nSortMode = MainMenuParam.SortCategory.Element;		eSortHeader = "SORT_TYPE_ELEMENT";		break;	//属性.
+		case 5:			nSortMode = MainMenuParam.SortCategory.Kind;		eSortHeader = "SORT_TYPE_KIND";			break;	//クラス.
+		case 6:			nSortMode = MainMenuParam.SortCategory.Pow;	eSortHeader = "SORT_TYPE_ATK";			break;	//ATK.
+		case 7:			nSortMode = MainMenuParam.SortCategory.HP;		eSortHeader = "SORT_TYPE_HP";			break;	//HP.
+		case 8:			nSortMode = MainMenuParam.SortCategory.Level;		eSortHeader = "SORT_TYPE_LEVEL";		break;	//レベル.
+		case 9:			nSortMode = MainMenuParam.SortCategory.Rare;		eSortHeader = "SORT_TYPE_RARE";			break;	//レアリティ.
+		default:												nSortMode = MainMenuParam.SortCategory.Default;		eSortHeader = "SORT_TYPE_DEFAULT";		break;
 		}
 
 		// ソート情報変数に格納.
@@ -727,23 +727,23 @@ public class MainMenuSeqFriendList : MainMenuSeq
 		TemplateList<SortParamFriend> tmpList2	= new TemplateList<SortParamFriend>();
 
 		// ソート情報変数の設定.
-		MainMenuParam.m_SortTypeCommon = (int)MainMenuListSort.SortType.Default;
-		int nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;
+		MainMenuParam.m_SortTypeCommon = MainMenuParam.SortCategory.Default;
+		int nSortMode = MainMenuParam.SortCategory.Default;
 
 		switch (nSortType)
 		{
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_FILTER:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_NUM_MAX;		break;	//フィルター.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_DEFAULT:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;		break;	//デフォルト.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_FAVORITE:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_FAVORITE;		break;	//お気に入り.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_LOGIN_TIME:	nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_LOGIN_TIME;	break;	//ログイン日時.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_RANK:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_FRIEND_RANK;	break;	//ランク.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_ELEMENT:		nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_3;		break;	//属性.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_KIND:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_4;		break;	//クラス.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_ATK:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_STATUS_POWER;	break;	//ATK.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_HP:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_STATUS_HP;		break;	//HP.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_LEVEL:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_5;		break;	//レベル.
-		case (int)MainMenuListSort.SortTypeID.SORT_ID_RARE:			nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_1;		break;	//レアリティ.
-		default:												nSortMode = (int)MainMenuListSort.ItemSortID.SORT_ID_CHARA_2;		break;
+		case 99:		nSortMode = MainMenuParam.SortCategory.Filter;		break;	//フィルター.
+		case 0:		nSortMode = MainMenuParam.SortCategory.Default;		break;	//デフォルト.
+		case 1:		nSortMode = MainMenuParam.SortCategory.Favorite;		break;	//お気に入り.
+		case 2:	nSortMode = MainMenuParam.SortCategory.Login;	break;	//ログイン日時.
+		case 3:			nSortMode = MainMenuParam.SortCategory.Rank;	break;	//ランク.
+		case 4:		nSortMode = MainMenuParam.SortCategory.Element;		break;	//属性.
+		case 5:			nSortMode = MainMenuParam.SortCategory.Kind;		break;	//クラス.
+		case 6:			nSortMode = MainMenuParam.SortCategory.Pow;	break;	//ATK.
+		case 7:			nSortMode = MainMenuParam.SortCategory.HP;		break;	//HP.
+		case 8:			nSortMode = MainMenuParam.SortCategory.Level;		break;	//レベル.
+		case 9:			nSortMode = MainMenuParam.SortCategory.Rare;		break;	//レアリティ.
+		default:												nSortMode = MainMenuParam.SortCategory.Default;		break;
 		}
 
 		// ソート情報変数に格納.
@@ -1029,7 +1029,7 @@ public class MainMenuSeqFriendList : MainMenuSeq
 			}
 
 			// フィルタリング
-			if (nSortType == (int)MainMenuListSort.SortTypeID.SORT_ID_FILTER)
+			if (nSortType == 99)
 			{
 				if (MainMenuListSort.CheckFilterTarget(m_FriendList[i].m_UnitMasterData))
 				{

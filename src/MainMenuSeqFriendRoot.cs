@@ -39,7 +39,7 @@ public class MainMenuSeqFriendRoot : MainMenuSeq
 		// or no tutorial manager exists.
 		if( Singleton< TutorialManager >.Instance == null || Singleton< TutorialManager >.Instance.TutorialChkAllFinish() == true ){
 			if( m_DialogGotoTitle != null ){
-				if( m_DialogGotoTitle.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL ){
+				if( m_DialogGotoTitle.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE ){
 					if( m_DialogGotoTitle.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01 ){
 						Singleton< SceneManager >.Instance.RequestLoad( ESCENE.eSCENE_TITLE );
 						SoundUtil.StopBGM( false );
@@ -71,7 +71,7 @@ public class MainMenuSeqFriendRoot : MainMenuSeq
 			if( this.m_LinkerObject[ LINKER_BUTTON_GO_LIST_WAIT_ME ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_LIST_WAIT_ME; }
 			if( this.m_LinkerObject[ LINKER_BUTTON_GO_LIST_WAIT_HIM ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_LIST_WAIT_HIM; }
 			if( this.m_LinkerObject[ LINKER_BUTTON_GO_SEARCH ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_SEARCH; }
-			if( this.m_LinkerObject[ LINKER_BUTTON_GO_SELF_ID ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_SELF_ID; }
+			if( this.m_LinkerObject[ LINKER_BUTTON_GO_SELF_ID ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_SEARCH; }
 			if( this.m_LinkerObject[ LINKER_BUTTON_GO_INFO ] == Input2DManager.Instance.m_TouchObjectRelease ){ nextSeq = MAINMENU_SEQ.SEQ_FRIEND_INFO; }
 
 			// SEQ_MAX marks that no routing button was released.
@@ -90,7 +90,7 @@ public class MainMenuSeqFriendRoot : MainMenuSeq
 		if( bActive == false ){ return; }
 
 		// 下部ステータス
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_FRIEND_ROOT" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_FRIEND_ROOT" ) );
 
 		uint friendPT = 0;
 		uint friendPTnow = 0;

@@ -80,7 +80,7 @@ public class MainMenuSeqFriendSelfID : MainMenuSeq
 		{
 			// All three back inputs share one request, so several firing in the same frame still
 			// queue a single switch.
-			Singleton<MainMenuManager>.Instance.AddSwitchRequest( MAINMENU_SEQ.SEQ_FRIEND_ROOT, false, true );
+			Singleton<MainMenuManager>.Instance.AddSwitchRequest( MAINMENU_SEQ.SEQ_FRIEND_LIST, false, true );
 			
 			SoundUtil.PlaySE( SEID.SE_MENU_RET );
 		}
@@ -97,6 +97,6 @@ public class MainMenuSeqFriendSelfID : MainMenuSeq
 			return;
 		}
 
-		MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_FRIEND_SELF_ID"));
+		MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_FRIEND_SELF_ID"));
 	}
 }

@@ -239,7 +239,7 @@ public class MainMenuSeqGachaMain : MainMenuSeq
             }
 
             // 引いたスクラッチイベント用テキスト
-            MasterDataGacha masterDataGacha = null;
+            MasterDataGacha masterDataGachaPlayed = null;
 			if( Singleton< MasterDataManager >.Instance != null && Singleton< MasterDataManager >.Instance.m_MasterDataGacha != null )
 			{
 				for( int ii = 0; ii < Singleton< MasterDataManager >.Instance.m_MasterDataGacha.Length; ++ii )
@@ -248,15 +248,15 @@ public class MainMenuSeqGachaMain : MainMenuSeq
 					{
 						continue;
 					}
-					masterDataGacha = Singleton< MasterDataManager >.Instance.m_MasterDataGacha[ii];
+					masterDataGachaPlayed = Singleton< MasterDataManager >.Instance.m_MasterDataGacha[ii];
 					break;
 				}
 			}
 
             // キャプションの設定
-            if (masterDataGacha != null)
+            if (masterDataGachaPlayed != null)
             {
-                MainMenuFixPlayerParam.CaptionRequest(MainMenuFixPlayerParam.CAPTION_STRING_DETAIL.CSD_SCRATCH, masterDataGacha.caption_subtext );
+                MainMenuFixPlayerParam.CaptionRequest(MainMenuFixPlayerParam.CAPTION_STRING_DETAIL.CSD_SCRATCH, masterDataGachaPlayed.caption_subtext );
                 MainMenuFixPlayerParam.CaptionUnitCutinRequest( MainMenuFixPlayerParam.CAPTION_CUTIN_TYPE.CUTIN_LEADER, 0 );
                 MainMenuFixPlayerParam.UnderMsgRequest( Singleton< GameTextManager >.Instance.GetText( "MM_UNDERMSG_GACHA" ) );
             }

@@ -137,7 +137,7 @@ public class MainMenuSeqLoginMonthly : MainMenuSeq
 		//エラーダイアログ終了の場合
 		if(m_Dialog != null)
 		{
-			if(m_Dialog.m_DialogPushButton != Dialog.DIALOG_PUSH_BUTTON.NONE)
+			if(m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				m_Dialog.Close();
 				m_Dialog = null;

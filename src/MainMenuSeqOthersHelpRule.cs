@@ -110,7 +110,7 @@ public class MainMenuSeqOthersHelpRule : MainMenuSeq
 		// While a help window is open, it takes all input for this page. It is forgotten once one
 		// of its buttons is pushed, and closed by the back button with the return sound.
 		if (m_HelpDialog != null) {
-			if (m_HelpDialog.m_DialogPushButton != DIALOG_PUSH_BTN_RESULT.NONE) {
+			if (m_HelpDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_HelpDialog = null;
 			} else if (Input2DManager.Instance.m_BackButonInputTrigger) {
 				m_HelpDialog.Close();

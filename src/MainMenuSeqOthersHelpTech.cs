@@ -96,7 +96,7 @@ public class MainMenuSeqOthersHelpTech : MainMenuSeq
 		// An open window blocks the list; the reference is dropped after a button press, or the
 		// window is closed by back.
 		if (m_HelpDialog != null) {
-			if (m_HelpDialog.m_DialogPushButton != DIALOG_PUSH_BTN_RESULT.NONE) {
+			if (m_HelpDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_HelpDialog = null;
 			} else if (Input2DManager.Instance.m_BackButonInputTrigger) {
 				m_HelpDialog.Close();

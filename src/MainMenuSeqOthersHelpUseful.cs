@@ -96,7 +96,7 @@ public class MainMenuSeqOthersHelpUseful : MainMenuSeq
 		}
 		// While the help window is open, list taps and back-to-title are ignored.
 		if (m_HelpDialog != null) {
-			if (m_HelpDialog.m_DialogPushButton != DIALOG_PUSH_BTN_RESULT.NONE) {
+			if (m_HelpDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_HelpDialog = null;
 			} else if (Input2DManager.Instance.m_BackButonInputTrigger) {
 				m_HelpDialog.Close();

@@ -57,7 +57,7 @@ public class MainMenuSeqOthersQuest : MainMenuSeq {
 		if(this.m_ErrDialog != null){
 			// While the error dialog is open, every frame returns early, so no category tap can be
 			// taken until it closes.
-			if(this.m_ErrDialog.m_DialogPushButton != Dialog.DIALOG_PUSH_BUTTON.DPB_NONE){
+			if(this.m_ErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE){
 				this.m_ErrDialog.Close();
 				this.m_ErrDialog = null;
 				return;

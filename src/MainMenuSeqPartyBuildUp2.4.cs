@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
-using AI;
-using Constants;
-using SMVarious;
 using ServerDataDefine;
-using MainMenu;
 
 
 public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq

@@ -3,43 +3,6 @@ using UnityEngine;
 
 public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 {
-	private const int LINKER_BUTTON_PREMIUM = 10;
-	private const int LINKER_BUTTON_PREMIUM_OFF = 11;
-
-	// 内部ソート
-	private	int							m_SortListUnitSortType;
-
-	// メモリ上の作業用デバイス
-	private MainMenuSeqPartyBuildUp2.SortParamUnit	m_EvolWorkUnitBase;
-	private MainMenuSeqPartyBuildUp2.SortParamFriend	m_EvolWorkFriend;
-	private int						m_EvolWorkAccessParts;
-	private bool					m_PremiumExec;			// プレミアム更新リクエストがあった場合 true
-	private bool					m_PremiumExecFinish;
-
-	// ドラッグデバイスチェック
-	private DraggablePanelMoveCheck	m_DragNGUIDragPanelChkUnit;
-	private DraggablePanelMoveCheck m_DragNGUIDragPanelChkFriend;
-
-	// タップ禁止
-	private bool 		m_ButtonClipUnitDetail;
-	private bool 		m_ButtonClipAssignBase;
-	private bool 		m_ButtonClipAssignParts;
-	private bool 		m_ButtonClipAssignFriend;
-	private bool 		m_ButtonClipGoParts;
-	private bool 		m_ButtonClipPremium;
-
-	private UInt32 m_UnitTotal;
-
-	private UnityEngine.GameObject[]	m_LinkerObject;
-
-	//実描画用
-	private TemplateList<SortParamUnit>	m_SortListUnit;
-	private TemplateList<SortParamFriend>	m_SortListFriend;
-
-	// 装備可能枠を制御するワーク
-	private SortParamUnit[]		m_EvolWorkUnitParts;
-	private MainMenuPartsCharaIcon[] m_BlendUnitIconParts;
-
 	#region WindowUpdate
 	/// <summary>
 	/// Runs each frame while the base slot is active. While the confirm dialog is open, it applies

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System;
-using HTP;
-using UnitNetGlobalConstant;
 using ServerDataDefine;
-using SeqMainMenuCommand;
-using Boost;
-using TutorialConstants;
 
 public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 {

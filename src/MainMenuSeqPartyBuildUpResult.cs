@@ -679,7 +679,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			bool flag3 = false;
 			for (int l = 0; l < m_AssetResourceList.m_BufferSize; l++)
 			{
-				if (m_AssetResourceList[l] != null && (m_AssetResourceList[l].m_ResultStep == ASSETBUNDLE_STEP.ADD || m_AssetResourceList[l].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING))
+				if (m_AssetResourceList[l] != null && (m_AssetResourceList[l].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT || m_AssetResourceList[l].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING))
 				{
 					flag3 = true;
 					break;

@@ -70,7 +70,7 @@ public class MainMenuSeqPartyBuildUpResultFriend : MainMenuSeq
         // pushed, the reference is dropped, and processing resumes on the next frame.
         if (m_Dialog != null)
         {
-            if (m_Dialog.m_DialogPushButton != Dialog.PUSH_BUTTON.PUSH_BUTTON_NONE)
+            if (m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
             {
                 m_Dialog = null;
             }
@@ -266,19 +266,19 @@ public class MainMenuSeqPartyBuildUpResultFriend : MainMenuSeq
         bool bNewFriend = false;
         switch (MainMenuParam.m_BlendBuildUpFriend.friend_state)
         {
-            case (int)ServerDataDefine.FRIEND_STATE.ST_NONE:
+            case (int)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_SUCCESS:
                 bNewFriend = true;
                 break;
-            case (int)ServerDataDefine.FRIEND_STATE.ST_REQUEST:
+            case (int)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_WAIT_HIM:
                 bNewFriend = false;
                 break;
-            case (int)ServerDataDefine.FRIEND_STATE.ST_ACCEPT:
+            case (int)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_WAIT_ME:
                 bNewFriend = false;
                 break;
-            case (int)ServerDataDefine.FRIEND_STATE.ST_REFUSAL:
+            case (int)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_UNRELATED:
                 bNewFriend = false;
                 break;
-            case (int)ServerDataDefine.FRIEND_STATE.ST_IGNORE:
+            case (int)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_PREMIUM:
                 bNewFriend = false;
                 break;
         }

@@ -1042,7 +1042,7 @@ public class MainMenuSeqPartyForm2 : MainMenuSeq
         if (m_ServerAPIErrorDialog != null)
         {
             // エラーダイアログ押しボタン反応確認
-            if (m_ServerAPIErrorDialog.m_DialogPushButton != Dialog.PushButtonType.NONE)
+            if (m_ServerAPIErrorDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
             {
                 // エラーダイアログを解放
                 m_ServerAPIErrorDialog = null;

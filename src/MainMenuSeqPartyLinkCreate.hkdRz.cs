@@ -667,7 +667,7 @@ public class MainMenuSeqPartyLinkCreate : MainMenuSeq
 
 				// A request that is still at ERROR_NONE or LOAD_LOADING counts as in progress. Any
 				// other result step, including an error, is treated as done.
-				if (m_AssetResourceList[i].m_ResultStep == ASSETBUNDLE_STEP.ERROR_NONE
+				if (m_AssetResourceList[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 				 || m_AssetResourceList[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING)
 				{
 					_bMasterCheck = true;

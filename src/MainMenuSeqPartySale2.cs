@@ -204,7 +204,7 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
 
         //ダイアログが開いていた時
         if (m_DialogCaution != null) {
-            if (m_DialogCaution.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_OFF) {
+            if (m_DialogCaution.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
                 // Only the first button (BTN_HAI) proceeds to the sale step. Any other button, or
                 // the back key, just closes the dialog, and the selection is kept.
                 if (m_DialogCaution.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {

@@ -27,7 +27,7 @@ public class MainMenuSeqQuestSelectCollabo : MainMenuSeq
 		// always returns to the story area list.
 		if (this.m_EventErrDialog != null)
 		{
-			if (this.m_EventErrDialog.m_DialogPushButton != Dialog.PushButtonType.Null)
+			if (this.m_EventErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_EventErrDialog.Close();
 				this.m_EventErrDialog = null;

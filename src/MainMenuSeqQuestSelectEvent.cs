@@ -26,7 +26,7 @@ public class MainMenuSeqQuestSelectEvent : MainMenuSeq
 		{
 			// Any button press, or the back key, closes the dialog and sends the player to the
 			// story area list.
-			if (this.m_EventErrDialog.m_DialogPushButton != Dialog.PushButtonType.Null)
+			if (this.m_EventErrDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_EventErrDialog.Close();
 				this.m_EventErrDialog = null;

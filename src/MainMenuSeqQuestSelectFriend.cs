@@ -995,10 +995,10 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
         m_PartyCurrent[3]                                   = Singleton<UserDataAdmin>.Instance.m_StructPartyAssign[nPartyNum][3];
        
 		// ウィンドウスキルをリセット
-        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillName"), " ");        // リーダースキル
-        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillDetail"), " ");      // //
-        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), " ");        // フレンドスキル
-        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), " ");      // //
+        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillName"), " ");        // リーダースキル
+        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillDetail"), " ");      // //
+        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), " ");        // フレンドスキル
+        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), " ");      // //
 
         int party_num = nPartyNum + 1;
         switch (party_num)
@@ -1222,8 +1222,8 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
                     MasterDataSkillLeader skill_leader = MasterDataUtil.GetLeaderSkillParamFromID(param.skill_leader);
                     if (skill_leader != null)
                     {
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillName"), skill_leader.name);
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillDetail"), skill_leader.detail);
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillName"), skill_leader.name);
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_LEADER_SKILL], "SkillDetail"), skill_leader.detail);
                     }
                 }
                 if( i == 4 )
@@ -1239,19 +1239,19 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
                         {
                             detail = GameTextUtil.GetText("FRIEND_SELECT_QUEST_ALERT");
                         }
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), skill_leader.name);
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), detail);
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), skill_leader.name);
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), detail);
                     }
                     else if( self_check == false )
                     {
                         string detail = GameTextUtil.GetText("FRIEND_SELECT_QUEST_ALERT");
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), "-");
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), detail );
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), "-");
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), detail );
                     }
                     else
                     {
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), "-");
-                        UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), "-");
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillName"), "-");
+                        UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_WindowObject[(int)WINDOW_FRIEND_SKILL], "SkillDetail"), "-");
                     }
                 }
             }
@@ -1962,7 +1962,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
     {
         TemplateList<MainMenuSeqQuestSelectFriend.SortParamFriend> rtnList = new TemplateList<MainMenuSeqQuestSelectFriend.SortParamFriend>();
         TemplateList<MainMenuSeqQuestSelectFriend.SortParamFriend> tempList = new TemplateList<MainMenuSeqQuestSelectFriend.SortParamFriend>();
-        LocalSaveFriendUse useFriendData = null;
+        TemplateList<LocalSaveFriendUse> useFriendData = null;
         useFriendData = LocalSaveManager.Instance.LoadFuncUseFriend();
 
         // 一番目
@@ -2167,7 +2167,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
             break;
         }
 
-		UnityUtil.SetUILabelValue((UILabel)UnityUtil.GetChildNode(m_ObjectLinker[(int)LINKER_BUTTON_SORT_FRIEND], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE") );
+		UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectLinker[(int)LINKER_BUTTON_SORT_FRIEND], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE") );
 
         SetupCurrentListFriend(0, false );
         

@@ -81,7 +81,7 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 		// closed by the back button.
 		if (this.m_Dialog != null)
 		{
-			if (this.m_Dialog.m_DialogPushButton != Dialog.BUTTON_KIND.NONE)
+			if (this.m_Dialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_Dialog = null;
 			}

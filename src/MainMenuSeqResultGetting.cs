@@ -142,7 +142,7 @@ public class MainMenuSeqResultGetting : MainMenuSeq
 		}
 
 		// UI会話アナウンス.
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_RESULT_UNIT" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_RESULT_UNIT" ) );
 
 		//-----------------------------------------------------------
 		//	戻る設定.
@@ -471,7 +471,7 @@ public class MainMenuSeqResultGetting : MainMenuSeq
 						MainMenuParam.m_CharaDetailCharaAddPow		= pUnitData.add_pow;
 						MainMenuParam.m_CharaDetailCharaAddHP		= pUnitData.add_hp;
 						MainMenuParam.m_CharaDetailCharaLBSkillLV	= pUnitData.limitbreak_lv;
-						MainMenuParam.m_CharaDetailBack				= MAINMENU_SEQ.SEQ_RESULT_GETTING;
+						MainMenuParam.m_CharaDetailBack				= MAINMENU_SEQ.SEQ_RESULT_INFO;
 						// The reveal stays in the open state, so on return the loop picks up with
 						// the next panel.
 						Singleton<MainMenuManager>.Instance.AddSwitchRequest( MAINMENU_SEQ.SEQ_CHARA_DETAIL_NEW );
@@ -633,7 +633,7 @@ public class MainMenuSeqResultGetting : MainMenuSeq
 						MainMenuParam.m_CharaDetailCharaAddPow		= pUnitData.add_pow;
 						MainMenuParam.m_CharaDetailCharaAddHP		= pUnitData.add_hp;
 						MainMenuParam.m_CharaDetailCharaLBSkillLV	= pUnitData.limitbreak_lv;
-						MainMenuParam.m_CharaDetailBack				= MAINMENU_SEQ.SEQ_RESULT_GETTING;
+						MainMenuParam.m_CharaDetailBack				= MAINMENU_SEQ.SEQ_RESULT_INFO;
 						Singleton<MainMenuManager>.Instance.AddSwitchRequest( MAINMENU_SEQ.SEQ_CHARA_DETAIL );
 						return true;
 					}

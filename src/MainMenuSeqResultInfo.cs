@@ -158,7 +158,7 @@ public class MainMenuSeqResultInfo : MainMenuSeq
 		if(m_DialogLimitError != null)
 		{
 			// エラー表示中
-			if(m_DialogLimitError.m_DialogPushButton != Dialog.Button.None)
+			if(m_DialogLimitError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				// Any button on the limit dialog continues exactly as a normal press of the next
 				// button does. The result screen does not block on the limit.
@@ -549,7 +549,7 @@ public class MainMenuSeqResultInfo : MainMenuSeq
 			else if(MainMenuParam.m_ResultClearUnit > 0)
 			{
 				// キャラ所持
-				PacketStructUnit MyUnit = Singleton<UserDataAdmin>.Instance.SearchChara(MainMenuParam.m_ResultClearUnit);
+				ServerDataDefine.PacketStructUnit MyUnit = Singleton<UserDataAdmin>.Instance.SearchChara(MainMenuParam.m_ResultClearUnit);
 				if(MyUnit != null)
 				{
 					MasterDataQuest queData = MasterDataUtil.GetQuestParamFromID(MainMenuParam.m_ResultQuestID);
@@ -660,7 +660,7 @@ public class MainMenuSeqResultInfo : MainMenuSeq
 			if(m_GettingAccessNumDetail >= 0)
 			{
 				// ユニット取得
-				PacketStructUnit TargetUnit = m_GettingPanel[m_GettingAccessNumDetail].m_GettingUnit;
+				ServerDataDefine.PacketStructUnit TargetUnit = m_GettingPanel[m_GettingAccessNumDetail].m_GettingUnit;
 				if(TargetUnit != null)
 				{
 					// 新規か
@@ -840,7 +840,7 @@ public class MainMenuSeqResultInfo : MainMenuSeq
 				// SE
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
 				
-				PacketStructUnit MyUnit = m_GettingPanel[i].m_GettingUnit;
+				ServerDataDefine.PacketStructUnit MyUnit = m_GettingPanel[i].m_GettingUnit;
 				
 				// 遷移先に情報を送る
 				MainMenuParam.m_CharaDetailCharaLevel = MyUnit.level;

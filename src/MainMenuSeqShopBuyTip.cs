@@ -483,7 +483,7 @@ public class MainMenuSeqShopBuyTip : MainMenuSeq {
 		}
 
 		//UnderMessage
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_BUY_STONE" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_BUY_STONE" ) );
 
 		// The step is reset each time the page is shown, so every visit starts again from the age
 		// check.
@@ -492,7 +492,7 @@ public class MainMenuSeqShopBuyTip : MainMenuSeq {
 		m_BuyStepTriger	=	false;
 
 		//UnderMessage
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_BUY_STONE" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_BUY_STONE" ) );
 
 		if (Singleton<StoreManager>.Instance != null)
 		{

@@ -122,7 +122,7 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 		// button.
 		if (this.m_DialogProductError != null)
 		{
-			if (this.m_DialogProductError.m_DialogPushButton != Dialog.DIALOG_PUSH_BUTTON.NONE)
+			if (this.m_DialogProductError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				this.m_DialogProductError = null;
 			}
@@ -137,7 +137,7 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 		// is finished.
 		if (Singleton<TutorialManager>.Instance == null || Singleton<TutorialManager>.Instance.TutorialChkAllFinish())
 		{
-			if (MainMenuSeq.BackToTitleCommon())
+			if (BackToTitleCommon())
 			{
 				return;
 			}

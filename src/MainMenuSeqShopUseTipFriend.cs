@@ -208,7 +208,7 @@ public class MainMenuSeqShopUseTipFriend : MainMenuSeq {
 		}
 
 		//UnderMessage
-		MainMenuFixLayerLinker.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_USE_STONE_FRIEND" ) );
+		MainMenuFixPlayerParam.UnderMsgRequest( Singleton<GameTextManager>.Instance.GetText( "MM_UNDERMSG_SHOP_USE_STONE_FRIEND" ) );
 
 		//初期条件
 		m_BuyStep	=	SEQ_NONE;

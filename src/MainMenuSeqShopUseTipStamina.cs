@@ -194,7 +194,7 @@ public class MainMenuSeqShopUseTipStamina : MainMenuSeq
 			return;
 		}
 
-        MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_SHOP_USE_STONE_STAMINA"));
+        MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_SHOP_USE_STONE_STAMINA"));
 
 		m_BuyStep = SEQ_NONE;
 		m_BuyStepTriger = false;

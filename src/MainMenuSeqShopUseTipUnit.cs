@@ -193,7 +193,7 @@ public class MainMenuSeqShopUseTipUnit : MainMenuSeq
 		m_BuyStep = SEQ_NONE;
 		m_BuyStepTriger = false;
         m_PacketUniqueID = 0;
-        MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_SHOP_USE_STONE_UNIT"));
+        MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_SHOP_USE_STONE_UNIT"));
 
 		uint	StoneNum = 0;
 		bool	MaxFlag = true;

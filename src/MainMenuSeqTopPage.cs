@@ -559,7 +559,7 @@ public class MainMenuSeqTopPage : MainMenuSeq
 			
 			//通から回初は必ず抜ける
 			if(m_AssetBG.m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING||
-			   m_AssetBG.m_ResultStep == ASSETBUNDLE_STEP.INIT)
+			   m_AssetBG.m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT)
 			{
 				continue;
 			}
@@ -600,7 +600,7 @@ public class MainMenuSeqTopPage : MainMenuSeq
 			
 			//通から回初は必ず抜ける
 			if(m_AssetBanner.m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING||
-			   m_AssetBanner.m_ResultStep == ASSETBUNDLE_STEP.INIT)
+			   m_AssetBanner.m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT)
 			{
 				continue;
 			}

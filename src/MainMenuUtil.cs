@@ -830,7 +830,7 @@ public static class MainMenuUtil
         public bool m_QuestClear;
     }
 
-    public static bool ChkQuestPlayableFmAreaCateType(uint unAreaCateType, uint unChkType)
+    public static bool ChkQuestPlayableFmAreaCateType(uint unAreaCateType, uint unChkType = 0)
     {
         bool bRet = false;
 
@@ -1016,7 +1016,7 @@ public static class MainMenuUtil
     /// match is saved to the friend-list filter or the unit-list filter, depending on bList2. If
     /// nothing matches, the saved filter is left unchanged.
     /// </summary>
-    public static void SwitchFilterIcon(int nNo, ref FilterSelectInfo[] cFilterObjList, bool bList2)
+    public static void SwitchFilterIcon(int nNo, ref FilterSelectInfo[] cFilterObjList, bool bList2 = false)
     {
         bool bSelect = false;
 
@@ -1143,7 +1143,7 @@ public static class MainMenuUtil
     /// <summary>
     /// Selecting SELECT_NONE selects the "none" button and clears the rest.
     /// </summary>
-    public static void InitFilterIcon(ref FilterSelectInfo[] cFilterObjList, bool bList2)
+    public static void InitFilterIcon(ref FilterSelectInfo[] cFilterObjList, bool bList2 = false)
     {
         SwitchFilterIcon(FilterSelectInfo.SELECT_NONE, ref cFilterObjList, bList2);
     }

@@ -391,9 +391,9 @@ public class MultiDialog : Dialog {
 			// The loop always moves both buttons, even when only one is shown. button_num is at
 			// least 1 here, so the division above never divides by zero.
 			for ( int loop = 0 ; loop < MULTIDIALOG_BUTTON_MAX ; loop++ ) {
-				Vector3 pos = m_DialogObjects[ LINKER_BUTTONS_1 + loop ].transform.localPosition;
-				pos.x = ButtonMax * loop + ButtonMax * 0.5f - DialogWidth * 0.5f;
-				m_DialogObjects[ LINKER_BUTTONS_1 + loop ].transform.localPosition = pos;
+				Vector3 btnPos = m_DialogObjects[ LINKER_BUTTONS_1 + loop ].transform.localPosition;
+				btnPos.x = ButtonMax * loop + ButtonMax * 0.5f - DialogWidth * 0.5f;
+				m_DialogObjects[ LINKER_BUTTONS_1 + loop ].transform.localPosition = btnPos;
 			}
 		}
 

@@ -43,7 +43,7 @@ public class ResidentResourceManager : Singleton<ResidentResourceManager>
                     continue;
                 }
 
-                if (m_ResidentResourceList[ii].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.NONE && 
+                if (m_ResidentResourceList[ii].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT && 
                     m_ResidentResourceList[ii].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING)
                 {
                     GameObject rResourceObject = m_ResidentResourceList[ii].m_ResourceAssetBundle.m_ResultObject as GameObject;

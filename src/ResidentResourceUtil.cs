@@ -6,7 +6,7 @@ public class ResidentResourceUtil
     //=========================================================
     // アトラス取得(キャラ)
     //=========================================================
-    public static UIAtlas GetCharaIconAtlas(uint unCharaID,  bool bAlpha)
+    public static UIAtlas GetCharaIconAtlas(uint unCharaID,  bool bAlpha = false)
     {
         int nIconAccessNum = 0;
         return GetCharaIconAtlas(unCharaID, bAlpha, ref nIconAccessNum);

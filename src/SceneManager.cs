@@ -264,7 +264,7 @@ public class SceneManager : Singleton<SceneManager>
 			if( SceneMode<SceneModeOutset>.s_SceneChangeOK &&					//!< 起動状態になるまで何もしない
 				SceneMode<SceneModeResident>.s_SceneChangeOK &&
 				SceneMode<SceneModeGameMain>.s_SceneChangeOK &&
-				SceneMode<SceneModeGameMain>.s_SceneChangeOK &&
+				SceneMode<SceneModeMainMenu>.s_SceneChangeOK &&
 				SceneMode<SceneModeTitleMenu>.s_SceneChangeOK )
 			{
 				//!< 全てのクラスの初期化完了まで行わない

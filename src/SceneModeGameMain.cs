@@ -443,7 +443,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 						continue;
 					}
 				
-					if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.NONE
+					if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 					|| m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 					{
 						bBusy = false;
@@ -488,7 +488,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 				// Any finished state, success or failure, ends the wait. After a failure, the "as"
 				// cast can leave the scene object null.
 				if( m_ABResourceMapField.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-				&& m_ABResourceMapField.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+				&& m_ABResourceMapField.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_ResourceMapField = m_ABResourceMapField.m_ResultObject as GameObject;
 					m_ABResourceMapField = null;
@@ -497,7 +497,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceMapDoor != null )
 			{
 				if( m_ABResourceMapDoor.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-				&& m_ABResourceMapDoor.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+				&& m_ABResourceMapDoor.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_ResourceMapDoor = m_ABResourceMapDoor.m_ResultObject as GameObject;
 					m_ABResourceMapDoor = null;
@@ -506,7 +506,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceMapEffect != null )
 			{
 				if( m_ABResourceMapEffect.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-				&& m_ABResourceMapEffect.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+				&& m_ABResourceMapEffect.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_ResourceMapEffect = m_ABResourceMapEffect.m_ResultObject as GameObject;
 					m_ABResourceMapEffect = null;
@@ -515,7 +515,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceMapTex != null )
 			{
 				if( m_ABResourceMapTex.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-				&& m_ABResourceMapTex.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+				&& m_ABResourceMapTex.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_ResourceMapTex = m_ABResourceMapTex.m_ResultObject as Texture;
 					m_ABResourceMapTex = null;
@@ -524,7 +524,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceMapMat != null )
 			{
 				if( m_ABResourceMapMat.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-				&& m_ABResourceMapMat.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+				&& m_ABResourceMapMat.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_MaterialFloor = m_ABResourceMapMat.m_ResultObject as Material;
 					m_ABResourceMapMat = null;
@@ -534,7 +534,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceBGMNormalIntro != null )
 			{
 				if( m_ABResourceBGMNormalIntro.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-					&& m_ABResourceBGMNormalIntro.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+					&& m_ABResourceBGMNormalIntro.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_BGMNormalIntro = m_ABResourceBGMNormalIntro.m_ResultObject as AudioClip;
 					m_ABResourceBGMNormalIntro = null;
@@ -543,7 +543,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceBGMNormalBody != null )
 			{
 				if( m_ABResourceBGMNormalBody.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-					&& m_ABResourceBGMNormalBody.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+					&& m_ABResourceBGMNormalBody.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_BGMNormalBody = m_ABResourceBGMNormalBody.m_ResultObject as AudioClip;
 					m_ABResourceBGMNormalBody = null;
@@ -552,7 +552,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceBGMBossIntro != null )
 			{
 				if( m_ABResourceBGMBossIntro.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-					&& m_ABResourceBGMBossIntro.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+					&& m_ABResourceBGMBossIntro.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_BGMBossIntro = m_ABResourceBGMBossIntro.m_ResultObject as AudioClip;
 					m_ABResourceBGMBossIntro = null;
@@ -561,7 +561,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			if( m_ABResourceBGMBossBody != null )
 			{
 				if( m_ABResourceBGMBossBody.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING
-					&& m_ABResourceBGMBossBody.m_ResultStep != ASSETBUNDLE_STEP.NONE )
+					&& m_ABResourceBGMBossBody.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					Singleton<SceneObjReferGameMain>.Instance.m_BGMBossBody = m_ABResourceBGMBossBody.m_ResultObject as AudioClip;
 					m_ABResourceBGMBossBody = null;
@@ -695,7 +695,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 					continue;
 				}
 			
-				if( m_AssetLoader[i].m_ResultStep == ASSETBUNDLE_STEP.NONE
+				if( m_AssetLoader[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 				|| m_AssetLoader[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 				{
 					return;
@@ -1337,7 +1337,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 				continue;
 			}
 		
-			if( asset_array[i].m_ResultStep == ASSETBUNDLE_STEP.NONE
+			if( asset_array[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 			|| asset_array[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 			{
 				bSEOK = false;

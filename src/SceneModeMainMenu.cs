@@ -1,12 +1,11 @@
 using UnityEngine;
-using HttpRequest;
 
 [AddComponentMenu("Scripts/SceneMode/SceneModeMainMenu")]
 
 /// <summary>
 /// シーンモード：メインメニュー
 /// </summary>
-public class SceneModeMainMenu : SceneMode<SceneModeGameMain>
+public class SceneModeMainMenu : SceneMode<SceneModeMainMenu>
 {
 	/// <summary>メインメニュー進行管理クラスのインスタンス.</summary>
 	[HideInInspector] public MainMenuManager m_ManagerMainMenu = null;
@@ -79,8 +78,8 @@ public class SceneModeMainMenu : SceneMode<SceneModeGameMain>
 		if (TutorialManager.Instance != null && TutorialManager.Instance.TutorialChkAllFinish() == false) {
 			// Loops run from s up to but not including e, so the end group itself is never closed
 			// here.
-			var s = (int)TUTORIAL_GROUP.MAP_01;
-			var e = (int)TUTORIAL_GROUP.QUEST_CONNECT;
+			var s = (int)TUTORIAL_GROUP.GROUP________________QUEST1_START;
+			var e = (int)TUTORIAL_GROUP.GROUP________________QUEST1_END;
 
 			for (int i = s; i < e; ++i) {
 				if (TutorialManager.Instance.TutorialChkGroupActive ((TUTORIAL_GROUP)i) && TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i) == false) {
@@ -90,8 +89,8 @@ public class SceneModeMainMenu : SceneMode<SceneModeGameMain>
 				}
 			}
 
-			s = (int)TUTORIAL_GROUP.AVAL_SOUL_01;
-			e = (int)TUTORIAL_GROUP.RAID_D000;
+			s = (int)TUTORIAL_GROUP.GROUP________________QUEST2_START;
+			e = (int)TUTORIAL_GROUP.GROUP________________QUEST2_END;
 			for (int i = s; i < e; ++i) {
 				if (TutorialManager.Instance.TutorialChkGroupActive ((TUTORIAL_GROUP)i) && TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i) == false) {
 					Debug.LogError ("Tutorial Group Safety Finish - " + ((TUTORIAL_GROUP)i));
@@ -266,7 +265,7 @@ public class SceneModeMainMenu : SceneMode<SceneModeGameMain>
 			{
 				// Any entry still idle or loading stops the scan; the atlases are built only once
 				// all have ended.
-				if (this.m_ABResourceIconArea[i].m_ResultStep == ASSETBUNDLE_STEP.NONE || this.m_ABResourceIconArea[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING)
+				if (this.m_ABResourceIconArea[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT || this.m_ABResourceIconArea[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING)
 				{
 					all_finished = false;
 					break;
@@ -306,7 +305,7 @@ public class SceneModeMainMenu : SceneMode<SceneModeGameMain>
 		{
 			// Success and failure both count as done; a failed leader model does not hold up the
 			// menu.
-			if (this.m_ABResourceLeaderUnit.m_ResultStep != ASSETBUNDLE_STEP.NONE && this.m_ABResourceLeaderUnit.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING)
+			if (this.m_ABResourceLeaderUnit.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT && this.m_ABResourceLeaderUnit.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING)
 			{
 				this.m_ABResourceLeaderUnit = null;
 				this.m_SetupResourceLeaderUnit = true;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HttpRequest;
 
 [AddComponentMenu("Scripts/SceneMode/SceneModeOutset")]
 

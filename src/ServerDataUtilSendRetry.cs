@@ -1,5 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
-using SimpleJSON;
 using UnityEngine;
 
 public static class ServerDataUtilSendRetry

@@ -863,7 +863,7 @@ public class SoundManager : Singleton<SoundManager>
 				// Any step other than these two counts as finished, failures included, so a single
 				// failed request does not stall the wait.
 				if(	m_AssetResourceArray[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING ||
-				   	m_AssetResourceArray[i].m_ResultStep == ASSETBUNDLE_STEP.NONE )
+				   	m_AssetResourceArray[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT )
 				{
 					load_end = false;
 					break;

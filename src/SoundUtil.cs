@@ -75,7 +75,7 @@ public static class  SoundUtil
     /// <summary>
     ///  BGM Stop
     /// </summary>
-    public static void StopBGM( bool fade )
+    public static void StopBGM( bool fade = false )
     {
         if (Singleton<BGMManager>.HasInstance)
         {

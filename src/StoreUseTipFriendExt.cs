@@ -155,7 +155,7 @@ public class StoreUseTipFriendExt
 			this.m_BuyStep = 3;
 			return true;
 		} 
-		if (this.m_DialogChoice != null && this.m_DialogChoice.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) 
+		if (this.m_DialogChoice != null && this.m_DialogChoice.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) 
 		{
 			// Button 01 is the first button, extension; any other button counts as return.
 			if (this.m_DialogChoice.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) 
@@ -236,7 +236,7 @@ public class StoreUseTipFriendExt
 			this.m_BuyStep = 0;
 			this.m_PacketUniqueID = 0;
 			this.m_DialogChoice = null;
-		} else if (this.m_FinishDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) 
+		} else if (this.m_FinishDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) 
 		{
 			this.m_FinishDialog = null;
 		} 

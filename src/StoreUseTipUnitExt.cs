@@ -134,7 +134,7 @@ public class StoreUseTipUnitExt
 			this.m_BuyStep = 3;
 			return true;
 		} 
-		if (this.m_DialogChoice != null && this.m_DialogChoice.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) 
+		if (this.m_DialogChoice != null && this.m_DialogChoice.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) 
 		{
 			// Button 01 is extension; any other button is return.
 			if (this.m_DialogChoice.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) 
@@ -214,7 +214,7 @@ public class StoreUseTipUnitExt
 			this.m_BuyStep = 0;
 			this.m_PacketUniqueID = 0;
 			this.m_DialogChoice = null;
-		} else if (this.m_FinishDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) 
+		} else if (this.m_FinishDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) 
 		{
 			this.m_FinishDialog = null;
 		} 

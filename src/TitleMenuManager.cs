@@ -1,5 +1,3 @@
-using KeyLib;
-using Resource;
 using UnityEngine;
 
 /**
@@ -45,19 +43,19 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 		m_LayoutSwitchFlow = gameObject.AddComponent<LayoutSwitchManager>();
 		// The layout count must be set before any SetLayoutSwitch call, since each call registers
 		// a slot by its sequence index below this maximum.
-		m_LayoutSwitchFlow.SetLayoutMax((int)TITLEMENU_SEQ.MAX);
+		m_LayoutSwitchFlow.SetLayoutMax((int)TITLEMENU_SEQ.SEQ_MAX);
 		// Several sequences share the empty page prefab and differ only in the script type
 		// attached, so the behaviour comes from the type argument, not the prefab.
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_SWITCH_PAGE, targetScript.m_TitleMenuPageEmpty, true, anchorObj1, typeof(TitleMenuSeqSwitchPage));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_WAIT_LOGO, targetScript.m_TitleMenuPageEmpty, true, anchorObj1, typeof(TitleMenuSeqWaitLogo));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_LOGO_WAIT, targetScript.m_TitleMenuPageEmpty, true, anchorObj1, typeof(TitleMenuSeqWaitLogo));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_INFORMATION_FOX, targetScript.m_TitleMenuPageEmpty, true, anchorObj1, typeof(TitleMenuSeqInformationFox));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_INFORMATION_POLICY, targetScript.m_TitleMenuPageEmpty, true, anchorObj1, typeof(TitleMenuSeqInformationPolicy));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_APPVIRSIONUP, targetScript.m_TitleMenuPageAppVersionUp, true, anchorObj1, typeof(TitleMenuSeqAppVersionUp));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_APP_VERSION_UP, targetScript.m_TitleMenuPageAppVersionUp, true, anchorObj1, typeof(TitleMenuSeqAppVersionUp));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_USER_AUTHENTICATION, targetScript.m_TitleMenuPageUserAuthentication, true, anchorObj1, typeof(TitleMenuSeqUserAuthentication));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_LOAD_MASTER_AND_ASSETBUNDLE, targetScript.m_TitleMenuPageLoadAssetBundle, true, anchorObj1, typeof(TitleMenuSeqLoadMasterAndAssetBundle));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_LOAD_ASSETBUNDLE, targetScript.m_TitleMenuPageLoadAssetBundle, true, anchorObj1, typeof(TitleMenuSeqLoadMasterAndAssetBundle));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_LOAD_STORE_PRODUCT, targetScript.m_TitleMenuPageLoadStoreProduct, true, anchorObj1, typeof(TitleMenuSeqLoadStoreProduct));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_SUB_MENU_SELECT, targetScript.m_TitleMenuPageSubMenuList, true, anchorObj1, typeof(TitleMenuSeqSubMenuSelect));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_TRANSFER_SELECT, targetScript.m_TitleMenuPageTransferMenu, true, anchorObj1, typeof(TitleMenuSeqTransferSelect));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_SUBMENU, targetScript.m_TitleMenuPageSubMenuList, true, anchorObj1, typeof(TitleMenuSeqSubMenuSelect));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_TRANSFER_MENU, targetScript.m_TitleMenuPageTransferMenu, true, anchorObj1, typeof(TitleMenuSeqTransferSelect));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_RESTORE_CHK, targetScript.m_TitleMenuPageRestoreChk, true, anchorObj1, typeof(TitleMenuSeqRestoreChk));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_WAIT_INPUT, targetScript.m_TitleMenuPageWaitInput, true, anchorObj1, typeof(TitleMenuSeqWaitInput));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_TRANSFER_EXEC, targetScript.m_TitleMenuPageTransferExec, true, anchorObj1, typeof(TitleMenuSeqTransferExec));
@@ -66,13 +64,13 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 		// The terms and the policy prompts reuse the same dialog script types over different
 		// prefabs, so one type serves both consent flows.
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_AGREEMENT_DIALOG, targetScript.m_AgreementDialog, true, anchorObj1, typeof(TitleAgreementDialog));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_AGREEMENT_WEBVIEW, targetScript.m_Webview, true, anchorObj2, typeof(TitleWebviewAgreement));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_AGREEMENT_RETURN_DIALOG, targetScript.m_ReturnDialog, true, anchorObj1, typeof(TitleAgreementReturnDialog));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_AGREEMENT_CONFIRMATION_DIALOG, targetScript.m_ConfirmationDialog, true, anchorObj1, typeof(TitleAgreementConfirmationDialog));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_WEBVIEW_AGREEMENT, targetScript.m_Webview, true, anchorObj2, typeof(TitleWebviewAgreement));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_RETURN_DIALOG, targetScript.m_ReturnDialog, true, anchorObj1, typeof(TitleAgreementReturnDialog));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_CONFIRMATION_DIALOG, targetScript.m_ConfirmationDialog, true, anchorObj1, typeof(TitleAgreementConfirmationDialog));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_POLICY_DIALOG, targetScript.m_PolicyAgreementDialog, true, anchorObj1, typeof(TitleAgreementDialog));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_POLICY_RETURN_DIALOG, targetScript.m_PolicyReturnDialog, true, anchorObj1, typeof(TitleAgreementReturnDialog));
 		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_OPEN_POLICY_CONFIRMATION_DIALOG, targetScript.m_PolicyConfirmationDialog, true, anchorObj1, typeof(TitleAgreementConfirmationDialog));
-		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_ASSET_QUALITY, targetScript.m_TitleMenuPageAssetBundleSelectFull, true, anchorObj1, typeof(TitleMenuSeqAssetBundleSelect));
+		m_LayoutSwitchFlow.SetLayoutSwitch((int)TITLEMENU_SEQ.SEQ_DEBUG_ASSETBUNDLE_SELECT, targetScript.m_TitleMenuPageAssetBundleSelectFull, true, anchorObj1, typeof(TitleMenuSeqAssetBundleSelect));
 		// Queued now, but nothing is shown until Update sees m_TitleMenuStartOK set and calls
 		// SetLayoutStartOK.
 		m_LayoutSwitchFlow.AddSwitchRequest((int)TITLEMENU_SEQ.SEQ_SWITCH_PAGE, true);
@@ -80,10 +78,10 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 		// The logo steps run on their own switch manager, so a logo change never cancels or waits
 		// on a page change in the main flow.
 		m_LayoutSwitchLogo = gameObject.AddComponent<LayoutSwitchManager>();
-		m_LayoutSwitchLogo.SetLayoutMax((int)TITLELOGO_SEQ.MAX);
-		m_LayoutSwitchLogo.SetLayoutSwitch((int)TITLELOGO_SEQ.TITLELOGO_SEQ_EMPTY_SEQ, targetScript.m_TitleLogoSeqEmpty, true, anchorObj1, typeof(TitleLogoSeqEmpty));
-		m_LayoutSwitchLogo.SetLayoutSwitch((int)TITLELOGO_SEQ.TITLELOGO_SEQ_LOGO, targetScript.m_TitleLogoSeqLogoActive, true, anchorObj2, typeof(TitleLogoSeqActive));
-		m_LayoutSwitchLogo.AddSwitchRequest((int)TITLELOGO_SEQ.TITLELOGO_SEQ_EMPTY_SEQ, true);
+		m_LayoutSwitchLogo.SetLayoutMax((int)TITLELOGO_SEQ.SEQ_MAX);
+		m_LayoutSwitchLogo.SetLayoutSwitch((int)TITLELOGO_SEQ.SEQ_EMPTY, targetScript.m_TitleLogoSeqEmpty, true, anchorObj1, typeof(TitleLogoSeqEmpty));
+		m_LayoutSwitchLogo.SetLayoutSwitch((int)TITLELOGO_SEQ.SEQ_LOGO_ACTIVE, targetScript.m_TitleLogoSeqLogoActive, true, anchorObj2, typeof(TitleLogoSeqActive));
+		m_LayoutSwitchLogo.AddSwitchRequest((int)TITLELOGO_SEQ.SEQ_EMPTY, true);
 
 		//	常駐バナー（幅固定）を見える様に管理する
 		m_FixLayerBanner = gameObject.AddComponent<TitleMenuFixLayerBanner>();
@@ -111,7 +109,7 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 	/// </summary>
 	/// <param name="eNextPage">遷移先ページ</param>
 	/// <param name="bFast">アニメーションカット</param>
-	public bool AddSwitchRequest(TITLEMENU_SEQ eNextPage, bool bFast)
+	public bool AddSwitchRequest(TITLEMENU_SEQ eNextPage, bool bFast = false)
 	{
 		// The resident banner only takes touches on the wait-input page; every other page switch
 		// turns touch off before the request is queued.
@@ -144,7 +142,7 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 	/// </summary>
 	/// <param name="eNextSeq">遷移先ページ</param>
 	/// <param name="bFast">アニメーションカット</param>
-	public bool AddLogoSwitchRequest(TITLELOGO_SEQ eNextSeq, bool bFast)
+	public bool AddLogoSwitchRequest(TITLELOGO_SEQ eNextSeq, bool bFast = false)
 	{
 		return m_LayoutSwitchLogo.AddSwitchRequest( (int)eNextSeq, bFast );
 	}

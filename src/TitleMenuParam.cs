@@ -1,4 +1,3 @@
-using KeyLib;
 
 /// <summary>
 /// TitleMenu内の各画面間通信で一時的に使用するパラメータ

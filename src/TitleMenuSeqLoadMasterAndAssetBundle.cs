@@ -1664,7 +1664,7 @@ public class TitleMenuSeqLoadMasterAndAssetBundle : LayoutSwitchSeq
 		// sequence restarts from SEQ_INIT.
 		if (m_LoadRetryDialog != null)
 		{
-			if (m_LoadRetryDialog.m_DialogPushButton != Dialog.DialogButtonKind.DIALOG_BUTTON_NONE)
+			if (m_LoadRetryDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				m_LoadRetryDialog = null;
 				Singleton<SceneManager>.Instance.RequestLoad( ESCENE.eSCENE_TITLE );

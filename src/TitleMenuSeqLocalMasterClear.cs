@@ -44,7 +44,7 @@ public class TitleMenuSeqLocalMasterClear : LayoutSwitchSeq
         if (m_DialogSuccess != null)
         {
             //このフレームでボタンが押された
-            if (m_DialogSuccess.m_DialogPushButton != Dialog.DIALOG_PUSH_BUTTON.NONE)
+            if (m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
             {
                 // Any dialog button returns to the input wait page; the back key only closes the
                 // dialog and stays on this page.

@@ -247,7 +247,7 @@ public class TitleMenuSeqRestoreChk : LayoutSwitchSeq
 		}
 
 		//人が操作してないなら、そのままに
-		if(m_DialogRestoreEnable != null && m_DialogRestoreEnable.m_DialogPushButton == EDIALOG_BTN.EDIALOG_BTN_NONE)
+		if(m_DialogRestoreEnable != null && m_DialogRestoreEnable.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_NONE)
 		{
 			return;
 		}
@@ -412,7 +412,7 @@ public class TitleMenuSeqRestoreChk : LayoutSwitchSeq
 			// cleared first and the move to cancel is checked on the next frame.
 			if(m_DialogRestoreError != null)
 			{
-				bool bOkChk = m_DialogRestoreError.m_DialogPushButton != EDIALOG_BTN.EDIALOG_BTN_NONE;
+				bool bOkChk = m_DialogRestoreError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE;
 				if(bOkChk == true)
 				{
 					m_DialogRestoreError = null;

@@ -48,7 +48,7 @@ public class TitleMenuSeqSubMenuSelect : LayoutSwitchSeq
 		// 引き継ぎチェック
 		if (m_DialogTransferDisable != null)
 		{
-			if (m_DialogTransferDisable.m_DialogPushButton != EDIALOG_BTN.EDIALOG_BTN_NONE)
+			if (m_DialogTransferDisable.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				m_DialogTransferDisable = null;
 			}

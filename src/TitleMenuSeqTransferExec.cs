@@ -52,7 +52,7 @@ public class TitleMenuSeqTransferExec : LayoutSwitchSeq {
 
 		// ループを飛ばす
 		if (m_DialogError != null) {
-			if (m_DialogError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogError.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogError = null;
 			}
 			else if (Input2DManager.Instance.m_BackButonInputTrigger) {
@@ -64,7 +64,7 @@ public class TitleMenuSeqTransferExec : LayoutSwitchSeq {
 		if (m_DialogSuccess != null) {
 			// Any button on the success dialog leads to the title, because the local save has been
 			// replaced by then.
-			if (m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogSuccess = null;
 
 				// タイトルへ戻る

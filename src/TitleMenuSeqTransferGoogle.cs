@@ -33,7 +33,7 @@ public class TitleMenuSeqTransferGoogle : LayoutSwitchSeq {
 		// A failure dialog always returns to the wait-input page, whether closed by its button or
 		// by the back key.
 		if (m_DialogFailed != null) {
-			if (m_DialogFailed.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogFailed.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogFailed = null;
 				Singleton<TitleMenuManager>.Instance.AddSwitchRequest(TITLEMENU_SEQ.SEQ_WAIT_INPUT);
 			}
@@ -48,7 +48,7 @@ public class TitleMenuSeqTransferGoogle : LayoutSwitchSeq {
 			return;
 		}
 		if (m_DialogSuccess != null) {
-			if (m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogSuccess.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogSuccess = null;
 
 				// タイトルへ戻る
@@ -110,7 +110,7 @@ public class TitleMenuSeqTransferGoogle : LayoutSwitchSeq {
 			}
 
 			if (m_TransferCheckDialog != null) {
-				if (m_TransferCheckDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+				if (m_TransferCheckDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 					if (m_TransferCheckDialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {
 						SoundUtil.PlaySE(SEID.SE_MENU_OK2);
 

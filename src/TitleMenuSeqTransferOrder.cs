@@ -46,7 +46,7 @@ public class TitleMenuSeqTransferOrder : LayoutSwitchSeq
 				SoundUtil.PlaySE(SEID.SE_MENU_NG);
 				// Failure switches the main menu to SEQ_OTHERS, although this page belongs to the
 				// title menu.
-				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_OTHERS, false, false);
+				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_OTHERS_TRANSFER, false, false);
 			} else if (m_TransferOrder.m_TransferResultValue != null) {
 				UnityUtil.SetUILabelValue(m_ObjectAccess[OBJECT_VALUE_PASSWORD], m_TransferOrder.m_TransferResultValue.password);
 			}

@@ -71,7 +71,7 @@ public class TitleMenuSeqTransferSelect : LayoutSwitchSeq {
 		}
 
 		if (m_DialogTransferDisable != null) {
-			if (m_DialogTransferDisable.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogTransferDisable.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogTransferDisable = null;
 			}
 			else if (Input2DManager.Instance.m_BackButonInputTrigger) {
@@ -85,7 +85,7 @@ public class TitleMenuSeqTransferSelect : LayoutSwitchSeq {
 		if (m_DialogTransferExec != null) {
 			// Any button on the confirm dialog continues to authentication; it has only one
 			// button.
-			if (m_DialogTransferExec.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NULL) {
+			if (m_DialogTransferExec.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				m_DialogTransferExec = null;
 
 				TitleMenuParam.m_TitleDataTransferExecTransition = true;

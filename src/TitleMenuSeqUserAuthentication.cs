@@ -49,7 +49,7 @@ public class TitleMenuSeqUserAuthentication : LayoutSwitchSeq
 		// The confirmation dialog is checked first because only the first break dialog opens it.
 		// While either dialog is open, the method returns every frame until a button is pressed.
 		if(m_DialogUserDataBreakChk != null) {
-			if(m_DialogUserDataBreakChk.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+			if(m_DialogUserDataBreakChk.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				if(m_DialogUserDataBreakChk.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {
 					// データ削除.
 					Singleton<LocalSaveManager>.Instance.SaveFuncRenewRequestedUUID(string.Empty);
@@ -77,7 +77,7 @@ public class TitleMenuSeqUserAuthentication : LayoutSwitchSeq
 		}
 
 		if(m_DialogUserDataBreak != null) {
-			if(m_DialogUserDataBreak.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+			if(m_DialogUserDataBreak.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 				if(m_DialogUserDataBreak.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {
 					// サポート用ページを開く.
 					Application.OpenURL(GlobalDefine.WEB_LINK_SUPPORT);

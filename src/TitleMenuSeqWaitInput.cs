@@ -94,7 +94,7 @@ public class TitleMenuSeqWaitInput : LayoutSwitchSeq
 				m_OutOfMemoryErrorDialog = DialogManager.Open1B("ERROR_MEMORY_ERROR", "ERROR_MEMORY_ERROR_DETAIL", "ERROR_MEMORY_ERROR_BTN_OK");
 			}
 			else {
-				if(m_OutOfMemoryErrorDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+				if(m_OutOfMemoryErrorDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
 					// ボタンを押されたのでクリア.
 					m_OutOfMemoryErrorDialog = null;
 					ResidentParam.m_OutOfMemoryError = false;
@@ -127,7 +127,7 @@ public class TitleMenuSeqWaitInput : LayoutSwitchSeq
                     }
                     // After a press the handle is cleared. The next frame opens the dialog again
                     // while the update is still required, so the player cannot go on.
-                    if(m_UpdateDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+                    if(m_UpdateDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
                         //バージョン更新の為、プレイストアへ飛ばす処理に変更致します。
                         Application.OpenURL(GlobalDefine.WEB_LINK_PLAYSTORE);
                         m_UpdateDialog = null;
@@ -165,7 +165,7 @@ public class TitleMenuSeqWaitInput : LayoutSwitchSeq
         // Order of handling: error dialog, quit dialog, back button, then taps. Each returns, so
         // only one is handled per frame.
         if(m_ErrorDialog != null) {
-            if(m_ErrorDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+            if(m_ErrorDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
                 m_ErrorDialog = null;
             } else if(Input2DManager.Instance.m_BackButonInputTrigger) {
                 m_ErrorDialog.Close();
@@ -175,7 +175,7 @@ public class TitleMenuSeqWaitInput : LayoutSwitchSeq
             return;
         }
         if(m_DialogGotoQuit != null) {
-            if(m_DialogGotoQuit.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON) {
+            if(m_DialogGotoQuit.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE) {
                 if(m_DialogGotoQuit.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01) {
                     Application.Quit();
                 }

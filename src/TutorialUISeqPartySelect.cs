@@ -151,7 +151,7 @@ public class TutorialUISeqPartySelect : LayoutSwitchSeq
 		// Dialog Close
 		if (m_PartyWorkFirstDialog != null)
 		{
-			if (m_PartyWorkFirstDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (m_PartyWorkFirstDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				m_PartyWorkFirstDialog = null;
 			}
@@ -383,7 +383,7 @@ public class TutorialUISeqPartySelect : LayoutSwitchSeq
 				m_FlagReqTutorialSkip = true;
 			}else
 			// no
-			if (m_PartyWorkSelectDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NON)
+			if (m_PartyWorkSelectDialog.m_DialogPushButton != EDIALOG_BTN.eDIALOG_BTN_NONE)
 			{
 				// Dialog close
 				m_PartyWorkSelectDialog.Close();

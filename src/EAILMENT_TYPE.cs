@@ -1,0 +1,75 @@
+using UnityEngine;
+
+//! 状態異常の種別（MasterDataStatusAilmentParam.category = StatusAilment.nType = bStatus の添字）
+//! 属性毎の並びは属性値 2～7、最後に 1（無）。種族毎の並びは種族値 1～8。
+//! 番号は StatusAilmentUtil.GetStatusAilmentGroup / ConvertCategoryToAilment の番号と同じ。
+public enum EAILMENT_TYPE
+{
+	NONE					= 0,
+	REQ_DEFENSE_DOWN		= 1,	// 防御低下（fDefenceRate）
+	REQ_DEFENSE_WEAK		= 2,	// 弱点
+	POISON					= 3,	// 毒
+	TIMELEAP				= 4,	// カウントダウン
+	COUNTER					= 5,
+	COUNTER_MONKEYKING		= 6,
+	HEAL					= 7,	// HP回復
+	NOTHING					= 8,
+	DARK					= 10,	// 暗闇（GetDark）
+	OFFENCE_UP				= 12,	// 攻撃力（fOffenceRate）
+	OFFENCE_RATE_FIRE		= 13,	// 属性別攻撃力（fOffecceRateElem）
+	OFFENCE_RATE_WATER,
+	OFFENCE_RATE_WIND,
+	OFFENCE_RATE_SOIL,
+	OFFENCE_RATE_THUNDER,
+	OFFENCE_RATE_LIGHT,
+	OFFENCE_RATE_NORMAL,
+	FIX_ELEMENT_FIRE		= 20,	// パネル属性固定（nFixElement）
+	FIX_ELEMENT_WATER,
+	FIX_ELEMENT_WIND,
+	FIX_ELEMENT_SOIL,
+	FIX_ELEMENT_THUNDER,
+	FIX_ELEMENT_LIGHT,
+	FIX_ELEMENT_NONE,
+	DEFENCE_RATE_FIRE		= 27,	// 属性別防御（fDefenceRateElem）
+	DEFENCE_RATE_WATER,
+	DEFENCE_RATE_WIND,
+	DEFENCE_RATE_SOIL,
+	DEFENCE_RATE_THUNDER,
+	DEFENCE_RATE_LIGHT,
+	DEFENCE_RATE_NORMAL,
+	OFFENCE_RATE_BULLET		= 34,	// 種族別攻撃力（fOffenceRateKind[1～8]）
+	OFFENCE_RATE_MELEE,
+	OFFENCE_RATE_MAGIC,
+	OFFENCE_RATE_DIRECT,
+	OFFENCE_RATE_FLICK,
+	OFFENCE_RATE_PHY_DMG,
+	OFFENCE_RATE_MAG_DMG,
+	OFFENCE_RATE_DIR_INST,
+	SKILL_NOT_USE			= 42,	// スキル封印（GetSkillNotUse）
+	ATTACK_UP_PHYSICAL		= 44,	// 攻撃力（fOffenceRate）
+	ELE_ATTACK_UP_FIRE		= 45,	// 属性別攻撃力（fOffecceRateElem）
+	ELE_ATTACK_UP_WATER,
+	ELE_ATTACK_UP_WIND,
+	ELE_ATTACK_UP_GROUND,
+	ELE_ATTACK_UP_THUNDER,
+	ELE_ATTACK_UP_LIGHT,
+	ELE_ATTACK_UP_NORMAL,
+	DEFENCE_UP_PHYSICAL		= 52,	// 防御（fDefenceRate）
+	ELE_DEFENCE_UP_FIRE		= 53,	// 属性別防御（fDefenceRateElem）
+	ELE_DEFENCE_UP_WATER,
+	ELE_DEFENCE_UP_WIND,
+	ELE_DEFENCE_UP_THUNDER,
+	ELE_DEFENCE_UP_GROUND,
+	ELE_DEFENCE_UP_LIGHT,
+	ELE_DEFENCE_UP_NORMAL,
+	SKILL_ATTACK_UP_VO		= 60,	// 種族別攻撃力（fOffenceRateKind[1～7]）
+	SKILL_ATTACK_UP_BULLET,
+	SKILL_ATTACK_UP_PHYSICAL,
+	SKILL_ATTACK_UP_DEFAULT,
+	ATTACK_UP_BULLET,
+	SKILL_ATTACK_UP_ENEMY,
+	SKILL_ATTACK_UP_GU,
+	HAND_CARD_DEFAULT		= 67,	// 手札初期化（GetHandCardDefault）
+
+	MAX						= 68,	// StatusAilmentChara.bStatus の長さ
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLinkSystem
+{
+	public uint fix_id;
+}

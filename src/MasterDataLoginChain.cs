@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLoginChain
+{
+	public uint fix_id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLoginEvent
+{
+	public uint fix_id;
+}

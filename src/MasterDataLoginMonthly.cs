@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLoginMonthly
+{
+	public uint fix_id;
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class MasterDataLoginMonthlyConverted
+{
+	public uint date;
+	public string message;
+	public uint[] present_ids;
+}

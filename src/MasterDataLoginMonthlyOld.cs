@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLoginMonthlyOld
+{
+	public uint fix_id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MasterDataLoginTotal
+{
+	public uint fix_id;
+}

@@ -1,0 +1,11 @@
+namespace ServerDataDefine
+{
+	public enum EventFriendState
+	{
+		STATE_NONE,
+		STATE_LOGIN_LOST,
+		STATE_LOST,
+		STATE_BATTLE,
+		STATE_WIN,
+	};
+}

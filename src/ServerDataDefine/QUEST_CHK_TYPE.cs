@@ -1,0 +1,7 @@
+namespace ServerDataDefine
+{
+	public enum QUEST_CHK_TYPE
+	{
+		CHK_TYPE_DEFAULT,
+	};
+}

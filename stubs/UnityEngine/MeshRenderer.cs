@@ -1,0 +1,7 @@
+// Part of the engine stand-in: the renderer of a mesh.
+namespace UnityEngine
+{
+	public class MeshRenderer : Renderer
+	{
+	}
+}

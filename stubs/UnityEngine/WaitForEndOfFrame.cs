@@ -1,0 +1,7 @@
+// Part of the engine stand-in: a coroutine wait until the end of the current frame.
+namespace UnityEngine
+{
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+}

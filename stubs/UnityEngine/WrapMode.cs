@@ -1,0 +1,5 @@
+// Part of the engine stand-in: how an animation ends.
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+}
