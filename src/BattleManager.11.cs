@@ -557,35 +557,35 @@ public partial class BattleManager : Singleton<BattleManager>
 		// MY_PARTY_REDUCE, then passive or link passive skills. At most one triggers for each hit.
 		if ( funbari == false )
 		{
-			if ( InGameUtil.GetLeaderSkillFunbari( (int)EEFFECT_TYPE.PARTY_REDUCE, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP ) )
+			if ( InGameUtil.GetLeaderSkillFunbari( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP ) )
 			{
 				Singleton<DrawSkillCutinManager>.Instance.ClrSkillCutin();
 		
 				funbari = true;
-				m_RequestCaption = (int)ESKILL_STATE.LEADER_SKILL_PARTY_REDUCE;
+				m_RequestCaption = (int)ECAPTION.eLEADERSKILL;
 
-				DrawSkillCutinManager.SkillCutinLeader( (int)EEFFECT_TYPE.PARTY_REDUCE );
+				DrawSkillCutinManager.SkillCutinLeader( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1 );
 			}
-			else if ( InGameUtil.GetLeaderSkillFunbari( (int)EEFFECT_TYPE.MY_PARTY_REDUCE, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP ) )
+			else if ( InGameUtil.GetLeaderSkillFunbari( 0, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP ) )
 			{
 				Singleton<DrawSkillCutinManager>.Instance.ClrSkillCutin();
 
 				funbari = true;
-				m_RequestCaption = (int)ESKILL_STATE.LEADER_SKILL_PARTY_REDUCE;
+				m_RequestCaption = (int)ECAPTION.eLEADERSKILL;
 
-				DrawSkillCutinManager.SkillCutinLeader( (int)EEFFECT_TYPE.MY_PARTY_REDUCE );
+				DrawSkillCutinManager.SkillCutinLeader( 0 );
 			}
 			else if ( InGameUtil.PassiveChkFunbari( Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP, ref funbariChara, ref funbariBodyNo, ref funbariSkillType ) )
 			{
-				int callType = (int)EPASSIVE_FIX.PASSIVE_FUNBARI;
+				int callType = (int)ECAPTION.ePASSIVESKILL;
 
 				switch (funbariSkillType)
 				{
 				case ESKILLTYPE.ePASSIVE:
-					callType = (int) EPASSIVE_FIX.PASSIVE_FUNBARI;
+					callType = (int)ECAPTION.ePASSIVESKILL;
 					break;
 				case ESKILLTYPE.eLINKPASSIVE:
-					callType = (int) EPASSIVE_FIX.LINK_PASSIVE_FUNBARI;
+					callType = (int)ECAPTION.eLINKPASSIVE;
 					break;
 				}
 
@@ -652,7 +652,7 @@ public partial class BattleManager : Singleton<BattleManager>
 					{
 						return;
 					}
-					funbariSkill = (int) EPASSIVE_FIX.PASSIVE_DAMAGE;
+					funbariSkill = (int)ECAPTION.ePASSIVESKILL;
 					break;
 				}
 				case ESKILLTYPE.eLINKPASSIVE:
@@ -672,7 +672,7 @@ public partial class BattleManager : Singleton<BattleManager>
 					{
 						return;
 					}
-					funbariSkill = (int) EPASSIVE_FIX.LINK_PASSIVE_DAMAGE;
+					funbariSkill = (int)ECAPTION.eLINKPASSIVE;
 					break;
 				}
 				}
@@ -779,9 +779,9 @@ public partial class BattleManager : Singleton<BattleManager>
 			// element hit effect, with no extra skill effect.
 			attackMotion = (int)GlobalDefine.eFlag.ON;
 			shakeScreen = (int)GlobalDefine.eFlag.ON;
-			damageEffect = (int)EDAMAGE_EFFECT.HIT;
+			damageEffect = (int)GlobalDefine.eFlag.ON;
 			effectId = (int)GlobalDefine.eFlag.OFF;
-			seId = (int)SE_SYSTEM.NUMS;
+			seId = (int)SEID.SE_BATLE_ATTACK_EN_NORMAL;
 		}
 
 		if ( attackMotion != (int)GlobalDefine.eFlag.OFF )
@@ -803,7 +803,7 @@ public partial class BattleManager : Singleton<BattleManager>
 			}
 		}
 
-		if ( damageEffect == (int) EDAMAGE_EFFECT.HIT )
+		if ( damageEffect == (int) GlobalDefine.eFlag.ON )
 		{
 			if ( Singleton<EffectManager>.Instance != null )
 			{
@@ -814,23 +814,23 @@ public partial class BattleManager : Singleton<BattleManager>
 				int element = m_EnemyParam[enemyIndex].m_EnemyMasterParamChara.element;
 				switch (element)
 				{
-				case (int)ECharaElement.FIRE:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.FIRE];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.FIRE];
 					break;
-				case (int)ECharaElement.AQUA:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.AQUA];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.WATER:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.WATER];
 					break;
-				case (int)ECharaElement.WIND:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.WIND];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.WIND:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.WIND];
 					break;
-				case (int)ECharaElement.EARTH:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.EARTH];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT];
 					break;
-				case (int)ECharaElement.LIGHT:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.LIGHT];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.LIGHT];
 					break;
-				case (int)ECharaElement.DARK:
-					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)ECharaElement.DARK];
+				case (int)MasterDataDefineLabel.ELEMENT_TYPE.DARK:
+					effect2D = Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjPlayerDamage[(int)MasterDataDefineLabel.ELEMENT_TYPE.DARK];
 					break;
 				}
 				
@@ -869,17 +869,17 @@ public partial class BattleManager : Singleton<BattleManager>
 
 			switch ( effectType )
 			{
-			case (int)ESKILL_EFFECT_TARGET_FIELD.eENEMY:
+			case 2:
 			{
 				BattleUtil.PlayEffectEnemyOnce( enemyIndex, prefab );
 				break;
 			}
-			case (int)ESKILL_EFFECT_TARGET_FIELD.eSCREEN_CENTER:
+			case 0:
 			{
 				BattleUtil.PlayEffectBattleCenter( prefab );
 				break;
 			}
-			case (int)ESKILL_EFFECT_TARGET_FIELD.eSCREEN_BUTTOM:
+			case 1:
 			{
 				BattleUtil.PlayEffectScreenButtom( prefab );
 				break;
@@ -1098,10 +1098,10 @@ public partial class BattleManager : Singleton<BattleManager>
 
 			// The enemy waits while a skill cut-in is still running.
 			if ( Singleton<DrawSkillCutinManager>.Instance.isRunning ) return false;
-			if ( m_SkillTitle == true && m_RequestCaption != (int)ESKILL_STATE.EXE_SUU )
+			if ( m_SkillTitle == true && m_RequestCaption != (int)ECAPTION.eENEMYPHASE )
 			{
 				m_SkillTitle = false;
-				m_RequestCaption = (int)ESKILL_STATE.EXE_SUU;
+				m_RequestCaption = (int)ECAPTION.eENEMYPHASE;
 			}
 
 			if( m_bPlayVoice == false )
@@ -1210,7 +1210,7 @@ public partial class BattleManager : Singleton<BattleManager>
 	{
 		if ( acTarget == null ) return;
 		if ( anAilment == null ) return;
-		if ( nCharaIndex == (int) CharaDefine.InvalidInex.CHARA ) return;
+		if ( nCharaIndex == -1 ) return;
 
 		// A request goes into the first empty queue slot. When the queue is full, the request is
 		// dropped.

@@ -45,7 +45,7 @@ public partial class BattleManager : Singleton<BattleManager>
 						// hold at least m_BattleHandCardParam.Length entries; NONE leaves that
 						// slot as dealt.
 						for( int i = 0; i < m_BattleHandCardParam.Length; i++) {
-							if( handCardElem[i] == (int)EELEMENT_ATTRIBUTE.NONE) {
+							if( handCardElem[i] == MasterDataDefineLabel.CARD_CLASS.NONE) {
 								continue;
 							}
 							m_BattleHandCardParam[i].m_CardElement = handCardElem[i];
@@ -64,7 +64,7 @@ public partial class BattleManager : Singleton<BattleManager>
 						int iBtlField = 0;
 						int iFieldCard = 0;
 						for (int i = 0; i < fieldPanelElem.Length; i++) {
-							if( fieldPanelElem[i] != (int)EELEMENT_ATTRIBUTE.NONE) {
+							if( fieldPanelElem[i] != MasterDataDefineLabel.CARD_CLASS.NONE) {
 								puNo = GetFreeCardNum();
 								// When no free card object is left the panel is dropped, but the
 								// slot counter still advances so later panels keep their
@@ -85,7 +85,7 @@ public partial class BattleManager : Singleton<BattleManager>
 							if( iFieldCard >= 5) {
 								// A lane counts as full when its last slot holds a card; that
 								// lane's full marker is then shown.
-								if( m_BattleFieldCardArray[iBtlField][(int)EFIELD_LANE.FIELD_LANE_4] != null) {
+								if( m_BattleFieldCardArray[iBtlField][4] != null) {
 									switch ((int)iBtlField) {
 									case 0:	// 1列全粋
 										UnityUtil.SetObjectEnabledOnce(Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleFieldFull0, true);
@@ -477,7 +477,7 @@ public partial class BattleManager : Singleton<BattleManager>
 
 		// プレイヤー想定の状態異常効果
 		if (m_UpdatedStatusAilmentPlayer == false) {
-			bool bBlock = StatusAilmentUtil.ChkStatusAilmentCondition( Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment, SAConditionType.CANTACT);
+			bool bBlock = StatusAilmentUtil.ChkStatusAilmentCondition( Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment, 1);
 			// A character that cannot act gets no heal, but poison damage still applies.
 			if (bBlock == false) {
 				// HP回復

@@ -84,8 +84,8 @@ public partial class BattleManager : Singleton<BattleManager>
 				m_InputCountDown = 5.0f;
 				m_InputCountDown -= Time.deltaTime;
 				m_InputCountDown += StatusAilmentUtil.GetCountDown(Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment);
-				m_InputCountDown += InGameUtil.GetLeaderSkillCountDown(LSKILLINDEX.eLEADER_A);
-				m_InputCountDown += InGameUtil.GetLeaderSkillCountDown(LSKILLINDEX.eLEADER_E);
+				m_InputCountDown += InGameUtil.GetLeaderSkillCountDown(0);
+				m_InputCountDown += InGameUtil.GetLeaderSkillCountDown(GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1);
 				m_InputCountDown += InGameUtil.PassiveChkCountDown();
 				if(m_InputCountDown > 9.0f){
 					m_InputCountDown = 9.0f;
@@ -696,11 +696,11 @@ public partial class BattleManager : Singleton<BattleManager>
 					
 					skillActivity.m_SkillType			= ESKILLTYPE.eACTIVE;
 					skillActivity.m_skill_chk_atk_combo = 2;
-					skillActivity.m_Category			= CATEGORY.HIT;
+					skillActivity.m_Category			= 0;
 					skillActivity.m_SkillParamTarget	= null;
 					
 					// スキルパワーを出すか出さないかはテーブルの値依存。
-					if(skillActive.skill_active == SKILL_ACTIVE_TYPE.PERSISAT_ACTIVE ) 
+					if(skillActive.skill_active == 2 ) 
 					{				
 						if(skillActive.skill_value_rand != 0)
 						{

@@ -834,7 +834,7 @@ public partial class BattleManager : Singleton<BattleManager>
 
                     Vector3 tmp_local_pos = m_BattleCollideHand[i].localPosition;
                     Vector3 now_local_pos = m_BattleHandCardArray[i].m_cTrans.localPosition;
-                    Vector3 now_scale = m_BattleHandCardArray[i].m_cTrans.localScale;
+                    Vector3 now_hand_scale = m_BattleHandCardArray[i].m_cTrans.localScale;
 
                     //ローカル位置Update
                     tmp_local_pos = tmp_local_pos * lp + now_local_pos * (1.0f - lp);
@@ -842,7 +842,7 @@ public partial class BattleManager : Singleton<BattleManager>
                     tmp_local_pos.z = fInputPosDepthZOffset;
 
                     //アップ時のサイズはm_BattleCollideHandNextから切り変わる　なので通常時のサイズ更新は手前
-                    Vector3 tmp_scale = m_BattleCollideHand[i].localScale * 0.89f * lp + now_scale * (1.0f - lp);
+                    Vector3 tmp_scale = m_BattleCollideHand[i].localScale * 0.89f * lp + now_hand_scale * (1.0f - lp);
                     // Z scale is fixed at 1 because only x and y are blended.
                     tmp_scale.z = 1.0f;
 
@@ -854,9 +854,9 @@ public partial class BattleManager : Singleton<BattleManager>
                         m_BattleHandCardArray[i].m_cTrans.localPosition = tmp_local_pos;
                     }
 
-                    if (now_scale.x != tmp_scale.x ||
-                        now_scale.y != tmp_scale.y ||
-                        now_scale.z != tmp_scale.z)
+                    if (now_hand_scale.x != tmp_scale.x ||
+                        now_hand_scale.y != tmp_scale.y ||
+                        now_hand_scale.z != tmp_scale.z)
                     {
                         m_BattleHandCardArray[i].m_cTrans.localScale = tmp_scale;
                     }

@@ -119,7 +119,7 @@ public partial class BattleManager : Singleton<BattleManager>
 
         InGameUtil.GetMasterDataSkillActiveChached(unSkillID, out active);
         if (active == null) return false;
-        if (active.skill_type == SkillDataType.NONE) return false;
+        if (active.skill_type == 0) return false;
 
         if (m_SkillWorkReq[nBuffer][m_SkillWorkReqInputNum[nBuffer]].m_SkillReqState != BattleSkillReq.SKILL_REQ_STATE_NONE)
         {
@@ -204,7 +204,7 @@ public partial class BattleManager : Singleton<BattleManager>
 
         //リーダースキルは動作タイプ加算しない
         if (cSkillActivity.m_SkillType == ESKILLTYPE.eLEADER
-        && (nSkillParamOwnerNum == (int)ResidentCalcData.SLOT_POS.LEADER || nSkillParamOwnerNum == (int)ResidentCalcData.SLOT_POS.FRIEND))
+        && (nSkillParamOwnerNum == 0 || nSkillParamOwnerNum == GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1))
         {
             if (Singleton<InGameManager>.Instance != null && Singleton<InGameManager>.Instance.m_PlayerPartyChara[nSkillParamOwnerNum] != null)
             {
@@ -431,8 +431,8 @@ public partial class BattleManager : Singleton<BattleManager>
                 cSkillTarget.m_TargetType = BattleSkillTarget.TARGET_ENEMY;
                 cSkillTarget.m_TargetNum = _i;
                 cSkillTarget.m_SkillValue = InGameUtil.GetDamageFollow(
-                    Singleton<InGameManager>.Instance.m_PlayerPartyChara[(int)ResidentCalcData.SLOT_POS.LEADER],
-                    Singleton<InGameManager>.Instance.m_PlayerPartyChara[(int)ResidentCalcData.SLOT_POS.FRIEND],
+                    Singleton<InGameManager>.Instance.m_PlayerPartyChara[0],
+                    Singleton<InGameManager>.Instance.m_PlayerPartyChara[GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1],
                     pChara,
                     m_ActivityTarget,
                     cEnemy.m_EnemyAilmentID);
@@ -739,9 +739,9 @@ public partial class BattleManager : Singleton<BattleManager>
         //リーダースキルによるカードチェンジを行う
         //ランダム取得で適切コストからどのカードを伏せるかを絞り込めるならば、ここでリーダースキル効果を決定するのが妥当でしょう！
 
-        nRandom = InGameUtil.GetLeaderSkillTransformCard((int)ResidentCalcData.SLOT_POS.LEADER, nRandom);
+        nRandom = InGameUtil.GetLeaderSkillTransformCard(0, nRandom);
         //フレンド枠CARDCHANGEチェッカー
-        nRandom = InGameUtil.GetLeaderSkillTransformCard((int)ResidentCalcData.SLOT_POS.FRIEND, nRandom);
+        nRandom = InGameUtil.GetLeaderSkillTransformCard(GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1, nRandom);
 
         int statid = 5;
         nRandom = InGameUtil.PassiveChkChangeHandElem(nRandom, ref statid);

@@ -39,13 +39,18 @@ public class CharaOnce
 	//! リンク相手を所持ユニットの固有IDで指定
 	public bool CharaSetupFromID( uint unCharaID, int nLv, int nLBSLv, int nPlusPow, int nPlusHP, long nLinkUniqueID, uint unLinkPoint )
 	{
+		return CharaSetupFromParam( MasterDataUtil.GetCharaParamFromID( unCharaID ), nLv, nLBSLv, nPlusPow, nPlusHP, nLinkUniqueID, unLinkPoint );
+	}
+
+	public bool CharaSetupFromParam( MasterDataParamChara cMaster, int nLv, int nLBSLv, int nPlusPow, int nPlusHP, long nLinkUniqueID, uint unLinkPoint )
+	{
 		ServerDataDefine.PacketStructUnit cLink = ( nLinkUniqueID != 0 ) ? CharaLinkUtil.GetLinkUnit( nLinkUniqueID ) : null;
 		if( cLink == null )
 		{
-			return CharaSetupFromID( unCharaID, nLv, nLBSLv, nPlusPow, nPlusHP );
+			return CharaSetupFromParam( cMaster, nLv, nLBSLv, nPlusPow, nPlusHP, 0, 0, 0, 0, 0 );
 		}
-		return CharaSetupFromID( unCharaID, nLv, nLBSLv, nPlusPow, nPlusHP,
-								 cLink.id, (int)cLink.level, (int)cLink.add_pow, (int)cLink.add_hp, (int)unLinkPoint );
+		return CharaSetupFromParam( cMaster, nLv, nLBSLv, nPlusPow, nPlusHP,
+									cLink.id, (int)cLink.level, (int)cLink.add_pow, (int)cLink.add_hp, (int)unLinkPoint );
 	}
 
 	public bool CharaSetupFromParam( MasterDataParamChara cMaster, int nLv, int nLBSLv, int nPlusPow, int nPlusHP,

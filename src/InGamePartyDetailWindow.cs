@@ -230,7 +230,7 @@ public class InGamePartyDetailWindow : MonoBehaviour
 		{
 			CharaOnce[]	cChara		= cInGameMan.m_PlayerPartyChara;
 
-			int[]	i_Atk			= new int[( int )ELEMENT.eELEMENTMAX];
+			int[]	i_Atk			= new int[( int )(MasterDataDefineLabel.ELEMENT_TYPE.WIND + 1)];
 			// Holds five entries, so a party array longer than five would index past it; it only
 			// keeps per-member attack for the element sums.
 			int[]	i_CharaAtk	= new int[]{ 0, 0, 0, 0, 0 };
@@ -250,11 +250,11 @@ public class InGamePartyDetailWindow : MonoBehaviour
 
 				// Element values at or past eELEMENTMAX are dropped from the sums rather than
 				// indexed out of range.
-				if( nElement < ( int )ELEMENT.eELEMENTMAX ) i_Atk[nElement]		+= i_CharaAtk[i];
+				if( nElement < ( int )(MasterDataDefineLabel.ELEMENT_TYPE.WIND + 1) ) i_Atk[nElement]		+= i_CharaAtk[i];
 			}
 
 // 補正が入っていない攻撃力とステータス異常補正後の攻撃力を比較して、状態を確認する.
-			for( int i=0; i<( int )ELEMENT.eELEMENTMAX; i++ )
+			for( int i=0; i<( int )(MasterDataDefineLabel.ELEMENT_TYPE.WIND + 1); i++ )
 			{
 				// Arrow direction compares the ailment-corrected sum against the party's stored
 				// total for that element: higher shows an up arrow in light blue, lower a down
@@ -270,27 +270,27 @@ public class InGamePartyDetailWindow : MonoBehaviour
 
 				switch( i )
 				{
-				case ( int )ELEMENT.eFIRE:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
 					nButtonPos	= BASE_OBJ_FIRE;
 					break;
 
-				case ( int )ELEMENT.eWATER:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.WATER:
 					nButtonPos	= BASE_OBJ_WATER;
 					break;
 
-				case ( int )ELEMENT.eWIND:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.WIND:
 					nButtonPos	= BASE_OBJ_WIND;
 					break;
 
-				case ( int )ELEMENT.eLIGHT:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
 					nButtonPos	= BASE_OBJ_LIGHT;
 					break;
 
-				case ( int )ELEMENT.eDARK:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.DARK:
 					nButtonPos	= BASE_OBJ_DARK;
 					break;
 
-				case ( int )ELEMENT.eNAUGHT:
+				case ( int )MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
 					nButtonPos	= BASE_OBJ_NAUGHT;
 					break;
 
@@ -331,12 +331,12 @@ public class InGamePartyDetailWindow : MonoBehaviour
 			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_HP], cCharaParty.m_PartyTotalHP + " / " + cCharaParty.m_PartyTotalHPMax );
 			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_COST], cCharaParty.m_PartyTotalCost + " / " + m_PartyCostMax );
 
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_FIRE], i_Atk[( int )ELEMENT.eFIRE] );
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_WATER], i_Atk[( int )ELEMENT.eWATER] );
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_WIND], i_Atk[( int )ELEMENT.eWIND] );
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_LIGHT], i_Atk[( int )ELEMENT.eLIGHT] );
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_DARK], i_Atk[( int )ELEMENT.eDARK] );
-			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_NAUGHT], i_Atk[( int )ELEMENT.eNAUGHT] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_FIRE], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.FIRE] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_WATER], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.WATER] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_WIND], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.WIND] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_LIGHT], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.LIGHT] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_DARK], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.DARK] );
+			UnityUtil.SetUILabelValue( m_AttackValue[BASE_OBJ_NAUGHT], i_Atk[( int )MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT] );
 
 			SetAilmentIcon( nAilmentID );
 
@@ -559,17 +559,17 @@ public class InGamePartyDetailWindow : MonoBehaviour
 		float	fAilmentBuf		= 1.0f;
 		float	fAtk			= chara.m_CharaPow;
 
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageRate( ( int )ESKILLOWNER.eSKILLOWNER_DEFAULT, chara, ( int )COND_ABILITY_ID.ePOSSIBLE ) );
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageRate( ( int )ESKILLOWNER.eSKILLOWNER_LINK, chara, ( int )COND_ABILITY_ID.ePOSSIBLE ) );
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPColor( ( int )ESKILLOWNER.eSKILLOWNER_DEFAULT ) );
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPColor( ( int )ESKILLOWNER.eSKILLOWNER_LINK ) );
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPHands( ( int )ESKILLOWNER.eSKILLOWNER_DEFAULT ) );
-		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPHands( ( int )ESKILLOWNER.eSKILLOWNER_LINK ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageRate( 0, chara, 0 ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageRate( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1, chara, 0 ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPColor( 0 ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPColor( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1 ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPHands( 0 ) );
+		fLeaderBuf		= InGameUtil.AvoidErrorMultiple( fLeaderBuf, InGameUtil.GetLeaderSkillDamageUPHands( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1 ) );
 
 		// Passed by ref to each field-rate check, so every check can change the value seen by the
 		// next.
 		int	nFieldDamageRate	= 5;
-		fPassiveBuf		= InGameUtil.AvoidErrorMultiple( fPassiveBuf, InGameUtil.PassiveChkSkillDamageRate( chara, ( int )COND_ABILITY_ID.ePOSSIBLE, ESKILLTYPE.ePASSIVE ) );
+		fPassiveBuf		= InGameUtil.AvoidErrorMultiple( fPassiveBuf, InGameUtil.PassiveChkSkillDamageRate( chara, 0, ESKILLTYPE.ePASSIVE ) );
 		fPassiveBuf		= InGameUtil.AvoidErrorMultiple( fPassiveBuf, InGameUtil.PassiveChkKindKillerAtk( chara, ESKILLTYPE.ePASSIVE ) );
 		fPassiveBuf		= InGameUtil.AvoidErrorMultiple( fPassiveBuf, InGameUtil.PassiveChkDamageUPFloorPanel( ref nFieldDamageRate, ESKILLTYPE.ePASSIVE, 0 ) );
 		fPassiveBuf		= InGameUtil.AvoidErrorMultiple( fPassiveBuf, InGameUtil.PassiveChkDamageUPElemNum( ref nFieldDamageRate, ESKILLTYPE.ePASSIVE, 0 ) );
@@ -580,7 +580,7 @@ public class InGamePartyDetailWindow : MonoBehaviour
 		if( chara.m_LinkParam != null )
 			uLinkid = chara.m_LinkParam.m_CharaID;
 
-		fLinkPassiveBuf	= InGameUtil.AvoidErrorMultiple( fLinkPassiveBuf, InGameUtil.PassiveChkSkillDamageRate( chara, ( int )COND_ABILITY_ID.ePOSSIBLE, ESKILLTYPE.eLINKPASSIVE ) );
+		fLinkPassiveBuf	= InGameUtil.AvoidErrorMultiple( fLinkPassiveBuf, InGameUtil.PassiveChkSkillDamageRate( chara, 0, ESKILLTYPE.eLINKPASSIVE ) );
 		fLinkPassiveBuf	= InGameUtil.AvoidErrorMultiple( fLinkPassiveBuf, InGameUtil.PassiveChkKindKillerAtk( chara, ESKILLTYPE.eLINKPASSIVE ) );
 		fLinkPassiveBuf	= InGameUtil.AvoidErrorMultiple( fLinkPassiveBuf, InGameUtil.PassiveChkDamageUPFloorPanel( ref nFieldDamageRate, ESKILLTYPE.eLINKPASSIVE, uLinkid ) );
 		fLinkPassiveBuf	= InGameUtil.AvoidErrorMultiple( fLinkPassiveBuf, InGameUtil.PassiveChkDamageUPElemNum( ref nFieldDamageRate, ESKILLTYPE.eLINKPASSIVE, uLinkid ) );

@@ -276,7 +276,7 @@ public static partial class InGameUtil
 		if( null == Singleton<InGameManager>.Instance				) return damageRate;
 		if( null == Singleton<InGameManager>.Instance.m_PlayerParty	) return damageRate;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return damageRate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return damageRate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return damageRate;
@@ -320,7 +320,7 @@ public static partial class InGameUtil
 		if( null == inGameManager.m_PlayerParty					) return damageRate;
 
 		// This bound is LIST_MEMBER.HELPER, while the other getters use MEMBER_CHARA_NUM.
-		if( charaIdx < 0 || (int)LIST_MEMBER.HELPER < charaIdx	) return damageRate;
+		if( charaIdx < 0 || GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1 < charaIdx	) return damageRate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return damageRate;
@@ -367,7 +367,7 @@ public static partial class InGameUtil
 		if( null == Singleton<SceneGoesParam>.Instance			) return damageDecreaseRate;
 		if( null == Singleton<InGameManager>.Instance			) return damageDecreaseRate;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return damageDecreaseRate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return damageDecreaseRate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return damageDecreaseRate;
@@ -418,7 +418,7 @@ public static partial class InGameUtil
 		if( null == Singleton<SceneGoesParam>.Instance			) return countSecond;
 		if( null == Singleton<InGameManager>.Instance			) return countSecond;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return countSecond;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return countSecond;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return countSecond;
@@ -456,7 +456,7 @@ public static partial class InGameUtil
 		if( null == Singleton<SceneGoesParam>.Instance			) return rate;
 		if( null == Singleton<InGameManager>.Instance			) return rate;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return rate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return rate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return rate;
@@ -493,7 +493,7 @@ public static partial class InGameUtil
 		if( null == Singleton<SceneGoesParam>.Instance			) return rate;
 		if( null == Singleton<InGameManager>.Instance			) return rate;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return rate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return rate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return rate;
@@ -537,7 +537,7 @@ public static partial class InGameUtil
 		if( null == Singleton<SceneGoesParam>.Instance			) return false;
 		if( null == Singleton<InGameManager>.Instance			) return false;
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return false;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return false;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return false;
@@ -579,7 +579,7 @@ public static partial class InGameUtil
 
 		if( null == Singleton<InGameManager>.Instance					) return transform_element_hand;
 		if( null == Singleton<InGameManager>.Instance.m_PlayerPartyChara) return transform_element_hand;
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return transform_element_hand;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return transform_element_hand;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return transform_element_hand;
@@ -620,7 +620,7 @@ public static partial class InGameUtil
 		if( null == Singleton<BattleManager>.Instance					) return skillRate;
 		if( null == Singleton<InGameManager>.Instance					) return skillRate;
 		if( null == Singleton<InGameManager>.Instance.m_PlayerPartyChara) return skillRate;
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return skillRate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return skillRate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return skillRate;
@@ -677,7 +677,7 @@ public static partial class InGameUtil
 		if( null == Singleton<BattleManager>.Instance					) return skillRate;
 		if( null == Singleton<InGameManager>.Instance					) return skillRate;
 		if( null == Singleton<InGameManager>.Instance.m_PlayerPartyChara) return skillRate;
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return skillRate;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return skillRate;
 
 		//フレンド以外の場合
 		if( !ChkFriendRegisterStatus(charaIdx)		) return skillRate;
@@ -790,7 +790,7 @@ public static partial class InGameUtil
 		{
 			activity = activityArray[i];
 
-			if (activity == null || activity.m_SkillType != BattleSkillActivity.ESkillType.eSKILL)
+			if (activity == null || activity.m_SkillType != ESKILLTYPE.eACTIVE)
 			{
 				continue;
 			}
@@ -1296,7 +1296,7 @@ public static partial class InGameUtil
 
 		//------------------------------------------------------------
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return result;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return result;
 		CharaOnce aChara = inGameManager.m_PlayerPartyChara[charaIdx];
 		if( null == aChara || !aChara.m_bHasCharaMasterDataParam ) return result;
 
@@ -1431,7 +1431,7 @@ public static partial class InGameUtil
 
 		//------------------------------------------------------------
 
-		if( charaIdx < 0 || charaIdx >= InGameManager.MEMBER_CHARA_NUM	) return result;
+		if( charaIdx < 0 || charaIdx >= GlobalDefine.MAX_PLAYER_CHARA_SLOT	) return result;
 		CharaOnce aChara = inGameManager.m_PlayerPartyChara[charaIdx];
 		if( null == aChara || !aChara.m_bHasCharaMasterDataParam ) return result;
 

@@ -115,7 +115,7 @@ public static partial class InGameUtil
                 leaderSkillAtkRate = AvoidErrorMultiple( leaderSkillAtkRate, GetLeaderSkillDamageRateCondition(4));
                 
                 //  パッシブスキル補正
-                int nHeal = (int)EHealUpCareName.Other;
+                int nHeal = GlobalDefine.MAX_PLAYER_CHARA_SLOT;
 
                 //  自分の反撃力ﾊﾟｯｼﾌﾞ
                 float passiveRate = 1.0f;
@@ -251,7 +251,7 @@ public static partial class InGameUtil
         {
                 float fRate = 1.0f;
                 if (( passiveParam == null )
-                        || ( passiveParam.skill_hp_full_powup_active != ( int )ESKILLPASSIVE_ACTIVE.ENABLE_1 ) ) {
+                        || ( passiveParam.skill_hp_full_powup_active != 2 ) ) {
                         return fRate;
                 }
 
@@ -274,7 +274,7 @@ public static partial class InGameUtil
         {
                 float fRate = 1.0f;
                 if (( passiveParam == null )
-                        || ( passiveParam.skill_dying_powup_active != ( int )ESKILLPASSIVE_ACTIVE.ENABLE_1 ) ) {
+                        || ( passiveParam.skill_dying_powup_active != 2 ) ) {
                         return fRate;
                 }
 
@@ -321,7 +321,7 @@ public static partial class InGameUtil
                 //満タン時ダメージ軽減を確認
                 if( damage > 0 ){
                         ESKILLTYPE skillType = ESKILLTYPE.ePASSIVE;
-                        int charaHeal = (int)EHealUpCareName.Other;
+                        int charaHeal = GlobalDefine.MAX_PLAYER_CHARA_SLOT;
                         HPRate = PassiveChkDamageReduceFullHP( Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, ref charaHeal, ref skillType );
                 }
                 
@@ -404,12 +404,12 @@ public static partial class InGameUtil
                 float rate = 0.0f;
                 int max = VALUE_HEAL_MAX;
 
-                if ( ( passiveParam == null ) || ( passiveParam.skill_decline_dmg_elem_active != ( int )ESKILLPASSIVE_ACTIVE.ENABLE_1 ) ) {
+                if ( ( passiveParam == null ) || ( passiveParam.skill_decline_dmg_elem_active != 2 ) ) {
                         return rate;
                 }
 
                 //  属性指定でない、かつ属性が合わない場合は処理終了
-                if ( ( passiveParam.skill_decline_dmg_elem_elem != elem ) && ( passiveParam.skill_decline_dmg_elem_elem != (int)EElement.ELEMENT_NONE ) ) {
+                if ( ( passiveParam.skill_decline_dmg_elem_elem != elem ) && ( passiveParam.skill_decline_dmg_elem_elem != (int)MasterDataDefineLabel.ElementType.NONE ) ) {
                         return rate;
                 }
 
@@ -489,16 +489,16 @@ public static partial class InGameUtil
                 float rate = 0.0f;
                 int max = VALUE_HEAL_MAX;
 
-                if ( ( passiveParam == null ) || ( passiveParam.skill_decline_dmg_kind_active != ( int )ESKILLPASSIVE_ACTIVE.ENABLE_1 ) ) {
+                if ( ( passiveParam == null ) || ( passiveParam.skill_decline_dmg_kind_active != 2 ) ) {
                         return rate;
                 }
 
                 //  属性指定でない、かつ属性が合わない場合は処理終了
                 if ( ( passiveParam.skill_decline_dmg_kind_kind != kind )
-                        && ( passiveParam.skill_decline_dmg_kind_kind != (int)EKIND.NONE ) ) {
+                        && ( passiveParam.skill_decline_dmg_kind_kind != MasterDataDefineLabel.KIND_TYPE_DETAIL.NONE ) ) {
                         // A sub kind of NONE never matches through this branch. This stops a skill
                         // set to a specific kind from matching an enemy that has no sub kind.
-                        if ( ( passiveParam.skill_decline_dmg_kind_kind != kind_sub ) || ( kind_sub == (int)EKIND.NONE ))
+                        if ( ( passiveParam.skill_decline_dmg_kind_kind != kind_sub ) || ( kind_sub == MasterDataDefineLabel.KIND_TYPE_DETAIL.NONE ))
                         {
                                 return rate;
                         }
@@ -700,8 +700,8 @@ public static partial class InGameUtil
             float fRate = 1.0f;
 
             if (( Singleton<InGameManager>.Instance == null )
-                    || ( elem < (int)EElement.ELEMENT_NONE )
-                    || ( elem >= (int)EElement.ELEMENT_MAX ) )
+                    || ( elem < (int)MasterDataDefineLabel.ElementType.NONE )
+                    || ( elem >= (int)(MasterDataDefineLabel.ElementType.HEART + 1) ) )
             {
                 return fRate;
             }
@@ -791,35 +791,35 @@ public static partial class InGameUtil
 
                 int nValue = 0;
                 switch ( elem ) {
-                        case (int)EElement.ELEMENT_FOREST:
+                        case (int)MasterDataDefineLabel.ElementType.WOOD:
                                 nValue = skillParams[ 0 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_DARKNESS:
+                        case (int)MasterDataDefineLabel.ElementType.DARK:
                                 nValue = skillParams[ 1 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_BLASTING:
+                        case (int)MasterDataDefineLabel.ElementType.ALL:
                                 nValue = skillParams[ 2 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_FIRE:
+                        case (int)MasterDataDefineLabel.ElementType.FIRE:
                                 nValue = skillParams[ 3 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_WATER:
+                        case (int)MasterDataDefineLabel.ElementType.WATER:
                                 nValue = skillParams[ 4 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_HEAT:
+                        case (int)MasterDataDefineLabel.ElementType.HEART:
                                 nValue = skillParams[ 5 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_LIGHT:
+                        case (int)MasterDataDefineLabel.ElementType.LIGHT:
                                 nValue = skillParams[ 6 ];
                                 break;
 
-                        case (int)EElement.ELEMENT_NONE:
+                        case (int)MasterDataDefineLabel.ElementType.NONE:
                         default:
                                 break;
                 }

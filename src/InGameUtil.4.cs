@@ -60,7 +60,7 @@ public static partial class InGameUtil
 			{
 				continue;
 			}
-			if (passive.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_REDUCE_FULL_HP)
+			if (passive.skill_type != (int)ESKILLPASSIVE_KIND.DMG_REDUCE_FULL_HP)
 			{
 				continue;
 			}
@@ -102,7 +102,7 @@ public static partial class InGameUtil
 			{
 				continue;
 			}
-			if (passive.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_REDUCE_FULL_HP)
+			if (passive.skill_type != (int)ESKILLPASSIVE_KIND.DMG_REDUCE_FULL_HP)
 			{
 				continue;
 			}
@@ -142,7 +142,7 @@ public static partial class InGameUtil
 		float retValue = 0.0f;
 
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_REDUCE_FULL_HP)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.DMG_REDUCE_FULL_HP)
 		{
 			return retValue;
 		}
@@ -218,7 +218,7 @@ public static partial class InGameUtil
 			// The first slot with any passive becomes the owner, even if its skill is a different
 			// type and its value is 0. This makes owner point at a real slot whenever at least one
 			// passive exists.
-			if (owner == (int)ESKILLTYPE.NONE)
+			if (owner == -1)
 			{
 				owner = loop;
 			}
@@ -252,7 +252,7 @@ public static partial class InGameUtil
 			}
 			// owner may already have been set by the first pass. In that case this assignment is
 			// skipped, and only a strictly larger link value moves it.
-			if (owner == (int)ESKILLTYPE.NONE)
+			if (owner == -1)
 			{
 				owner = loop;
 			}
@@ -280,7 +280,7 @@ public static partial class InGameUtil
 		float retValue = 0.0f;
 
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_HEAL_MOVE)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.HEAL_MOVE)
 		{
 			return retValue;
 		}
@@ -352,7 +352,7 @@ public static partial class InGameUtil
 			}
 			// This follows the same ownership rule as the move heal. The first slot with any
 			// passive becomes owner, and only a strictly larger heal value replaces it.
-			if (owner == (int)ESKILLTYPE.NONE)
+			if (owner == -1)
 			{
 				owner = loop;
 			}
@@ -382,7 +382,7 @@ public static partial class InGameUtil
 			{
 				continue;
 			}
-			if (owner == (int)ESKILLTYPE.NONE)
+			if (owner == -1)
 			{
 				owner = loop;
 			}
@@ -409,7 +409,7 @@ public static partial class InGameUtil
 		float retValue = 0.0f;
 
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_HEAL_BATTLE)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.HEAL_BATTLE)
 		{
 			return retValue;
 		}
@@ -470,7 +470,7 @@ public static partial class InGameUtil
 		for (int loop = 0; loop < chara.Length; loop++)
 		{
 			// Each slot starts as NONE, so slots skipped by the checks below show no passive ID.
-			owner[loop] = (int)ESKILLTYPE.NONE;
+			owner[loop] = -1;
 			if (chara[loop] == null ||
 				chara[loop].m_bHasCharaMasterDataParam == false)
 			{
@@ -493,36 +493,36 @@ public static partial class InGameUtil
 					switch (passive.skill_type)
 					{
 						// 移動後HP回復
-						case (int)ESKILLTYPE.ePASSIVE_HEAL_MOVE:
+						case (int)ESKILLPASSIVE_KIND.HEAL_MOVE:
 							// These checks run only for the owner index they write into
 							// owner[loop]. The returned heal or multiplier values are not used
 							// here.
 							PassiveChkHealHPMove(ref owner[loop]);
 							break;
 						// 戦闘後HP回復
-						case (int)ESKILLTYPE.ePASSIVE_HEAL_BATTLE:
+						case (int)ESKILLPASSIVE_KIND.HEAL_BATTLE:
 							PassiveChkHealHPBattle(ref owner[loop]);
 							break;
 						// 手札5枚目の属性固定化
-						case (int)ESKILLTYPE.ePASSIVE_FIX_HAND:
+						case (int)ESKILLPASSIVE_KIND.FIX_HAND:
 							PassiveChkChangeHandElem(0, ref owner[loop]);
 							break;
 						// 足場（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_FLOOR:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_FLOOR:
 							// Own passives pass 0 as the link unit ID, because that branch scans
 							// the party and does not look at the link unit.
 							PassiveChkDamageUPFloorPanel(ref owner[loop], ESKILLTYPE.ePASSIVE, 0);
 							break;
 						// 属性種類数（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_ELEM_COUNT:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_ELEM_COUNT:
 							PassiveChkDamageUPElemNum(ref owner[loop], ESKILLTYPE.ePASSIVE, 0);
 							break;
 						// 手札数（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_HAND_COUNT:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_HAND_COUNT:
 							PassiveChkDamageUPHandsNum(ref owner[loop], ESKILLTYPE.ePASSIVE, 0);
 							break;
 						default:
-							owner[loop] = (int)ESKILLTYPE.NONE;
+							owner[loop] = -1;
 							break;
 					}
 					break;
@@ -544,33 +544,33 @@ public static partial class InGameUtil
 					switch (passive.skill_type)
 					{
 						// 移動後HP回復
-						case (int)ESKILLTYPE.ePASSIVE_HEAL_MOVE:
+						case (int)ESKILLPASSIVE_KIND.HEAL_MOVE:
 							PassiveChkHealHPMove(ref owner[loop]);
 							break;
 						// 戦闘後HP回復
-						case (int)ESKILLTYPE.ePASSIVE_HEAL_BATTLE:
+						case (int)ESKILLPASSIVE_KIND.HEAL_BATTLE:
 							PassiveChkHealHPBattle(ref owner[loop]);
 							break;
 						// 手札5枚目の属性固定化
-						case (int)ESKILLTYPE.ePASSIVE_FIX_HAND:
+						case (int)ESKILLPASSIVE_KIND.FIX_HAND:
 							PassiveChkChangeHandElem(0, ref owner[loop]);
 							break;
 						// 足場（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_FLOOR:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_FLOOR:
 							// Link passives pass the link character's fix_id, so the damage-up
 							// check reads only that one character's link skill.
 							PassiveChkDamageUPFloorPanel(ref owner[loop], ESKILLTYPE.eLINKPASSIVE, masterChara.fix_id);
 							break;
 						// 属性種類数（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_ELEM_COUNT:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_ELEM_COUNT:
 							PassiveChkDamageUPElemNum(ref owner[loop], ESKILLTYPE.eLINKPASSIVE, masterChara.fix_id);
 							break;
 						// 手札数（ダメージ増加）
-						case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_HAND_COUNT:
+						case (int)ESKILLPASSIVE_KIND.DMG_ADD_HAND_COUNT:
 							PassiveChkDamageUPHandsNum(ref owner[loop], ESKILLTYPE.eLINKPASSIVE, masterChara.fix_id);
 							break;
 						default:
-							owner[loop] = (int)ESKILLTYPE.NONE;
+							owner[loop] = -1;
 							break;
 					}
 					break;
@@ -580,21 +580,21 @@ public static partial class InGameUtil
 			// skipped have already left the loop through continue.
 			switch (passive.skill_type)
 			{
-				case (int)ESKILLTYPE.ePASSIVE_HEAL_MOVE:
-				case (int)ESKILLTYPE.ePASSIVE_HEAL_BATTLE:
-				case (int)ESKILLTYPE.ePASSIVE_FIX_HAND:
+				case (int)ESKILLPASSIVE_KIND.HEAL_MOVE:
+				case (int)ESKILLPASSIVE_KIND.HEAL_BATTLE:
+				case (int)ESKILLPASSIVE_KIND.FIX_HAND:
 					// Heal and fixed-hand skills are shown on a slot only if the party-wide search
 					// picked that same slot as the winner. Otherwise that slot shows nothing.
 					if (owner[loop] != loop)
 					{
 						// 自パーティのきせき（回復・属性固定化）に限り発動
-						owner[loop] = (int)ESKILLTYPE.NONE;
+						owner[loop] = -1;
 					}
 					break;
-				case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_FLOOR:
-				case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_ELEM_COUNT:
-				case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_HAND_COUNT:
-				case (int)ESKILLTYPE.ePASSIVE_DMG_ADD_EXTRA:
+				case (int)ESKILLPASSIVE_KIND.DMG_ADD_FLOOR:
+				case (int)ESKILLPASSIVE_KIND.DMG_ADD_ELEM_COUNT:
+				case (int)ESKILLPASSIVE_KIND.DMG_ADD_HAND_COUNT:
+				case (int)ESKILLPASSIVE_KIND.DMG_ADD_EXTRA:
 					// Damage-up skills are always shown on their own slot, whatever slot the
 					// party-wide search picked.
 					if (owner[loop] != loop)
@@ -613,7 +613,7 @@ public static partial class InGameUtil
 			aPassiveID[loop] = 0;
 			// A NONE owner, an empty slot, or a slot without master data leaves aPassiveID at 0
 			// for this slot.
-			if (owner[loop] == (int)ESKILLTYPE.NONE ||
+			if (owner[loop] == -1 ||
 				chara[owner[loop]] == null ||
 				chara[owner[loop]].m_bHasCharaMasterDataParam == false)
 			{
@@ -701,7 +701,7 @@ public static partial class InGameUtil
 					{
 						continue;
 					}
-					if (passive.skill_type != (int)ESKILLTYPE.ePASSIVE_FOLLOW_ATK)
+					if (passive.skill_type != (int)ESKILLPASSIVE_KIND.FOLLOW_ATK)
 					{
 						continue;
 					}
@@ -728,7 +728,7 @@ public static partial class InGameUtil
 					{
 						continue;
 					}
-					if (passive.skill_type != (int)ESKILLTYPE.ePASSIVE_FOLLOW_ATK)
+					if (passive.skill_type != (int)ESKILLPASSIVE_KIND.FOLLOW_ATK)
 					{
 						continue;
 					}
@@ -788,7 +788,7 @@ public static partial class InGameUtil
 		// The chosen character's own or link passive must be a follow-up attack, or the damage is
 		// 0.
 		if (passive == null ||
-			passive.skill_type != (int)ESKILLTYPE.ePASSIVE_FOLLOW_ATK)
+			passive.skill_type != (int)ESKILLPASSIVE_KIND.FOLLOW_ATK)
 		{
 			return 0;
 		}
@@ -823,23 +823,23 @@ public static partial class InGameUtil
 		// rather than adding to them.
 		skillLaederRate = AvoidErrorMultiple(
 			skillLaederRate,
-			GetLeaderSkillDamageRate((int)ELEADERORFRIEND.LEADER, chara, (int)ESKILLTYPE.ePASSIVE)
+			GetLeaderSkillDamageRate(0, chara, (int)ESKILLTYPE.ePASSIVE)
 		);
 		skillLaederRate = AvoidErrorMultiple(
 			skillLaederRate,
-			GetLeaderSkillDamageRate((int)ELEADERORFRIEND.SUPPORT, chara, (int)ESKILLTYPE.ePASSIVE)
+			GetLeaderSkillDamageRate(GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1, chara, (int)ESKILLTYPE.ePASSIVE)
 		);
 		skillLaederRate = AvoidErrorMultiple(
 			skillLaederRate,
-			GetLeaderSkillDamageRateCondition((int)ELEADERORFRIEND.LEADER)
+			GetLeaderSkillDamageRateCondition(0)
 		);
 		skillLaederRate = AvoidErrorMultiple(
 			skillLaederRate,
-			GetLeaderSkillDamageRateCondition((int)ELEADERORFRIEND.SUPPORT)
+			GetLeaderSkillDamageRateCondition(GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1)
 		);
 		// owner is only a scratch value for the damage-up checks below, which are called for their
 		// multipliers.
-		int owner = (int)ESKILLTYPE.NONE;
+		int owner = -1;
 
 		float passiveSkillRate = 1.0f;
 		// Own-passive multipliers come from a party-wide search, so the best damage-up among all
@@ -1008,7 +1008,7 @@ public static partial class InGameUtil
 				}
 				// The first slot with any link passive is recorded as owner before the type check.
 				// If nothing matches, owner keeps that slot while the element stays unchanged.
-				if (owner == (int)ESKILLTYPE.NONE)
+				if (owner == -1)
 				{
 					owner = loop;
 				}
@@ -1035,7 +1035,7 @@ public static partial class InGameUtil
 	{
 		int retValue = element_hand;
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_FIX_HAND)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.FIX_HAND)
 		{
 			return retValue;
 		}
@@ -1131,7 +1131,7 @@ public static partial class InGameUtil
 					{
 						continue;
 					}
-					if (owner == (int)ESKILLTYPE.NONE)
+					if (owner == -1)
 					{
 						owner = loop;
 					}
@@ -1183,7 +1183,7 @@ public static partial class InGameUtil
 	{
 		float retValue = 0.0f;
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_ADD_FLOOR)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.DMG_ADD_FLOOR)
 		{
 			return retValue;
 		}
@@ -1273,7 +1273,7 @@ public static partial class InGameUtil
 		for (int loop = 0; loop < activeSkillElement.Length; loop++)
 		{
 			// This slot is excluded, so it never adds to the count of distinct elements.
-			if (loop == (int)EELEMENT.ELEMENT_OINARI)
+			if (loop == (int)MasterDataDefineLabel.ElementType.ALL)
 			{
 				// お稲荷様は属性を持たないため除外する
 				continue;
@@ -1311,7 +1311,7 @@ public static partial class InGameUtil
 					{
 						continue;
 					}
-					if (owner == (int)ESKILLTYPE.NONE)
+					if (owner == -1)
 					{
 						owner = loop;
 					}
@@ -1360,7 +1360,7 @@ public static partial class InGameUtil
 	{
 		float retValue = 0.0f;
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_ADD_ELEM_COUNT)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.DMG_ADD_ELEM_COUNT)
 		{
 			return retValue;
 		}
@@ -1447,7 +1447,7 @@ public static partial class InGameUtil
 					{
 						continue;
 					}
-					if (owner == (int)ESKILLTYPE.NONE)
+					if (owner == -1)
 					{
 						owner = loop;
 					}
@@ -1496,7 +1496,7 @@ public static partial class InGameUtil
 	{
 		float retValue = 0.0f;
 		if (passiveParam == null ||
-			passiveParam.skill_type != (int)ESKILLTYPE.ePASSIVE_DMG_ADD_HAND_COUNT)
+			passiveParam.skill_type != (int)ESKILLPASSIVE_KIND.DMG_ADD_HAND_COUNT)
 		{
 			return retValue;
 		}
@@ -1543,10 +1543,10 @@ public static partial class InGameUtil
 		if (m_SkillElementRate == null)
 		{
 			// 倍率を等倍で初期化しておく
-			m_SkillElementRate = new float[(int)EELEMENT.ELEMENT_NUM][];
+			m_SkillElementRate = new float[(int)(MasterDataDefineLabel.ElementType.HEART + 1)][];
 			for (int i = 0; i < m_SkillElementRate.Length; i++)
 			{
-				m_SkillElementRate[i] = new float[(int)EELEMENT.ELEMENT_NUM];
+				m_SkillElementRate[i] = new float[(int)(MasterDataDefineLabel.ElementType.HEART + 1)];
 				for (int j = 0; j < m_SkillElementRate[i].Length; j++)
 				{
 					m_SkillElementRate[i][j] = 1.0f;
@@ -1555,17 +1555,17 @@ public static partial class InGameUtil
 
 			// 抵抗値設定
 
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_RED][(int)EELEMENT.ELEMENT_BLUE] = 0.5f;	// 苦手
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_RED][(int)EELEMENT.ELEMENT_YELLOW] = 2.0f;	// 得意
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_BLUE][(int)EELEMENT.ELEMENT_YELLOW] = 0.5f;	// 苦手
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_BLUE][(int)EELEMENT.ELEMENT_RED] = 2.0f;	// 得意
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_YELLOW][(int)EELEMENT.ELEMENT_RED] = 0.5f;	// 苦手
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_YELLOW][(int)EELEMENT.ELEMENT_BLUE] = 2.0f;	// 得意
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.FIRE][(int)MasterDataDefineLabel.ElementType.WATER] = 0.5f;	// 苦手
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.FIRE][(int)MasterDataDefineLabel.ElementType.WOOD] = 2.0f;	// 得意
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WATER][(int)MasterDataDefineLabel.ElementType.WOOD] = 0.5f;	// 苦手
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WATER][(int)MasterDataDefineLabel.ElementType.FIRE] = 2.0f;	// 得意
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WOOD][(int)MasterDataDefineLabel.ElementType.FIRE] = 0.5f;	// 苦手
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WOOD][(int)MasterDataDefineLabel.ElementType.WATER] = 2.0f;	// 得意
 
 			// Green and rainbow each deal double damage to the other, and neither takes reduced
 			// damage from anything.
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_GREEN][(int)EELEMENT.ELEMENT_RAINBOW] = 2.0f;	// 得意
-			m_SkillElementRate[(int)EELEMENT.ELEMENT_RAINBOW][(int)EELEMENT.ELEMENT_GREEN] = 2.0f;  // 得意
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.LIGHT][(int)MasterDataDefineLabel.ElementType.DARK] = 2.0f;	// 得意
+			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.DARK][(int)MasterDataDefineLabel.ElementType.LIGHT] = 2.0f;  // 得意
 		}
 
 		// Both arguments must lie from 0 to ELEMENT_NUM minus 1, or indexing throws.

@@ -73,24 +73,24 @@ public static partial class InGameUtil
         switch (elem)
         {
             // 「火」→「水」
-            case (int)BattleElement.FIRE:
-                return (int)BattleElement.WATER;
+            case (int)MasterDataDefineLabel.ElementType.FIRE:
+                return (int)MasterDataDefineLabel.ElementType.WATER;
 
             // 「水」→「風」
-            case (int)BattleElement.WATER:
-                return (int)BattleElement.WIND;
+            case (int)MasterDataDefineLabel.ElementType.WATER:
+                return (int)MasterDataDefineLabel.ElementType.WOOD;
 
             // 「風」→「火」
-            case (int)BattleElement.WIND:
-                return (int)BattleElement.FIRE;
+            case (int)MasterDataDefineLabel.ElementType.WOOD:
+                return (int)MasterDataDefineLabel.ElementType.FIRE;
 
             // 「光」→「闇」
-            case (int)BattleElement.LIGHT:
-                return (int)BattleElement.DARK;
+            case (int)MasterDataDefineLabel.ElementType.LIGHT:
+                return (int)MasterDataDefineLabel.ElementType.DARK;
 
             // 「闇」→「光」
-            case (int)BattleElement.DARK:
-                return (int)BattleElement.LIGHT;
+            case (int)MasterDataDefineLabel.ElementType.DARK:
+                return (int)MasterDataDefineLabel.ElementType.LIGHT;
         }
         return 0;
     }
@@ -831,25 +831,25 @@ public static partial class InGameUtil
         // effect, so this never returns null unless the scene field itself is unset.
         switch (element)
         {
-            case (int)BattleElement.NAUGHT:
+            case (int)MasterDataDefineLabel.ElementType.ALL:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectNaught_MM_01;
                 break;
-            case (int)BattleElement.FIRE:
+            case (int)MasterDataDefineLabel.ElementType.FIRE:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectFire_MM_01;
                 break;
-            case (int)BattleElement.WATER:
+            case (int)MasterDataDefineLabel.ElementType.WATER:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectWater_MM_01;
                 break;
-            case (int)BattleElement.LIGHT:
+            case (int)MasterDataDefineLabel.ElementType.LIGHT:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectLight_MM_01;
                 break;
-            case (int)BattleElement.DARK:
+            case (int)MasterDataDefineLabel.ElementType.DARK:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectDark_MM_01;
                 break;
-            case (int)BattleElement.WIND:
+            case (int)MasterDataDefineLabel.ElementType.WOOD:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectWind_MM_01;
                 break;
-            case (int)BattleElement.HEAL:
+            case (int)MasterDataDefineLabel.ElementType.HEART:
                 obj = Singleton<SceneObjReferGameMain>.Instance.m_EffectHeal_00;
                 break;
             default:
@@ -881,25 +881,25 @@ public static partial class InGameUtil
                     {
                         // In attack skills a HEAL element uses the heal sound, and unknown
                         // elements use the generic skill execution sound.
-                        case (int)BattleElement.FIRE:
+                        case (int)MasterDataDefineLabel.ElementType.FIRE:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_FIRE);
                             break;
-                        case (int)BattleElement.WATER:
+                        case (int)MasterDataDefineLabel.ElementType.WATER:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_WATER);
                             break;
-                        case (int)BattleElement.WIND:
+                        case (int)MasterDataDefineLabel.ElementType.WOOD:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_WIND);
                             break;
-                        case (int)BattleElement.NAUGHT:
+                        case (int)MasterDataDefineLabel.ElementType.ALL:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_NAUGHT);
                             break;
-                        case (int)BattleElement.LIGHT:
+                        case (int)MasterDataDefineLabel.ElementType.LIGHT:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_LIGHT);
                             break;
-                        case (int)BattleElement.DARK:
+                        case (int)MasterDataDefineLabel.ElementType.DARK:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_ATTACK_DARK);
                             break;
-                        case (int)BattleElement.HEAL:
+                        case (int)MasterDataDefineLabel.ElementType.HEART:
                             SoundUtil.PlaySE(SEID.SE_BATTLE_SKILL_HEAL);
                             break;
                         default:

@@ -11,7 +11,7 @@ public static partial class InGameUtil
 		int ret = 0;
 		// Out-of-range slots, a missing manager or party, or a character without master data all
 		// give 0 rather than throwing.
-		if(charaID < 0 || charaID >= (int)EditPartySlot.MAX)
+		if(charaID < 0 || charaID >= GlobalDefine.MAX_PLAYER_CHARA_SLOT)
 		{
 			return ret;
 		}
@@ -365,7 +365,7 @@ public static partial class InGameUtil
 		// This is the same bitmask as the leader check, but it covers only the character's own
 		// passive skill, with no chain.
 		int ret = 0;
-		if (Singleton<InGameManager>.Instance == null || Singleton<InGameManager>.Instance.m_PlayerPartyChara == null || charaID < 0 || charaID >= (int)EditPartySlot.MAX)
+		if (Singleton<InGameManager>.Instance == null || Singleton<InGameManager>.Instance.m_PlayerPartyChara == null || charaID < 0 || charaID >= GlobalDefine.MAX_PLAYER_CHARA_SLOT)
 		{
 			return ret;
 		}
@@ -384,15 +384,15 @@ public static partial class InGameUtil
 		}
 		// Perpet and medicine-retention mark only the owner. The three "_ALL" types mark every
 		// filled slot. Any other type gives 0.
-		switch((ESkilllPassiveID)_passive.skill_type)
+		switch((ESKILLPASSIVE_KIND)_passive.skill_type)
 		{
-		case ESkilllPassiveID.eSKILLL_PERPET_SKILL:
-		case ESkilllPassiveID.eSKILLL_MEDICINE_RETENTION:
+		case ESKILLPASSIVE_KIND.PERPET_SKILL:
+		case ESKILLPASSIVE_KIND.MEDICINE_RETENTION:
 			ret|=(1<<(charaID&0x1F));
 			break;
-		case ESkilllPassiveID.eSKILLL_ELEMENT_ATK_ALL:
-		case ESkilllPassiveID.eSKILLL_KIND_ATK_ALL:
-		case ESkilllPassiveID.eSKILLL_ELEMENT_DAMECUT_ALL:
+		case ESKILLPASSIVE_KIND.ELEMENT_ATK_ALL:
+		case ESKILLPASSIVE_KIND.KIND_ATK_ALL:
+		case ESKILLPASSIVE_KIND.ELEMENT_DAMECUT_ALL:
 			CharaOnce[] arrayMyPartyChara = Singleton<InGameManager>.Instance.m_PlayerPartyChara;
 			for(int n = 0; n < arrayMyPartyChara.Length; n++)
 			{
@@ -418,7 +418,7 @@ public static partial class InGameUtil
 		// own master data.
 		InGameManager _instanceInGameMng = Singleton<InGameManager>.Instance;
 		int ret = 0;
-		if (_instanceInGameMng == null || _instanceInGameMng.m_PlayerPartyChara == null || charaID < 0 || charaID >= (int)EditPartySlot.MAX)
+		if (_instanceInGameMng == null || _instanceInGameMng.m_PlayerPartyChara == null || charaID < 0 || charaID >= GlobalDefine.MAX_PLAYER_CHARA_SLOT)
 		{
 			return ret;
 		}
@@ -442,13 +442,13 @@ public static partial class InGameUtil
 		}
 		// Unlike ChkPassiveSkillTarget, every listed type here marks only the owner's own bit,
 		// including the "_ALL" types.
-		switch((ESkilllPassiveID)_passive.skill_type)
+		switch((ESKILLPASSIVE_KIND)_passive.skill_type)
 		{
-			case ESkilllPassiveID.eSKILLL_PERPET_SKILL:					//ペルペトスキル
-			case ESkilllPassiveID.eSKILLL_MEDICINE_RETENTION:			//薬草保持
-			case ESkilllPassiveID.eSKILLL_ELEMENT_ATK_ALL:				//属性固定攻撃
-			case ESkilllPassiveID.eSKILLL_KIND_ATK_ALL:					//種族固定攻撃
-			case ESkilllPassiveID.eSKILLL_ELEMENT_DAMECUT_ALL:			//属性固定ダメージカット
+			case ESKILLPASSIVE_KIND.PERPET_SKILL:					//ペルペトスキル
+			case ESKILLPASSIVE_KIND.MEDICINE_RETENTION:			//薬草保持
+			case ESKILLPASSIVE_KIND.ELEMENT_ATK_ALL:				//属性固定攻撃
+			case ESKILLPASSIVE_KIND.KIND_ATK_ALL:					//種族固定攻撃
+			case ESKILLPASSIVE_KIND.ELEMENT_DAMECUT_ALL:			//属性固定ダメージカット
 			ret|=(1<<(charaID&0x1F));
 			break;
 			default:
@@ -1218,7 +1218,7 @@ public static partial class InGameUtil
 			tmpPath = "card02_kotae";
 			return tmpPath;
 		}
-		if(cellDisplay == (int)ECardType.eANSWER || cellDisplay == (int)ECardType.eSPECIAL)
+		if(cellDisplay == FieldCell.CELL_DISPLAY_QUESTION || cellDisplay == FieldCell.CELL_DISPLAY_HEART)
 		{
 			tmpPath = "card02_rareA";
 		}

@@ -1334,4 +1334,44 @@ public static partial class InGameUtil
 			if (combo >= (i + 1) * 5) Debug.Log("Achievement: " + (EACHIEVEMENT)i);
 		}
 	}
+
+	//============================================================
+	// バトルフィールドパネル（ブーストパネル）を変えるスキル
+	//============================================================
+	public const int LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL = 2;		// リーダースキル skill_type：バトル開始時に全てブーストパネル
+
+	//! リーダー・パッシブ・リンクパッシブ：該当するスキルなら enable の時に全ての場をブーストパネルにする
+	public static bool SkillBattlefieldPanel(uint skillID, ESKILLTYPE skillType, bool enable)
+	{
+		bool hit = false;
+		switch (skillType)
+		{
+		case ESKILLTYPE.eLEADER:
+			MasterDataSkillLeader leader = null;
+			hit = GetMasterDataSkillLeaderChached(skillID, out leader) && leader.skill_type == LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL;
+			break;
+		case ESKILLTYPE.ePASSIVE:
+		case ESKILLTYPE.eLINKPASSIVE:
+			MasterDataSkillPassive passive = null;
+			hit = GetMasterDataSkillPassiveChached(skillID, out passive) && passive.skill_type == (int)ESKILLPASSIVE_KIND.BATTLE_FIELD_PANEL;
+			break;
+		}
+		if (!hit || !enable || Singleton<BattleManager>.Instance == null) return false;
+		Singleton<BattleManager>.Instance.SwitchBoostField(EBOOST_CLEAR_MODE.eALL);
+		return true;
+	}
+
+	//! 敵の行動：ブーストパネルを通常の抽選に戻す
+	public static void SkillBattlefieldPanel(int skillType, int[] skillParam, ESKILLTYPE owner)
+	{
+		if (Singleton<BattleManager>.Instance == null) return;
+		Singleton<BattleManager>.Instance.SwitchBoostField(EBOOST_CLEAR_MODE.eNORMAL);
+	}
+
+	//! アクティブ・ブーストスキル：全ての場をブーストパネルにする
+	public static void SkillBattlefieldPanel(BattleSkillActivity activity)
+	{
+		if (activity == null || Singleton<BattleManager>.Instance == null) return;
+		Singleton<BattleManager>.Instance.SwitchBoostField(EBOOST_CLEAR_MODE.eALL);
+	}
 }

@@ -957,7 +957,7 @@ public static class MainMenuListSort
 		return (((ulong)(nElement) << 56) + ((ulong)(nKind) << 48) + ((ulong)(nKindSub) << 40) + ((ulong)(nFilterPriority) << 24) + ((ulong)(nFriendState) << 16) + (ulong)(cCharaMasterData.draw_id) );
 	}
 	// ソートルール　所持ユニット抽出対象検知用　ソートルールに存在しないので注意
-	public static ulong SortCreateID_Simple_Filter(PacketStructUnit cUnitA, MasterDataParamChara cCharaMasterData, int nSortType, bool bList2)
+	public static ulong SortCreateID_Simple_Filter(PacketStructUnit cUnitA, MasterDataParamChara cCharaMasterData, int nSortType, bool bList2 = false)
 	{
 		// 属性抽出
 		byte nElement = 9;

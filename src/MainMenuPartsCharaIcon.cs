@@ -144,6 +144,11 @@ public class MainMenuPartsCharaIcon : MonoBehaviour
 		UnityUtil.SetUIAtlasSprite(gameObject, "chara_icon_question");
 	}
 
+	public void SetObjectIconAndLevel(uint unCharaID, uint unLevel, uint unPlus)
+	{
+		SetObjectIconAndLevel(MasterDataUtil.GetCharaParamFromID(unCharaID), unLevel, unPlus);
+	}
+
 	public void SetObjectIconAndLevel(MasterDataParamChara cCharaMaster, uint unLevel, uint unPlus)
 	{
 		SetObjectIcon(cCharaMaster);

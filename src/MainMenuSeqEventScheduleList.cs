@@ -138,8 +138,8 @@ public class MainMenuSeqEventScheduleList : MainMenuSeq
 
 									bool isRealWarning = false;
 									LocalSaveOption localOption = Singleton<LocalSaveManager>.Instance.LoadFuncOption();
-									if(localOption.m_OptionNotification == (ushort)EnumOption.OptionItem.NO_AGREE								//通知OFF
-										|| localOption.m_NotificationEvent == (ushort)EnumOption.NotificationEventRewardLoveCntChg.DISABLED)	//ともだちイベントもOFF
+									if(localOption.m_OptionNotification == 0								//通知OFF
+										|| localOption.m_NotificationEvent == 0)	//ともだちイベントもOFF
 									{
 										isRealWarning = true;
 									}

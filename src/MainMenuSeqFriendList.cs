@@ -554,11 +554,11 @@ public class MainMenuSeqFriendList : MainMenuSeq
 					bool manageStatus = true;
 					switch ( Singleton<UserDataAdmin>.Instance.m_StructFriendList[i].friend_state )
 					{
-						case (uint)fd_FRIEND_STATE.NORMAL:	manageStatus = true;	break;		// 通常
-						case (uint)fd_FRIEND_STATE.WAITING:	manageStatus = false;	break;		// 承認待ち
-						case (uint)fd_FRIEND_STATE.REQUEST:	manageStatus = false;	break;		// 承認リクエスト
-						case (uint)fd_FRIEND_STATE.REJECT:	manageStatus = false;	break;		// 拒否
-						case (uint)fd_FRIEND_STATE.SECRET:	manageStatus = false;	break;		// 非表示
+						case (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_SUCCESS:	manageStatus = true;	break;		// 通常
+						case (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_WAIT_HIM:	manageStatus = false;	break;		// 承認待ち
+						case (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_WAIT_ME:	manageStatus = false;	break;		// 承認リクエスト
+						case (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_UNRELATED:	manageStatus = false;	break;		// 拒否
+						case (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_PREMIUM:	manageStatus = false;	break;		// 非表示
 					}
 
 					if( manageStatus == false)

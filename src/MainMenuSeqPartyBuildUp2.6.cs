@@ -28,9 +28,9 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			// A sub_kind of KindSub.NONE means the unit has only its main kind. The kind bonus
 			// survives when any kind the base has (main or sub) equals any kind the support has.
 			// All four branches apply that rule, each to the kinds that exist on both sides.
-			if(m_EvolWorkUnitBase.m_UnitMasterData.sub_kind == (uint)KindSub.NONE)
+			if(m_EvolWorkUnitBase.m_UnitMasterData.sub_kind == (uint)MasterDataDefineLabel.KIND_TYPE_DETAIL.NONE)
 			{
-				if(m_EvolWorkFriend.m_UnitMasterData.sub_kind == (uint)KindSub.NONE)
+				if(m_EvolWorkFriend.m_UnitMasterData.sub_kind == (uint)MasterDataDefineLabel.KIND_TYPE_DETAIL.NONE)
 				{
 					if(m_EvolWorkUnitBase.m_UnitMasterData.kind != m_EvolWorkFriend.m_UnitMasterData.kind)
 					{
@@ -48,7 +48,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			}
 			else
 			{
-				if(m_EvolWorkFriend.m_UnitMasterData.sub_kind == (uint)KindSub.NONE)
+				if(m_EvolWorkFriend.m_UnitMasterData.sub_kind == (uint)MasterDataDefineLabel.KIND_TYPE_DETAIL.NONE)
 				{
 					if(m_EvolWorkUnitBase.m_UnitMasterData.kind != m_EvolWorkFriend.m_UnitMasterData.kind &&
 						m_EvolWorkUnitBase.m_UnitMasterData.sub_kind != m_EvolWorkFriend.m_UnitMasterData.kind)
@@ -176,7 +176,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			{
 				CharaOnce BlendCharaW = new CharaOnce();
 
-				if (m_EvolWorkUnitBase.m_UnitStruct.link_info == (uint)LinkAttr.LINK_OTHER) {
+				if (m_EvolWorkUnitBase.m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 					BlendCharaW.CharaSetupFromID(
 						m_EvolWorkUnitBase.m_UnitStruct.id,
 						(int)m_EvolWorkUnitBase.m_UnitStruct.level,
@@ -265,7 +265,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				// Linked units get their stats from a full CharaOnce setup that includes link
 				// data. Normal units use the level curve plus 10 HP and 5 attack per plus point.
 				// For example, 20 plus HP adds 200 HP.
-				if(m_EvolWorkUnitBase.m_UnitStruct.link_info == (uint)LinkAttr.LINK_OTHER) {
+				if(m_EvolWorkUnitBase.m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK) {
 					CharaOnce AfterChara = new CharaOnce();
 					AfterChara.CharaSetupFromID(
 						m_EvolWorkUnitBase.m_UnitStruct.id,
@@ -485,7 +485,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 		// The base selection view only refreshes party markers. Every icon except the current base
 		// loses its NG mark, so any unit can be chosen as the base.
-		if(m_WindowNow == (int)SelTypeWindowHaveUnit.BASE)
+		if(m_WindowNow == WINDOW_UNIT_BASE)
 		{
 			for(int nListLoop = 0; nListLoop < m_SortListUnit.m_BufferSize; nListLoop++)
 			{
@@ -531,7 +531,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			
 			// When the element filter is unset and the sort type is 99, the filter mask is
 			// reapplied after the markers change.
-			if(MainMenuParam.m_FilterSelectElement == (int)ElementType.UN)
+			if(MainMenuParam.m_FilterSelectElement == MainMenuUtil.FilterSelectInfo.SELECT_NONE)
 			{
 				if(m_SortListUnitSortType == 99)
 				{
@@ -539,7 +539,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				}
 			}
 		}
-		else if(m_WindowNow == (int)SelTypeWindowHaveUnit.PARTS)
+		else if(m_WindowNow == WINDOW_UNIT_PARTS)
 		{
 			for(int nListLoop = 0; nListLoop < m_SortListUnit.m_BufferSize; nListLoop++)
 			{
@@ -552,8 +552,8 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				if(m_SortListUnit[nListLoop].m_CharaPartyAssign == true ||
 					m_SortListUnit[nListLoop].m_CharaFavorite == true ||
 					m_SortListUnit[nListLoop] == m_EvolWorkUnitBase ||
-					m_SortListUnit[nListLoop].m_UnitStruct.link_info == (uint)LinkAttr.LINK_OTHER ||
-					m_SortListUnit[nListLoop].m_UnitStruct.link_info == (uint)LinkAttr.LINK_PARTS)
+					m_SortListUnit[nListLoop].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK ||
+					m_SortListUnit[nListLoop].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST)
 				{
 					m_SortListUnit[nListLoop].m_UnitIconParts.SetObjectSelectNG();
 				}
@@ -589,7 +589,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				}
 			}
 			
-			if(MainMenuParam.m_FilterSelectElement == (int)ElementType.UN)
+			if(MainMenuParam.m_FilterSelectElement == MainMenuUtil.FilterSelectInfo.SELECT_NONE)
 			{
 				if(m_SortListUnitSortType == 99)
 				{
@@ -614,10 +614,10 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 		switch (nWindowType)
 		{
-			case (int)SelTypeWindowHaveUnit.CLOSE:
+			case WINDOW_NONE:
 				// 全閉じ
 				break;
-			case (int)SelTypeWindowHaveUnit.BASE:
+			case WINDOW_UNIT_BASE:
 				// ベースユニット選択用
 				UnityUtil.SetObjectEnabled(m_WindowObjectUnit,true);
 				UnityUtil.SetObjectEnabled(m_WindowObjectFriend,false);
@@ -634,11 +634,11 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 					MainMenuParam.m_DialogFilterSelectPriority = bFilterInfo1.m_FilterPriority;
 				}
 				break;
-			case (int)SelTypeWindowHaveUnit.PARTS:
+			case WINDOW_UNIT_PARTS:
 				// 素材ユニット選択用
-				if(UnityUtil.ChkObjectEnabled(m_LinkerObject[(int)ResourceManagedType.BUT_UNITSELECTE_MATERIALS]) == false)
+				if(UnityUtil.ChkObjectEnabled(m_LinkerObject[LINKER_BUTTON_UNIT_SELECT]) == false)
 				{
-					Vector3 bEffectPosition = m_LinkerObject[(int)ResourceManagedType.BUT_UNITSELECTE_MATERIALS].transform.position;
+					Vector3 bEffectPosition = m_LinkerObject[LINKER_BUTTON_UNIT_SELECT].transform.position;
 					Singleton<EffectManager>.Instance.CreateEffect2D(ref bEffectPosition, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveS, gameObject);
 				}
 
@@ -654,7 +654,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 					MainMenuParam.m_DialogFilterSelectPriority = bFilterInfo3.m_FilterPriority;
 				}
 				break;
-			case (int)SelTypeWindowHaveUnit.FRIEND:
+			case WINDOW_FRIEND:
 				// サポートユニット選択用
 				UnityUtil.SetObjectEnabled(m_WindowObjectUnit,false);
 				UnityUtil.SetObjectEnabled(m_WindowObjectFriend,true);
@@ -779,7 +779,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 				// The old link display is cleared before the new one is set. This keeps a previous
 				// unit's link from staying on a reused icon.
-				if(cPacketUnit.link_info != (uint)LinkAttr.NORMAL)
+				if(cPacketUnit.link_info != (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE)
 				{
                     cCharaIconParts.DelObjectLink();
 

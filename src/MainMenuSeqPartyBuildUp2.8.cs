@@ -10,58 +10,58 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 	/// </summary>
 	private int SortTypeChangeFriend(int nSortType, bool bPremium)
 	{
-		MainMenuParam.m_SortTypeCommon				= (int)SortManager.RULE.DEFAULT;
+		MainMenuParam.m_SortTypeCommon				= MainMenuParam.SortCategory.Default;
 
-		int				nNewSortType					= (int)SortManager.RULE.BASIC;
+		int				nNewSortType					= MainMenuParam.SortCategory.Default;
 		string			cNewSortText					= string.Empty;
 		switch(nSortType)
 		{
 		case MainMenuParam.SORT_TYPE_FILTER:
-			nNewSortType							= (int)SortManager.RULE.GET_FILTER;
+			nNewSortType							= MainMenuParam.SortCategory.Filter;
 			cNewSortText							= "SORT_TYPE_FILTER";
 			break;
 		case 0:
-			nNewSortType							= (int)SortManager.RULE.BASIC;
+			nNewSortType							= MainMenuParam.SortCategory.Default;
 			cNewSortText							= "SORT_TYPE_DEFAULT";
 			break;
 		case 1:
-			nNewSortType							= (int)SortManager.RULE.FAVORITE;
+			nNewSortType							= MainMenuParam.SortCategory.Favorite;
 			cNewSortText							= "SORT_TYPE_FAVORITE";
 			break;
 		case 2:
-			nNewSortType							= (int)SortManager.RULE.LOGIN_TIME;
+			nNewSortType							= MainMenuParam.SortCategory.Login;
 			cNewSortText							= "SORT_TYPE_LOGIN_TIME";
 			break;
 		case 3:
-			nNewSortType							= (int)SortManager.RULE.RANK;
+			nNewSortType							= MainMenuParam.SortCategory.Rank;
 			cNewSortText							= "SORT_TYPE_RANK";
 			break;
 		case 4:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			cNewSortText							= "SORT_TYPE_ELEMENT";
 			break;
 		case 5:
-			nNewSortType							= (int)SortManager.RULE.CATEGORY;
+			nNewSortType							= MainMenuParam.SortCategory.Kind;
 			cNewSortText							= "SORT_TYPE_KIND";
 			break;
 		case 6:
-			nNewSortType							= (int)SortManager.RULE.ATK;
+			nNewSortType							= MainMenuParam.SortCategory.Pow;
 			cNewSortText							= "SORT_TYPE_ATK";
 			break;
 		case 7:
-			nNewSortType							= (int)SortManager.RULE.HP;
+			nNewSortType							= MainMenuParam.SortCategory.HP;
 			cNewSortText							= "SORT_TYPE_HP";
 			break;
 		case 8:
-			nNewSortType							= (int)SortManager.RULE.LV;
+			nNewSortType							= MainMenuParam.SortCategory.Level;
 			cNewSortText							= "SORT_TYPE_LEVEL";
 			break;
 		case 9:
-			nNewSortType							= (int)SortManager.RULE.RARE;
+			nNewSortType							= MainMenuParam.SortCategory.Rare;
 			cNewSortText							= "SORT_TYPE_RARE";
 			break;
 		default:
-			nNewSortType							= (int)SortManager.RULE.BASIC;
+			nNewSortType							= MainMenuParam.SortCategory.Default;
 			cNewSortText							= "SORT_TYPE_DEFAULT";
 			break;
 		}
@@ -116,46 +116,46 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 		TemplateList<SortParamFriend> cListB	= new TemplateList<SortParamFriend>();
 		TemplateList<SortParamFriend> cListEnd	= new TemplateList<SortParamFriend>();
 
-		MainMenuParam.m_SortTypeCommon				= (int)SortManager.RULE.DEFAULT;
+		MainMenuParam.m_SortTypeCommon				= MainMenuParam.SortCategory.Default;
 
-		int				nNewSortType					= (int)SortManager.RULE.BASIC;
+		int				nNewSortType					= MainMenuParam.SortCategory.Default;
 		switch(nSortType)
 		{
 		case MainMenuParam.SORT_TYPE_FILTER:
-			nNewSortType							= (int)SortManager.RULE.GET_FILTER;
+			nNewSortType							= MainMenuParam.SortCategory.Filter;
 			break;
 		case 0:
-			nNewSortType							= (int)SortManager.RULE.BASIC;
+			nNewSortType							= MainMenuParam.SortCategory.Default;
 			break;
 		case 1:
-			nNewSortType							= (int)SortManager.RULE.FAVORITE;
+			nNewSortType							= MainMenuParam.SortCategory.Favorite;
 			break;
 		case 2:
-			nNewSortType							= (int)SortManager.RULE.LOGIN_TIME;
+			nNewSortType							= MainMenuParam.SortCategory.Login;
 			break;
 		case 3:
-			nNewSortType							= (int)SortManager.RULE.RANK;
+			nNewSortType							= MainMenuParam.SortCategory.Rank;
 			break;
 		case 4:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			break;
 		case 5:
-			nNewSortType							= (int)SortManager.RULE.CATEGORY;
+			nNewSortType							= MainMenuParam.SortCategory.Kind;
 			break;
 		case 6:
-			nNewSortType							= (int)SortManager.RULE.ATK;
+			nNewSortType							= MainMenuParam.SortCategory.Pow;
 			break;
 		case 7:
-			nNewSortType							= (int)SortManager.RULE.HP;
+			nNewSortType							= MainMenuParam.SortCategory.HP;
 			break;
 		case 8:
-			nNewSortType							= (int)SortManager.RULE.LV;
+			nNewSortType							= MainMenuParam.SortCategory.Level;
 			break;
 		case 9:
-			nNewSortType							= (int)SortManager.RULE.RARE;
+			nNewSortType							= MainMenuParam.SortCategory.Rare;
 			break;
 		default:
-			nNewSortType							= (int)SortManager.RULE.BASIC;
+			nNewSortType							= MainMenuParam.SortCategory.Default;
 			break;
 		}
 
@@ -259,59 +259,59 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 	/// </summary>
 	private int SortTypeChange(int nSortType)
 	{
-		MainMenuParam.m_SortTypeCommon				= (int)SortManager.RULE.DEFAULT;
+		MainMenuParam.m_SortTypeCommon				= MainMenuParam.SortCategory.Default;
 
-		int				nNewSortType					= (int)SortManager.RULE.BASIC;
+		int				nNewSortType					= MainMenuParam.SortCategory.Default;
 		string			cNewSortText					= string.Empty;
 
 		switch(nSortType)
 		{
 		case MainMenuParam.SORT_TYPE_FILTER:
-			nNewSortType							= (int)SortManager.RULE.GET_FILTER;
+			nNewSortType							= MainMenuParam.SortCategory.Filter;
 			cNewSortText							= "SORT_TYPE_FILTER";
 			break;
 		case MainMenuParam.SORT_TYPE_ELEMENT:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			cNewSortText							= "SORT_TYPE_ELEMENT";
 			break;
 		case MainMenuParam.SORT_TYPE_KIND:
-			nNewSortType							= (int)SortManager.RULE.CATEGORY;
+			nNewSortType							= MainMenuParam.SortCategory.Kind;
 			cNewSortText							= "SORT_TYPE_KIND";
 			break;
 		case MainMenuParam.SORT_TYPE_ATK:
-			nNewSortType							= (int)SortManager.RULE.ATK;
+			nNewSortType							= MainMenuParam.SortCategory.Pow;
 			cNewSortText							= "SORT_TYPE_ATK";
 			break;
 		case MainMenuParam.SORT_TYPE_HP:
-			nNewSortType							= (int)SortManager.RULE.HP;
+			nNewSortType							= MainMenuParam.SortCategory.HP;
 			cNewSortText							= "SORT_TYPE_HP";
 			break;
 		case MainMenuParam.SORT_TYPE_PLUS:
-			nNewSortType							= (int)SortManager.RULE.PLUS;
+			nNewSortType							= MainMenuParam.SortCategory.Plus;
 			cNewSortText							= "SORT_TYPE_PLUS";
 			break;
 		case MainMenuParam.SORT_TYPE_ID:
-			nNewSortType							= (int)SortManager.RULE.FIX_ID;
+			nNewSortType							= MainMenuParam.SortCategory.ID;
 			cNewSortText							= "SORT_TYPE_ID";
 			break;
 		case MainMenuParam.SORT_TYPE_GET:
-			nNewSortType							= (int)SortManager.RULE.GET_TIME;
+			nNewSortType							= MainMenuParam.SortCategory.GetTime;
 			cNewSortText							= "SORT_TYPE_GET";
 			break;
 		case MainMenuParam.SORT_TYPE_FAVORITE:
-			nNewSortType							= (int)SortManager.RULE.FAVORITE;
+			nNewSortType							= MainMenuParam.SortCategory.Favorite;
 			cNewSortText							= "SORT_TYPE_FAVORITE";
 			break;
 		case MainMenuParam.SORT_TYPE_LEVEL:
-			nNewSortType							= (int)SortManager.RULE.LV;
+			nNewSortType							= MainMenuParam.SortCategory.Level;
 			cNewSortText							= "SORT_TYPE_LEVEL";
 			break;
 		case MainMenuParam.SORT_TYPE_RARE:
-			nNewSortType							= (int)SortManager.RULE.RARE;
+			nNewSortType							= MainMenuParam.SortCategory.Rare;
 			cNewSortText							= "SORT_TYPE_RARE";
 			break;
 		default:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			cNewSortText							= "SORT_TYPE_ELEMENT";
 			break;
 		}
@@ -360,46 +360,46 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 		TemplateList<SortParamUnit> cListB	= new TemplateList<SortParamUnit>();
 		TemplateList<SortParamUnit> cListEnd	= new TemplateList<SortParamUnit>();
 
-		MainMenuParam.m_SortTypeCommon				= (int)SortManager.RULE.DEFAULT;
+		MainMenuParam.m_SortTypeCommon				= MainMenuParam.SortCategory.Default;
 
-		int				nNewSortType					= (int)SortManager.RULE.BASIC;
+		int				nNewSortType					= MainMenuParam.SortCategory.Default;
 		switch(nSortType)
 		{
 		case MainMenuParam.SORT_TYPE_FILTER:
-			nNewSortType							= (int)SortManager.RULE.GET_FILTER;
+			nNewSortType							= MainMenuParam.SortCategory.Filter;
 			break;
 		case MainMenuParam.SORT_TYPE_ELEMENT:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			break;
 		case MainMenuParam.SORT_TYPE_KIND:
-			nNewSortType							= (int)SortManager.RULE.CATEGORY;
+			nNewSortType							= MainMenuParam.SortCategory.Kind;
 			break;
 		case MainMenuParam.SORT_TYPE_ATK:
-			nNewSortType							= (int)SortManager.RULE.ATK;
+			nNewSortType							= MainMenuParam.SortCategory.Pow;
 			break;
 		case MainMenuParam.SORT_TYPE_HP:
-			nNewSortType							= (int)SortManager.RULE.HP;
+			nNewSortType							= MainMenuParam.SortCategory.HP;
 			break;
 		case MainMenuParam.SORT_TYPE_PLUS:
-			nNewSortType							= (int)SortManager.RULE.PLUS;
+			nNewSortType							= MainMenuParam.SortCategory.Plus;
 			break;
 		case MainMenuParam.SORT_TYPE_ID:
-			nNewSortType							= (int)SortManager.RULE.FIX_ID;
+			nNewSortType							= MainMenuParam.SortCategory.ID;
 			break;
 		case MainMenuParam.SORT_TYPE_GET:
-			nNewSortType							= (int)SortManager.RULE.GET_TIME;
+			nNewSortType							= MainMenuParam.SortCategory.GetTime;
 			break;
 		case MainMenuParam.SORT_TYPE_FAVORITE:
-			nNewSortType							= (int)SortManager.RULE.FAVORITE;
+			nNewSortType							= MainMenuParam.SortCategory.Favorite;
 			break;
 		case MainMenuParam.SORT_TYPE_LEVEL:
-			nNewSortType							= (int)SortManager.RULE.LV;
+			nNewSortType							= MainMenuParam.SortCategory.Level;
 			break;
 		case MainMenuParam.SORT_TYPE_RARE:
-			nNewSortType							= (int)SortManager.RULE.RARE;
+			nNewSortType							= MainMenuParam.SortCategory.Rare;
 			break;
 		default:
-			nNewSortType							= (int)SortManager.RULE.ATTRIBUTE;
+			nNewSortType							= MainMenuParam.SortCategory.Element;
 			break;
 		}
 
@@ -501,7 +501,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			{
 				continue;
 			}
-			if(cFriendList[i].m_FriendStruct.friend_state != (uint)FriendState.DEFAULT)
+			if(cFriendList[i].m_FriendStruct.friend_state != (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_UNRELATED)
 			{
 				continue;
 			}
@@ -544,7 +544,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			{
 				continue;
 			}
-			if(cFriendList[i].m_FriendStruct.friend_state != (uint)FriendState.DEFAULT)
+			if(cFriendList[i].m_FriendStruct.friend_state != (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_UNRELATED)
 			{
 				continue;
 			}
@@ -592,7 +592,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			{
 				continue;
 			}
-			if(cFriendList[i].m_FriendStruct.friend_state != (uint)FriendState.SUCCESS)
+			if(cFriendList[i].m_FriendStruct.friend_state != (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_SUCCESS)
 			{
 				continue;
 			}
@@ -1030,7 +1030,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			bFindCheck						= false;
 			if(bPremium == true)
 			{
-				if(m_SortListFriend[i].m_FriendStruct.friend_state != (uint)FriendState.PREMIUM)
+				if(m_SortListFriend[i].m_FriendStruct.friend_state != (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_PREMIUM)
 				{
 					UnityUtil.SetObjectEnabled(m_SortListFriend[i].m_UnitObject, false);
 					continue;
@@ -1038,7 +1038,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			}
 			else
 			{
-				if(m_SortListFriend[i].m_FriendStruct.friend_state == (uint)FriendState.PREMIUM)
+				if(m_SortListFriend[i].m_FriendStruct.friend_state == (uint)ServerDataDefine.FRIEND_STATE.FRIEND_STATE_PREMIUM)
 				{
 					UnityUtil.SetObjectEnabled(m_SortListFriend[i].m_UnitObject, false);
 					continue;

@@ -359,22 +359,22 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
         {
             // The effect and animation play only when the button first switches from inactive to
             // active. Repeated calls while it is already active do not replay them.
-            if (!UnityUtil.ChkObjectEnabled(m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_ACTIVE_M]))
+            if (!UnityUtil.ChkObjectEnabled(m_LinkerObject[LINKER_BUTTON_BLEND_ON]))
             {
-                Vector3 vHook = m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_ACTIVE_M].transform.position;
+                Vector3 vHook = m_LinkerObject[LINKER_BUTTON_BLEND_ON].transform.position;
                 Singleton<EffectManager>.Instance.CreateEffect2D(ref vHook, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveM, this.gameObject);
                 // アニメーション再生
                 m_BtnBuildUpAnimation.Play();
             }
             // The inactive and active sprites are always set opposite to each other, so that
             // exactly one is shown.
-            UnityUtil.SetObjectEnabled(m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_NOTACTIVE_M], false);
-            UnityUtil.SetObjectEnabled(m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_ACTIVE_M], true);
+            UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_BLEND_OFF], false);
+            UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_BLEND_ON], true);
         }
         else
         {
-            UnityUtil.SetObjectEnabled(m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_NOTACTIVE_M], true);
-            UnityUtil.SetObjectEnabled(m_LinkerObject[(int)BUILDUP_OBJ.SPRITE_ACTIVE_M], false);
+            UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_BLEND_OFF], true);
+            UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_BLEND_ON], false);
         }
     }
     #endregion

@@ -988,7 +988,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 						MainMenuParam.m_CharaDetailCharaLinkLv = tmpSelectLink.level;
 						MainMenuParam.m_CharaDetailCharaLinkAddPow = tmpSelectLink.add_pow;
 						MainMenuParam.m_CharaDetailCharaLinkAddHP = tmpSelectLink.add_hp;
-						if(tmpSelectLink.link_info == (uint)LINK_SELECT.CHARA ){
+						if(tmpSelectLink.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST ){
 							MainMenuParam.m_CharaDetailCharaLinkPoint	= tmpSelectUnit.link_point;
 						}else {
 							MainMenuParam.m_CharaDetailCharaLinkPoint = tmpSelectLink.link_point;
@@ -1167,7 +1167,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 							MainMenuParam.m_CharaDetailCharaLinkLv = tmpSelectData.level;
 							MainMenuParam.m_CharaDetailCharaLinkAddPow = tmpSelectData.add_pow;
 							MainMenuParam.m_CharaDetailCharaLinkAddHP = tmpSelectData.add_hp;
-							if(tmpSelectData.link_info == (uint)LINK_SELECT.CHARA ){
+							if(tmpSelectData.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST ){
 								MainMenuParam.m_CharaDetailCharaLinkPoint	= m_SortListUnit[posLp].m_UnitStruct.link_point;
 							}else {
 								MainMenuParam.m_CharaDetailCharaLinkPoint = tmpSelectData.link_point;
@@ -1195,7 +1195,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 						if(!m_SortListUnit[posLp].m_CharaEvolDataExist){
 							SoundUtil.PlaySE(SEID.SE_MAINMENU_BLEND_SELECT_NG);
 							break;
-						}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CHARA || m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CARD ){ //unit_idでチェックしていないので
+						}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST || m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK ){ //unit_idでチェックしていないので
 							SoundUtil.PlaySE(SEID.SE_MAINMENU_BLEND_SELECT_NG);
 							break;
 						}
@@ -1257,7 +1257,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 							MainMenuParam.m_CharaDetailCharaLinkLv = tmpSelectData.level;
 							MainMenuParam.m_CharaDetailCharaLinkAddPow = tmpSelectData.add_pow;
 							MainMenuParam.m_CharaDetailCharaLinkAddHP = tmpSelectData.add_hp;
-							if(tmpSelectData.link_info == (uint)LINK_SELECT.CHARA ){
+							if(tmpSelectData.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST ){
 								MainMenuParam.m_CharaDetailCharaLinkPoint	= m_SortListUnit[posLp].m_UnitStruct.link_point;
 							}else {
 								MainMenuParam.m_CharaDetailCharaLinkPoint = tmpSelectData.link_point;
@@ -1294,7 +1294,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 						}else if(m_SortListUnit[posLp].m_UnitFavorite){
 							SoundUtil.PlaySE(SEID.SE_MENU_NG);
 							break;
-						}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CHARA ||	m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CARD ){
+						}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST ||	m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK ){
 							SoundUtil.PlaySE(SEID.SE_MENU_NG);
 							break;
 						}
@@ -1558,7 +1558,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 				if(m_SortListUnit[posLp] == null || m_SortListUnit[posLp].m_UnitIconParts == null){continue;}
 				// In the base window a unit is selectable only if evolution data exists and it is
 				// not linked.
-				if(m_SortListUnit[posLp].m_CharaEvolDataExist && m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)LINK_SELECT.CHARA && m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)LINK_SELECT.CARD ){
+				if(m_SortListUnit[posLp].m_CharaEvolDataExist && m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST && m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK ){
 					m_SortListUnit[posLp].m_UnitIconParts.DelObjectSelectNG();
 				}else{
 					m_SortListUnit[posLp].m_UnitIconParts.SetObjectSelectNG();
@@ -1585,7 +1585,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 					m_SortListUnit[posLp].m_UnitIconParts.SetObjectPartyAssign();
 				}
 				// キズナ
-				if(m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)LINK_SELECT.NONE )
+				if(m_SortListUnit[posLp].m_UnitStruct.link_info != (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE )
 				{
 					m_SortListUnit[posLp].m_UnitIconParts.SetObjectLink( m_SortListUnit[posLp].m_UnitStruct, null );
 				}
@@ -1630,9 +1630,9 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 						}
 					}else if(m_SortListUnit[posLp].m_UnitFavorite){
 						m_SortListUnit[posLp].m_UnitIconParts.SetObjectSelectNG();
-					}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CHARA){
+					}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST){
 						m_SortListUnit[posLp].m_UnitIconParts.SetObjectSelectNG();
-					}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)LINK_SELECT.CARD){
+					}else if(m_SortListUnit[posLp].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK){
 						m_SortListUnit[posLp].m_UnitIconParts.SetObjectSelectNG();
 					}else{
 						m_SortListUnit[posLp].m_UnitIconParts.DelObjectSelectNG();
@@ -2287,7 +2287,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 			m_SortListFriend[posLp].m_UnitIconParts.SetDraggablePanel();
 			m_SortListFriend[posLp].m_UnitIconParts.SetObjectIconAlpha( m_SortListFriend[posLp].m_UnitMasterData );
 			m_SortListFriend[posLp].m_UnitIconParts.SetObjectUserName( m_SortListFriend[posLp].m_FriendStruct.user_name ,5);
-			if (m_SortListFriend[posLp].m_FriendStruct.unit.link_info != (uint)LINK_SELECT.NONE)
+			if (m_SortListFriend[posLp].m_FriendStruct.unit.link_info != (uint)ServerDataDefine.LINK_INFO.LINK_INFO_NONE)
 			{
 				m_SortListFriend[posLp].m_UnitIconParts.SetObjectLink( m_SortListFriend[posLp].m_FriendStruct.unit , m_SortListFriend[posLp].m_FriendStruct.unit_link );
 			}
@@ -2450,7 +2450,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 					if(m_SortListUnit[plus] == null || m_SortListUnit[plus].m_UnitStruct == null || m_SortListUnit[plus].m_UnitStruct.id != m_EvolWorkMasterUnitID[ posLp ]){continue;}									//所持キャラがMaster要求と違う
 					if(m_SortListUnit[plus].m_CharaPartyAssign){continue;}																						//ロック確認
 					if(m_SortListUnit[plus].m_UnitFavorite){continue;}																							//お気に入り設定
-					if(m_SortListUnit[plus].m_UnitStruct.link_info == (uint)LINK_SELECT.CHARA ||	m_SortListUnit[plus].m_UnitStruct.link_info == (uint)LINK_SELECT.CARD ){continue;}
+					if(m_SortListUnit[plus].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST ||	m_SortListUnit[plus].m_UnitStruct.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK ){continue;}
 					if(Singleton<TutorialManager>.Instance != null){
 						// During the tutorial only units currently shown in the grid are
 						// candidates.

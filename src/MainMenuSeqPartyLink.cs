@@ -739,7 +739,7 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 	private void UpdateLinkOnExec()
 	{
 		// ネットがまだ.
-		if( m_PacketUniqueID == NetDefine.INVALID_PACKET_UNIQUE_ID )
+		if( m_PacketUniqueID == 0 )
 		{
 			// リンク先・素材の選択枠がNULLならリンクは不可能.
 			if(null == m_WorkUnitBase || null == m_WorkUnitLink)
@@ -957,7 +957,7 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 	/// </summary>
 	private void UpdateLinkOffExec()
 	{
-		if( m_PacketUniqueID == NetDefine.INVALID_PACKET_UNIQUE_ID )
+		if( m_PacketUniqueID == 0 )
 		{
 			// 合成リンク先か素材の選択枠がNULLならリンクは不可能.
 			if(null == m_WorkUnitBase || null == m_WorkUnitLink)
@@ -2808,7 +2808,7 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 		//---------------------------------------------------.
 		// 初期化.
 		//---------------------------------------------------.
-		m_PacketUniqueID	= NetDefine.INVALID_PACKET_UNIQUE_ID;
+		m_PacketUniqueID	= 0;
 		m_nInfoNow			= INFO_RESET;
 
 		m_LinkOnExec		= false;
@@ -4194,7 +4194,7 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 			
 			Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_PARTY_LINK, false, false);
 			
-			m_PacketUniqueID = NetDefine.INVALID_PACKET_UNIQUE_ID;
+			m_PacketUniqueID = 0;
 			m_LinkOnExec	 = false;
 			
 			bRetCode = true;
@@ -4294,7 +4294,7 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 			
 			// Resetting the packet id means a new press sends a fresh request instead of polling
 			// the failed one.
-			m_PacketUniqueID = NetDefine.INVALID_PACKET_UNIQUE_ID;
+			m_PacketUniqueID = 0;
 			m_LinkOnExec	 = false;
 		}
 		

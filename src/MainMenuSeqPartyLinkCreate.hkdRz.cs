@@ -1137,28 +1137,28 @@ public class MainMenuSeqPartyLinkCreate : MainMenuSeq
 					string _strSprite = string.Empty;
 					switch (_CostIndex[j])
 					{
-						case (int)BattleParam.COST_ATTRIBUTE.ALL:
+						case MasterDataDefineLabel.ElementType.ALL:
 							_strSprite = "s_mu";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.FIRE:
+						case MasterDataDefineLabel.ElementType.FIRE:
 							_strSprite = "s_hi";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.WATER:
+						case MasterDataDefineLabel.ElementType.WATER:
 							_strSprite = "s_mizu";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.WIND:
+						case MasterDataDefineLabel.ElementType.WOOD:
 							_strSprite = "s_kaze";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.LIGHT:
+						case MasterDataDefineLabel.ElementType.LIGHT:
 							_strSprite = "s_hikari";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.DARK:
+						case MasterDataDefineLabel.ElementType.DARK:
 							_strSprite = "s_yami";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.HEAL:
+						case MasterDataDefineLabel.ElementType.HEART:
 							_strSprite = "s_kaifuku";
 							break;
-						case (int)BattleParam.COST_ATTRIBUTE.NONE:
+						case MasterDataDefineLabel.ElementType.NONE:
 							_strSprite = string.Empty;
 							break;
 					}

@@ -1193,58 +1193,58 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
 
     // ソートタイプの変更
     private int SortTypeChange (int nSortType) {
-        MainMenuParam.m_SortTypeCommon      = (int)MainMenuDef.SORT_TYPE.COLLECT; // ソートの類似設定
+        MainMenuParam.m_SortTypeCommon      = MainMenuParam.SortCategory.Default; // ソートの類似設定
 
-        int label                           = (int)MainMenuDef.SORT_TYPE.COLLECT;
+        int label                           = MainMenuParam.SortCategory.Default;
         string labelMessage                 = string.Empty;
 
         switch (nSortType) {
             case 99:
-                label           = (int)MainMenuDef.SORT_TYPE.FILTER;
+                label           = MainMenuParam.SortCategory.Filter;
                 labelMessage    = "SORT_TYPE_FILTER";
                 break;
             case 0:
-                label           = (int)MainMenuDef.SORT_TYPE.ELEMENT;
+                label           = MainMenuParam.SortCategory.Element;
                 labelMessage    = "SORT_TYPE_ELEMENT";
                 break;
             case 1:
-                label           = (int)MainMenuDef.SORT_TYPE.KIND;
+                label           = MainMenuParam.SortCategory.Kind;
                 labelMessage    = "SORT_TYPE_KIND";
                 break;
             case 2:
-                label           = (int)MainMenuDef.SORT_TYPE.POW;
+                label           = MainMenuParam.SortCategory.Pow;
                 labelMessage    = "SORT_TYPE_ATK";
                 break;
             case 3:
-                label           = (int)MainMenuDef.SORT_TYPE.HP;
+                label           = MainMenuParam.SortCategory.HP;
                 labelMessage    = "SORT_TYPE_HP";
                 break;
             case 4:
-                label           = (int)MainMenuDef.SORT_TYPE.PLUS;
+                label           = MainMenuParam.SortCategory.Plus;
                 labelMessage    = "SORT_TYPE_PLUS";
                 break;
             case 5:
-                label           = (int)MainMenuDef.SORT_TYPE.UNIT_ID;
+                label           = MainMenuParam.SortCategory.ID;
                 labelMessage    = "SORT_TYPE_ID";
                 break;
             case 6:
-                label           = (int)MainMenuDef.SORT_TYPE.GET;
+                label           = MainMenuParam.SortCategory.GetTime;
                 labelMessage    = "SORT_TYPE_GET";
                 break;
             case 7:
-                label           = (int)MainMenuDef.SORT_TYPE.FAVORITE;
+                label           = MainMenuParam.SortCategory.Favorite;
                 labelMessage    = "SORT_TYPE_FAVORITE";
                 break;
             case 8:
-                label           = (int)MainMenuDef.SORT_TYPE.UPPER_LIMIT;
+                label           = MainMenuParam.SortCategory.Level;
                 labelMessage    = "SORT_TYPE_LEVEL";
                 break;
             case 9:
-                label           = (int)MainMenuDef.SORT_TYPE.FAVORITE_CHARA;
+                label           = MainMenuParam.SortCategory.Rare;
                 labelMessage    = "SORT_TYPE_RARE";
                 break;
             default:
-                label           = (int)MainMenuDef.SORT_TYPE.ELEMENT;
+                label           = MainMenuParam.SortCategory.Element;
                 labelMessage    = "SORT_TYPE_ELEMENT";
                 break;
         }
@@ -1310,45 +1310,45 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
         TemplateList<SortParamUnit> sourceList = new TemplateList<SortParamUnit>();	//転送先の非有効リスト
         TemplateList<SortParamUnit> viewList = new TemplateList<SortParamUnit>();	//転送先のソートリスト
 
-        MainMenuParam.m_SortTypeCommon = (int)MainMenuDef.SORT_TYPE.COLLECT; // ソートの類似設定
+        MainMenuParam.m_SortTypeCommon = MainMenuParam.SortCategory.Default; // ソートの類似設定
 
         int label;
         switch (nSortType) {
             case 99:	// フィルターのみ
-                label = (int)MainMenuDef.SORT_TYPE.FILTER;
+                label = MainMenuParam.SortCategory.Filter;
                 break;
             case 0:		// 属性
-                label = (int)MainMenuDef.SORT_TYPE.ELEMENT;
+                label = MainMenuParam.SortCategory.Element;
                 break;
             case 1:		// 種類
-                label = (int)MainMenuDef.SORT_TYPE.KIND;
+                label = MainMenuParam.SortCategory.Kind;
                 break;
             case 2:		// 攻撃力
-                label = (int)MainMenuDef.SORT_TYPE.POW;
+                label = MainMenuParam.SortCategory.Pow;
                 break;
             case 3:		// HP
-                label = (int)MainMenuDef.SORT_TYPE.HP;
+                label = MainMenuParam.SortCategory.HP;
                 break;
             case 4:		// 限界突破数
-                label = (int)MainMenuDef.SORT_TYPE.PLUS;
+                label = MainMenuParam.SortCategory.Plus;
                 break;
             case 5:		// ID
-                label = (int)MainMenuDef.SORT_TYPE.UNIT_ID;
+                label = MainMenuParam.SortCategory.ID;
                 break;
             case 6:		// 取得
-                label = (int)MainMenuDef.SORT_TYPE.GET;
+                label = MainMenuParam.SortCategory.GetTime;
                 break;
             case 7:		// お気に入り
-                label = (int)MainMenuDef.SORT_TYPE.FAVORITE;
+                label = MainMenuParam.SortCategory.Favorite;
                 break;
             case 8:		// レベル
-                label = (int)MainMenuDef.SORT_TYPE.UPPER_LIMIT;
+                label = MainMenuParam.SortCategory.Level;
                 break;
             case 9:		// レア
-                label = (int)MainMenuDef.SORT_TYPE.FAVORITE_CHARA;
+                label = MainMenuParam.SortCategory.Rare;
                 break;
             default:
-                label = (int)MainMenuDef.SORT_TYPE.ELEMENT;
+                label = MainMenuParam.SortCategory.Element;
                 break;
         }
 

@@ -2106,49 +2106,49 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
 		string sortRateText = string.Empty;
 		switch(nSortType)
 		{
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.FILTER:
+			case 99:
 				nSortMask = 1;
 				sortRateText = "SORT_TYPE_FILTER";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.DEFAULT:
+			case 0:
 				// The sort keys reuse linker constants only for their numeric values, so
 				// renumbering a LINKER_ constant also changes the sort key passed here.
 				nSortMask = (int)LINKER_PARTY_COST;
 				sortRateText = "SORT_TYPE_DEFAULT";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.FAVOR:
+			case 1:
 				nSortMask = 3;
 				sortRateText = "SORT_TYPE_FAVORITE";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.LOGIN:
+			case 2:
 				nSortMask = (int)LINKER_BUTTON_SORT_FRIEND;
 				sortRateText = "SORT_TYPE_LOGIN_TIME";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.RANK:
+			case 3:
 				nSortMask = (int)LINKER_BUTTON_FILTER;
 				sortRateText = "SORT_TYPE_RANK";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.ELEM:
+			case 4:
 				nSortMask = 6;
 				sortRateText = "SORT_TYPE_ELEMENT";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.KIND:
+			case 5:
 				nSortMask = 9;
 				sortRateText = "SORT_TYPE_KIND";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.ATK:
+			case 6:
 				nSortMask = 2;
 				sortRateText = "SORT_TYPE_ATK";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.HP:
+			case 7:
 				nSortMask = 5;
 				sortRateText = "SORT_TYPE_HP";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.LV:
+			case 8:
 				nSortMask = (int)LINKER_LISTFRIEND_GROUP_RATE;
 				sortRateText = "SORT_TYPE_LEVEL";
 				break;
-			case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.RARE:
+			case 9:
 				nSortMask = (int)LINKER_QUEST_LINE_LEFT;
 				sortRateText = "SORT_TYPE_RARE";
 				break;
@@ -2208,37 +2208,37 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
         MainMenuParam.m_SortTypeCommon = 0;
         switch (nSortType)
         {
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.FILTER:
+            case 99:
                 nSortMask = 1;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.DEFAULT:
+            case 0:
                 nSortMask = (int)LINKER_PARTY_COST;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.FAVOR:
+            case 1:
                 nSortMask = 3;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.LOGIN:
+            case 2:
                 nSortMask = (int)LINKER_BUTTON_SORT_FRIEND;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.RANK:
+            case 3:
                 nSortMask = (int)LINKER_BUTTON_FILTER;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.ELEM:
+            case 4:
                 nSortMask = 6;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.KIND:
+            case 5:
                 nSortMask = 9;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.ATK:
+            case 6:
                 nSortMask = 2;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.HP:
+            case 7:
                 nSortMask = 5;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.LV:
+            case 8:
                 nSortMask = (int)LINKER_LISTFRIEND_GROUP_RATE;
                 break;
-            case MainMenuDefine.LOCAL_SAVE_SORT_TYPE.RARE:
+            case 9:
                 nSortMask = (int)LINKER_QUEST_LINE_LEFT;
                 break;
             default:
@@ -3386,7 +3386,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
         {
             if( m_FriendList[i].m_FriendObject == null ) continue;
 
-            if( nSortType == MainMenuDefine.LOCAL_SAVE_SORT_TYPE.FILTER )
+            if( nSortType == 99 )
             {
                 if( MainMenuListSort.CheckFilterTarget( m_FriendList[i].m_FriendCharaMaster ) )
                 {

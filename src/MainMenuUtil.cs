@@ -218,17 +218,17 @@ public static class MainMenuUtil
     {
         switch (nElement)
         {
-            case ElementFilterParam.FILTER_ELEMENT_NO:
+            case MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
                 return 6;
-            case ElementFilterParam.FILTER_ELEMENT_FIRE:
+            case MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
                 return 1;
-            case ElementFilterParam.FILTER_ELEMENT_WATER:
+            case MasterDataDefineLabel.ELEMENT_TYPE.WATER:
                 return 2;
-            case ElementFilterParam.FILTER_ELEMENT_LIGHT:
+            case MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
                 return 4;
-            case ElementFilterParam.FILTER_ELEMENT_DARK:
+            case MasterDataDefineLabel.ELEMENT_TYPE.DARK:
                 return 5;
-            case ElementFilterParam.FILTER_ELEMENT_WIND:
+            case MasterDataDefineLabel.ELEMENT_TYPE.WIND:
                 return 3;
         }
 
@@ -962,22 +962,22 @@ public static class MainMenuUtil
             switch (i)
             {
                 case 0:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_FIRE;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.FIRE;
                     break;
                 case 1:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_WATER;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.WATER;
                     break;
                 case 2:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_WIND;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.WIND;
                     break;
                 case 3:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_LIGHT;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.LIGHT;
                     break;
                 case 4:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_DARK;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.DARK;
                     break;
                 case 5:
-                    cInfo.m_ObjNo = ElementFilterParam.FILTER_ELEMENT_NO;
+                    cInfo.m_ObjNo = MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT;
                     break;
                 case 6:
                     cInfo.m_ObjNo = FilterSelectInfo.SELECT_NONE;
@@ -1041,12 +1041,12 @@ public static class MainMenuUtil
 
             switch (cFilterObjList[i].m_ObjNo)
             {
-                case ElementFilterParam.FILTER_ELEMENT_FIRE:
-                case ElementFilterParam.FILTER_ELEMENT_WATER:
-                case ElementFilterParam.FILTER_ELEMENT_WIND:
-                case ElementFilterParam.FILTER_ELEMENT_LIGHT:
-                case ElementFilterParam.FILTER_ELEMENT_DARK:
-                case ElementFilterParam.FILTER_ELEMENT_NO:
+                case MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WATER:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WIND:
+                case MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
+                case MasterDataDefineLabel.ELEMENT_TYPE.DARK:
+                case MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
 
                     if (bSelect)
                     {
@@ -1092,22 +1092,22 @@ public static class MainMenuUtil
         {
             switch (nElem)
             {
-                case ElementFilterParam.FILTER_ELEMENT_FIRE:
+                case MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
                     strSpriteName = "mm_elemental_fire";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_WATER:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WATER:
                     strSpriteName = "mm_elemental_water";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_WIND:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WIND:
                     strSpriteName = "mm_elemental_wind";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_LIGHT:
+                case MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
                     strSpriteName = "mm_elemental_light";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_DARK:
+                case MasterDataDefineLabel.ELEMENT_TYPE.DARK:
                     strSpriteName = "mm_elemental_dark";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_NO:
+                case MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
                     strSpriteName = "mm_elemental_nothing";
                     break;
             }
@@ -1116,22 +1116,22 @@ public static class MainMenuUtil
         {
             switch (nElem)
             {
-                case ElementFilterParam.FILTER_ELEMENT_FIRE:
+                case MasterDataDefineLabel.ELEMENT_TYPE.FIRE:
                     strSpriteName = "mm_elemental_fire_off";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_WATER:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WATER:
                     strSpriteName = "mm_elemental_water_off";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_WIND:
+                case MasterDataDefineLabel.ELEMENT_TYPE.WIND:
                     strSpriteName = "mm_elemental_wind_off";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_LIGHT:
+                case MasterDataDefineLabel.ELEMENT_TYPE.LIGHT:
                     strSpriteName = "mm_elemental_light_off";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_DARK:
+                case MasterDataDefineLabel.ELEMENT_TYPE.DARK:
                     strSpriteName = "mm_elemental_dark_off";
                     break;
-                case ElementFilterParam.FILTER_ELEMENT_NO:
+                case MasterDataDefineLabel.ELEMENT_TYPE.NAUGHT:
                     strSpriteName = "mm_elemental_nothing_off";
                     break;
             }

@@ -18,5 +18,5 @@ public class MasterDataAchievementConverted
 	public uint[] present_ids;
 	public uint show_type;
 	public uint show_param1;
-	public int server_state;
+	public uint server_state;
 }

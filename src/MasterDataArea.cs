@@ -2,13 +2,12 @@
 public class MasterDataArea
 {
 	public uint fix_id;
-	public uint timing_public;
 	public uint area_cate_id;
 	public uint event_id;
 	public uint pre_area;
 	public int type;
 	public int questlist_sort;
-	public int area_element;
+	public uint area_element;
 	public string area_name;
 	public string area_name_eng;
 	public string area_url;

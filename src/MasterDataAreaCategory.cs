@@ -2,7 +2,7 @@
 public class MasterDataAreaCategory
 {
 	public uint fix_id;
-	public int area_cate_type;
+	public uint area_cate_type;
 	public int questlist_sort;
 	public string area_cate_name;
 }

@@ -2,7 +2,7 @@
 public class MasterDataEnemyActionParam
 {
 	public uint fix_id;
-	public uint add_fix_id;
+	public int add_fix_id;
 	public string skill_name;
 	public int skill_type;
 	public int damage_draw;

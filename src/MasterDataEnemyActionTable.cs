@@ -4,6 +4,8 @@ public class MasterDataEnemyActionTable
 	public uint fix_id;
 	public uint enemy_id;
 	public int hp_border;
+	public int select_type;
+	public uint first_attack;
 	public uint action1;
 	public uint action2;
 	public uint action3;

@@ -5,6 +5,7 @@ public class MasterDataParamChara
 	public uint draw_id;
 	public string name;
 	public string detail;
+	public string res_chara_id_str;
 	public int element;
 	public int kind;
 	public int sub_kind;

@@ -7,6 +7,9 @@ public class MasterDataParamEnemy
 	public uint ability2;
 	public uint ability3;
 	public uint ability4;
+	public int status_hp;
+	public int status_pow;
+	public int status_def;
 	public int acquire_money;
 	public int status_turn;
 	public int hp_gauge_type;

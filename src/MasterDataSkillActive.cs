@@ -16,6 +16,7 @@ public class MasterDataSkillActive
 	public int skill_value_rand;
 	public int skill_critical_odds;
 	public int skill_active;
+	public int resident;			// 2: 常駐スキル(パーティ共通で使える)
 	public uint skill_boost_id;
 	public string skill_boost_name;
 	public string skill_link_name;

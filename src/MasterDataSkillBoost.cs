@@ -2,8 +2,6 @@
 public class MasterDataSkillBoost
 {
 	public uint fix_id;
-	public string name;
-	public string detail;
 	public int skill_cate;
 	public int skill_type;
 	public int skill_value;

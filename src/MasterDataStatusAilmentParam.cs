@@ -1,7 +1,7 @@
 [System.Serializable]
 public class MasterDataStatusAilmentParam
 {
-	public uint fix_id;
+	public int fix_id;
 	public string name;
 	public string detail;
 	public int category;

@@ -5,4 +5,5 @@ public class MasterDataStoreProduct
 	public string id;
 	public int platform;
 	public uint price;
+	public uint num;
 }

@@ -5,7 +5,7 @@ public class MasterDataStoreProductEvent
 	public uint event_id;
 	public int active;
 	public int platform;
-	public int kind;
+	public uint kind;
 	public uint timing_start;
 	public uint timing_end;
 	public int timing_st_m;

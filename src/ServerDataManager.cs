@@ -235,6 +235,7 @@ public class ServerDataManager : Singleton<ServerDataManager>
 			case SERVER_API.SERVER_API_MASTER_HASH_GET:				ServerDataParam.m_RecvGetMasterHash = JsonMapper.ToObject<RecvGetMasterHash>(strRecv); break;
 			case SERVER_API.SERVER_API_MASTER_DATA_GET_ALL:			ServerDataParam.m_RecvPacketMasterDataAll = JsonMapper.ToObject<RecvMasterDataAll>(strRecv); break;
 			case SERVER_API.SERVER_API_MASTER_DATA_GET_ACHIEVEMENT:	ServerDataParam.m_RecvPacketMasterDataAchievement = JsonMapper.ToObject<RecvMasterDataAchievement>(strRecv); break;
+			case SERVER_API.SERVER_API_GET_LOGIN_PACK:				ServerDataParam.m_RecvPacketLoginPack = JsonMapper.ToObject<RecvLoginPack>(strRecv); break;
 			case SERVER_API.SERVER_API_FRIEND_LIST_GET:				ServerDataParam.m_RecvPacketFriendListGet = JsonMapper.ToObject<RecvFriendListGet>(strRecv); break;
 			case SERVER_API.SERVER_API_FRIEND_REQUEST:				ServerDataParam.m_RecvPacketFriendRequest = JsonMapper.ToObject<RecvFriendRequest>(strRecv); break;
 			case SERVER_API.SERVER_API_FRIEND_CONSENT:				ServerDataParam.m_RecvPacketFriendConsent = JsonMapper.ToObject<RecvFriendConsent>(strRecv); break;
@@ -248,8 +249,11 @@ public class ServerDataManager : Singleton<ServerDataManager>
 			case SERVER_API.SERVER_API_QUEST_HELPER_GET_EVOL:		ServerDataParam.m_RecvPacketQuestHelperGetEvol = JsonMapper.ToObject<RecvQuestHelperGetEvol>(strRecv); break;
 			case SERVER_API.SERVER_API_QUEST_HELPER_GET_BUILD:		ServerDataParam.m_RecvPacketQuestHelperGetBuild = JsonMapper.ToObject<RecvQuestHelperGetBuild>(strRecv); break;
 			case SERVER_API.SERVER_API_QUEST_START:					ServerDataParam.m_RecvPacketQuestStart = JsonMapper.ToObject<RecvQuestStart>(strRecv); break;
+			case SERVER_API.SERVER_API_QUEST_CLEAR:					ServerDataParam.m_RecvPacketQuestClear = JsonMapper.ToObject<RecvQuestClear>(strRecv); break;
+			case SERVER_API.SERVER_API_QUEST_RETIRE:				ServerDataParam.m_RecvPacketQuestRetire = JsonMapper.ToObject<RecvQuestRetire>(strRecv); break;
 			case SERVER_API.SERVER_API_QUEST_ORDER_GET:				ServerDataParam.m_RecvPacketQuestOrderGet = JsonMapper.ToObject<RecvQuestOrderGet>(strRecv); break;
 			case SERVER_API.SERVER_API_EVOL_QUEST_START:			ServerDataParam.m_RecvPacketEvolQuestStart = JsonMapper.ToObject<RecvEvolQuestStart>(strRecv); break;
+			case SERVER_API.SERVER_API_EVOL_QUEST_CLEAR:			ServerDataParam.m_RecvPacketEvolQuestClear = JsonMapper.ToObject<RecvEvolQuestClear>(strRecv); break;
 			case SERVER_API.SERVER_API_STONE_USE_UNIT:				ServerDataParam.m_RecvPacketStoneUsedUnit = JsonMapper.ToObject<RecvStoneUsedUnit>(strRecv); break;
 			case SERVER_API.SERVER_API_STONE_USE_FRIEND:			ServerDataParam.m_RecvPacketStoneUsedFriend = JsonMapper.ToObject<RecvStoneUsedFriend>(strRecv); break;
 			case SERVER_API.SERVER_API_STONE_USE_STAMINA:			ServerDataParam.m_RecvPacketStoneUsedStamina = JsonMapper.ToObject<RecvStoneUsedStamina>(strRecv); break;

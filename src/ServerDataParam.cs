@@ -20,6 +20,7 @@ public static class ServerDataParam
 	public static RecvGetMasterHash					m_RecvGetMasterHash;
 	public static RecvMasterDataAll					m_RecvPacketMasterDataAll;
 	public static RecvMasterDataAchievement			m_RecvPacketMasterDataAchievement;
+	public static RecvLoginPack						m_RecvPacketLoginPack;
 	public static RecvFriendListGet					m_RecvPacketFriendListGet;
 	public static RecvFriendRequest					m_RecvPacketFriendRequest;
 	public static RecvFriendConsent					m_RecvPacketFriendConsent;
@@ -32,8 +33,11 @@ public static class ServerDataParam
 	public static RecvQuestHelperGetEvol			m_RecvPacketQuestHelperGetEvol;
 	public static RecvQuestHelperGetBuild			m_RecvPacketQuestHelperGetBuild;
 	public static RecvQuestStart					m_RecvPacketQuestStart;
+	public static RecvQuestClear					m_RecvPacketQuestClear;
+	public static RecvQuestRetire					m_RecvPacketQuestRetire;
 	public static RecvQuestOrderGet					m_RecvPacketQuestOrderGet;
 	public static RecvEvolQuestStart				m_RecvPacketEvolQuestStart;
+	public static RecvEvolQuestClear				m_RecvPacketEvolQuestClear;
 	public static RecvStoneUsedUnit					m_RecvPacketStoneUsedUnit;
 	public static RecvStoneUsedFriend				m_RecvPacketStoneUsedFriend;
 	public static RecvStoneUsedStamina				m_RecvPacketStoneUsedStamina;

@@ -159,6 +159,18 @@ public static class ServerDataUtilSend
 	}
 
 	//----------------------------------------------------------------
+	// ログイン
+	//----------------------------------------------------------------
+	/// <summary>
+	/// Login bonus, friend list, helper list and presents in one call; each flag asks for one part.
+	/// </summary>
+	public static uint SendPacketAPI_LoginPack(bool bLogin, bool bFriend, bool bHelper, bool bPresent)
+	{
+		SendLoginPack cSend = new SendLoginPack { header = CreateHeader(), get_login = bLogin ? 1 : 0, get_friend = bFriend ? 1 : 0, get_helper = bHelper ? 1 : 0, get_present = bPresent ? 1 : 0 };
+		return SendPacket(SERVER_API.SERVER_API_GET_LOGIN_PACK, cSend.header, cSend);
+	}
+
+	//----------------------------------------------------------------
 	// フレンド
 	//----------------------------------------------------------------
 	public static uint SendPacketAPI_FriendListGet()
@@ -283,6 +295,26 @@ public static class ServerDataUtilSend
 	{
 		SendQuestOrderGet cSend = new SendQuestOrderGet { header = CreateHeader(), detail_flag = nDetailFlag };
 		return SendPacket(SERVER_API.SERVER_API_QUEST_ORDER_GET, cSend.header, cSend);
+	}
+
+	public static uint SendPacketAPI_QuestClear(uint unQuestID, uint unGetMoney, uint unGetExp, PacketStructUnitGet[] acGetUnit, int[] anOpenPanel)
+	{
+		SendQuestClear cSend = new SendQuestClear { header = CreateHeader(), quest_id = unQuestID, get_money = unGetMoney, get_exp = unGetExp, get_unit = acGetUnit };
+		cSend.quest_result = new PacketStructQuestResult { panel_unique = anOpenPanel };
+		return SendPacket(SERVER_API.SERVER_API_QUEST_CLEAR, cSend.header, cSend);
+	}
+
+	public static uint SendPacketAPI_QuestEvolClear(uint unQuestID, uint unGetMoney, uint unGetExp, PacketStructUnitGet[] acGetUnit, int[] anOpenPanel)
+	{
+		SendEvolQuestClear cSend = new SendEvolQuestClear { header = CreateHeader(), quest_id = unQuestID, get_money = unGetMoney, get_exp = unGetExp, get_unit = acGetUnit };
+		cSend.quest_result = new PacketStructQuestResult { panel_unique = anOpenPanel };
+		return SendPacket(SERVER_API.SERVER_API_EVOL_QUEST_CLEAR, cSend.header, cSend);
+	}
+
+	public static uint SendPacketAPI_QuestRetire(uint unQuestID)
+	{
+		SendQuestRetire cSend = new SendQuestRetire { header = CreateHeader(), quest_id = unQuestID };
+		return SendPacket(SERVER_API.SERVER_API_QUEST_RETIRE, cSend.header, cSend);
 	}
 
 	public static uint SendPacketAPI_QuestContinue(uint unContinueCt)

@@ -179,6 +179,9 @@ public class StatusAilment
  */
 public class StatusAilmentChara
 {
+	public const int AILMENT_MAX	= StatusAilmentsManager.STATUSAILMENT_MAX;	// 同時に持てる状態異常の数
+	public const int ePARAM_MAX		= (int)EAILMENT_TYPE.MAX;					// 状態異常の種類数（bStatus の長さ）
+
 	public StatusAilment[]	cAilment;										// 状態異常
 
 	public float	fOffenceRate;											// 攻撃力補正値

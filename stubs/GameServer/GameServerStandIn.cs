@@ -1,0 +1,108 @@
+// Part of the game-server stand-in: starts it on 127.0.0.1 and answers each proxy-form request by its host (API, patch text, banner, asset bundles; others 404).
+namespace GameServer
+{
+	using System;
+	using System.IO;
+	using System.Linq;
+	using System.Net;
+	using System.Text;
+	using System.Threading.Tasks;
+	using Microsoft.AspNetCore.Builder;
+	using Microsoft.AspNetCore.Hosting;
+	using Microsoft.AspNetCore.Hosting.Server.Features;
+	using Microsoft.AspNetCore.Http;
+	using Microsoft.Extensions.Logging;
+
+	/// <summary>
+	/// Starts the stand-in in this process: GameServerStandIn.Start(0) takes a free port. The returned server
+	/// gives the port, the proxy address to set as HTTP_PROXY, and the state it keeps; Dispose stops it.
+	/// </summary>
+	public static class GameServerStandIn
+	{
+		public const string API_HOST = "game-server.example";
+		public const string PATCH_HOST = "patch.example";
+		public const string ASSET_HOST = "assets.example";
+
+		public static StandInServer Start(int nPort, string strDataDir = null)
+		{
+			ServerState cState = new ServerState(new MasterTables(MasterTables.FindDataDir(strDataDir)));
+			GameServerApi cApi = new GameServerApi(cState);
+
+			WebApplicationBuilder cBuilder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = new string[0] });
+			cBuilder.Logging.ClearProviders();
+			cBuilder.WebHost.UseKestrel(o => o.Listen(IPAddress.Loopback, nPort));
+			WebApplication cApp = cBuilder.Build();
+			cApp.Run(c => Answer(c, cState, cApi));
+			cApp.StartAsync().GetAwaiter().GetResult();
+
+			string strAddress = cApp.Services.GetService(typeof(Microsoft.AspNetCore.Hosting.Server.IServer)) is Microsoft.AspNetCore.Hosting.Server.IServer cServer
+				? cServer.Features.Get<IServerAddressesFeature>().Addresses.First() : "http://127.0.0.1:" + nPort;
+			return new StandInServer(cApp, cState, new Uri(strAddress).Port);
+		}
+
+		static async Task Answer(HttpContext c, ServerState cState, GameServerApi cApi)
+		{
+			string strHost = c.Request.Host.Host.ToLowerInvariant();
+			string strPath = c.Request.Path.Value ?? "/";
+			byte[] acBody = null;
+
+			if (strHost == API_HOST && strPath.StartsWith("/api/") && c.Request.Method == "POST")
+			{
+				string strRequest;
+				using (StreamReader cReader = new StreamReader(c.Request.Body, Encoding.UTF8)) { strRequest = await cReader.ReadToEndAsync(); }
+				string strReply = cApi.Handle(strPath.Substring(5), strRequest);
+				if (strReply != null) { acBody = Encoding.UTF8.GetBytes(strReply); c.Response.ContentType = "application/json"; }
+			}
+			else if (strHost == PATCH_HOST && strPath.StartsWith("/PatchDataList_"))
+			{
+				acBody = Encoding.UTF8.GetBytes(LitJson.JsonMapper.ToJson(cState.Master.PatchText));
+			}
+			else if (strHost == PATCH_HOST && strPath == "/BannerDataList.txt")
+			{
+				acBody = Encoding.UTF8.GetBytes(LitJson.JsonMapper.ToJson(cState.Master.Banner));
+			}
+			else if (strHost == ASSET_HOST || (strHost == PATCH_HOST && strPath.StartsWith("/banner/")))
+			{
+				acBody = new byte[0];		// 中身の無いアセットバンドル・バナー画像
+			}
+
+			if (acBody == null)
+			{
+				c.Response.StatusCode = 404;
+				return;
+			}
+			c.Response.StatusCode = 200;
+			c.Response.ContentLength = acBody.Length;
+			await c.Response.Body.WriteAsync(acBody, 0, acBody.Length);
+		}
+	}
+
+	public sealed class StandInServer : IDisposable
+	{
+		readonly WebApplication m_App;
+
+		public readonly ServerState State;
+		public readonly int Port;
+
+		/// <summary>What HTTP_PROXY must be for the game's requests to reach this server.</summary>
+		public string ProxyAddress { get { return "http://127.0.0.1:" + Port; } }
+
+		internal StandInServer(WebApplication cApp, ServerState cState, int nPort)
+		{
+			m_App = cApp;
+			State = cState;
+			Port = nPort;
+		}
+
+		public void Stop()
+		{
+			m_App.StopAsync().GetAwaiter().GetResult();
+		}
+
+		public void Dispose()
+		{
+			Stop();
+			((IDisposable)m_App).Dispose();
+		}
+	}
+}
