@@ -1,4 +1,5 @@
 using UnityEngine;
+using ELEMENT_TYPE = MasterDataDefineLabel.ELEMENT_TYPE;
 
 /// <summary>
 /// One pooled cut-in request. isUsing marks the slot as taken, and ResetParam frees it.

@@ -1397,22 +1397,22 @@ public class MainMenuSeqAchievementList : MainMenuSeq
 			MasterDataPresent cAchievementPresent = MasterDataUtil.GetPresentParamFromID( m_AchievementList[nNum].m_MasterData.present_ids[0] );
 			switch ( cAchievementPresent.present_type )
 			{
-			case PRESENT_TYPE.ZENVITIA_COIN				:
+			case CASINO_PRESENT_TYPE.COIN				:
 				strGetAchievementMsg = string.Format( GameTextUtil.GetText( "ACHIEVEMENT_BONUS_COIN" ) , cAchievementPresent.present_param1 );
 			break;
-			case PRESENT_TYPE.FRIEND_POINT				:
+			case CASINO_PRESENT_TYPE.FP				:
 				strGetAchievementMsg = string.Format( GameTextUtil.GetText( "ACHIEVEMENT_BONUS_FP" ) , cAchievementPresent.present_param1 );
 			break;
-			case PRESENT_TYPE.CHARA_POINT				:
+			case CASINO_PRESENT_TYPE.TIP				:
 				strGetAchievementMsg = string.Format( GameTextUtil.GetText( "ACHIEVEMENT_BONUS_TIP" ) , cAchievementPresent.present_param1 );
 			break;
-			case PRESENT_TYPE.NPC_POINT:
+			case CASINO_PRESENT_TYPE.ADD_TIP:
 				strGetAchievementMsg = string.Format(GameTextUtil.GetText("ACHIEVEMENT_BONUS_TIP"), cAchievementPresent.present_param1);
 				break;
-			case PRESENT_TYPE.ZENVITIA_ITEM				:
+			case CASINO_PRESENT_TYPE.RANDOM				:
 				strGetAchievementMsg = string.Empty;
 			break;
-			case PRESENT_TYPE.CHARA						:
+			case CASINO_PRESENT_TYPE.UNIT						:
 
 				//ボーナスにキャラが複数ある場合は他のプルダウンの報酬表示に合わせて「キャラ ％数％体」と表示する対応を行いました_
 				if( m_AchievementList[nNum].m_MasterData.present_ids.Length > 0 ) 
@@ -1425,10 +1425,10 @@ public class MainMenuSeqAchievementList : MainMenuSeq
 				}
 
 			break;
-			case PRESENT_TYPE.CONTINUE_TICKET			:
+			case CASINO_PRESENT_TYPE.TICKET			:
 			    strGetAchievementMsg = string.Format( GameTextUtil.GetText( "ACHIEVEMENT_BONUS_TICKET" ) , cAchievementPresent.present_param1 );
 			break;
-			case PRESENT_TYPE.PARTY_SLOT				:
+			case CASINO_PRESENT_TYPE.PARTY_PRESET				:
 				strGetAchievementMsg = string.Format( GameTextUtil.GetText( "ACHIEVEMENT_BONUS_PARTY_PRESET" ) , cAchievementPresent.present_param1 );
 			break;
 			}
@@ -1443,14 +1443,14 @@ public class MainMenuSeqAchievementList : MainMenuSeq
 			switch ( cAchievementPresent.present_type )
 			{
 			// <マスターデータから取得したプレゼントタイプに応じて画像を変更する>.
-			case PRESENT_TYPE.ZENVITIA_COIN				: strImageName = "coin_icon";			break;
-			case PRESENT_TYPE.FRIEND_POINT				: strImageName = "friend_point_icon";	break;
-			case PRESENT_TYPE.CHARA_POINT				: strImageName = "tip_icon";			break;
-			case PRESENT_TYPE.NPC_POINT					: strImageName = "tip_icon";			break;
-			case PRESENT_TYPE.ZENVITIA_ITEM				: strImageName = "divine1";				break;
-			case PRESENT_TYPE.CONTINUE_TICKET			: strImageName = "casino_ticket";		break;
-			case PRESENT_TYPE.PARTY_SLOT				: strImageName = "divine1";				break;
-			case PRESENT_TYPE.CHARA						:
+			case CASINO_PRESENT_TYPE.COIN				: strImageName = "coin_icon";			break;
+			case CASINO_PRESENT_TYPE.FP				: strImageName = "friend_point_icon";	break;
+			case CASINO_PRESENT_TYPE.TIP				: strImageName = "tip_icon";			break;
+			case CASINO_PRESENT_TYPE.ADD_TIP					: strImageName = "tip_icon";			break;
+			case CASINO_PRESENT_TYPE.RANDOM				: strImageName = "divine1";				break;
+			case CASINO_PRESENT_TYPE.TICKET			: strImageName = "casino_ticket";		break;
+			case CASINO_PRESENT_TYPE.PARTY_PRESET				: strImageName = "divine1";				break;
+			case CASINO_PRESENT_TYPE.UNIT						:
 				// <キャラの場合はリソースアイコンに表示>.
 				MasterDataParamChara cAchievementChara = MasterDataUtil.GetCharaParamFromID( (uint)cAchievementPresent.present_param1 );
 				// Character rewards use the character icon setup instead of an atlas sprite, so

@@ -114,7 +114,7 @@ public class MainMenuSeqDebugMapCheck : MainMenuSeq
 			return -1;
 		string strResTex   = dataArea.res_map;
 		string strResIcon  = dataArea.res_map_icon;
-		int nElem = dataArea.area_element;
+		int nElem = (int)dataArea.area_element;
 		UnityUtil.SetUILabelValue(objName, dataArea.area_name);
 		UnityUtil.SetUILabelValue(objResNameIcon, "icon:" + strResIcon);
 		UnityUtil.SetUILabelValue(objResNameTex, "tex." + strResTex);

@@ -81,7 +81,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			bool bIsSuperEffect = false;
 			// A BESTFIT support overrides the element and kind checks. The total becomes 2.0,
 			// which is x3.00 after the +1, and the separate element and kind labels show " - ".
-			if(m_EvolWorkFriend.m_FriendStruct.friend_state == (uint)FriendStatus.BESTFIT)
+			if(m_EvolWorkFriend.m_FriendStruct.friend_state == (uint)FRIEND_STATE.FRIEND_STATE_PREMIUM)
 			{
 				fElementBonusTmp = 0.0f;		// 属性補正
 				fKindBonusTmp = 0.0f;			// 種類補正

@@ -32,6 +32,8 @@ public class MasterDataDefineLabel
 		public const int LIGHT = 4;			// 光
 		public const int DARK = 5;			// 闇
 		public const int WIND = 6;			// 風
+		public const int HEAL = 7;			// 回復
+		public const int MAX = 8;
 	}
 
 	//! 種族 : MasterDataParamChara.kind / sub_kind

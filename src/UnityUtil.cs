@@ -224,27 +224,30 @@ public static class UnityUtil
 	// スプライト・アトラス
 	//----------------------------------------------------------------
 
-	public static void SetUIAtlasSprite(GameObject cObject, string strSpriteName)
+	public static bool SetUIAtlasSprite(GameObject cObject, string strSpriteName)
 	{
 		UISprite cSprite = (cObject != null) ? cObject.GetComponent<UISprite>() : null;
 		if (cSprite != null)
 		{
 			cSprite.spriteName = strSpriteName;
 		}
+		return cSprite != null;
 	}
 
-	public static void SetUIAtlasSprite(GameObject cObject, UIAtlas cAtlas, string strSpriteName)
+	/// <summary>true when the atlas holds the sprite</summary>
+	public static bool SetUIAtlasSprite(GameObject cObject, UIAtlas cAtlas, string strSpriteName)
 	{
 		UISprite cSprite = (cObject != null) ? cObject.GetComponent<UISprite>() : null;
 		if (cSprite == null)
 		{
-			return;
+			return false;
 		}
 		if (cAtlas != null)
 		{
 			cSprite.atlas = cAtlas;
 		}
 		cSprite.spriteName = strSpriteName;
+		return cAtlas == null || FindSpriteInAtlas(cAtlas, strSpriteName);
 	}
 
 	/// <summary>スプライトを持つアトラスを選んで設定</summary>

@@ -300,7 +300,7 @@ namespace GameServer
 			switch ((ACHIEVEMENT_TYPE)c.achievement_type)
 			{
 				case ACHIEVEMENT_TYPE.ACHIEVEMENT_TYPE13:
-					return (c.quest_id != 0) ? (ServerDataUtil.ChkBitFlag(ref cUser.Player.flag_quest_clear, c.quest_id) ? 1u : 0u) : cUser.QuestClearCount;
+					return (c.quest_id != 0) ? (ChkFlag(cUser.Player.flag_quest_clear, c.quest_id) ? 1u : 0u) : cUser.QuestClearCount;
 				case ACHIEVEMENT_TYPE.ACHIEVEMENT_TYPE14:
 					uint unCount = 0;
 					foreach (byte b in cUser.Player.flag_unit_get) { for (int i = 0; i < 8; i++) { if ((b & (1 << i)) != 0) { unCount++; } } }
@@ -317,7 +317,7 @@ namespace GameServer
 		MasterDataAchievementConverted AchievementRow(StandInUser cUser, MasterDataAchievementConverted c)
 		{
 			MasterDataAchievementConverted cRow = JsonMapper.ToObject<MasterDataAchievementConverted>(JsonMapper.ToJson(c));
-			uint unNeed = Math.Max(1, c.achievement_param_1);
+			uint unNeed = Math.Max(1u, c.achievement_param_1);
 			cRow.counter = Math.Min(AchievementCounter(cUser, c), unNeed);
 			ACHIEVEMENT_STATE eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T0_E0_S0;
 			if (cUser.AchievementOpened.Contains(c.fix_id)) { eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T1_E1_S1; }

@@ -23,7 +23,7 @@ namespace GameServer
 			Check(cQuest != null && cQuest.active == 2 && Array.Exists(M.QuestFloor, f => f.quest_id == unQuestID && f.under == 0), API_CODE.API_CODE_QUEST_START_MASTER_NONE);
 			MasterDataArea cArea = M.GetArea(cQuest.area_id);
 			Check(cArea != null && EventActive(cArea.event_id), API_CODE.API_CODE_STOP_AREA);
-			Check(!(cQuest.once == (int)QUEST_ONCE_TYPE.ONCE && ServerDataUtil.ChkBitFlag(ref cPlayer.flag_quest_clear, unQuestID)), API_CODE.API_CODE_QUEST_START_INVALID);
+			Check(!(cQuest.once == (int)QUEST_ONCE_TYPE.ONCE && ChkFlag(cPlayer.flag_quest_clear, unQuestID)), API_CODE.API_CODE_QUEST_START_INVALID);
 			Check(unHelperUserID != cUser.UserID, API_CODE.API_CODE_QUEST_START_HELPER_ME);
 			Check(cPlayer.unit_list.Length <= cPlayer.total_unit, API_CODE.API_CODE_QUEST_START_OVER_UNIT);
 			Check(cUser.Leader != null, API_CODE.API_CODE_QUEST_START_BAD_CONDITION);
@@ -423,7 +423,7 @@ namespace GameServer
 				}
 			}
 
-			bool bFirst = !ServerDataUtil.ChkBitFlag(ref cPlayer.flag_quest_clear, cQuest.fix_id);
+			bool bFirst = !ChkFlag(cPlayer.flag_quest_clear, cQuest.fix_id);
 			uint unStone = 0;
 			long nClearUnit = 0;
 			if (bFirst)
@@ -431,7 +431,7 @@ namespace GameServer
 				unStone = (uint)Math.Max(0, cQuest.clear_stone);
 				AddStone(cPlayer, unStone, 0);
 				if (cQuest.clear_unit != 0 && M.GetChara(cQuest.clear_unit) != null) { nClearUnit = AddUnit(cUser, cQuest.clear_unit, Math.Max(1, cQuest.clear_unit_lv), 0, 0, 0).unique_id; }
-				ServerDataUtil.AddBitFlag(ref cPlayer.flag_quest_clear, cQuest.fix_id);
+				AddFlag(ref cPlayer.flag_quest_clear, cQuest.fix_id);
 			}
 			AddMoney(cPlayer, unMoney);
 			cPlayer.have_ticket += unTicket;

@@ -87,7 +87,7 @@ namespace GameServer
 			if (bSkipTutorial)
 			{
 				uint unQuest = TutorialQuest(cPlayer.first_select_num);
-				if (unQuest != 0) { ServerDataUtil.AddBitFlag(ref cPlayer.flag_quest_clear, unQuest); }
+				if (unQuest != 0) { AddFlag(ref cPlayer.flag_quest_clear, unQuest); }
 			}
 			return cPlayer;
 		}
@@ -282,7 +282,7 @@ namespace GameServer
 			cUser.Player.flag_quest_clear = new byte[0];
 			if (cSend.flag != 0)
 			{
-				foreach (MasterDataQuest c in M.Quest) { ServerDataUtil.AddBitFlag(ref cUser.Player.flag_quest_clear, c.fix_id); }
+				foreach (MasterDataQuest c in M.Quest) { AddFlag(ref cUser.Player.flag_quest_clear, c.fix_id); }
 			}
 			return new RecvDebugQuestClear { result = new RecvDebugQuestClearValue { player = cUser.Player } };
 		}

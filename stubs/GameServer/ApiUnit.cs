@@ -53,7 +53,7 @@ namespace GameServer
 				Check(Array.IndexOf(anSale, anSale[i]) == i, API_CODE.API_CODE_WIDE_API_UNIT_SAME);
 				Check(!InParty(cUser, cUnit.unique_id), API_CODE.API_CODE_WIDE_API_UNIT_PARTY_ASSIGNED);
 				Check(cUnit.link_info == (uint)LINK_INFO.LINK_INFO_NONE, API_CODE.API_CODE_LINKSYSTEM_SALE_ERROR);
-				unMoney += (ulong)CharaUtil.GetStatusValue(M.GetChara(cUnit.id), (int)cUnit.level, STATUS_SALE) + (cUnit.add_pow + cUnit.add_hp) * 10000UL;
+				unMoney += (ulong)Status(M.GetChara(cUnit.id), (int)cUnit.level, STATUS_SALE) + (cUnit.add_pow + cUnit.add_hp) * 10000UL;
 			}
 			Check(cUser.Player.have_money + unMoney <= (ulong)M.ServerInt("money_max"), API_CODE.API_CODE_SALE_COIN_MAX);
 			RemoveUnits(cUser, anSale);
@@ -106,7 +106,7 @@ namespace GameServer
 		{
 			long nMax = UnitExpAt(cChara, cChara.level_max);
 			cUnit.exp = (uint)Math.Max(0, Math.Min(nExp, nMax));
-			cUnit.level = (uint)Math.Max(cChara.level_min, Math.Min(cChara.level_max, CharaUtil.GetLevelFromExp(cChara, (int)cUnit.exp)));
+			cUnit.level = (uint)Math.Max(cChara.level_min, Math.Min(cChara.level_max, LevelFromExp(cChara, (int)cUnit.exp)));
 		}
 
 		//----------------------------------------------------------------
@@ -151,7 +151,7 @@ namespace GameServer
 			foreach (PacketStructUnit cPart in cParts)
 			{
 				MasterDataParamChara cPartChara = M.GetChara(cPart.id);
-				int nPartExp = CharaUtil.GetStatusValue(cPartChara, (int)cPart.level, (int)GlobalDefine.UNIT_PARAM_TYPE.BASE_MP);
+				int nPartExp = Status(cPartChara, (int)cPart.level, (int)GlobalDefine.UNIT_PARAM_TYPE.BASE_MP);
 				if (cBaseChara.element != 0 && cBaseChara.element == cPartChara.element) { nPartExp = (int)(nPartExp * 1.5f); }
 				nExp += nPartExp;
 				cBase.add_hp = (uint)Math.Min(PLUS_MAX, cBase.add_hp + cPart.add_hp);
@@ -216,7 +216,7 @@ namespace GameServer
 			MasterDataSkillLimitBreak cLB = M.GetSkillLimitBreak(cAfter.skill_limitbreak);
 			cBase.limitbreak_lv = (cLB != null) ? (uint)Math.Min(cLB.level_max, (int)cBase.limitbreak_lv) : 0;
 			RemoveUnits(cUser, cParts.ConvertAll(p => p.unique_id));
-			ServerDataUtil.AddBitFlag(ref cUser.Player.flag_unit_get, cAfter.fix_id);
+			AddFlag(ref cUser.Player.flag_unit_get, cAfter.fix_id);
 		}
 
 		object UnitBlendEvol(SendUnitBlendEvol cSend)

@@ -251,7 +251,7 @@ namespace GameServer
 			List<PacketStructUnit> cList = new List<PacketStructUnit>(cUser.Player.unit_list);
 			cList.Add(cUnit);
 			cUser.Player.unit_list = cList.ToArray();
-			ServerDataUtil.AddBitFlag(ref cUser.Player.flag_unit_get, unCharaID);
+			AddFlag(ref cUser.Player.flag_unit_get, unCharaID);
 			return cUnit;
 		}
 
@@ -280,11 +280,45 @@ namespace GameServer
 		/// <summary>Total exp a unit has at a level (CharaUtil's table), 0 when the level is the first.</summary>
 		static int UnitExpAt(MasterDataParamChara cChara, int nLevel)
 		{
-			return (nLevel <= cChara.level_min) ? 0 : CharaUtil.GetStatusValue(cChara, nLevel, STATUS_EXP);
+			return (nLevel <= cChara.level_min) ? 0 : Status(cChara, nLevel, STATUS_EXP);
 		}
 
 		const int STATUS_EXP = 3;		// CharaUtil.GetStatusValue: 累計経験値
 		const int STATUS_SALE = 5;		// CharaUtil.GetStatusValue: 売却額
+
+		/// <summary>
+		/// The client's own unit curves (CharaUtil.GetStatusValue / GetLevelFromExp), so levels, exp and prices agree
+		/// with what its pages show. Found by name: CharaUtil is not in the game's build yet.
+		/// </summary>
+		static int Status(MasterDataParamChara cChara, int nLevel, int nType)
+		{
+			return (int)CharaUtilMethod("GetStatusValue").Invoke(null, new object[] { cChara, nLevel, nType });
+		}
+
+		static int LevelFromExp(MasterDataParamChara cChara, int nExp)
+		{
+			return (int)CharaUtilMethod("GetLevelFromExp").Invoke(null, new object[] { cChara, nExp });
+		}
+
+		static MethodInfo CharaUtilMethod(string strName)
+		{
+			Type cType = typeof(MasterDataParamChara).Assembly.GetType("CharaUtil");
+			MethodInfo cMethod = (cType != null) ? cType.GetMethod(strName, BindingFlags.Public | BindingFlags.Static) : null;
+			if (cMethod == null) { throw new ApiError(API_CODE.API_CODE_WIDE_ERROR_SYSTEM); }
+			return cMethod;
+		}
+
+		/// <summary>Bit flags (flag_quest_clear, flag_unit_get): bit n in byte n / 8, lowest bit first.</summary>
+		static bool ChkFlag(byte[] acFlag, uint unBit)
+		{
+			return acFlag != null && (unBit >> 3) < acFlag.Length && (acFlag[unBit >> 3] & (1 << (int)(unBit & 7))) != 0;
+		}
+
+		static void AddFlag(ref byte[] acFlag, uint unBit)
+		{
+			if (acFlag == null || acFlag.Length <= (unBit >> 3)) { Array.Resize(ref acFlag, (int)(unBit >> 3) + 1); }
+			acFlag[unBit >> 3] |= (byte)(1 << (int)(unBit & 7));
+		}
 
 		/// <summary>Gives a present's contents (MasterDataPresent / PacketStructPresent types); a unit goes to the box.</summary>
 		PacketStructUnit GivePresent(StandInUser cUser, int nType, uint unValue, uint unValue1)

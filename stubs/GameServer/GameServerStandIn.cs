@@ -55,11 +55,11 @@ namespace GameServer
 			}
 			else if (strHost == PATCH_HOST && strPath.StartsWith("/PatchDataList_"))
 			{
-				acBody = Encoding.UTF8.GetBytes(LitJson.JsonMapper.ToJson(cState.Master.PatchText));
+				acBody = Encoding.UTF8.GetBytes(cState.Master.PatchText);
 			}
 			else if (strHost == PATCH_HOST && strPath == "/BannerDataList.txt")
 			{
-				acBody = Encoding.UTF8.GetBytes(LitJson.JsonMapper.ToJson(cState.Master.Banner));
+				acBody = Encoding.UTF8.GetBytes(cState.Master.Banner);
 			}
 			else if (strHost == ASSET_HOST || (strHost == PATCH_HOST && strPath.StartsWith("/banner/")))
 			{

@@ -68,8 +68,8 @@ namespace GameServer
 		public MasterDataExpectPattern[] ExpectPattern;
 		public MasterDataStoreProductEvent[] StoreProductEvent;
 		public MasterDataLoginMonthlyConverted[] LoginMonthly;
-		public PatchStructText[] PatchText;
-		public PatchStructBanner[] Banner;
+		public string PatchText;			// patch_text.json: PatchManager's PatchStructText[] (key / param), served as written
+		public string Banner;				// banner.json: PatchManager's PatchStructBanner[], served as written
 		public JsonData Server;				// server.json: the stand-in's own settings (starting values, costs)
 
 		public MasterTables(string strDataDir)
@@ -106,9 +106,16 @@ namespace GameServer
 			ExpectPattern = (MasterDataExpectPattern[])Load("expect_pattern", typeof(MasterDataExpectPattern[]));
 			StoreProductEvent = (MasterDataStoreProductEvent[])Load("store_product_event", typeof(MasterDataStoreProductEvent[]));
 			LoginMonthly = (MasterDataLoginMonthlyConverted[])Load("login_monthly", typeof(MasterDataLoginMonthlyConverted[]));
-			PatchText = (PatchStructText[])Load("patch_text", typeof(PatchStructText[]));
-			Banner = (PatchStructBanner[])Load("banner", typeof(PatchStructBanner[]));
+			PatchText = ReadArray("patch_text");
+			Banner = ReadArray("banner");
 			Server = JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataDir, "server.json")));
+		}
+
+		string ReadArray(string strFile)
+		{
+			string strText = File.ReadAllText(Path.Combine(DataDir, strFile + ".json"));
+			if (!JsonMapper.ToObject(strText).IsArray) { throw new InvalidDataException(strFile + ".json is not a JSON array"); }
+			return strText;
 		}
 
 		T[] Get<T>(string strFile) { return (T[])m_Tables[strFile]; }

@@ -21,6 +21,7 @@ namespace UnityEngine
 		public void Play() { m_Playing = true; m_StartFrame = Host.Frame; }
 		public void Stop() { m_Playing = false; }
 		public void Clear() { }
+		public void Clear(bool withChildren) { }
 		public bool IsAlive() { return isPlaying; }
 	}
 }
