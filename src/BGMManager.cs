@@ -100,6 +100,11 @@ public class BGMManager : Singleton<BGMManager>
 			StopImmediate();
 			return;
 		}
+		// A fade-out already running goes on; asking again does not restart it.
+		if (m_FadeOut == true)
+		{
+			return;
+		}
 		m_FadeIn		= false;
 		m_FadeOut		= true;
 		m_FadeTimeMax	= fTime;

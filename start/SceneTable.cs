@@ -8,10 +8,10 @@ public static class SceneTable
 	public static void Register()
 	{
 		Scene("_SceneOutset", true, "SceneManager", "SceneModeOutset");
-		Scene("_SceneResident", true, "SceneModeResident", "SceneObjReferResident", "LocalSaveManager", "SceneFadeManager", "LoadingManager", "DialogManager");
+		Scene("_SceneResident", true, "SceneModeResident", "SceneObjReferResident", "LocalSaveManager", "SceneFadeManager", "LoadingManager", "DialogManager", "Input2DManager", "InputDialogManager");
 		Scene("_SceneResident_00", true, "PatchManager", "ServerDataManager", "MasterDataManager", "GameTextManager", "UserDataAdmin", "TimeManager", "TimeEventManager");
-		Scene("_SceneResident_01", true, "ResidentResourceManager", "AssetBundleManager", "SoundManager", "BGMManager", "StoreManager");
-		Scene("_SceneResident_02", true, "ResidentSceneObj", "LoadingSender", "InjusticeManager", "RandManager");
+		Scene("_SceneResident_01", true, "ResidentResourceManager", "AssetBundleManager", "SoundManager", "BGMManager", "StoreManager", "GachaResourceMaster");
+		Scene("_SceneResident_02", true, "ResidentSceneObj", "LoadingSender", "InjusticeManager", "RandManager", "SceneGoesParam");
 		Scene("_SceneResident_Tutorial", true, "TutorialManager", "TutorialSingleton");
 		Scene("SceneRefresh", false);
 		Scene("SceneTitleMenu", false, "SceneObjReferTitle", "SceneModeTitleMenu");
@@ -25,12 +25,32 @@ public static class SceneTable
 		{
 			foreach (string script in scripts)
 			{
-				var go = new GameObject(script);
+				var go = Host.CreatePlaceholder(script);
 				if (resident) go.AddComponent<DontDestroy>();
 				Component c = go.AddComponent(script);
 				if (c == null) Debug.LogError("scene " + scene + ": no script " + script);
-				else Host.FillPlaceholders(c);
+				else { Host.FillPlaceholders(c); SetUp(c); }
 			}
 		};
+	}
+
+	// What the scene file sets in the inspector beyond the prefab fields.
+	static void SetUp(Component c)
+	{
+		int dialog = 1 << LayerMask.NameToLayer("DIALOG");
+		if (c is SceneObjReferResident r) r.m_Text = new TextAsset(ResidentText());
+		else if (c is InputDialogManager d) d.m_RaycastLayerMask = dialog;	// the dialog camera sees the dialog layer only
+		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~dialog;
+	}
+
+	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).
+	static string ResidentText()
+	{
+		using (var s = typeof(SceneTable).Assembly.GetManifestResourceStream("ResidentText.txt"))
+		using (var r = new System.IO.StreamReader(s))
+		{
+			var lines = r.ReadToEnd().Replace("\r", "").Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+			return lines.Length + "\t" + string.Join("\t", lines);
+		}
 	}
 }

@@ -15,7 +15,7 @@ namespace GameServer
 		{
 			StandInUser cUser = Need();
 			RecvLoginPackValue cValue = new RecvLoginPackValue();
-			if (cSend.get_login != 0) { cValue.result_login_param = LoginParam(true); }
+			if (cSend.get_login != 0) { cValue.result_login_param = LoginParam(); }
 			if (cSend.get_friend != 0) { cValue.result_friend = new RecvFriendListGetValue { friend = FriendList() }; }
 			if (cSend.get_helper != 0) { cValue.result_helper = new RecvQuestHelperGetValue { friend = HelperList(null) }; }
 			if (cSend.get_present != 0) { cValue.result_present = new RecvPresentListGetValue { present = PresentList() }; }
@@ -30,14 +30,14 @@ namespace GameServer
 		/// (bonus_type 0: on that total day, 1: on that day of the chain), the month's calendar presents,
 		/// and what helping others earned since the last login.
 		/// </summary>
-		RecvLoginParamValue LoginParam(bool bCount)
+		RecvLoginParamValue LoginParam()
 		{
 			StandInUser cUser = Need();
 			PacketStructPlayer cPlayer = cUser.Player;
 			RecvLoginParamValue cValue = new RecvLoginParamValue();
 			List<PacketStructLoginBonus> cBonus = new List<PacketStructLoginBonus>();
 			DateTime cToday = m_State.NowDate.Date;
-			if (bCount && cUser.LastLoginDate != cToday)
+			if (cUser.LastLoginDate != cToday)
 			{
 				cUser.LoginChain = (cUser.LastLoginDate == cToday.AddDays(-1)) ? cUser.LoginChain + 1 : 1;
 				cUser.LoginTotal++;
@@ -322,7 +322,7 @@ namespace GameServer
 			ACHIEVEMENT_STATE eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T0_E0_S0;
 			if (cUser.AchievementOpened.Contains(c.fix_id)) { eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T1_E1_S1; }
 			else if (cRow.counter >= unNeed) { eState = cUser.AchievementViewed.Contains(c.fix_id) ? ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T1_E1_S0 : ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T1_E0_S0; }
-			cRow.server_state = (int)eState;
+			cRow.server_state = (uint)eState;
 			return cRow;
 		}
 

@@ -3,7 +3,6 @@ namespace GameServer
 {
 	using System;
 	using System.Collections.Generic;
-	using LitJson;
 	using ServerDataDefine;
 
 	public partial class GameServerApi
@@ -16,7 +15,7 @@ namespace GameServer
 		// 開始
 		//----------------------------------------------------------------
 		/// <summary>Checks shared by both quest starts and takes the stamina (area amend and beginner boost applied).</summary>
-		MasterDataQuest StartCheck(StandInUser cUser, uint unQuestID, uint unHelperUserID, uint[] aunAmend, int nBoostID)
+		MasterDataQuest StartCheck(StandInUser cUser, uint unQuestID, uint unHelperUserID, uint[] aunAmend, MasterDataBeginnerBoost cBoost)
 		{
 			PacketStructPlayer cPlayer = cUser.Player;
 			MasterDataQuest cQuest = M.GetQuest(unQuestID);
@@ -37,7 +36,6 @@ namespace GameServer
 				Check(InTiming(c.timing_start, c.timing_end), API_CODE.API_CODE_AREA_AMEND_PERIOD_OUTSIDE);
 				if (c.amend == (int)AREA_AMEND_TYPE.STAMINA) { unStamina = Boosted(unStamina, c.amend_value); }
 			}
-			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, nBoostID);
 			if (cBoost != null) { unStamina = Boosted(unStamina, cBoost.boost_stamina_use); }
 			Check(cPlayer.have_ticket >= (uint)Math.Max(0, cQuest.quest_ticket), API_CODE.API_CODE_WIDE_API_SHORT_TICKET);
 			UseStamina(cPlayer, unStamina);
@@ -50,8 +48,9 @@ namespace GameServer
 			StandInUser cUser = Need();
 			Check(cSend.party_current >= 0 && cSend.party_current < cUser.Player.unit_party_assign.Length, API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST2);
 			cUser.Player.unit_party_current = cSend.party_current;
-			MasterDataQuest cQuest = StartCheck(cUser, cSend.quest_id, cSend.helper_user_id, cSend.area_amend_id, cSend.beginner_boost_id);
-			cUser.Quest = new QuestOrder { QuestID = cQuest.fix_id, Build = BuildQuest(cUser, cQuest), HelperUserID = cSend.helper_user_id, HelperPointOK = cSend.helper_point_ok != 0, AmendType = cSend.amend_type };
+			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
+			MasterDataQuest cQuest = StartCheck(cUser, cSend.quest_id, cSend.helper_user_id, cSend.area_amend_id, cBoost);
+			cUser.Quest = new QuestOrder { QuestID = cQuest.fix_id, Build = BuildQuest(cUser, cQuest), HelperUserID = cSend.helper_user_id, HelperPointOK = cSend.helper_point_ok != 0, Boost = cBoost };
 			return new RecvQuestStart { result = new RecvQuestStartValue { stamina_now = cUser.Player.stamina_now, stamina_recover = cUser.Player.stamina_recover, quest = cUser.Quest.Build } };
 		}
 
@@ -63,8 +62,9 @@ namespace GameServer
 			List<PacketStructUnit> cParts = Materials(cUser, cBase.unique_id, cSend.unique_id_parts, API_CODE.API_CODE_LINKSYSTEM_EVOL_ERROR);
 			MasterDataParamCharaEvol cEvol = CheckEvol(cUser, cBase, cParts, cSend.blend_pattern, cSend.blend_unit_id);
 			Check(cEvol.quest_id == 0 || cEvol.quest_id == cSend.quest_id, API_CODE.API_CODE_QUEST_START_INVALID);
-			MasterDataQuest cQuest = StartCheck(cUser, cSend.quest_id, cSend.helper_user_id, null, cSend.beginner_boost_id);
-			cUser.Quest = new QuestOrder { QuestID = cQuest.fix_id, Evol = true, Build = BuildQuest(cUser, cQuest), HelperUserID = cSend.helper_user_id, HelperPointOK = cSend.helper_point_ok != 0, AmendType = cSend.amend_type, EvolSend = cSend };
+			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
+			MasterDataQuest cQuest = StartCheck(cUser, cSend.quest_id, cSend.helper_user_id, null, cBoost);
+			cUser.Quest = new QuestOrder { QuestID = cQuest.fix_id, Evol = true, Build = BuildQuest(cUser, cQuest), HelperUserID = cSend.helper_user_id, HelperPointOK = cSend.helper_point_ok != 0, Boost = cBoost, EvolSend = cSend };
 			return new RecvEvolQuestStart { result = new RecvEvolQuestStartValue { stamina_now = cUser.Player.stamina_now, stamina_recover = cUser.Player.stamina_recover, quest = cUser.Quest.Build } };
 		}
 
@@ -82,8 +82,7 @@ namespace GameServer
 			List<MasterDataQuestFloor> cFloors = new List<MasterDataQuestFloor>(Array.FindAll(M.QuestFloor, f => f.quest_id == cQuest.fix_id && f.under == 0));
 			cFloors.Sort((a, b) => a.fix_id.CompareTo(b.fix_id));
 			QuestBuilder cBuild = new QuestBuilder(this, cUser.Rand, cQuest);
-			cBuild.Panel.Add(new PacketStructQuestBuildPanel { panel_detail = new PacketStructQuestBuildPanelDetail[0] });
-			cBuild.Boss.Add(0);
+			cBuild.AddFloor(null, 0);
 			for (int i = 0; i < cFloors.Count; i++) { cBuild.AddFloor(cFloors[i], i + 1); }
 
 			PacketStructQuestBuild cQuestBuild = new PacketStructQuestBuild();
@@ -185,15 +184,25 @@ namespace GameServer
 			{
 				MasterDataParamPanel cPanel = M.GetPanel(unPanelID);
 				if (cPanel == null) { return 0; }
+				// お金のパネルは値が無ければクエストの item_money
 				int nValue = cPanel.effective_value;
-				if (cPanel.effect_type == 0 && nValue == 0 && (cPanel.effective_type == MasterDataDefineLabel.EffectiveType.MONEY_INFO || cPanel.effective_type == MasterDataDefineLabel.EffectiveType.MONEY_INFO_JEWEL)) { nValue = m_Quest.item_money; }
+				if (nValue == 0 && (cPanel.effective_type == MasterDataDefineLabel.EffectiveType.MONEY_INFO || cPanel.effective_type == MasterDataDefineLabel.EffectiveType.MONEY_INFO_JEWEL)) { nValue = m_Quest.item_money; }
 				PacketStructQuestBuildItem cItem = new PacketStructQuestBuildItem { unique_id = ++m_Unique, item_id = unPanelID, param_0 = nValue };
 				Item.Add(cItem);
 				return cItem.unique_id;
 			}
 
+			/// <summary>One floor; floor 0 (no row) is all empty panels.</summary>
 			public void AddFloor(MasterDataQuestFloor cFloor, int nFloor)
 			{
+				if (cFloor == null)
+				{
+					PacketStructQuestBuildPanelDetail[] acBlank = new PacketStructQuestBuildPanelDetail[CELL_PER_FLOOR];
+					for (int i = 0; i < CELL_PER_FLOOR; i++) { acBlank[i] = new PacketStructQuestBuildPanelDetail { unique_id = ++m_Unique, type = (int)InGameDefine.EEVENT.NON }; }
+					Panel.Add(new PacketStructQuestBuildPanel { panel_detail = acBlank });
+					Boss.Add(0);
+					return;
+				}
 				uint[] aunEnemy = NonZero(cFloor.enemy_group_id_1, cFloor.enemy_group_id_2, cFloor.enemy_group_id_3, cFloor.enemy_group_id_4, cFloor.enemy_group_id_5, cFloor.enemy_group_id_6, cFloor.enemy_group_id_7);
 				uint[] aunTrap = NonZero(cFloor.trap_group_id_1, cFloor.trap_group_id_2, cFloor.trap_group_id_3, cFloor.trap_group_id_4, cFloor.trap_group_id_5, cFloor.trap_group_id_6, cFloor.trap_group_id_7);
 				uint[] aunItem = NonZero(cFloor.item_group_id_1, cFloor.item_group_id_2, cFloor.item_group_id_3, cFloor.item_group_id_4, cFloor.item_group_id_5, cFloor.item_group_id_6, cFloor.item_group_id_7);
@@ -343,17 +352,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The quest in progress is cleared. Exp is the quest's (area amend applied); money is what the client
-		/// counted, up to what the build could give (clear money with amend, money panels opened, enemies'
-		/// money, the quest's limit_money); units are the client's drops that are drops of the build;
-		/// the first clear adds clear_stone and clear_unit. Request fields (no Send class): quest_id,
-		/// get_money, get_exp, get_unit (PacketStructUnitGet[]), open_panel (panel unique ids).
+		/// The quest in progress is cleared. Exp is the quest's (area amend and beginner boost applied); money is what
+		/// the client counted, up to what the build could give (clear money, money panels opened, enemies' money, with
+		/// the amends; the quest's limit_money); units are the client's drops that are drops of the build;
+		/// the first clear adds clear_stone and clear_unit. The client's own exp count is not needed.
 		/// </summary>
-		ClearResult QuestClear(bool bEvol)
+		ClearResult QuestClear(bool bEvol, uint unQuestID, uint unGetMoney, PacketStructUnitGet[] acGetUnit, PacketStructQuestResult cResultPanel)
 		{
 			StandInUser cUser = Need();
 			PacketStructPlayer cPlayer = cUser.Player;
-			QuestOrder cOrder = NeedOrder(cUser, (uint)JsonNumber("quest_id"));
+			QuestOrder cOrder = NeedOrder(cUser, unQuestID);
 			Check(cOrder.Evol == bEvol, API_CODE.API_CODE_QUEST_RESULT_ORDER_ERR);
 			MasterDataQuest cQuest = M.GetQuest(cOrder.QuestID);
 			PacketStructQuestBuild cBuild = cOrder.Build;
@@ -376,14 +384,11 @@ namespace GameServer
 				if (c.amend == (int)AREA_AMEND_TYPE.EXP) { nExpRate = c.amend_value; }
 				if (c.amend == (int)AREA_AMEND_TYPE.MONEY) { nCoinRate = c.amend_value; }
 			}
+			if (cOrder.Boost != null) { nExpRate = nExpRate * cOrder.Boost.boost_exp / 100; nCoinRate = nCoinRate * cOrder.Boost.boost_money / 100; }
 			uint unExp = Boosted((uint)Math.Max(0, cQuest.clear_exp), nExpRate);
 			if (cQuest.limit_exp != 0) { unExp = Math.Min(unExp, cQuest.limit_exp); }
 
-			HashSet<int> cOpened = new HashSet<int>();
-			if (m_Json.ContainsKey("open_panel") && m_Json["open_panel"] != null && m_Json["open_panel"].IsArray)
-			{
-				foreach (JsonData c in m_Json["open_panel"]) { if (c.IsInt) { cOpened.Add((int)c); } }
-			}
+			HashSet<int> cOpened = new HashSet<int>((cResultPanel != null && cResultPanel.panel_unique != null) ? cResultPanel.panel_unique : new int[0]);
 			ulong unMoneyMax = Boosted((uint)Math.Max(0, cQuest.clear_money), nCoinRate);
 			uint unTicket = 0;
 			foreach (PacketStructQuestBuildPanel cPanel in cBuild.panel)
@@ -405,22 +410,17 @@ namespace GameServer
 				foreach (uint unEnemy in cBattle.enemy_list) { unMoneyMax += Boosted((uint)Math.Max(0, M.GetEnemy(unEnemy).acquire_money), nCoinRate); }
 			}
 			if (cQuest.limit_money != 0) { unMoneyMax = Math.Min(unMoneyMax, cQuest.limit_money); }
-			uint unMoney = (uint)Math.Min((ulong)Math.Max(0, JsonNumber("get_money")), unMoneyMax);
+			uint unMoney = (uint)Math.Min(unGetMoney, unMoneyMax);
 
-			// ドロップ: 1戦闘につき1体まで
+			// ドロップ: このクエストのドロップのうち、クライアントが手に入れたもの
 			List<PacketStructQuestBuildDrop> cDrops = new List<PacketStructQuestBuildDrop>(cBuild.list_drop);
 			List<long> cGot = new List<long>();
-			if (m_Json.ContainsKey("get_unit") && m_Json["get_unit"] != null && m_Json["get_unit"].IsArray)
+			foreach (PacketStructUnitGet cGet in acGetUnit ?? new PacketStructUnitGet[0])
 			{
-				foreach (JsonData c in m_Json["get_unit"])
-				{
-					if (c == null || !c.IsObject) { continue; }
-					PacketStructUnitGet cGet = JsonMapper.ToObject<PacketStructUnitGet>(c.ToJson());
-					PacketStructQuestBuildDrop cDrop = cDrops.Find(d => d.unit_id == cGet.id);
-					if (cDrop == null) { continue; }
-					cDrops.Remove(cDrop);
-					cGot.Add(AddUnit(cUser, cDrop.unit_id, 1, (uint)cDrop.plus_pow, (uint)cDrop.plus_hp, 0).unique_id);
-				}
+				PacketStructQuestBuildDrop cDrop = (cGet != null) ? cDrops.Find(d => d.unit_id == cGet.id) : null;
+				if (cDrop == null) { continue; }
+				cDrops.Remove(cDrop);
+				cGot.Add(AddUnit(cUser, cDrop.unit_id, 1, (uint)cDrop.plus_pow, (uint)cDrop.plus_hp, 0).unique_id);
 			}
 
 			bool bFirst = !ChkFlag(cPlayer.flag_quest_clear, cQuest.fix_id);

@@ -190,6 +190,7 @@ namespace GameServer
 			if (cFrom.Uuid != null) { m_State.FormerUuids[cFrom.Uuid] = ServerState.UUID_MOVED; }
 			cFrom.Uuid = cDevice.Uuid;
 			cFrom.Ott = 0;
+			cDevice.Ott = 0;
 			cDevice.Uuid = null;
 			cDevice.MovedTo = cFrom.UserID;
 		}

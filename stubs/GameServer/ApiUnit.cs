@@ -28,7 +28,9 @@ namespace GameServer
 				for (int i = 0; i < anUnit.Length; i++)
 				{
 					if (anUnit[i] == 0) { continue; }
-					nCost += M.GetChara(OwnUnit(cUser, anUnit[i]).id).party_cost;
+					PacketStructUnit cUnit = OwnUnit(cUser, anUnit[i]);
+					Check(cUnit.link_info != (uint)LINK_INFO.LINK_INFO_ASSIST, API_CODE.API_CODE_LINKSYSTEM_FORMUNIT_ERROR);
+					nCost += M.GetChara(cUnit.id).party_cost;
 					Check(Array.IndexOf(anUnit, anUnit[i]) == i, API_CODE.API_CODE_WIDE_API_UNIT_SAME);
 				}
 				Check(nCost <= cPlayer.total_party, API_CODE.API_CODE_QUEST_START_OVER_PARTY_COST);
@@ -74,31 +76,6 @@ namespace GameServer
 				cParts.Add(cPart);
 			}
 			return cParts;
-		}
-
-		/// <summary>The beginner boost the client named, when it is in effect for this user (else null).</summary>
-		MasterDataBeginnerBoost BeginnerBoost(StandInUser cUser, int nBoostID)
-		{
-			if (nBoostID == 0) { return null; }
-			MasterDataBeginnerBoost[] acBoost = (MasterDataBeginnerBoost[])M.Table("begginer_boost");
-			MasterDataBeginnerBoost c = Array.Find(acBoost, b => b.fix_id == (uint)nBoostID);
-			Check(c != null && c.active == 2, API_CODE.API_CODE_BEGINNER_BOOST_FIXID_ERROR);
-			Check(cUser.Player.rank >= c.rank_min && (c.rank_max == 0 || cUser.Player.rank <= c.rank_max), API_CODE.API_CODE_BEGINNER_BOOST_RANK_ERROR);
-			Check(InTiming(c.timing_start, c.timing_end), API_CODE.API_CODE_BEGINNER_BOOST_PERIOD_OUTSIDE);
-			return c;
-		}
-
-		static uint Boosted(uint unValue, int nPercent)
-		{
-			return (nPercent <= 0) ? unValue : (uint)((ulong)unValue * (ulong)nPercent / 100);
-		}
-
-		/// <summary>YYYYMMDDHH timings in server time; 0 is open.</summary>
-		bool InTiming(uint unStart, uint unEnd)
-		{
-			DateTime c = m_State.NowDate;
-			uint unNow = (uint)(c.Year * 1000000 + c.Month * 10000 + c.Day * 100 + c.Hour);
-			return (unStart == 0 || unNow >= unStart) && (unEnd == 0 || unNow < unEnd);
 		}
 
 		/// <summary>Sets exp (capped at the level cap's) and the level it reaches.</summary>
@@ -369,15 +346,6 @@ namespace GameServer
 				nHit -= c.assign_rate;
 			}
 			return cRows[cRows.Count - 1];
-		}
-
-		/// <summary>An event (MasterDataEvent.event_id) on (active 2) for the user's group in its period; 0 is no event, always on.</summary>
-		bool EventActive(uint unEventID)
-		{
-			if (unEventID == 0) { return true; }
-			MasterDataEvent[] acEvent = (MasterDataEvent[])M.Table("event");
-			uint unGroup = (m_User != null) ? m_User.Player.user.user_group : 0;
-			return Array.Exists(acEvent, e => e.event_id == unEventID && e.active == 2 && (e.user_group == 0 || e.user_group == unGroup) && InTiming(e.timing_start, e.timing_end));
 		}
 	}
 }

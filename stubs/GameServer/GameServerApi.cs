@@ -3,7 +3,6 @@ namespace GameServer
 {
 	using System;
 	using System.Collections.Generic;
-	using System.Reflection;
 	using LitJson;
 	using ServerDataDefine;
 
@@ -14,11 +13,16 @@ namespace GameServer
 		public ApiError(API_CODE eCode) : base(eCode.ToString()) { Code = eCode; }
 	}
 
+	/// <summary>Any request's header: every Send packet has it first.</summary>
+	public class SendHeaderChecker
+	{
+		public PacketStructHeaderSend header;
+	}
+
 	public partial class GameServerApi
 	{
 		readonly ServerState m_State;
 		StandInUser m_User;				// 送信ヘッダの ott の利用者 (無ければ null)
-		JsonData m_Json;				// 要求のJSON
 
 		MasterTables M { get { return m_State.Master; } }
 		ulong Now { get { return m_State.Now; } }
@@ -33,7 +37,7 @@ namespace GameServer
 		public string Handle(string strApi, string strBody)
 		{
 			SERVER_API eApi;
-			if (!Enum.TryParse(strApi, out eApi) || eApi == SERVER_API.SERVER_API_MAX || strApi.Length == 0 || char.IsDigit(strApi[0])) { return null; }
+			if (!strApi.StartsWith("SERVER_API_") || !Enum.TryParse(strApi, out eApi) || eApi == SERVER_API.SERVER_API_MAX) { return null; }
 
 			lock (m_State.Lock)
 			{
@@ -41,12 +45,10 @@ namespace GameServer
 				object cReply = null;
 				try
 				{
-					try { m_Json = JsonMapper.ToObject(strBody); }
-					catch (Exception) { throw new ApiError(API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST); }
-					if (!m_Json.IsObject || !m_Json.ContainsKey("header") || !m_Json["header"].IsObject) { throw new ApiError(API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST); }
-					PacketStructHeaderSend cSendHeader = JsonMapper.ToObject<PacketStructHeaderSend>(m_Json["header"].ToJson());
+					PacketStructHeaderSend cSendHeader = Parse<SendHeaderChecker>(strBody).header;
+					Check(cSendHeader != null, API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST);
 					cHeader.packet_unique_id = cSendHeader.packet_unique_id;
-					if (cSendHeader.api_version != (string)M.Server["api_version"]) { throw new ApiError(API_CODE.API_CODE_WIDE_ERROR_VERSION); }
+					Check(cSendHeader.api_version == (string)M.Server["api_version"], API_CODE.API_CODE_WIDE_ERROR_VERSION);
 					m_User = m_State.FindByOtt(cSendHeader.ott);
 					if (m_User != null) { TouchPlayer(m_User); }
 
@@ -58,10 +60,16 @@ namespace GameServer
 					cReply = null;
 					cHeader.code = (uint)e.Code;
 				}
+				catch (Exception e)
+				{
+					// A fault of the stand-in itself (bad data file): the client treats it as a server error.
+					Console.Error.WriteLine("GameServer: " + strApi + " failed: " + e);
+					cReply = null;
+					cHeader.code = (uint)API_CODE.API_CODE_WIDE_ERROR_SYSTEM;
+				}
 				cHeader.server_time = Now;
 				cHeader.ott = (m_User != null) ? m_User.Ott : 0;
 				m_User = null;
-				m_Json = null;
 
 				if (cReply == null)
 				{
@@ -87,7 +95,7 @@ namespace GameServer
 				case SERVER_API.SERVER_API_MASTER_DATA_GET_ALL:			return MasterDataGetAll(Parse<SendGetMasterDataAll>(strBody));
 				case SERVER_API.SERVER_API_MASTER_DATA_GET_ACHIEVEMENT:	return MasterDataGetAchievement(Parse<SendGetMasterDataAchievement>(strBody));
 				case SERVER_API.SERVER_API_GET_LOGIN_PACK:				return LoginPack(Parse<SendLoginPack>(strBody));
-				case SERVER_API.SERVER_API_GET_LOGIN_PARAM:				Parse<SendLoginParam>(strBody); return new RecvLoginParam { result = LoginParam(true) };
+				case SERVER_API.SERVER_API_GET_LOGIN_PARAM:				Parse<SendLoginParam>(strBody); return new RecvLoginParam { result = LoginParam() };
 				case SERVER_API.SERVER_API_FRIEND_LIST_GET:				Parse<SendFriendListGet>(strBody); return new RecvFriendListGet { result = new RecvFriendListGetValue { friend = FriendList() } };
 				case SERVER_API.SERVER_API_FRIEND_REQUEST:				return new RecvFriendRequest { result = new RecvFriendRequestValue { friend = FriendRequest(Parse<SendFriendRequest>(strBody).user_id) } };
 				case SERVER_API.SERVER_API_FRIEND_CONSENT:				return new RecvFriendConsent { result = new RecvFriendConsentValue { friend = FriendConsent(Parse<SendFriendConsent>(strBody).user_id) } };
@@ -104,8 +112,8 @@ namespace GameServer
 				case SERVER_API.SERVER_API_QUEST_HELPER_GET_BUILD:		Parse<SendQuestHelperGetBuild>(strBody); return new RecvQuestHelperGetBuild { result = new RecvQuestHelperGetBuildValue { friend = HelperList(null) } };
 				case SERVER_API.SERVER_API_QUEST_START:					return QuestStart(Parse<SendQuestStart>(strBody));
 				case SERVER_API.SERVER_API_EVOL_QUEST_START:			return EvolQuestStart(Parse<SendEvolQuestStart>(strBody));
-				case SERVER_API.SERVER_API_QUEST_CLEAR:					return new RecvQuestClear { result = QuestClear(false).Value };
-				case SERVER_API.SERVER_API_EVOL_QUEST_CLEAR:			return new RecvEvolQuestClear { result = QuestClear(true).EvolValue };
+				case SERVER_API.SERVER_API_QUEST_CLEAR:					{ SendQuestClear c = Parse<SendQuestClear>(strBody); return new RecvQuestClear { result = QuestClear(false, c.quest_id, c.get_money, c.get_unit, c.quest_result).Value }; }
+				case SERVER_API.SERVER_API_EVOL_QUEST_CLEAR:			{ SendEvolQuestClear c = Parse<SendEvolQuestClear>(strBody); return new RecvEvolQuestClear { result = QuestClear(true, c.quest_id, c.get_money, c.get_unit, c.quest_result).EvolValue }; }
 				case SERVER_API.SERVER_API_QUEST_RETIRE:				return QuestRetire(Parse<SendQuestRetire>(strBody));
 				case SERVER_API.SERVER_API_QUEST_ORDER_GET:				return QuestOrderGet(Parse<SendQuestOrderGet>(strBody));
 				case SERVER_API.SERVER_API_QUEST_CONTINUE:				return QuestContinue(Parse<SendQuestContinue>(strBody));
@@ -158,14 +166,6 @@ namespace GameServer
 		static void Check(bool bOK, API_CODE eCode)
 		{
 			if (!bOK) { throw new ApiError(eCode); }
-		}
-
-		/// <summary>A number field of the request that has no Send class (quest clear), 0 when absent.</summary>
-		long JsonNumber(string strKey)
-		{
-			if (!m_Json.ContainsKey(strKey) || m_Json[strKey] == null) { return 0; }
-			JsonData c = m_Json[strKey];
-			return c.IsInt ? (int)c : c.IsLong ? (long)c : c.IsDouble ? (long)(double)c : 0;
 		}
 
 		/// <summary>Brings stamina up to now: one point per STAMINA_SPAN seconds after stamina_recover.</summary>
@@ -283,29 +283,18 @@ namespace GameServer
 			return (nLevel <= cChara.level_min) ? 0 : Status(cChara, nLevel, STATUS_EXP);
 		}
 
-		const int STATUS_EXP = 3;		// CharaUtil.GetStatusValue: 累計経験値
-		const int STATUS_SALE = 5;		// CharaUtil.GetStatusValue: 売却額
+		const int STATUS_EXP = CharaUtil.VALUE.EXP;
+		const int STATUS_SALE = CharaUtil.VALUE.SALE;
 
-		/// <summary>
-		/// The client's own unit curves (CharaUtil.GetStatusValue / GetLevelFromExp), so levels, exp and prices agree
-		/// with what its pages show. Found by name: CharaUtil is not in the game's build yet.
-		/// </summary>
+		/// <summary>The client's own unit curves, so levels, exp and prices agree with what its pages show.</summary>
 		static int Status(MasterDataParamChara cChara, int nLevel, int nType)
 		{
-			return (int)CharaUtilMethod("GetStatusValue").Invoke(null, new object[] { cChara, nLevel, nType });
+			return CharaUtil.GetStatusValue(cChara, nLevel, nType);
 		}
 
 		static int LevelFromExp(MasterDataParamChara cChara, int nExp)
 		{
-			return (int)CharaUtilMethod("GetLevelFromExp").Invoke(null, new object[] { cChara, nExp });
-		}
-
-		static MethodInfo CharaUtilMethod(string strName)
-		{
-			Type cType = typeof(MasterDataParamChara).Assembly.GetType("CharaUtil");
-			MethodInfo cMethod = (cType != null) ? cType.GetMethod(strName, BindingFlags.Public | BindingFlags.Static) : null;
-			if (cMethod == null) { throw new ApiError(API_CODE.API_CODE_WIDE_ERROR_SYSTEM); }
-			return cMethod;
+			return CharaUtil.GetLevelFromExp(cChara, nExp);
 		}
 
 		/// <summary>Bit flags (flag_quest_clear, flag_unit_get): bit n in byte n / 8, lowest bit first.</summary>
@@ -365,6 +354,40 @@ namespace GameServer
 		PacketStructSystem SystemNow()
 		{
 			return new PacketStructSystem { server_time = Now };
+		}
+
+		/// <summary>The beginner boost the client named, when it is in effect for this user (else null).</summary>
+		MasterDataBeginnerBoost BeginnerBoost(StandInUser cUser, int nBoostID)
+		{
+			if (nBoostID == 0) { return null; }
+			MasterDataBeginnerBoost[] acBoost = (MasterDataBeginnerBoost[])M.Table("begginer_boost");
+			MasterDataBeginnerBoost c = Array.Find(acBoost, b => b.fix_id == (uint)nBoostID);
+			Check(c != null && c.active == 2, API_CODE.API_CODE_BEGINNER_BOOST_FIXID_ERROR);
+			Check(cUser.Player.rank >= c.rank_min && (c.rank_max == 0 || cUser.Player.rank <= c.rank_max), API_CODE.API_CODE_BEGINNER_BOOST_RANK_ERROR);
+			Check(InTiming(c.timing_start, c.timing_end), API_CODE.API_CODE_BEGINNER_BOOST_PERIOD_OUTSIDE);
+			return c;
+		}
+
+		static uint Boosted(uint unValue, int nPercent)
+		{
+			return (nPercent <= 0) ? unValue : (uint)((ulong)unValue * (ulong)nPercent / 100);
+		}
+
+		/// <summary>YYYYMMDDHH timings in server time; 0 is open.</summary>
+		bool InTiming(uint unStart, uint unEnd)
+		{
+			DateTime c = m_State.NowDate;
+			uint unNow = (uint)(c.Year * 1000000 + c.Month * 10000 + c.Day * 100 + c.Hour);
+			return (unStart == 0 || unNow >= unStart) && (unEnd == 0 || unNow < unEnd);
+		}
+
+		/// <summary>An event (MasterDataEvent.event_id) on (active 2) for the user's group in its period; 0 is no event, always on.</summary>
+		bool EventActive(uint unEventID)
+		{
+			if (unEventID == 0) { return true; }
+			MasterDataEvent[] acEvent = (MasterDataEvent[])M.Table("event");
+			uint unGroup = (m_User != null) ? m_User.Player.user.user_group : 0;
+			return Array.Exists(acEvent, e => e.event_id == unEventID && e.active == 2 && (e.user_group == 0 || e.user_group == unGroup) && InTiming(e.timing_start, e.timing_end));
 		}
 	}
 }

@@ -9,8 +9,8 @@ namespace GameServer
 	using System.Threading.Tasks;
 	using Microsoft.AspNetCore.Builder;
 	using Microsoft.AspNetCore.Hosting;
-	using Microsoft.AspNetCore.Hosting.Server.Features;
 	using Microsoft.AspNetCore.Http;
+	using Microsoft.Extensions.Hosting;
 	using Microsoft.Extensions.Logging;
 
 	/// <summary>
@@ -35,9 +35,7 @@ namespace GameServer
 			cApp.Run(c => Answer(c, cState, cApi));
 			cApp.StartAsync().GetAwaiter().GetResult();
 
-			string strAddress = cApp.Services.GetService(typeof(Microsoft.AspNetCore.Hosting.Server.IServer)) is Microsoft.AspNetCore.Hosting.Server.IServer cServer
-				? cServer.Features.Get<IServerAddressesFeature>().Addresses.First() : "http://127.0.0.1:" + nPort;
-			return new StandInServer(cApp, cState, new Uri(strAddress).Port);
+			return new StandInServer(cApp, cState, cApi, new Uri(cApp.Urls.First()).Port);		// the bound port (a free one for 0)
 		}
 
 		static async Task Answer(HttpContext c, ServerState cState, GameServerApi cApi)
@@ -81,17 +79,27 @@ namespace GameServer
 	{
 		readonly WebApplication m_App;
 
+		/// <summary>What the server keeps (users, clock). Lock State.Lock while reading it during a run.</summary>
 		public readonly ServerState State;
+		/// <summary>The API handler: Api.Handle("SERVER_API_...", json) answers a request without HTTP.</summary>
+		public readonly GameServerApi Api;
 		public readonly int Port;
 
 		/// <summary>What HTTP_PROXY must be for the game's requests to reach this server.</summary>
 		public string ProxyAddress { get { return "http://127.0.0.1:" + Port; } }
 
-		internal StandInServer(WebApplication cApp, ServerState cState, int nPort)
+		internal StandInServer(WebApplication cApp, ServerState cState, GameServerApi cApi, int nPort)
 		{
 			m_App = cApp;
 			State = cState;
+			Api = cApi;
 			Port = nPort;
+		}
+
+		/// <summary>Blocks until the process is asked to stop (Ctrl+C, SIGTERM).</summary>
+		public void WaitForShutdown()
+		{
+			m_App.WaitForShutdown();
 		}
 
 		public void Stop()

@@ -2,7 +2,6 @@
 namespace GameServer
 {
 	using System;
-	using System.Threading;
 
 	public static class Program
 	{
@@ -20,9 +19,7 @@ namespace GameServer
 			using (StandInServer cServer = GameServerStandIn.Start(nPort, strData))
 			{
 				Console.WriteLine("Game server stand-in on " + cServer.ProxyAddress + " (set HTTP_PROXY to it). Ctrl+C stops it.");
-				ManualResetEventSlim cQuit = new ManualResetEventSlim();
-				Console.CancelKeyPress += (s, e) => { e.Cancel = true; cQuit.Set(); };
-				cQuit.Wait();
+				cServer.WaitForShutdown();
 			}
 			return 0;
 		}

@@ -71,7 +71,6 @@ namespace GameServer
 			cPlayer.flag_unit_check = new byte[0];
 			cUser.Player = cPlayer;
 			ApplyRank(cUser, true);
-			cPlayer.stamina_now = cPlayer.stamina_max;
 			cPlayer.stamina_recover = Now;
 			cUser.LastPlay = Now;
 			Users.Add(cUser);

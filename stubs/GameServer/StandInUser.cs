@@ -75,7 +75,7 @@ namespace GameServer
 		public uint ResetCt;
 		public uint HelperUserID;
 		public bool HelperPointOK;
-		public uint AmendType;
+		public MasterDataBeginnerBoost Boost;		// 開始時に有効だった初心者ブースト
 		public SendEvolQuestStart EvolSend;			// 進化クエスト: 開始時の素材と進化先
 	}
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_Placeholder;
+		internal bool m_Template;	// a placeholder for a GameObject field: a prefab once it is instantiated
 		internal bool m_IsAsset;
 		internal bool m_DontDestroyOnLoad;
 

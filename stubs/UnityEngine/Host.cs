@@ -148,6 +148,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (f.IsDefined(typeof(HideInInspector), false)) continue;	// set by code, not in the scene
 					if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) as Object != null) continue;
 					Type ft = f.FieldType;
 					object v;
@@ -155,6 +156,7 @@ namespace UnityEngine
 					{
 						if (ft != typeof(GameObject) && GameObject.Concrete(ft) == null) continue;
 						GameObject go = CreatePlaceholder(f.Name);
+						go.m_Template = ft == typeof(GameObject);
 						go.transform.SetParent(c.transform, false);
 						v = ft == typeof(GameObject) ? go : (object)go.GetComponent(ft);
 					}

@@ -35,7 +35,12 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (original is GameObject go) return CloneTree(go, null);
+			if (original is GameObject go)
+			{
+				// A field's placeholder that gets instantiated stood for a prefab: it leaves the scene and becomes the asset.
+				if (go.m_Template && !go.m_IsAsset) { go.m_IsAsset = true; go.transform.SetParent(null, false); }
+				return CloneTree(go, null);
+			}
 			if (original is Component c)
 			{
 				var map = new Dictionary<object, object>();

@@ -46,6 +46,7 @@ namespace UnityEngine
 				return go.GetComponent(t);
 			}
 			else if (t == typeof(Texture)) o = new Texture2D(2, 2);
+			else if (t == typeof(Material)) o = new Material((Shader)null);
 			else if (!t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null) o = (Object)Activator.CreateInstance(t);
 			if (o != null) o.name = name;
 			return o;

@@ -72,7 +72,12 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
+		public Transform GetChild(int index)
+		{
+			// on a placeholder the prefab's missing children are made (blank placeholders), as Find does
+			while (gameObject.m_Placeholder && index >= m_Children.Count) Find("Child" + m_Children.Count);
+			return m_Children[index];
+		}
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		// Find a child by name or path "a/b"; on a placeholder the missing children are made (blank placeholders).
@@ -88,6 +93,7 @@ namespace UnityEngine
 				{
 					GameObject g = new GameObject(part);
 					g.m_Placeholder = true;
+					g.layer = t.gameObject.layer;	// a prefab's parts share its layer
 					c = g.transform;
 					c.SetParent(t, false);
 				}
