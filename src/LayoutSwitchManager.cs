@@ -137,7 +137,7 @@ public class LayoutSwitchManager : MonoBehaviour
 	/// <summary>指定レイアウトが表示中か、表示される予定か</summary>
 	public bool ChkLayoutActive(int nID)
 	{
-		return m_RequestLast == nID;
+		return m_RequestLast == nID || m_LayoutCurrent == nID;
 	}
 
 	/// <summary>表示中のレイアウト（切り替え中は -1）</summary>

@@ -508,6 +508,9 @@ public class SceneManager : Singleton<SceneManager>
 	/// <param name="eScene">E scene.</param>
 	public void RequestLoad( ESCENE eScene )
 	{
+		//!< 要求済みのシーンなら何もしない（リフレッシュを積み直さない）
+		if( m_RequestLoad[(int)eScene].m_RequestLoadNo != DEF_SCENE_REQUESTLOAD_NONE ) return;
+
 		//!< シーンロードで必要な前処理 - GameMain等のシーンで利用頻度の高めなリフレッシュシーンもロード扱いに
 		if( eScene == ESCENE.eSCENE_GAMEMAIN || eScene == ESCENE.eSCENE_MAINMENU || eScene == ESCENE.eSCENE_TITLE )
 		{						

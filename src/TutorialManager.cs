@@ -49,6 +49,7 @@ public class TutorialManager : Singleton<TutorialManager>
 
 		m_Layout = gameObject.AddComponent<LayoutSwitchManager>();
 		m_Layout.SetLayoutMax((int)TUTORIAL_LAYOUT.MAX);
+		m_Layout.m_LayoutLayerMask = LayerMask.NameToLayer("TUTORIAL");	// チュートリアル用カメラのみが見る
 		m_Layout.SetLayoutSwitchFromName((int)TUTORIAL_LAYOUT.NONE,			DATAPATH_TUTORIAL + "TutorialEmpty",		true, gameObject, typeof(MainMenuDialogSeqWait));
 		m_Layout.SetLayoutSwitchFromName((int)TUTORIAL_LAYOUT.PARTY_SELECT,	DATAPATH_TUTORIAL + "TutorialPartySelect",	true, gameObject, typeof(TutorialUISeqPartySelect));
 		m_Layout.SetLayoutSwitchFromName((int)TUTORIAL_LAYOUT.CLOSE_ONLY,	DATAPATH_TUTORIAL + "TutorialCloseOnly",	true, gameObject, typeof(TutorialUISeqCloseOnly));

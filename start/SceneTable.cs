@@ -11,8 +11,8 @@ public static class SceneTable
 		Scene("_SceneResident", true, "SceneModeResident", "SceneObjReferResident", "LocalSaveManager", "SceneFadeManager", "LoadingManager", "DialogManager", "Input2DManager", "InputDialogManager");
 		Scene("_SceneResident_00", true, "PatchManager", "ServerDataManager", "MasterDataManager", "GameTextManager", "UserDataAdmin", "TimeManager", "TimeEventManager");
 		Scene("_SceneResident_01", true, "ResidentResourceManager", "AssetBundleManager", "SoundManager", "BGMManager", "StoreManager", "GachaResourceMaster");
-		Scene("_SceneResident_02", true, "ResidentSceneObj", "LoadingSender", "InjusticeManager", "RandManager", "SceneGoesParam");
-		Scene("_SceneResident_Tutorial", true, "TutorialManager", "TutorialSingleton");
+		Scene("_SceneResident_02", true, "ResidentSceneObj", "LoadingSender", "InjusticeManager", "RandManager", "SceneGoesParam", "EffectManager");
+		Scene("_SceneResident_Tutorial", true, "TutorialManager", "TutorialSingleton", "InputTutorialManager");
 		Scene("SceneRefresh", false);
 		Scene("SceneTitleMenu", false, "SceneObjReferTitle", "SceneModeTitleMenu");
 		Scene("SceneMainMenu", false, "SceneObjReferMainMenu", "SceneModeMainMenu");
@@ -34,13 +34,15 @@ public static class SceneTable
 		};
 	}
 
-	// What the scene file sets in the inspector beyond the prefab fields.
+	// What the scene file sets in the inspector beyond the prefab fields. Each input layer's camera sees its own
+	// layer: dialogs and tutorial guides have theirs, the 2D camera the rest.
 	static void SetUp(Component c)
 	{
-		int dialog = 1 << LayerMask.NameToLayer("DIALOG");
+		int dialog = 1 << LayerMask.NameToLayer("DIALOG"), tutorial = 1 << LayerMask.NameToLayer("TUTORIAL");
 		if (c is SceneObjReferResident r) r.m_Text = new TextAsset(ResidentText());
-		else if (c is InputDialogManager d) d.m_RaycastLayerMask = dialog;	// the dialog camera sees the dialog layer only
-		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~dialog;
+		else if (c is InputDialogManager d) d.m_RaycastLayerMask = dialog;
+		else if (c is InputTutorialManager t) t.m_RaycastLayerMask = tutorial;
+		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~(dialog | tutorial);
 	}
 
 	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).

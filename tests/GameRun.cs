@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json.Nodes;
 using GameServer;
 
 public sealed class GameRun : IDisposable
@@ -29,6 +30,24 @@ public sealed class GameRun : IDisposable
 		if (!p.WaitForExit(300000)) { p.Kill(true); throw new TimeoutException("the game did not end"); }
 		Log = err.Result;
 		return output;
+	}
+
+	/// <summary>A first start: tap to start, agree to the terms and the privacy policy, on to the main menu.</summary>
+	public static readonly string[] FirstStart =
+	{
+		"wait-for InputCollide", "tap InputCollide",
+		"wait-for Do you agree to the Terms", "tap btn_menu_yes",
+		"wait-for Agree to the Terms of Use and start", "tap btn_menu_yes",
+		"wait-for Do you agree to the Privacy", "tap btn_menu_yes",
+		"wait-for Agree to the Privacy Policy and start", "tap btn_menu_yes",
+		"wait-for SceneModeMainMenu",
+	};
+
+	/// <summary>The game's saved settings (PlayerPrefs) in the data folder.</summary>
+	public JsonObject Prefs
+	{
+		get { return JsonNode.Parse(File.ReadAllText(Path.Combine(DataDir, "PlayerPrefs.json"))).AsObject(); }
+		set { File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.json"), value.ToJsonString()); }
 	}
 
 	/// <summary>What the last run wrote to standard error (Debug.Log lines, scene loads).</summary>

@@ -14,7 +14,7 @@ namespace ServerDataDefine
 		public ulong friend_state_update;		//状態更新日時(サーバー時間)
 		public ulong last_play;					//最終プレイ日時(サーバー時間)
 		public PacketStructUnit unit;			//リーダーユニット
-		public PacketStructUnit unit_link;		//リーダーユニットのリンク相手
+		public PacketStructUnit unit_link = new PacketStructUnit();		//リーダーユニットのリンク相手（リンク無しは空のユニット）
 
 		public void Copy(PacketStructFriend cSrc)
 		{

@@ -3,6 +3,7 @@ namespace GameServer
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using LitJson;
 	using ServerDataDefine;
 
@@ -156,7 +157,7 @@ namespace GameServer
 		{
 			StandInUser cUser = Need();
 			List<PacketStructFriend> cList = new List<PacketStructFriend>();
-			foreach (StandInUser cOther in m_State.Users)
+			foreach (StandInUser cOther in m_State.Users.Concat(m_State.Helpers))
 			{
 				FriendLink cLink;
 				if (cOther == cUser || cOther.Uuid == null || cOther.Leader == null) { continue; }

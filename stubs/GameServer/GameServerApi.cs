@@ -31,6 +31,15 @@ namespace GameServer
 		{
 			m_State = cState;
 			JsonMapper.RegisterImporter<long, ulong>(v => (ulong)v);		// the client's ServerDataManager reads the same way
+			JsonData cHelpers = M.Server.ContainsKey("helpers") ? M.Server["helpers"] : null;
+			for (int i = 0; cHelpers != null && i < cHelpers.Count; i++)
+			{
+				m_User = m_State.CreateUser("standin-helper-" + i, (string)cHelpers[i]["user_name"], null);
+				m_State.Users.Remove(m_User);
+				m_State.Helpers.Add(m_User);
+				SelectDefParty((uint)(int)cHelpers[i]["party"], false);
+			}
+			m_User = null;
 		}
 
 		/// <summary>Answers one API request (the SERVER_API name and the JSON body); null for a name that is no API.</summary>

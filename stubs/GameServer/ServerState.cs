@@ -11,6 +11,8 @@ namespace GameServer
 
 		public readonly MasterTables Master;
 		public readonly List<StandInUser> Users = new List<StandInUser>();
+		/// <summary>Other players already on the server (server.json "helpers"): they lend their leader as quest helpers.</summary>
+		public readonly List<StandInUser> Helpers = new List<StandInUser>();
 		public readonly object Lock = new object();
 
 		/// <summary>Uuids no user holds any more, and why: the data moved to another device, or the user started over.</summary>
@@ -37,7 +39,7 @@ namespace GameServer
 		/// <summary>Server time as a calendar date (UTC+9, the zone the game's timings are written in).</summary>
 		public DateTime NowDate { get { return Clock().ToUniversalTime().AddHours(9); } }
 
-		public StandInUser FindUser(uint unUserID) { return Users.Find(u => u.UserID == unUserID); }
+		public StandInUser FindUser(uint unUserID) { return Users.Find(u => u.UserID == unUserID) ?? Helpers.Find(u => u.UserID == unUserID); }
 		public StandInUser FindByUuid(string strUuid) { return string.IsNullOrEmpty(strUuid) ? null : Users.Find(u => u.Uuid == strUuid); }
 		public StandInUser FindByOtt(long nOtt) { return nOtt == 0 ? null : Users.Find(u => u.Ott == nOtt); }
 

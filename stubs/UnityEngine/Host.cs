@@ -2,7 +2,8 @@
 // The start fills Scenes (scene name -> code that makes that scene's root objects) and DataPath, loads the first
 // scene with Application.LoadLevel and calls RunFrame/RunFrames. A frame: scene loads due, Start, Update,
 // coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
-// Tap(go) holds a touch on go for two frames (down, held) and lifts it on the third; PressBack holds Escape one frame.
+// Tap(go) holds a touch on go for two frames (down, held) and lifts it on the third; Drag(go, to) holds it over to on
+// the second frame and lifts it there; PressBack holds Escape one frame.
 // CreatePlaceholder/FillPlaceholders make blank objects where the scene or a prefab would have held one.
 using System;
 using System.Collections.Generic;
@@ -109,12 +110,20 @@ namespace UnityEngine
 		internal static int s_TapFrame = -10;
 		internal static int s_BackFrame = -10;
 
+		internal static GameObject s_DragTo;
 		internal static bool Touching { get { return Frame == s_TapFrame || Frame == s_TapFrame + 1; } }
+		// The object under the finger: on a drag the second (held) frame is over the drop target.
+		internal static GameObject TouchedObject { get { return Frame == s_TapFrame + 1 && s_DragTo != null ? s_DragTo : s_TapObject; } }
 
-		public static void Tap(GameObject go)
+		public static void Tap(GameObject go) { Drag(go, null); }
+
+		// Touches down on go, moves the held touch onto to, and lifts it there on the third frame.
+		public static void Drag(GameObject go, GameObject to)
 		{
 			if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
+			if (to != null && to.GetComponent<Collider>() == null) to.AddComponent<BoxCollider>();
 			s_TapObject = go;
+			s_DragTo = to;
 			s_TapFrame = Frame + 1;
 		}
 
@@ -182,7 +191,7 @@ namespace UnityEngine
 			Frame = 0;
 			QuitRequested = false;
 			s_TapFrame = s_BackFrame = -10;
-			s_TapObject = null;
+			s_TapObject = s_DragTo = null;
 		}
 	}
 }

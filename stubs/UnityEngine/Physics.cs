@@ -8,7 +8,7 @@ namespace UnityEngine
 
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
-			GameObject go = Host.s_TapObject;
+			GameObject go = Host.TouchedObject;
 			if (!Host.Touching || go == null || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) return new RaycastHit[0];
 			Collider c = go.GetComponent<Collider>();
 			if (c == null || !c.enabled) return new RaycastHit[0];
