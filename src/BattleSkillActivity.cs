@@ -105,8 +105,8 @@ public class BattleSkillTarget
     /// <summary>
     /// Values for m_TargetType; new targets start as TARGET_PLAYER with frame 0 and value 0.
     /// </summary>
-    public static readonly int TARGET_PLAYER = 0;
-    public static readonly int TARGET_ENEMY = 1;
+    internal static readonly int TARGET_PLAYER = 0;	// not public: the save (LitJson) would write it and fail to read it back
+    internal static readonly int TARGET_ENEMY = 1;
     public int m_TargetType; // フレンド 敵
     public int m_TargetNum; // 枠 index
     public int m_SkillValue; // スキル値

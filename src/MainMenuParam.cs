@@ -151,7 +151,7 @@ public static class MainMenuParam
 	public static bool						m_DialogFriendFavoriteRelease;
 
 	// クエスト
-	public static uint[]					m_QuestAreaCateType;
+	public static uint[]					m_QuestAreaCateType = new uint[1] { 1u };	// 未選択はストーリー
 	public static MAINMENU_SEQ				m_QuestBeforePage;
 	public static uint						m_QuestSelectAreaCateID;
 	public static uint						m_QuestSelectAreaID;
@@ -254,11 +254,11 @@ public static class MainMenuParam
 
 	/// <summary>
 	/// パラメータリセット
+	/// メニューに入る時と出る時に呼ばれるので、クエストをまたいで使うもの（メニューに入った時刻、クエスト選択の保存、進化クエストのベース）は残す
 	/// </summary>
 	public static void ParamReset()
 	{
 		m_IsDialog						= false;
-		m_TimeEnterMenu					= default(DateTime);
 		m_DialogDateChange				= false;
 		m_ReqestSort					= false;
 		m_SortTypeCommon				= 0;
@@ -322,7 +322,6 @@ public static class MainMenuParam
 		m_EvolMasterData				= null;
 		m_EvolPrice						= 0;
 		m_EvolEventFP					= 0;
-		m_EvolQuestUnitBase				= null;
 		m_EvolQuestUnitParts			= null;
 		m_EvolQuestUnitHelper			= null;
 		m_EvolQuestSelectAreaAmendStamina	= 100;
@@ -350,15 +349,9 @@ public static class MainMenuParam
 		m_DialogFriendFavoriteTriger	= false;
 		m_DialogFriendFavoriteRelease	= false;
 
-		m_QuestAreaCateType				= null;
-		m_QuestBeforePage				= MAINMENU_SEQ.SEQ_INIT;
 		m_QuestSelectAreaCateID			= 0;
 		m_QuestSelectAreaID				= 0;
 		m_QuestSelectMissionID			= 0;
-		m_QuestSelectAreaCateTypeSave	= null;
-		m_QuestSelectAreaCateIDSave		= 0;
-		m_QuestSelectAreaIDSave			= 0;
-		m_QuestSelectQuestIDSave		= 0;
 		m_QuestSaveSelectFlg			= false;
 		m_QuestAreaDirectSerectQuestId	= 0;
 		m_QuestAreaInsideMissionTotal	= 0;

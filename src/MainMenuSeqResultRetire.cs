@@ -56,6 +56,7 @@ public class MainMenuSeqResultRetire : MainMenuSeq
 		{
 			return;
 		}
+		MainMenuParam.m_RetireQuestID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToMainMenuRetire.m_QuestID;
 		m_PacketUniqueID = ServerDataUtilSend.SendPacketAPI_QuestRetire(Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToMainMenuRetire.m_QuestID);
 	}
 }

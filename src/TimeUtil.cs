@@ -71,11 +71,10 @@ public static class TimeUtil
 	}
 
 	/// <summary>
-	/// YYYYMMDD の曜日（日曜 0 ～ 土曜 6）
+	/// YYYYMMDDHH の曜日（日曜 0 ～ 土曜 6）：ログインカレンダーの日付もマスターのタイミングと同じ形
 	/// </summary>
 	public static int GetDayOfWeek(uint unDate)
 	{
-		DateTime cDate = new DateTime((int)(unDate / 10000), (int)(unDate / 100 % 100), (int)(unDate % 100));
-		return (int)cDate.DayOfWeek;
+		return (int)GetDateTime(unDate).DayOfWeek;
 	}
 }

@@ -44,7 +44,7 @@ namespace GameServer
 				cUser.LoginTotal++;
 				if (cUser.LastLoginDate.Year != cToday.Year || cUser.LastLoginDate.Month != cToday.Month) { cUser.LoginMonth.Clear(); }
 				cUser.LastLoginDate = cToday;
-				uint unDate = (uint)(cToday.Year * 10000 + cToday.Month * 100 + cToday.Day);
+				uint unDate = (uint)(cToday.Year * 10000 + cToday.Month * 100 + cToday.Day) * 100;	// YYYYMMDDHH
 				cUser.LoginMonth.Add(unDate);
 
 				int nChainMax = 0;
@@ -99,7 +99,7 @@ namespace GameServer
 			{
 				int nDay = (int)(c.date % 100);
 				if (nDay < 1 || nDay > nDays) { continue; }
-				cList.Add(new MasterDataLoginMonthlyConverted { date = (uint)(cToday.Year * 10000 + cToday.Month * 100 + nDay), message = c.message, present_ids = c.present_ids });
+				cList.Add(new MasterDataLoginMonthlyConverted { date = (uint)(cToday.Year * 10000 + cToday.Month * 100 + nDay) * 100, message = c.message, present_ids = c.present_ids });
 			}
 			return cList.ToArray();
 		}
@@ -107,7 +107,7 @@ namespace GameServer
 		PacketStructLoginMonthly LoginMonthly(StandInUser cUser)
 		{
 			DateTime cToday = m_State.NowDate.Date;
-			List<uint> cDays = cUser.LoginMonth.FindAll(d => d / 100 == (uint)(cToday.Year * 100 + cToday.Month));
+			List<uint> cDays = cUser.LoginMonth.FindAll(d => d / 10000 == (uint)(cToday.Year * 100 + cToday.Month));
 			MasterDataLoginMonthlyConverted[] acList = MonthlyList();
 			if (cDays.Count == 0 || acList.Length == 0) { return null; }
 			return new PacketStructLoginMonthly { monthly_list = acList, login_list = cDays.ToArray() };

@@ -3,7 +3,7 @@
 // scene with Application.LoadLevel and calls RunFrame/RunFrames. A frame: scene loads due, Start, Update,
 // coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
 // Tap(go) holds a touch on go for two frames (down, held) and lifts it on the third; Drag(go, to) holds it over to on
-// the second frame and lifts it there; PressBack holds Escape one frame.
+// the second frame and lifts it there; Hold(go, n) keeps it down n frames (a long press); PressBack holds Escape one frame.
 // CreatePlaceholder/FillPlaceholders make blank objects where the scene or a prefab would have held one.
 using System;
 using System.Collections.Generic;
@@ -111,11 +111,19 @@ namespace UnityEngine
 		internal static int s_BackFrame = -10;
 
 		internal static GameObject s_DragTo;
-		internal static bool Touching { get { return Frame == s_TapFrame || Frame == s_TapFrame + 1; } }
-		// The object under the finger: on a drag the second (held) frame is over the drop target.
-		internal static GameObject TouchedObject { get { return Frame == s_TapFrame + 1 && s_DragTo != null ? s_DragTo : s_TapObject; } }
+		internal static int s_HoldFrames = 2;
+		internal static bool Touching { get { return Frame >= s_TapFrame && Frame < s_TapFrame + s_HoldFrames; } }
+		// The object under the finger: on a drag the frames after the first are over the drop target.
+		internal static GameObject TouchedObject { get { return Frame > s_TapFrame && s_DragTo != null ? s_DragTo : s_TapObject; } }
 
 		public static void Tap(GameObject go) { Drag(go, null); }
+
+		// A long press: the touch is held on go for the given frames and lifted on the next.
+		public static void Hold(GameObject go, int frames)
+		{
+			Drag(go, null);
+			s_HoldFrames = Math.Max(2, frames);
+		}
 
 		// Touches down on go, moves the held touch onto to, and lifts it there on the third frame.
 		public static void Drag(GameObject go, GameObject to)
@@ -125,6 +133,7 @@ namespace UnityEngine
 			s_TapObject = go;
 			s_DragTo = to;
 			s_TapFrame = Frame + 1;
+			s_HoldFrames = 2;
 		}
 
 		public static void PressBack() { s_BackFrame = Frame + 1; }
@@ -192,6 +201,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			s_TapFrame = s_BackFrame = -10;
 			s_TapObject = s_DragTo = null;
+			s_HoldFrames = 2;
 		}
 	}
 }
