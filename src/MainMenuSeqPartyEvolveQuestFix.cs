@@ -826,7 +826,7 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 				m_BlendExec = false;
 				Singleton<LocalSaveManager>.Instance.SaveFuncGoesToGameStart();
 			}
-			else if (packetResult.m_PacketCode != 0)
+			else if (packetResult.m_PacketCode != ServerDataDefine.API_CODE.API_CODE_SUCCESS)
 			{
 				DialogManager.Open1B("ERROR_MSG_WIDEUSE_TITLE", "ERROR_MSG_WIDEUSE", "BTN_OK", true);
 				SoundUtil.PlaySE(SEID.SE_MENU_NG);

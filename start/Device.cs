@@ -34,6 +34,21 @@ public class Device
 				Host.Tap(go);
 				Host.RunFrames(3);
 				break;
+			case "drag":
+				string[] ends = arg.Split(' ');
+				GameObject from = FindObject(ends[0]), to = ends.Length > 1 ? FindObject(ends[1]) : null;
+				if (from == null || to == null) { m_Out.WriteLine("drag: no active object " + (from == null ? ends[0] : arg.Substring(ends[0].Length).Trim())); break; }
+				Host.Drag(from, to);
+				Host.RunFrames(3);
+				break;
+			case "hold":
+				int sp3 = arg.LastIndexOf(' ');
+				GameObject held = sp3 > 0 ? FindObject(arg.Substring(0, sp3)) : null;
+				if (held == null) { m_Out.WriteLine("hold: no active object " + arg); break; }
+				int frames = int.Parse(arg.Substring(sp3 + 1));
+				Host.Hold(held, frames);
+				Host.RunFrames(frames + 1);
+				break;
 			case "back": Host.PressBack(); Host.RunFrames(2); break;
 			case "type":
 				int sp2 = arg.IndexOf(' ');
@@ -72,25 +87,28 @@ public class Device
 
 	public static bool OnScreen(string text) { return Screen().Contains(text); }
 
-	/// <summary>The active object named PATH, or whose path ends with PATH ("a/b/c").</summary>
+	/// <summary>The active object named PATH, or whose path ends with PATH ("a/b/c"); PATH#n: the n-th such (from 0).</summary>
 	public static GameObject FindObject(string path)
 	{
+		int h = path.LastIndexOf('#'), n = 0;
+		if (h > 0 && int.TryParse(path.Substring(h + 1), out n)) path = path.Substring(0, h);
+		else n = 0;
 		foreach (GameObject root in Host.RootObjects())
 		{
-			GameObject found = Find(root.transform, root.name, path);
+			GameObject found = Find(root.transform, root.name, path, ref n);
 			if (found != null) return found;
 		}
 		return null;
 	}
 
-	static GameObject Find(Transform t, string full, string path)
+	static GameObject Find(Transform t, string full, string path, ref int n)
 	{
 		if (!t.gameObject.activeSelf) return null;
-		if (full == path || full.EndsWith("/" + path)) return t.gameObject;
+		if ((full == path || full.EndsWith("/" + path)) && n-- == 0) return t.gameObject;
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform c = t.GetChild(i);
-			GameObject found = Find(c, full + "/" + c.gameObject.name, path);
+			GameObject found = Find(c, full + "/" + c.gameObject.name, path, ref n);
 			if (found != null) return found;
 		}
 		return null;

@@ -16,7 +16,7 @@ public static class SceneTable
 		Scene("SceneRefresh", false);
 		Scene("SceneTitleMenu", false, "SceneObjReferTitle", "SceneModeTitleMenu");
 		Scene("SceneMainMenu", false, "SceneObjReferMainMenu", "SceneModeMainMenu");
-		Scene("SceneGameMain", false, "SceneObjReferGameMain", "SceneModeGameMain");
+		Scene("SceneGameMain", false, "SceneObjReferGameMain", "SceneModeGameMain", "Input3DManager", "InGameMenuManager");
 	}
 
 	static void Scene(string scene, bool resident, params string[] scripts)
@@ -35,14 +35,49 @@ public static class SceneTable
 	}
 
 	// What the scene file sets in the inspector beyond the prefab fields. Each input layer's camera sees its own
-	// layer: dialogs and tutorial guides have theirs, the 2D camera the rest.
+	// layer: dialogs and tutorial guides have theirs, the game-main field colliders theirs (the 3D camera), the 2D camera the rest.
 	static void SetUp(Component c)
 	{
-		int dialog = 1 << LayerMask.NameToLayer("DIALOG"), tutorial = 1 << LayerMask.NameToLayer("TUTORIAL");
+		int dialog = 1 << LayerMask.NameToLayer("DIALOG"), tutorial = 1 << LayerMask.NameToLayer("TUTORIAL"), field = LayerMask.NameToLayer("FIELD");
 		if (c is SceneObjReferResident r) r.m_Text = new TextAsset(ResidentText());
 		else if (c is InputDialogManager d) d.m_RaycastLayerMask = dialog;
 		else if (c is InputTutorialManager t) t.m_RaycastLayerMask = tutorial;
-		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~(dialog | tutorial);
+		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~(dialog | tutorial | 1 << field);
+		else if (c is Input3DManager i3) i3.m_RaycastLayerMask = 1 << field;
+		else if (c is SceneObjReferGameMain g) SetUpGameMain(g, field);
+	}
+
+	// The game-main scene's arrays, one entry a party member (5) unless their users index them by element, rarity,
+	// SP or ailment slot; its field colliders on the FIELD layer; the window and prefab parts the code does not Find.
+	static void SetUpGameMain(SceneObjReferGameMain g, int field)
+	{
+		foreach (var f in typeof(SceneObjReferGameMain).GetFields())
+		{
+			if (!f.FieldType.IsArray || f.GetValue(g) != null || f.FieldType == typeof(UIAtlas[])) continue;
+			int n = f.Name switch
+			{
+				"m_GameObjPlayerArray" or "m_EffectPlayerElement" or "m_MaterialInstanceFrame" or "m_2DEffectObjPlayerDamage" => MasterDataDefineLabel.ELEMENT_TYPE.MAX,
+				"m_UIInstanceDropIcon" => 7,
+				"m_UIInstancePartySP" or "m_UIInstanceSPEffGenerate" => (int)ESP_ID.eSP_MAX,
+				"m_UIInstancePlayerStatusAilment" or "m_UIInstancePlayerStatusAilmentBalloon" or "m_UIInstancePlayerStatusAilmentBalloonText" => StatusAilmentsManager.STATUSAILMENT_MAX,
+				_ => 5,
+			};
+			System.Type et = f.FieldType.GetElementType();
+			System.Array a = System.Array.CreateInstance(et, n);
+			for (int k = 0; k < n; k++)
+			{
+				if (et == typeof(Material)) { a.SetValue(new Material((Shader)null), k); continue; }
+				GameObject go = Host.CreatePlaceholder(f.Name + "_" + k);
+				go.transform.parent = g.transform;
+				a.SetValue(et == typeof(GameObject) ? go : (object)go.GetComponent(et), k);
+			}
+			f.SetValue(g, a);
+		}
+		g.m_GameObjPanelCollide.layer = g.m_MapGoalCollision.layer = field;
+		g.m_UIInstancePartyDetailWindow.AddComponent<InGamePartyDetailWindow>();
+		foreach (GameObject hp in new[] { g.m_GameObjBattleEnemyHP_S, g.m_GameObjBattleEnemyHP_M, g.m_GameObjBattleEnemyHP_L, g.m_GameObjBattleEnemyHP_Boss,
+			g.m_GameObjBattleEnemyHP_S_Optional, g.m_GameObjBattleEnemyHP_M_Optional, g.m_GameObjBattleEnemyHP_L_Optional, g.m_GameObjBattleEnemyHP_Boss_Optional })
+			hp.transform.Find("turnCount");
 	}
 
 	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).

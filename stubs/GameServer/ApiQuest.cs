@@ -317,28 +317,28 @@ namespace GameServer
 			return new RecvQuestRetire { result = new RecvQuestRetireValue() };
 		}
 
-		/// <summary>A paid continue after a game over: the count must be the server's, and it costs stones.</summary>
+		/// <summary>A paid continue after a game over: the client sends its count of this continue (1 for the first), one past the server's; it costs stones.</summary>
 		object QuestContinue(SendQuestContinue cSend)
 		{
 			StandInUser cUser = Need();
 			QuestOrder cOrder = NeedOrder(cUser, 0);
 			Check(M.GetQuest(cOrder.QuestID).enable_continue != 0, API_CODE.API_CODE_QUEST_CONTINUE_ERROR);
-			Check(cSend.continue_ct == cOrder.ContinueCt, API_CODE.API_CODE_QUEST_INGAME_CONTINUE_CT_ERR);
+			Check(cSend.continue_ct == cOrder.ContinueCt + 1, API_CODE.API_CODE_QUEST_INGAME_CONTINUE_CT_ERR);
 			UseStone(cUser.Player, (uint)M.ServerInt("continue_stone"));
-			cOrder.ContinueCt++;
+			cOrder.ContinueCt = cSend.continue_ct;
 			return new RecvQuestContinue { result = new RecvQuestContinueValue { quest = cOrder.Build } };
 		}
 
-		/// <summary>A paid floor reset: the count must be the server's, and it costs stones.</summary>
+		/// <summary>A paid floor reset: the client sends its count of this reset (1 for the first), one past the server's; it costs stones.</summary>
 		object QuestReset(SendQuestReset cSend)
 		{
 			StandInUser cUser = Need();
 			QuestOrder cOrder = NeedOrder(cUser, 0);
 			Check(M.GetQuest(cOrder.QuestID).enable_retry != 0, API_CODE.API_CODE_QUEST_RETRY_ERROR);
-			Check(cSend.reset_ct == cOrder.ResetCt, API_CODE.API_CODE_QUEST_INGAME_RESET_CT_ERR);
+			Check(cSend.reset_ct == cOrder.ResetCt + 1, API_CODE.API_CODE_QUEST_INGAME_RESET_CT_ERR);
 			Check(cSend.floor >= 0 && cSend.floor < cOrder.Build.panel.Length, API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST2);
 			UseStone(cUser.Player, (uint)M.ServerInt("reset_stone"));
-			cOrder.ResetCt++;
+			cOrder.ResetCt = cSend.reset_ct;
 			return new RecvQuestReset { result = new RecvQuestResetValue { quest = cOrder.Build } };
 		}
 
