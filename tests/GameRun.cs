@@ -43,6 +43,16 @@ public sealed class GameRun : IDisposable
 		"wait-for SceneModeMainMenu",
 	};
 
+	/// <summary>Runs the game with the device commands of these scripts (tests/scripts/NAME.txt), one after another.</summary>
+	public string PlayScripts(params string[] names)
+	{
+		var lines = new System.Collections.Generic.List<string>();
+		foreach (string name in names) lines.AddRange(File.ReadAllLines(Path.Combine(ScriptDir, name + ".txt")));
+		return Play(lines.ToArray());
+	}
+
+	static readonly string ScriptDir = Path.Combine(Path.GetDirectoryName(typeof(GameRun).Assembly.Location), "scripts");
+
 	/// <summary>The game's saved settings (PlayerPrefs) in the data folder.</summary>
 	public JsonObject Prefs
 	{
