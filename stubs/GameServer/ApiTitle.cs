@@ -198,19 +198,15 @@ namespace GameServer
 		//----------------------------------------------------------------
 		// SNS (saved game) link
 		//----------------------------------------------------------------
-		/// <summary>The user's SNS id, made on first ask: the key the saved game keeps for moving the data.</summary>
+		/// <summary>A new SNS id, the key the saved game keeps for moving the data; SetSnsLink links it to the user.</summary>
 		string GetSnsID()
 		{
 			StandInUser cUser = Need();
-			if (cUser.SnsID == null)
-			{
-				StringBuilder cID = new StringBuilder();
-				const string CHARS = "abcdefghijklmnopqrstuvwxyz0123456789";
-				while (cID.Length < 32) { cID.Append(CHARS[cUser.Rand.Next(CHARS.Length)]); }
-				Check(m_State.Users.Find(u => u.SnsID == cID.ToString()) == null, API_CODE.GENERATE_SNS_ID_ERROR);
-				cUser.SnsID = cID.ToString();
-			}
-			return cUser.SnsID;
+			StringBuilder cID = new StringBuilder();
+			const string CHARS = "abcdefghijklmnopqrstuvwxyz0123456789";
+			while (cID.Length < 32) { cID.Append(CHARS[cUser.Rand.Next(CHARS.Length)]); }
+			Check(m_State.Users.Find(u => u.SnsID == cID.ToString()) == null, API_CODE.GENERATE_SNS_ID_ERROR);
+			return cID.ToString();
 		}
 
 		StandInUser SnsUser(string strSnsID)
@@ -224,7 +220,9 @@ namespace GameServer
 		object CheckSnsLink(SendCheckSnsLink cSend)
 		{
 			Need();
-			return new RecvCheckSnsLink { result = new RecvCheckSnsLinkValue { player = SnsUser(cSend.sns_id).Player } };
+			Check(!string.IsNullOrEmpty(cSend.sns_id) && cSend.sns_id.Length <= M.ServerInt("sns_id_max"), API_CODE.SNS_MAX_LENGTH);
+			StandInUser cLinked = m_State.Users.Find(u => u.SnsID == cSend.sns_id && u.Uuid != null);
+			return new RecvCheckSnsLink { result = new RecvCheckSnsLinkValue { player = cLinked == null ? null : cLinked.Player } };		// null: no one linked
 		}
 
 		object SetSnsLink(SendSetSnsLink cSend)
