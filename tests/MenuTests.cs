@@ -46,4 +46,37 @@ public class MenuTests
 		Assert.Contains("SceneModeGameMain", screen);
 		Assert.Equal(1u, game.Server.State.Users[0].Quest.QuestID);
 	}
+
+	/// <summary>A user who went through the tutorial (party pick, skip, scratch, rename, first quest started).</summary>
+	static GameRun TutorialDone()
+	{
+		var game = new GameRun();
+		game.PlayScripts("title", "m15-party", "m15-skip", "m2-tutorial");
+		return game;
+	}
+
+	[Fact]
+	public void M13_AchievementsListDetailAndCollect()
+	{
+		using var game = TutorialDone();
+		string screen = game.PlayScripts("m1", "m13");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.Contains("Reward received", screen);
+		var user = game.Server.State.Users[0];
+		Assert.Contains(4u, user.AchievementOpened);
+		Assert.Contains(6u, user.AchievementOpened);
+	}
+
+	[Fact]
+	public void M14_OthersPagesKeepOptionsRenameBackUpAndGoBackToTitle()
+	{
+		using var game = TutorialDone();
+		string screen = game.PlayScripts("m1", "m14");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		var user = game.Server.State.Users[0];
+		Assert.Equal("Rex", user.Player.user.user_name);
+		Assert.NotNull(user.SnsID);
+		Assert.Contains("\"m_OptionBGM\":0", (string)game.Prefs[LocalSaveManager.LOCALSAVE_OPTION]);
+		Assert.Contains("scene loaded: SceneTitleMenu", game.Log);
+	}
 }

@@ -318,7 +318,7 @@ namespace GameServer
 		MasterDataAchievementConverted AchievementRow(StandInUser cUser, MasterDataAchievementConverted c)
 		{
 			MasterDataAchievementConverted cRow = JsonMapper.ToObject<MasterDataAchievementConverted>(JsonMapper.ToJson(c));
-			uint unNeed = Math.Max(1u, c.achievement_param_1);
+			uint unNeed = Math.Max(1u, (c.achievement_type == 18 || c.achievement_type == 19) ? c.achievement_param_1 : c.achievement_param_2);	// the count the detail dialog counts down to
 			cRow.counter = Math.Min(AchievementCounter(cUser, c), unNeed);
 			ACHIEVEMENT_STATE eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T0_E0_S0;
 			if (cUser.AchievementOpened.Contains(c.fix_id)) { eState = ACHIEVEMENT_STATE.ACHIEVEMENT_STATE_S1_T1_E1_S1; }

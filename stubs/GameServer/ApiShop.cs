@@ -39,7 +39,7 @@ namespace GameServer
 			PacketStructPlayer cPlayer = cUser.Player;
 			Check(cPlayer.stamina_now < cPlayer.stamina_max, API_CODE.API_CODE_STORE_MAX_STAMINA);
 			UseStone(cPlayer, (uint)M.ServerInt("stamina_stone"));
-			cPlayer.stamina_now = cPlayer.stamina_max;
+			cPlayer.stamina_now += cPlayer.stamina_max;			// as the shop page shows it: now + max
 			cPlayer.stamina_recover = Now;
 			return cPlayer;
 		}
