@@ -553,8 +553,8 @@ public partial class BattleManager : Singleton<BattleManager>
 
 		bool funbari = false;
 
-		// Last-stand checks are tried in priority order: the leader PARTY_REDUCE skill, then
-		// MY_PARTY_REDUCE, then passive or link passive skills. At most one triggers for each hit.
+		// Last-stand checks are tried in priority order: the friend slot leader skill, then
+		// the leader slot one, then passive or link passive skills. At most one triggers for each hit.
 		if ( funbari == false )
 		{
 			if ( InGameUtil.GetLeaderSkillFunbari( GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHP, Singleton<InGameManager>.Instance.m_PlayerParty.m_PartyTotalHPMax, playerHP ) )

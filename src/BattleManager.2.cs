@@ -250,7 +250,7 @@ public partial class BattleManager : Singleton<BattleManager>
 
 		// 敵のキャラクターオブジェクト
 		m_AcquireDropUnit = false;
-		// One enemy node is created per MAX_MULTIPLEENEMY.ARRAY_MAX slot; the prefab must have an
+		// One enemy node is created per m_EnemyObjectCharaPos.Length slot; the prefab must have an
 		// Animation on its first child and a grandchild carrying AssetAutoSetCharaMesh and
 		// CtrUIShake, or the lookups below fail.
 		for(int i=0;i<m_EnemyObjectCharaPos.Length;++i) {

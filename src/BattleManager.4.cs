@@ -259,7 +259,7 @@ public partial class BattleManager : Singleton<BattleManager>
 					continue;
 				}
 				m_BattleHandCardArray[i].SetEnable(true);
-				// Each hand slot i plays the deal animation eCARDANIM_TAGURU_1 + i, so the
+				// Each hand slot i plays the deal animation eCARDANIM_COST_IN_0 + i, so the
 				// animation enum needs one consecutive entry per hand slot.
 				m_BattleHandCardArray[i].PlayAnim((BattleCardObject.ECARDANIM_TYPE)(BattleCardObject.ECARDANIM_TYPE.eCARDANIM_COST_IN_0 + i));
 			}

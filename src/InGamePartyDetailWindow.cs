@@ -248,7 +248,7 @@ public class InGamePartyDetailWindow : MonoBehaviour
 				i_CharaAtk[i]	= GetAttackCorrection( cChara[i], nAilmentID );
 				nElement			= cChara[i].m_CharaMasterDataParam.element;
 
-				// Element values at or past eELEMENTMAX are dropped from the sums rather than
+				// Element values at or past ELEMENT_TYPE.WIND+1 are dropped from the sums rather than
 				// indexed out of range.
 				if( nElement < ( int )(MasterDataDefineLabel.ELEMENT_TYPE.WIND + 1) ) i_Atk[nElement]		+= i_CharaAtk[i];
 			}

@@ -116,7 +116,10 @@ public class InGameShopManager : Singleton<InGameShopManager>
 				break;
 			}
 			PacketDataResult cResult = ServerDataUtilSend.GetPacketResult( m_PacketID );
-			Finish( ( cResult != null && cResult.m_PacketCode == ServerDataDefine.API_CODE.API_CODE_SUCCESS ) ? INGAME_SHOP_RESAULT.RESULT_OK : INGAME_SHOP_RESAULT.RESULT_NG );
+			bool bPaid = ( cResult != null && cResult.m_PacketCode == ServerDataDefine.API_CODE.API_CODE_SUCCESS );
+			// 応答に所持数は無いので、使った魔法石を手元の所持数からも引く
+			if( bPaid ) Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_stone -= STONE_COST;
+			Finish( bPaid ? INGAME_SHOP_RESAULT.RESULT_OK : INGAME_SHOP_RESAULT.RESULT_NG );
 			break;
 		}
 	}

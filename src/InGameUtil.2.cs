@@ -319,7 +319,6 @@ public static partial class InGameUtil
 		if( null == inGameManager								) return damageRate;
 		if( null == inGameManager.m_PlayerParty					) return damageRate;
 
-		// This bound is LIST_MEMBER.HELPER, while the other getters use MEMBER_CHARA_NUM.
 		if( charaIdx < 0 || GlobalDefine.MAX_PLAYER_CHARA_SLOT - 1 < charaIdx	) return damageRate;
 
 		//フレンド以外の場合

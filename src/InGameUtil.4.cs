@@ -1562,13 +1562,13 @@ public static partial class InGameUtil
 			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WOOD][(int)MasterDataDefineLabel.ElementType.FIRE] = 0.5f;	// 苦手
 			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.WOOD][(int)MasterDataDefineLabel.ElementType.WATER] = 2.0f;	// 得意
 
-			// Green and rainbow each deal double damage to the other, and neither takes reduced
+			// LIGHT and DARK each deal double damage to the other, and neither takes reduced
 			// damage from anything.
 			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.LIGHT][(int)MasterDataDefineLabel.ElementType.DARK] = 2.0f;	// 得意
 			m_SkillElementRate[(int)MasterDataDefineLabel.ElementType.DARK][(int)MasterDataDefineLabel.ElementType.LIGHT] = 2.0f;  // 得意
 		}
 
-		// Both arguments must lie from 0 to ELEMENT_NUM minus 1, or indexing throws.
+		// Both arguments must lie from 0 to ElementType.HEART+1 minus 1, or indexing throws.
 		return m_SkillElementRate[nElementSkill][nElementTarget];
 	}
 }

@@ -1338,7 +1338,7 @@ public static partial class InGameUtil
 	//============================================================
 	// バトルフィールドパネル（ブーストパネル）を変えるスキル
 	//============================================================
-	public const int LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL = 2;		// リーダースキル skill_type：バトル開始時に全てブーストパネル
+	private const int LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL = 2;		// リーダースキル skill_type：バトル開始時に全てブーストパネル
 
 	//! リーダー・パッシブ・リンクパッシブ：該当するスキルなら enable の時に全ての場をブーストパネルにする
 	public static bool SkillBattlefieldPanel(uint skillID, ESKILLTYPE skillType, bool enable)

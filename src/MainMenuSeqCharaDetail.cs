@@ -688,8 +688,8 @@ public class MainMenuSeqCharaDetail : MainMenuSeq
 		}
 		else
 		{
-			int lExpCurrentLV = CharaUtil.GetStatusValue( lCharaParam, (int)lCharaLV, 3 );
-			int lExpEndLV = CharaUtil.GetStatusValue( lCharaParam, (int)lCharaLV + 1, 3 );
+			int lExpCurrentLV = CharaUtil.GetStatusValue( lCharaParam, (int)lCharaLV, CharaUtil.VALUE.EXP );
+			int lExpEndLV = CharaUtil.GetStatusValue( lCharaParam, (int)lCharaLV + 1, CharaUtil.VALUE.EXP );
 			// Exp total for the next level minus the current total is what the label shows. It is
 			// floored at 0 below, so an over-full exp value never displays a negative number.
 			int lNeedExp = (int)( lExpEndLV - lCharaExp );		

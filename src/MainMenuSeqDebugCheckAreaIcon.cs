@@ -63,7 +63,7 @@ public class MainMenuSeqDebugCheckAreaIcon : MainMenuSeq
 			{
 				if ( m_ResidentResourceList[i] != null && m_ResidentResourceList[i].m_ResourceAssetBundle != null )
 				{
-					// Any step other than INIT or LOAD_LOADING counts as finished, including a
+					// Any step other than LOAD_INIT or LOAD_LOADING counts as finished, including a
 					// failed load; that entry then keeps a null atlas and InitGuiList skips it.
 					if (m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT &&
 						m_ResidentResourceList[i].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING )

@@ -72,7 +72,7 @@ public class MainMenuSeqDebugCheckPanelIcon : MainMenuSeq
                 if (m_ResidentResourceList[iIdx] != null &&
                      m_ResidentResourceList[iIdx].m_ResourceAssetBundle != null)
                 {
-                    // A request counts as finished on any step other than NONE or LOAD_LOADING, so
+                    // A request counts as finished on any step other than LOAD_INIT or LOAD_LOADING, so
                     // a failed load is also treated as done and just leaves the atlas null.
                     if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT) &&
                         (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING))

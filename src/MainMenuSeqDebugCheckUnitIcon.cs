@@ -93,7 +93,7 @@ public class MainMenuSeqDebugCheckUnitIcon : MainMenuSeq
                 if (m_ResidentResourceList[iIdx] != null &&
                      m_ResidentResourceList[iIdx].m_ResourceAssetBundle != null)
                 {
-                    // Any step other than NONE or LOAD_LOADING is taken as finished, including a
+                    // Any step other than LOAD_INIT or LOAD_LOADING is taken as finished, including a
                     // failed load, which just leaves the atlas null and logs an error.
                     if ((m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_INIT) &&
                         (m_ResidentResourceList[iIdx].m_ResourceAssetBundle.m_ResultStep != ASSETBUNDLE_STEP.LOAD_LOADING))

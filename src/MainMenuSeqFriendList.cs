@@ -664,7 +664,7 @@ public class MainMenuSeqFriendList : MainMenuSeq
 
 		switch (nSortType)
 		{
-		case 99:		nSortMode = MainMenuParam.SortCategory.Filter;		eSortHeader = "SORT_TYPE_FILTER";	 break;	//フィルター.
+		case MainMenuParam.SORT_TYPE_FILTER:		nSortMode = MainMenuParam.SortCategory.Filter;		eSortHeader = "SORT_TYPE_FILTER";	 break;	//フィルター.
 		case 0:		nSortMode = MainMenuParam.SortCategory.Default;		eSortHeader = "SORT_TYPE_DEFAULT";		break;	//デフォルト.
 		case 1:		nSortMode = MainMenuParam.SortCategory.Favorite;		eSortHeader = "SORT_TYPE_FAVORITE";		break;	//お気に入り.
 		case 2:	nSortMode = MainMenuParam.SortCategory.Login;	eSortHeader = "SORT_TYPE_LOGIN_TIME";	break;	//ログイン日時.
@@ -732,7 +732,7 @@ public class MainMenuSeqFriendList : MainMenuSeq
 
 		switch (nSortType)
 		{
-		case 99:		nSortMode = MainMenuParam.SortCategory.Filter;		break;	//フィルター.
+		case MainMenuParam.SORT_TYPE_FILTER:		nSortMode = MainMenuParam.SortCategory.Filter;		break;	//フィルター.
 		case 0:		nSortMode = MainMenuParam.SortCategory.Default;		break;	//デフォルト.
 		case 1:		nSortMode = MainMenuParam.SortCategory.Favorite;		break;	//お気に入り.
 		case 2:	nSortMode = MainMenuParam.SortCategory.Login;	break;	//ログイン日時.
@@ -1029,7 +1029,7 @@ public class MainMenuSeqFriendList : MainMenuSeq
 			}
 
 			// フィルタリング
-			if (nSortType == 99)
+			if (nSortType == MainMenuParam.SORT_TYPE_FILTER)
 			{
 				if (MainMenuListSort.CheckFilterTarget(m_FriendList[i].m_UnitMasterData))
 				{

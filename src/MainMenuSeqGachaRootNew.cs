@@ -347,7 +347,7 @@ public class MainMenuSeqGachaRootNew : MainMenuSeq
 					if(m_GachaMoreCt <= 0 || fullUnit == true)
 					{
 						//ガチャ回す権利なし
-						Singleton<MainMenuDialogManager>.Instance.DialogStart(MM_DIALOG.DIALOG_GACHA);
+						Singleton<MainMenuDialogManager>.Instance.DialogStart(MM_DIALOG.DIALOG_GACHA_NONE);
 						MainMenuParam.m_IsDialog = true;
 					}
 					else
@@ -479,7 +479,7 @@ public class MainMenuSeqGachaRootNew : MainMenuSeq
 			return;
 		}
 
-		MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA"));
+		MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA"));
 
 		if(Singleton<MasterDataManager>.Instance == null || Singleton<MasterDataManager>.Instance.m_MasterDataGacha == null)
 		{
@@ -667,22 +667,22 @@ public class MainMenuSeqGachaRootNew : MainMenuSeq
 			// Integer division gives whole draws only. Example: 250 friend points at price 100
 			// gives 2. A type not listed keeps the previous tab's count.
 			this.m_GachaMoreCt = Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_friend_pt/getGachaData.price;
-			MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_NORMAL"));
+			MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_NORMAL"));
 			break;
 		case 2://レアガチャ
 		case 4://プレミウムガチャ
 			this.m_GachaMoreCt = Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_stone/getGachaData.price;
-			MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_RARE"));
+			MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_RARE"));
 			break;
 		case 3://コラボ
 		case 6://ゆめたまタイムガチャ
 			this.m_GachaMoreCt = Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_stone/getGachaData.price;
-			MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_COLLABO"));
+			MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_COLLABO"));
 			break;
 		case 5://ランチガチャ
 			//ランチガチャではあと何回まわせる！がでていないので、1を代入。
 			this.m_GachaMoreCt = 1;
-			MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_LUNCH"));
+			MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_GACHA_LUNCH"));
 			break;
 		}
 		switch( nWindowType )

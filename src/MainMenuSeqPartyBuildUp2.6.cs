@@ -79,7 +79,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 			// 効果抜群
 			bool bIsSuperEffect = false;
-			// A BESTFIT support overrides the element and kind checks. The total becomes 2.0,
+			// A FRIEND_STATE_PREMIUM support overrides the element and kind checks. The total becomes 2.0,
 			// which is x3.00 after the +1, and the separate element and kind labels show " - ".
 			if(m_EvolWorkFriend.m_FriendStruct.friend_state == (uint)FRIEND_STATE.FRIEND_STATE_PREMIUM)
 			{
@@ -127,7 +127,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 			// 合計値補正
 			string szBonusTotal = "x";
-			// The total is always printed, even in the BESTFIT case, for example 3.0 becomes
+			// The total is always printed, even in the FRIEND_STATE_PREMIUM case, for example 3.0 becomes
 			// "x3.00".
 			szBonusTotal += (int)((fElementBonus * 1)  % 10) + ".";
 			szBonusTotal += ((int)((fElementBonus * 10) % 10)).ToString();

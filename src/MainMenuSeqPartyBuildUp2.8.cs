@@ -5,7 +5,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 {
 	/// <summary>
 	/// Maps the friend sort index (0 to 9, or SORT_TYPE_FILTER) to a SortManager rule. Unknown
-	/// values fall back to BASIC. The method re-sorts, shows page 0, and saves both the index and
+	/// values fall back to SortCategory.Default. The method re-sorts, shows page 0, and saves both the index and
 	/// the current dialog filter.
 	/// </summary>
 	private int SortTypeChangeFriend(int nSortType, bool bPremium)
@@ -255,7 +255,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 	/// <summary>
 	/// Unit version of the sort change. It uses the MainMenuParam SORT_TYPE_* constants, and
-	/// unknown values fall back to ATTRIBUTE rather than BASIC.
+	/// unknown values fall back to SortCategory.Element rather than SortCategory.Default.
 	/// </summary>
 	private int SortTypeChange(int nSortType)
 	{

@@ -621,7 +621,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 
 	/// <summary>
 	/// Returns true while the cut-in meshes are still loading, which holds the page switch back. It
-	/// returns false once every mesh is in the version cache or all requests have left the ADD and
+	/// returns false once every mesh is in the version cache or all requests have left the LOAD_INIT and
 	/// LOAD_LOADING states.
 	/// </summary>
 	public override bool PageSwitchEventEnableBefore()
@@ -673,7 +673,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			}
 		}
 		// Runs on every later call while requests exist. A null entry, or one in any state other
-		// than ADD or LOAD_LOADING, counts as finished.
+		// than LOAD_INIT or LOAD_LOADING, counts as finished.
 		if (!flag && m_AssetResourceList != null)
 		{
 			bool flag3 = false;

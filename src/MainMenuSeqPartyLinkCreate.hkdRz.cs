@@ -665,7 +665,7 @@ public class MainMenuSeqPartyLinkCreate : MainMenuSeq
 					continue;
 				}
 
-				// A request that is still at ERROR_NONE or LOAD_LOADING counts as in progress. Any
+				// A request that is still at LOAD_INIT or LOAD_LOADING counts as in progress. Any
 				// other result step, including an error, is treated as done.
 				if (m_AssetResourceList[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 				 || m_AssetResourceList[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING)

@@ -123,7 +123,7 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
                     // ユニット上限なので『いいえ』を押されたら編成に切り替え
                     Singleton<MainMenuManager>.Instance.AddSwitchRequest
                     (
-                        MAINMENU_SEQ.SEQ_PARTY_FORM2,
+                        MAINMENU_SEQ.SEQ_PARTY_ROOT,
                         false, false
                     );
                 }
@@ -206,7 +206,7 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
                 if (Singleton<TutorialManager>.Instance.m_TutorialStepWork == TUTORIAL_STEP.STEP_NEW_7100_START)
                 {
                     Singleton<TutorialManager>.Instance.TutorialStepEnd();
-                    Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_GACHA_TAB1, false, false);
+                    Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_GACHA_ROOT, false, false);
                     return;
                 }
             }
@@ -245,7 +245,7 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
                     MainMenuParam.m_QuestSelectAreaAmendDrop = m_AreaList[i].m_QuestSelectAreaAmendDrop;
                     MainMenuParam.m_QuestSelectAreaAmendTicket = m_AreaList[i].m_QuestSelectAreaAmendTicket;
 
-                    Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT, false, false);
+                    Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_MISSION, false, false);
                     SoundUtil.PlaySE(SEID.SE_MENU_OK);
 
                     if(Singleton<TutorialManager>.Instance != null)
@@ -275,13 +275,13 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
                     if (ResidentParam.m_AreaSelectTechnicalMode)
                     {
                         ResidentParam.m_AreaSelectTechnicalMode = false;
-                        Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA_STORY, false, false);
+                        Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA, false, false);
                         SoundUtil.PlaySE(SEID.SE_MENU_OK);
                     }
                     else
                     {
                         ResidentParam.m_AreaSelectTechnicalMode = true;
-                        Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA_STORY, false, false);
+                        Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA, false, false);
                         SoundUtil.PlaySE(SEID.SE_MENU_OK);
                     }
 
@@ -347,7 +347,7 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
         if (!bActive)
             return;
 
-        MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_QUEST_AREA"));
+        MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_QUEST_AREA"));
 
         if (ResidentParam.m_AreaSelectTechnicalMode)
             UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(gameObject, "AreaListNormal", "ListTitle"), GameTextUtil.GetText("QUEST_SELECT_AREA_TECHNICAL"));

@@ -2106,7 +2106,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
 		string sortRateText = string.Empty;
 		switch(nSortType)
 		{
-			case 99:
+			case MainMenuParam.SORT_TYPE_FILTER:
 				nSortMask = 1;
 				sortRateText = "SORT_TYPE_FILTER";
 				break;
@@ -2208,7 +2208,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
         MainMenuParam.m_SortTypeCommon = 0;
         switch (nSortType)
         {
-            case 99:
+            case MainMenuParam.SORT_TYPE_FILTER:
                 nSortMask = 1;
                 break;
             case 0:
@@ -3386,7 +3386,7 @@ public class MainMenuSeqQuestSelectFriend : MainMenuSeq
         {
             if( m_FriendList[i].m_FriendObject == null ) continue;
 
-            if( nSortType == 99 )
+            if( nSortType == MainMenuParam.SORT_TYPE_FILTER )
             {
                 if( MainMenuListSort.CheckFilterTarget( m_FriendList[i].m_FriendCharaMaster ) )
                 {

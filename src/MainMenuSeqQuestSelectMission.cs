@@ -411,7 +411,7 @@ public class MainMenuSeqQuestSelectMission : MainMenuSeq
 			{
 				// The third argument marks a back transition, which the area page receives as
 				// bBack.
-				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA_STORY, false, true);
+				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_QUEST_SELECT_AREA, false, true);
 
 				// SE再生
 				SoundUtil.PlaySE(SEID.SE_MENU_RET);
@@ -564,7 +564,7 @@ public class MainMenuSeqQuestSelectMission : MainMenuSeq
 		base.PageSwitchSetting(bActive, bBack);
 		if (bActive == true)
 		{
-			MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_QUEST_MISSION"));
+			MainMenuFixLayerLinker.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_QUEST_MISSION"));
 
 			// 戻る場合は前回のウインドウ表示へもどす
 			if (bBack == true)

@@ -432,7 +432,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			}
 			if( m_ABResourceIconPanel != null )
 			{
-				// Despite its name, bBusy stays true only when no panel request is still NONE or
+				// Despite its name, bBusy stays true only when no panel request is still LOAD_INIT or
 				// LOAD_LOADING. In other words, true means every request has finished.
 				bool bBusy = true;
 				uint iLoadSuccessCnt = 0;
@@ -1317,7 +1317,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 	}
 
 	/// <summary>
-	/// Returns false while any request is NONE or LOAD_LOADING. Once all have finished, it rebuilds
+	/// Returns false while any request is LOAD_INIT or LOAD_LOADING. Once all have finished, it rebuilds
 	/// clip_array from the successful loads only and returns true. A null array counts as done.
 	/// Because the method is called every frame, the clip list is rebuilt each time it returns
 	/// true.

@@ -44,7 +44,7 @@ public class TitleMenuSeqTransferOrder : LayoutSwitchSeq
 			if (m_TransferOrder.m_TransferResult != SaveTransferOrder.TRANSFER_ORDER_RESULT.SUCCESS) {
 				DialogManager.Open1B("ERROR_MSG_WIDEUSE_TITLE", "ERROR_MSG_WIDEUSE", "BTN_OK", true);
 				SoundUtil.PlaySE(SEID.SE_MENU_NG);
-				// Failure switches the main menu to SEQ_OTHERS, although this page belongs to the
+				// Failure switches the main menu to SEQ_OTHERS_TRANSFER, although this page belongs to the
 				// title menu.
 				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_OTHERS_TRANSFER, false, false);
 			} else if (m_TransferOrder.m_TransferResultValue != null) {

@@ -8,8 +8,16 @@ using GameServer;
 
 public sealed class GameRun : IDisposable
 {
-	public readonly StandInServer Server = GameServerStandIn.Start(0);
+	public readonly StandInServer Server;
 	public readonly string DataDir = Directory.CreateTempSubdirectory("game-data").FullName;
+	readonly bool m_OwnServer;
+
+	/// <summary>A new device; with a server given, a second device on that server.</summary>
+	public GameRun(StandInServer server = null)
+	{
+		m_OwnServer = server == null;
+		Server = server ?? GameServerStandIn.Start(0);
+	}
 
 	/// <summary>Runs the game with these commands (quit is added); gives what it printed, the screen dumps.</summary>
 	public string Play(params string[] commands)
@@ -65,7 +73,7 @@ public sealed class GameRun : IDisposable
 
 	public void Dispose()
 	{
-		Server.Dispose();
+		if (m_OwnServer) Server.Dispose();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}
 }

@@ -79,4 +79,134 @@ public class MenuTests
 		Assert.Contains("\"m_OptionBGM\":0", (string)game.Prefs[LocalSaveManager.LOCALSAVE_OPTION]);
 		Assert.Contains("scene loaded: SceneTitleMenu", game.Log);
 	}
+
+	/// <summary>Runs one main-menu job's script after the menu's entry on a tutorial-done user.</summary>
+	static (GameRun game, string screen) MenuJob(string script, System.Action<GameServer.StandInUser, GameRun> setUp = null)
+	{
+		var game = TutorialDone();
+		setUp?.Invoke(game.Server.State.Users[0], game);
+		string screen = game.PlayScripts("m1", script);
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.DoesNotContain("tap: no active object", screen);
+		return (game, screen);
+	}
+
+	[Fact]
+	public void M4_AFriendPointScratchAddsAUnit()
+	{
+		var (game, screen) = MenuJob("m4");
+		using (game)
+		{
+			var user = game.Server.State.Users[0];
+			Assert.Equal(350u, user.Player.have_friend_pt);
+			Assert.Contains(user.Player.unit_list, u => u.id == 11);
+		}
+	}
+
+	[Fact]
+	public void M5_APartyFormedIsKeptByTheServer()
+	{
+		var (game, screen) = MenuJob("m5");
+		using (game)
+		{
+			Assert.Contains("Bloom Sprite", screen);
+			Assert.Equal(1, (int)game.Server.State.Users[0].Player.unit_party_current);
+		}
+	}
+
+	[Fact]
+	public void M6_BuildUpConsumesTheMaterialAndLevelsUp()
+	{
+		var (game, screen) = MenuJob("m6");
+		using (game)
+		{
+			var units = game.Server.State.Users[0].Player.unit_list;
+			Assert.Contains(units, u => u.level == 4);
+			Assert.DoesNotContain(units, u => u.id == DuskHound(game));
+		}
+	}
+
+	static uint DuskHound(GameRun game) => System.Array.Find(MasterRows<MasterDataParamChara>(game, "chara"), c => c.name == "Dusk Hound").fix_id;
+
+	static T[] MasterRows<T>(GameRun game, string table) =>
+		LitJson.JsonMapper.ToObject<T[]>(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", table + ".json")));
+
+	[Fact]
+	public void M7_AnEvolveStartsItsEvolveQuest()
+	{
+		var (game, screen) = MenuJob("m7", (u, g) => g.Server.Api.Handle("SERVER_API_DEBUG_UNIT_GET",
+			"{\"header\":{\"api_version\":\"3.2.0\",\"ott\":" + u.Ott + "},\"get_unit\":[{\"id\":1,\"level\":20},{\"id\":11,\"level\":1},{\"id\":10,\"level\":1}]}"));
+		using (game)
+		{
+			Assert.Contains("SceneModeGameMain", screen);
+			Assert.True(game.Server.State.Users[0].Quest.Evol);
+		}
+	}
+
+	[Fact]
+	public void M8_ALinkIsCreatedAndRemoved()
+	{
+		var (game, screen) = MenuJob("m8");
+		using (game)
+		{
+			Assert.All(game.Server.State.Users[0].Player.unit_list, u => Assert.Equal(0u, (uint)u.link_info));
+		}
+	}
+
+	[Fact]
+	public void M9_SellingAUnitGivesMoney()
+	{
+		var (game, screen) = MenuJob("m9");
+		using (game)
+		{
+			var player = game.Server.State.Users[0].Player;
+			Assert.Equal(13300u, player.have_money);
+			Assert.DoesNotContain(player.unit_list, u => u.id == DuskHound(game));
+		}
+	}
+
+	[Fact]
+	public void M10_FriendsRequestAcceptRemoveAndCancelBetweenTwoUsers()
+	{
+		using var a = TutorialDone();
+		using var b = new GameRun(a.Server);
+		b.PlayScripts("title", "m15-party", "m15-skip", "m2-tutorial");
+		Assert.DoesNotContain("wait-for: not on the screen", a.PlayScripts("m1", "m10-a"));
+		var userA = a.Server.State.Users[0];
+		Assert.Equal(ServerDataDefine.FRIEND_STATE.FRIEND_STATE_WAIT_HIM, userA.Friends[b.Server.State.Users[1].UserID].State);
+		string screen = b.PlayScripts("m1", "m10-b");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.Contains("Hero", screen);
+		Assert.Empty(userA.Friends);
+	}
+
+	[Fact]
+	public void M11_APresentIsOpened()
+	{
+		var (game, screen) = MenuJob("m11");
+		using (game)
+		{
+			Assert.Empty(game.Server.State.Users[0].Presents);
+			Assert.Equal(1u, game.Server.State.Users[0].Player.have_stone);
+		}
+	}
+
+	[Fact]
+	public void M12_StonesAreNotPaidButBoxFriendListAndStaminaAreBoughtWithStones()
+	{
+		var (game, screen) = MenuJob("m12", (u, g) =>
+		{
+			u.Player.have_stone_free = 3; u.Player.have_stone = 3; u.Player.stamina_now = 5; u.Player.stamina_recover = g.Server.State.Now;
+		});
+		using (game)
+		{
+			var player = game.Server.State.Users[0].Player;
+			Assert.Contains("purchase of stone.pack.small not paid", game.Log);
+			Assert.Equal(0u, player.pay_total);
+			Assert.Equal(67u, player.total_unit);
+			Assert.Equal(21u, player.total_friend);
+			Assert.Equal(26u, player.stamina_now);
+			Assert.Equal(0u, player.have_stone);
+		}
+	}
 }
