@@ -48,7 +48,8 @@ public static class SceneTable
 	}
 
 	// The game-main scene's arrays, one entry a party member (5) unless their users index them by element, rarity,
-	// SP or ailment slot; its field colliders on the FIELD layer; the window and prefab parts the code does not Find.
+	// SP or ailment slot; its field colliders on the FIELD layer; the window and prefab parts the code does not Find,
+	// and the ailment detail panel, hidden until an icon is touched.
 	static void SetUpGameMain(SceneObjReferGameMain g, int field)
 	{
 		foreach (var f in typeof(SceneObjReferGameMain).GetFields())
@@ -78,6 +79,7 @@ public static class SceneTable
 		foreach (GameObject hp in new[] { g.m_GameObjBattleEnemyHP_S, g.m_GameObjBattleEnemyHP_M, g.m_GameObjBattleEnemyHP_L, g.m_GameObjBattleEnemyHP_Boss,
 			g.m_GameObjBattleEnemyHP_S_Optional, g.m_GameObjBattleEnemyHP_M_Optional, g.m_GameObjBattleEnemyHP_L_Optional, g.m_GameObjBattleEnemyHP_Boss_Optional })
 			hp.transform.Find("turnCount");
+		g.m_AilmentIconPlayer.transform.Find("AilmentDetail").gameObject.SetActive(false);
 	}
 
 	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).

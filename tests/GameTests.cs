@@ -1,0 +1,81 @@
+// Quest-play and battle jobs (G1-G11) and the quest results (M3), run from the start: the tutorial user starts
+// quest 1 from the menu (tests/scripts/title, m15-party, m15-skip, m2-tutorial), then the in-game scripts play.
+// Battles put the hand into every lane each turn, so the scripts reach each result whatever cards are dealt.
+using Xunit;
+
+public class GameTests
+{
+	static readonly string[] QuestStarted = { "title", "m15-party", "m15-skip", "m2-tutorial" };
+	static readonly string[] Quest2Started = { "title", "m15-party", "m15-skip", "m2-tutorial", "g-quest1-clear", "m3-results", "m2-quest2" };
+
+	static string Play(GameRun game, string[] before, params string[] scripts)
+	{
+		string screen = game.PlayScripts(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(before, scripts)));
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.DoesNotContain("tap: no active object", screen);
+		return screen;
+	}
+
+	[Fact]
+	public void G1_G3_G5_G6_G7_G10_Quest1IsPlayedThroughBattlesDoorAndBossToTheResults()
+	{
+		using var game = new GameRun();
+		string screen = Play(game, QuestStarted, "g-clear");
+		Assert.Contains("\"1 / 2 F\"", screen);
+		Assert.Contains("\"2 / 2 F\"", screen);
+		Assert.Contains("[ailment_poison]", screen);
+		Assert.Contains("PageResultInfo(Clone)", screen);
+		var user = game.Server.State.Users[0];
+		Assert.Null(user.Quest);
+		Assert.Equal(1u, user.QuestClearCount);
+	}
+
+	[Fact]
+	public void G4_TheLimitBreakSkillFiresFromTheSkillWindow()
+	{
+		using var game = new GameRun();
+		string screen = Play(game, QuestStarted, "g-limitbreak");
+		Assert.Contains("Blazing Burst", screen);
+	}
+
+	[Fact]
+	public void G9_M3_TheInGameMenuShowsTheQuestAndRetiresIt()
+	{
+		using var game = new GameRun();
+		string screen = Play(game, QuestStarted, "g-menu");
+		Assert.Contains("Verdant Vale", screen);
+		Assert.Null(game.Server.State.Users[0].Quest);
+		Assert.Equal(0u, game.Server.State.Users[0].QuestClearCount);
+	}
+
+	[Fact]
+	public void G11_AQuestCutShortResumesFromTheLocalSave()
+	{
+		using var game = new GameRun();
+		Play(game, QuestStarted, "g-suspend");
+		string screen = Play(game, new string[0], "g-resume");
+		Assert.Contains("PageResultInfo(Clone)", screen);
+		Assert.Equal(1u, game.Server.State.Users[0].QuestClearCount);
+	}
+
+	[Fact]
+	public void M3_G2_G8_ResultsThenQuest2TrapsChainFallAndAGameOverWithAStoneContinue()
+	{
+		using var game = new GameRun();
+		string screen = Play(game, Quest2Started, "g-quest2");
+		var user = game.Server.State.Users[0];
+		Assert.Equal(1u, user.QuestClearCount);
+		Assert.True(user.Player.exp > 0);
+		Assert.Null(user.Quest);
+		Assert.Equal(0u, user.Player.have_stone);
+		Assert.Contains("scene loaded: SceneMainMenu", game.Log);
+	}
+
+	[Fact]
+	public void G7_AFloorIsResetForAStone()
+	{
+		using var game = new GameRun();
+		Play(game, Quest2Started, "g-reset");
+		Assert.Equal(1u, game.Server.State.Users[0].Quest.ResetCt);
+	}
+}
