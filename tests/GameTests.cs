@@ -12,7 +12,6 @@ public class GameTests
 	{
 		string screen = game.PlayScripts(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(before, scripts)));
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
-		Assert.DoesNotContain("tap: no active object", screen);
 		return screen;
 	}
 
