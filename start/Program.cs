@@ -8,7 +8,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string data = null, proxy = null, commands = null;
+		string data = null, proxy = null, commands = null, savedGames = null;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
 			switch (args[i])
@@ -16,10 +16,11 @@ public static class Program
 				case "--data": data = args[i + 1]; break;
 				case "--server": proxy = args[i + 1]; break;
 				case "--commands": commands = args[i + 1]; break;
-				default: Console.Error.WriteLine("usage: Start --data DIR [--server http://127.0.0.1:PORT] [--commands FILE]"); return 2;
+				case "--saved-games": savedGames = args[i + 1]; break;
+				default: Console.Error.WriteLine("usage: Start --data DIR [--server http://127.0.0.1:PORT] [--commands FILE] [--saved-games DIR]"); return 2;
 			}
 		}
-		Boot(data ?? Path.Combine(Path.GetTempPath(), "game-data"), proxy);
+		Boot(data ?? Path.Combine(Path.GetTempPath(), "game-data"), proxy, savedGames ?? Path.Combine(Path.GetTempPath(), "game-saved-games"));
 		TextReader input = commands != null ? new StreamReader(commands) : Console.In;
 		var device = new Device(Console.Out);
 		string line;
@@ -31,10 +32,11 @@ public static class Program
 	}
 
 	/// <summary>Applies the settings and loads the first scene, as the engine does when the app starts.</summary>
-	public static void Boot(string dataDir, string serverUrl)
+	public static void Boot(string dataDir, string serverUrl, string savedGamesDir)
 	{
 		Directory.CreateDirectory(dataDir);
 		UnityEngine.Host.DataPath = dataDir;
+		GooglePlayGames.PlayGamesPlatform.SavedGamesPath = savedGamesDir;
 		if (serverUrl != null)
 		{
 			HttpClient.DefaultProxy = new WebProxy(serverUrl);

@@ -1,8 +1,10 @@
 // Test helper: the server stand-in runs in this process; the game runs as a user starts it (the start's own
-// program, in its own process with a fresh data folder) and is driven with the device commands.
+// program, in its own process with a fresh data folder and its server's saved-games folder) and is driven with
+// the device commands.
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 using GameServer;
 
@@ -10,6 +12,9 @@ public sealed class GameRun : IDisposable
 {
 	public readonly StandInServer Server;
 	public readonly string DataDir = Directory.CreateTempSubdirectory("game-data").FullName;
+	/// <summary>The signed-in account's saved games, one folder for the devices on one server.</summary>
+	public readonly string SavedGamesDir;
+	static readonly ConditionalWeakTable<StandInServer, string> s_SavedGames = new ConditionalWeakTable<StandInServer, string>();
 	readonly bool m_OwnServer;
 
 	/// <summary>A new device; with a server given, a second device on that server.</summary>
@@ -17,6 +22,7 @@ public sealed class GameRun : IDisposable
 	{
 		m_OwnServer = server == null;
 		Server = server ?? GameServerStandIn.Start(0);
+		SavedGamesDir = s_SavedGames.GetValue(Server, s => Directory.CreateTempSubdirectory("saved-games").FullName);
 	}
 
 	/// <summary>Runs the game with these commands (quit is added); gives what it printed, the screen dumps.</summary>
@@ -30,7 +36,7 @@ public sealed class GameRun : IDisposable
 			RedirectStandardOutput = true,
 			RedirectStandardError = true,
 		};
-		foreach (string a in new[] { typeof(Program).Assembly.Location, "--data", DataDir, "--server", Server.ProxyAddress, "--commands", file })
+		foreach (string a in new[] { typeof(Program).Assembly.Location, "--data", DataDir, "--server", Server.ProxyAddress, "--commands", file, "--saved-games", SavedGamesDir })
 			psi.ArgumentList.Add(a);
 		using Process p = Process.Start(psi);
 		var err = p.StandardError.ReadToEndAsync();
@@ -74,6 +80,6 @@ public sealed class GameRun : IDisposable
 	public void Dispose()
 	{
 		if (m_OwnServer) Server.Dispose();
-		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+		try { Directory.Delete(DataDir, true); if (m_OwnServer) Directory.Delete(SavedGamesDir, true); } catch (IOException) { }
 	}
 }

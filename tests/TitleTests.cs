@@ -22,8 +22,10 @@ public class TitleTests
 	public void T2_TapToStartOpensTheTerms()
 	{
 		using var game = new GameRun();
-		string screen = game.Play("wait-for InputCollide", "tap InputCollide", "wait-for Do you agree to the Terms", "screen");
+		string screen = game.Play("wait-for InputCollide", "wait-for CustomURLScheme", "tap CustomURLScheme/Button",
+			"tap InputCollide", "wait-for Do you agree to the Terms", "screen");
 		Assert.Contains("Do you agree to the Terms of Use?", screen);
+		Assert.Contains("[open url] http://patch.example/news.html", game.Log);		// the title banner's web_link in banner.json
 	}
 
 	[Fact]
@@ -86,33 +88,18 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void T5_TransferBySavedGame()
+	public void T5_TransferBySavedGameBackedUpOnAnotherDevice()
 	{
-		using var game = new GameRun();
-		var source = game.Server.State.CreateUser("other-device", "Source", null);
-		source.SnsID = "0123456789abcdefghijklmnopqrstuv";
-		Directory.CreateDirectory(Path.Combine(game.DataDir, "SavedGames"));
-		File.WriteAllText(Path.Combine(game.DataDir, "SavedGames", PlayGameServiceUtilTransferKey()), source.SnsID);
-		string screen = game.Play(OpenSubMenu.Concat(new[] { "wait-for btn_menu_Transfer", "tap btn_menu_Transfer",
+		using var b = new GameRun();
+		b.PlayScripts("title", "m15-party", "m15-skip", "m2-tutorial");
+		Assert.DoesNotContain("wait-for: not on the screen", b.PlayScripts("m1", "t5-backup"));
+		var source = b.Server.State.Users[0];
+		using var a = new GameRun(b.Server);
+		string screen = a.Play(OpenSubMenu.Concat(new[] { "wait-for btn_menu_Transfer", "tap btn_menu_Transfer",
 			"wait-for btn_TransferGoogle", "tap btn_TransferGoogle", "wait-for Saved game found", "screen",
 			"tap Button_1", "wait-for The saved game was loaded", "tap Button_1", "wait-for InputCollide" }).ToArray());
-		Assert.Contains("ID:" + source.UserID.ToString("N0") + " Name:Source Rank:1", screen);
-		Assert.Equal(source.Uuid, (string)game.Prefs[LocalSaveManager.LOCALSAVE_UUID]);
-	}
-
-	/// <summary>The saved-game name the title's transfer reads (a string of the game's own code).</summary>
-	static string PlayGameServiceUtilTransferKey()
-	{
-		string src = File.ReadAllText(Path.Combine(Root(), "src", "TitleMenuSeqTransferGoogle.cs"));
-		int i = src.IndexOf("SavedGameDataLoadRequest(\"") + "SavedGameDataLoadRequest(\"".Length;
-		return src.Substring(i, src.IndexOf('"', i) - i);
-	}
-
-	static string Root()
-	{
-		string dir = Directory.GetCurrentDirectory();
-		while (!File.Exists(Path.Combine(dir, "README.md"))) dir = Path.GetDirectoryName(dir);
-		return dir;
+		Assert.Contains("ID:" + source.UserID.ToString("N0") + " Name:Hero Rank:1", screen);
+		Assert.Equal(source.Uuid, (string)a.Prefs[LocalSaveManager.LOCALSAVE_UUID]);
 	}
 
 	[Fact]

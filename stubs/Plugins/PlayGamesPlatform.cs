@@ -1,4 +1,5 @@
-// Stands in for the Google Play Games plugin (sign-in, saved games, achievements, leaderboards): sign-in succeeds on this machine; saved games are files under the data folder.
+// Stands in for the Google Play Games plugin (sign-in, saved games, achievements, leaderboards): sign-in succeeds on this machine;
+// saved games are files in one folder (the start's --saved-games) that every device signed in on this machine shares, as an account's saved games are.
 using System;
 using System.IO;
 using UnityEngine;
@@ -11,6 +12,9 @@ namespace GooglePlayGames
 
 		private string m_DataPath = null;
 		private bool m_Authenticated = false;
+
+		/// <summary>The folder of the saved games of this machine's signed-in account, set by the start.</summary>
+		public static string SavedGamesPath = null;
 
 		/// <summary>One sign-in state a device (data folder).</summary>
 		public static PlayGamesPlatform Instance
@@ -40,7 +44,7 @@ namespace GooglePlayGames
 
 		private string SavedGamePath(string name)
 		{
-			return Path.Combine(m_DataPath, "SavedGames", name);
+			return Path.Combine(SavedGamesPath, name);
 		}
 
 		/// <summary>Answers (success, data); a saved game never written reads as empty.</summary>

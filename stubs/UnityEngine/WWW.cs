@@ -1,7 +1,9 @@
-// Part of the engine stand-in: a web request through .NET's HttpClient (honours HTTP_PROXY).
+// Part of the engine stand-in: a web request through .NET's HttpClient (honours HTTP_PROXY); its texture is
+// blank, of the size in the loaded PNG or JPEG header.
 // The request runs in the background; it reads as done from the frame after it was made (waiting for it then),
 // so a run takes the same frames each time.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
@@ -96,8 +98,32 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Texture == null) { m_Texture = new Texture2D(8, 8); m_Texture.name = url; }
+				if (m_Texture == null) { int w, h; ImageSize(bytes, out w, out h); m_Texture = new Texture2D(w, h); m_Texture.name = url; }
 				return m_Texture;
+			}
+		}
+
+		/// <summary>The size a PNG or JPEG header gives; other data makes the engine's 8x8 error texture.</summary>
+		static void ImageSize(byte[] b, out int w, out int h)
+		{
+			w = h = 8;
+			if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
+			{
+				w = BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16));
+				h = BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20));
+				return;
+			}
+			// JPEG: the segments after the start marker, up to a frame header (SOF0-SOF15 but DHT, JPG, DAC): height, then width
+			bool jpeg = b.Length > 2 && b[0] == 0xFF && b[1] == 0xD8;
+			for (int i = 2; jpeg && i + 9 < b.Length && b[i] == 0xFF; i += 2 + BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 2)))
+			{
+				byte m = b[i + 1];
+				if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
+				{
+					h = BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 5));
+					w = BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 7));
+					return;
+				}
 			}
 		}
 
