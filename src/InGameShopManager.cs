@@ -2,7 +2,7 @@ using UnityEngine;
 
 //==============================================
 // インゲームショップ：魔法石を使ったコンティニューと階層リセット
-// 魔法石が足りない時の購入は、この版では成立しない（課金スタンドインは未払いを返す）
+// 魔法石が足りない時は、商品を選んでストアで購入してから確認に戻る
 //==============================================
 public class InGameShopManager : Singleton<InGameShopManager>
 {
@@ -20,6 +20,8 @@ public class InGameShopManager : Singleton<InGameShopManager>
 		RESET_SELECT,			//!< リセット確認
 		RESET_FIX,				//!< リセット最終確認
 		SERVER_WAIT,			//!< サーバー応答待ち
+		BUY_SELECT,				//!< 購入する魔法石の選択
+		BUY_TIP,				//!< 魔法石の購入
 	}
 
 	public const int STONE_COST = 1;		// 1回あたりの魔法石
@@ -34,6 +36,8 @@ public class InGameShopManager : Singleton<InGameShopManager>
 	private int			m_ResetFloor	= 0;
 	private int			m_FloorMax		= 0;
 	private int			m_FloorDisplay	= 0;
+	private SHOP_STEP	m_BuyBack		= SHOP_STEP.NONE;		// 購入後に戻る確認
+	private StoreBuyTip	m_BuyTip		= new StoreBuyTip();
 
 	//! コンティニュー要求
 	public void RequestShopWorkContinue( uint nContinueCt )
@@ -66,8 +70,7 @@ public class InGameShopManager : Singleton<InGameShopManager>
 			case EDIALOG_BTN.eDIALOG_BTN_01:
 				if( GetStone() < STONE_COST )
 				{
-					// 魔法石の購入はこの版では成立しないので、もう一度確認
-					m_Dialog = DialogManager.OpenInGameContinue( GetStone() );
+					BuyStart( SHOP_STEP.CONTINUE_SELECT );
 					break;
 				}
 				SendServer( ServerDataUtilSend.SendPacketAPI_QuestContinue( m_WorkCt ) );
@@ -97,8 +100,7 @@ public class InGameShopManager : Singleton<InGameShopManager>
 			case EDIALOG_BTN.eDIALOG_BTN_01:
 				if( GetStone() < STONE_COST )
 				{
-					m_Step		= SHOP_STEP.RESET_SELECT;
-					m_Dialog	= DialogManager.OpenInGameReset( m_ResetFloor, m_FloorMax, m_FloorDisplay, GetStone() );
+					BuyStart( SHOP_STEP.RESET_SELECT );
 					break;
 				}
 				SendServer( ServerDataUtilSend.SendPacketAPI_QuestReset( m_WorkCt, m_ResetFloor ) );
@@ -121,7 +123,50 @@ public class InGameShopManager : Singleton<InGameShopManager>
 			if( bPaid ) Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_stone -= STONE_COST;
 			Finish( bPaid ? INGAME_SHOP_RESAULT.RESULT_OK : INGAME_SHOP_RESAULT.RESULT_NG );
 			break;
+
+		case SHOP_STEP.BUY_SELECT:
+			if( m_Dialog == null || m_Dialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_RET )
+			{
+				BuyEnd();
+				break;
+			}
+			if( m_Dialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_NONE )
+			{
+				break;
+			}
+			// 選択ダイアログと同じく、有効な差し替え商品があればそちらを買う
+			int nProduct = (int)m_Dialog.m_DialogPushButton - (int)EDIALOG_BTN.eDIALOG_BTN_01;
+			StoreProduct cProduct = StoreParam.GetStoreProductChanged( nProduct );
+			MainMenuParam.m_ShopBuyProduct = ( cProduct != null && cProduct.product_active ) ? cProduct : StoreParam.GetStoreProductBase( nProduct );
+			m_Dialog	= null;
+			m_Step		= SHOP_STEP.BUY_TIP;
+			m_BuyTip.StartProcess();
+			break;
+
+		case SHOP_STEP.BUY_TIP:
+			// 年齢確認・ストア購入・結果表示が終わるまで待つ
+			if( m_BuyTip.UpdateProcess() == false )
+			{
+				BuyEnd();
+			}
+			break;
 		}
+	}
+
+	//! 魔法石購入：商品選択から
+	private void BuyStart( SHOP_STEP eBack )
+	{
+		m_BuyBack	= eBack;
+		m_Step		= SHOP_STEP.BUY_SELECT;
+		StoreParam.SetupStoreProductListNow();
+		m_Dialog	= DialogManager.OpenShopBuySelect( false );
+	}
+
+	//! 購入後、残った魔法石の数で確認に戻る
+	private void BuyEnd()
+	{
+		m_Step		= m_BuyBack;
+		m_Dialog	= ( m_BuyBack == SHOP_STEP.CONTINUE_SELECT ) ? DialogManager.OpenInGameContinue( GetStone() ) : DialogManager.OpenInGameReset( m_ResetFloor, m_FloorMax, m_FloorDisplay, GetStone() );
 	}
 
 	private EDIALOG_BTN GetPushButton()

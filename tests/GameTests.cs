@@ -15,6 +15,17 @@ public class GameTests
 		return screen;
 	}
 
+	/// <summary>Buy stones shows the products, then the age check; the store's answer (unpaid) brings back the dialog, no error. Gives what shows from the age check on.</summary>
+	static string StonesNotPaid(string screen, string dialog)
+	{
+		int list = screen.IndexOf("\"1 stones 120 yen\"");
+		Assert.True(list > 0);
+		string after = screen.Substring(screen.IndexOf("m_GameObjDialog_Shop_AgeVerification", list));
+		Assert.Contains(dialog, after);
+		Assert.DoesNotContain("\"Error\"", after);
+		return after;
+	}
+
 	[Fact]
 	public void G1_G3_G5_G6_G7_G10_Quest1IsPlayedThroughBattlesDoorAndBossToTheResults()
 	{
@@ -62,6 +73,7 @@ public class GameTests
 	{
 		using var game = new GameRun();
 		string screen = Play(game, Quest2Started, "g-quest2");
+		StonesNotPaid(screen, "\"Buy stones\"");
 		var user = game.Server.State.Users[0];
 		Assert.Equal(1u, user.QuestClearCount);
 		Assert.True(user.Player.exp > 0);
@@ -74,7 +86,9 @@ public class GameTests
 	public void G7_AFloorIsResetForAStone()
 	{
 		using var game = new GameRun();
-		Play(game, Quest2Started, "g-reset");
+		string screen = Play(game, Quest2Started, "g-reset");
+		Assert.Contains("\"2 / 2 F\"", StonesNotPaid(screen, "Use 1 stone to reset this floor?"));
 		Assert.Equal(1u, game.Server.State.Users[0].Quest.ResetCt);
+		Assert.Equal(0u, game.Server.State.Users[0].Player.have_stone);
 	}
 }

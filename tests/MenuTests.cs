@@ -149,6 +149,13 @@ public class MenuTests
 		var (game, screen) = MenuJob("m8");
 		using (game)
 		{
+			var units = game.Server.State.Users[0].Player.unit_list;
+			var hound = Assert.Single(units, u => u.link_info == (uint)ServerDataDefine.LINK_INFO.LINK_INFO_SELF_LINK);
+			var archer = Assert.Single(units, u => u.unique_id == hound.link_unique_id);
+			Assert.Equal(DuskHound(game), hound.id);
+			Assert.Equal(2u, archer.id);		// Tide Archer
+			Assert.Equal((uint)ServerDataDefine.LINK_INFO.LINK_INFO_ASSIST, archer.link_info);
+			game.PlayScripts("m8-remove");
 			Assert.All(game.Server.State.Users[0].Player.unit_list, u => Assert.Equal(0u, (uint)u.link_info));
 		}
 	}
