@@ -415,9 +415,6 @@ public class DrawSkillCutinManager : Singleton<DrawSkillCutinManager>
 						if (this.m_acCutinObject[j].animStart && this.m_acCutinObject[j].animEnd)
 						{
 							this.m_acCutinObject[j].DrawEnable(false, false);
-							// The banner clip's events (the clips are not here): the skill runs, then the next banner may start.
-							this.CutinExec();
-							this.CutinStart();
 						}
 						else
 						{

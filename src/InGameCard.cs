@@ -313,8 +313,8 @@ public class InGameCard
 			}
 			else
 			{
-				// In the FRONT state the renderers named Back are shown and the Mesh renderer is
-				// hidden; the BACK state is the reverse.
+				// In the USED state the renderers named Back are shown and the Mesh renderer is
+				// hidden; the NONE state is the reverse.
 				if( panelState == EINGAME_PANEL_STATE.eINGAME_PANEL_STATE_USED )
 				{
 					if( reverseAnim.m_cPanelRendererMesh.enabled == true )

@@ -311,9 +311,9 @@ public partial class InGameManager : Singleton<InGameManager>
 			// Poison
 			if (Singleton<StatusAilmentsManager>.Instance != null)
 			{
-				// Per-turn healing from the ailment system applies only when the party is not
-				// poisoned. Poison damage is applied after that, and then the field ailment timers
-				// tick down once.
+				// Per-turn healing from the ailment system applies only while the party has no bad
+				// ailment (good_or_bad 1). Poison damage is applied after that, and then the field
+				// ailment timers tick down once.
 				bool bPoison = StatusAilmentUtil.ChkStatusAilmentCondition(m_PlayerPartyCharaAilment, 1);
 				if (bPoison == false)
 				{

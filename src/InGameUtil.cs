@@ -1338,8 +1338,6 @@ public static partial class InGameUtil
 	//============================================================
 	// バトルフィールドパネル（ブーストパネル）を変えるスキル
 	//============================================================
-	private const int LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL = 2;		// リーダースキル skill_type：バトル開始時に全てブーストパネル
-
 	//! リーダー・パッシブ・リンクパッシブ：該当するスキルなら enable の時に全ての場をブーストパネルにする
 	public static bool SkillBattlefieldPanel(uint skillID, ESKILLTYPE skillType, bool enable)
 	{
@@ -1348,7 +1346,7 @@ public static partial class InGameUtil
 		{
 		case ESKILLTYPE.eLEADER:
 			MasterDataSkillLeader leader = null;
-			hit = GetMasterDataSkillLeaderChached(skillID, out leader) && leader.skill_type == LEADER_SKILL_TYPE_BATTLE_FIELD_PANEL;
+			hit = GetMasterDataSkillLeaderChached(skillID, out leader) && leader.skill_type == MasterDataDefineLabel.SkillLeaderType.ENUM_SKILL_LEADER_TYPE_BATTLE_FIELD_PANEL;
 			break;
 		case ESKILLTYPE.ePASSIVE:
 		case ESKILLTYPE.eLINKPASSIVE:

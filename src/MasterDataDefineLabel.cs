@@ -155,6 +155,7 @@ public class MasterDataDefineLabel
 		public const int ENUM_SKILL_LEADER_TYPE_GOLD = 4;
 		public const int ENUM_SKILL_LEADER_TYPE_GETTIME = 5;
 		public const int ENUM_SKILL_LEADER_TYPE_REDUCE_HP = 6;
+		public const int ENUM_SKILL_LEADER_TYPE_BATTLE_FIELD_PANEL = 7;	// バトル開始時に全てブーストパネル
 	}
 
 	//! アクティブスキル種類 : MasterDataSkillActive.skill_type

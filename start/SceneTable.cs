@@ -1,6 +1,7 @@
 // The scene table: scenes are not written, so each scene name lists the root objects, one a script, that the
 // game's code expects to find in that scene (by class name, as a scene file names its scripts).
-// Their prefab fields are blank placeholders. Resident scenes' objects survive later scene loads.
+// Their prefab fields are blank placeholders (the skill banner's, whose clips have events, gets its clips and
+// the script those events call). Resident scenes' objects survive later scene loads.
 using UnityEngine;
 
 public static class SceneTable
@@ -49,7 +50,7 @@ public static class SceneTable
 
 	// The game-main scene's arrays, one entry a party member (5) unless their users index them by element, rarity,
 	// SP or ailment slot; its field colliders on the FIELD layer; the window and prefab parts the code does not Find,
-	// and the ailment detail panel, hidden until an icon is touched.
+	// the skill banner's clips, and the ailment detail panel, hidden until an icon is touched.
 	static void SetUpGameMain(SceneObjReferGameMain g, int field)
 	{
 		foreach (var f in typeof(SceneObjReferGameMain).GetFields())
@@ -80,6 +81,24 @@ public static class SceneTable
 			g.m_GameObjBattleEnemyHP_S_Optional, g.m_GameObjBattleEnemyHP_M_Optional, g.m_GameObjBattleEnemyHP_L_Optional, g.m_GameObjBattleEnemyHP_Boss_Optional })
 			hp.transform.Find("turnCount");
 		g.m_AilmentIconPlayer.transform.Find("AilmentDetail").gameObject.SetActive(false);
+		SetUpSkillCutin(g.m_GameObjSkillCutin);
+	}
+
+	// The skill banner prefab: each slide clip (normal, limit break, fast) has the events that let the banner's skill
+	// run and then the next banner start; the banner's script takes them.
+	static void SetUpSkillCutin(GameObject banner)
+	{
+		GameObject anim = Host.CreatePlaceholder("SkillCutinAnim");
+		anim.transform.parent = banner.transform;
+		Animation a = anim.AddComponent<Animation>();
+		foreach (string name in new[] { "CutinSlide1", "CutinSlide3", "CutinSlide4" })
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.AddEvent(new AnimationEvent { functionName = "CutinExec" });
+			clip.AddEvent(new AnimationEvent { functionName = "CutinStart" });
+			a.AddClip(clip, name);
+		}
+		anim.AddComponent<SkillCutinAnimEvent>();
 	}
 
 	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).
@@ -92,4 +111,11 @@ public static class SceneTable
 			return lines.Length + "\t" + string.Join("\t", lines);
 		}
 	}
+}
+
+// The skill banner prefab's script: the banner clips' events call these.
+class SkillCutinAnimEvent : MonoBehaviour
+{
+	void CutinExec() { Singleton<DrawSkillCutinManager>.Instance.CutinExec(); }
+	void CutinStart() { Singleton<DrawSkillCutinManager>.Instance.CutinStart(); }
 }

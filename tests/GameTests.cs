@@ -35,6 +35,12 @@ public class GameTests
 		using var game = new GameRun();
 		string screen = Play(game, QuestStarted, "g-limitbreak");
 		Assert.Contains("Blazing Burst", screen);
+		// Once it fired: the battle's enemy is beaten, the stand-by effect is gone, and the window opened again
+		// shows the charge starting over.
+		string fired = screen.Substring(screen.LastIndexOf("m_UIInstanceSkillLBSButtonONLabel \"Limit break\""));
+		Assert.DoesNotContain("m_UIInstanceGroupBattleEnemy", fired);
+		Assert.DoesNotContain("m_2DEffectObjSkillStanby_4(Clone)", fired);
+		Assert.Contains("m_UIInstanceSkillLBSButtonOFFLabel \"10 turns left\"", fired);
 	}
 
 	[Fact]
@@ -53,6 +59,10 @@ public class GameTests
 		using var game = new GameRun();
 		Play(game, QuestStarted, "g-suspend");
 		string screen = Play(game, new string[0], "g-resume");
+		// Resumed on cell 9 with the 15 SP saved, one step onto cell 8 leaves 14 (SP icons 0-13); the last key then
+		// opens the door at once, so floor 2 is played to the results.
+		Assert.Contains("m_UIInstancePartySP_13", screen);
+		Assert.DoesNotContain("m_UIInstancePartySP_14", screen);
 		Assert.Contains("PageResultInfo(Clone)", screen);
 		Assert.Equal(1u, game.Server.State.Users[0].QuestClearCount);
 	}

@@ -1,4 +1,6 @@
-// Part of the engine stand-in: plays a named clip for a few frames (no clips exist); looping ones until stopped.
+// Part of the engine stand-in: plays a named clip for a few frames (clips are blank); looping ones until stopped.
+// A clip added by name that plays through sends its events, once, to the object's scripts (SendMessage), in the
+// frame's animation step (after Update) or when isPlaying is asked first.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +11,7 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 		string m_Playing;
 		int m_StartFrame;
+		List<KeyValuePair<string, AnimationClip>> m_Clips = new List<KeyValuePair<string, AnimationClip>>();
 
 		public AnimationClip clip;
 		public WrapMode wrapMode;
@@ -28,12 +31,22 @@ namespace UnityEngine
 			}
 		}
 
+		public void AddClip(AnimationClip clip, string newName) { m_Clips.Add(new KeyValuePair<string, AnimationClip>(newName, clip)); }
+
+		public AnimationClip GetClip(string name)
+		{
+			foreach (var c in m_Clips) if (c.Key == name) return c.Value;
+			return null;
+		}
+
 		public bool Play() { return Play(clip != null ? clip.name : ""); }
 		public bool Play(string animation)
 		{
 			m_Playing = animation ?? "";
 			m_StartFrame = Host.Frame;
 			this[m_Playing].enabled = true;
+			AnimationClip c = GetClip(m_Playing);
+			if (c != null && c.m_Events.Count > 0 && !Host.s_Animations.Contains(this)) Host.s_Animations.Add(this);
 			return true;
 		}
 
@@ -47,8 +60,14 @@ namespace UnityEngine
 				if (m_Playing == null) return false;
 				AnimationState s = this[m_Playing];
 				if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) return true;
-				if (Host.Frame - m_StartFrame >= PlayFrames) { m_Playing = null; s.enabled = false; }
-				return m_Playing != null;
+				if (Host.Frame - m_StartFrame < PlayFrames) return true;
+				AnimationClip played = GetClip(m_Playing);
+				m_Playing = null;
+				s.enabled = false;
+				if (played != null)
+					foreach (AnimationEvent e in played.m_Events)
+						foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) mb.SendMsg(e.functionName);
+				return false;
 			}
 		}
 

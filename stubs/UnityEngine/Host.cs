@@ -1,7 +1,7 @@
 // Part of the engine stand-in: the host's side of the engine (scene table, frame loop, device input).
 // The start fills Scenes (scene name -> code that makes that scene's root objects) and DataPath, loads the first
-// scene with Application.LoadLevel and calls RunFrame/RunFrames. A frame: scene loads due, Start, Update,
-// coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
+// scene with Application.LoadLevel and calls RunFrame/RunFrames. A frame: scene loads due, Start, Update, the
+// animation clips' events due, coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
 // Tap(go) holds a touch on go for two frames (down, held) and lifts it on the third; Drag(go, to) holds it over to on
 // the second frame and lifts it there; Hold(go, n) keeps it down n frames (a long press); PressBack holds Escape one frame.
 // CreatePlaceholder/FillPlaceholders make blank objects where the scene or a prefab would have held one.
@@ -22,6 +22,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroy = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<AsyncOperation> s_Loads = new List<AsyncOperation>();
+		internal static readonly List<Animation> s_Animations = new List<Animation>();	// playing clips with events
 		internal static bool s_InEndOfFrame;
 		static bool s_Building;
 
@@ -59,6 +60,8 @@ namespace UnityEngine
 					}
 			}
 			Send("Update");
+			foreach (Animation a in s_Animations.ToArray())
+				if (a.m_Destroyed || !a.isPlaying) s_Animations.Remove(a);
 			Coroutine.RunPhase(false);
 			Send("LateUpdate");
 			s_InEndOfFrame = true;
@@ -192,6 +195,7 @@ namespace UnityEngine
 			s_Behaviours.Clear();
 			s_Destroy.Clear();
 			s_Loads.Clear();
+			s_Animations.Clear();
 			Coroutine.StopWhere(c => true);
 			Resources.s_Cache.Clear();
 			Caching.s_Cached.Clear();
