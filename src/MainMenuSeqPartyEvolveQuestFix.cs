@@ -858,6 +858,8 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 					else
 					{
 						LocalNotificationUtil.m_StaminaNow = ServerDataParam.m_RecvPacketEvolQuestStart.result.stamina_now;
+						Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_now = ServerDataParam.m_RecvPacketEvolQuestStart.result.stamina_now;
+						Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_recover = ServerDataParam.m_RecvPacketEvolQuestStart.result.stamina_recover;
 					}
 					// The local premium count is lowered by one to match the premium helper
 					// charge, and never below zero.

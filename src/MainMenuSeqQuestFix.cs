@@ -486,6 +486,8 @@ public class MainMenuSeqQuestFix : MainMenuSeq
 				 && (null != ServerDataParam.m_RecvPacketQuestStart.result))
 				{
 					LocalNotificationUtil.m_StaminaNow = ServerDataParam.m_RecvPacketQuestStart.result.stamina_now;
+					Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_now = ServerDataParam.m_RecvPacketQuestStart.result.stamina_now;
+					Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_recover = ServerDataParam.m_RecvPacketQuestStart.result.stamina_recover;
 				}
 				Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainBuild = new SceneGoesParamToGameMainBuild();
 				// The success path dereferences result here without the null check used just

@@ -68,6 +68,9 @@ public class GameTests
 		Assert.Null(user.Quest);
 		Assert.Equal(0u, user.Player.have_stone);
 		Assert.Contains("scene loaded: SceneMainMenu", game.Log);
+		// The menu header shows the stamina the server holds after the quest 2 start took some
+		Assert.True(user.Player.stamina_now < user.Player.stamina_max);
+		Assert.StartsWith("LabelStaminaCount \"" + user.Player.stamina_now + "/" + user.Player.stamina_max, screen.Substring(screen.LastIndexOf("LabelStaminaCount")));
 	}
 
 	[Fact]

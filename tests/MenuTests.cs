@@ -126,21 +126,25 @@ public class MenuTests
 		}
 	}
 
-	static uint DuskHound(GameRun game) => System.Array.Find(MasterRows<MasterDataParamChara>(game, "chara"), c => c.name == "Dusk Hound").fix_id;
+	static uint DuskHound(GameRun game) => Chara(game, "Dusk Hound");
+
+	static uint Chara(GameRun game, string name) => System.Array.Find(MasterRows<MasterDataParamChara>(game, "chara"), c => c.name == name).fix_id;
 
 	static T[] MasterRows<T>(GameRun game, string table) =>
 		LitJson.JsonMapper.ToObject<T[]>(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", table + ".json")));
 
 	[Fact]
-	public void M7_AnEvolveStartsItsEvolveQuest()
+	public void M7_AnEvolveQuestClearedGivesTheEvolvedUnit()
 	{
-		var (game, screen) = MenuJob("m7", (u, g) => g.Server.Api.Handle("SERVER_API_DEBUG_UNIT_GET",
-			"{\"header\":{\"api_version\":\"3.2.0\",\"ott\":" + u.Ott + "},\"get_unit\":[{\"id\":1,\"level\":20},{\"id\":11,\"level\":1},{\"id\":10,\"level\":1}]}"));
-		using (game)
-		{
-			Assert.Contains("SceneModeGameMain", screen);
-			Assert.True(game.Server.State.Users[0].Quest.Evol);
-		}
+		using var game = new GameRun();
+		game.PlayScripts("title", "m7-party", "m15-skip", "m2-tutorial");
+		string screen = game.PlayScripts("m1", "m7");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.DoesNotContain("tap: no active object", screen);
+		Assert.Contains("CharaName \"Ember Knight\"", screen);
+		var units = game.Server.State.Users[0].Player.unit_list;
+		Assert.Contains(units, u => u.id == Chara(game, "Ember Knight"));
+		Assert.DoesNotContain(units, u => u.id == Chara(game, "Ember Squire"));
 	}
 
 	[Fact]
@@ -197,14 +201,18 @@ public class MenuTests
 		var (game, screen) = MenuJob("m12", (u, g) =>
 		{
 			u.Player.have_stone_free = 3; u.Player.have_stone = 3; u.Player.stamina_now = 5; u.Player.stamina_recover = g.Server.State.Now;
+			u.Player.extend_unit = 266; u.Player.extend_friend = 29; g.Server.State.ApplyRank(u, false);
 		});
 		using (game)
 		{
 			var player = game.Server.State.Users[0].Player;
-			Assert.Contains("purchase of stone.pack.small not paid", game.Log);
+			// The store answered unpaid: the shop shows no stones added and the server took no payment
+			Assert.DoesNotContain("stones added", screen);
 			Assert.Equal(0u, player.pay_total);
-			Assert.Equal(67u, player.total_unit);
-			Assert.Equal(21u, player.total_friend);
+			// The last extension the shop offers is taken by the server
+			Assert.Contains("Units 5/1392 (1 extensions left)", screen);
+			Assert.Equal(267u, player.extend_unit);
+			Assert.Equal(30u, player.extend_friend);
 			Assert.Equal(26u, player.stamina_now);
 			Assert.Equal(0u, player.have_stone);
 		}
