@@ -26,7 +26,7 @@ namespace GameServer
 		{
 			StandInUser cUser = Need();
 			PacketStructPlayer cPlayer = cUser.Player;
-			Check(cPlayer.extend_friend < M.ServerInt("extend_friend_max") && cPlayer.total_friend < M.ServerInt("friend_box_max"), API_CODE.API_CODE_STORE_MAX_FRIEND);
+			Check(cPlayer.extend_friend < M.ServerInt("extend_friend_max"), API_CODE.API_CODE_STORE_MAX_FRIEND);
 			UseStone(cPlayer, (uint)M.ServerInt("extend_stone"));
 			cPlayer.extend_friend++;
 			m_State.ApplyRank(cUser, false);
