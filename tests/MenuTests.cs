@@ -4,14 +4,20 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void M15_FirstPartySelectThenTheTutorialQuestStarts()
+	public void M15_FirstPartySelectThenTheTutorialQuestIsClearedAndTheMenuGuideGoesOn()
 	{
 		using var game = new GameRun();
 		string screen = game.PlayScripts("title", "m15-party", "m15-play");
-		Assert.Contains("SceneModeGameMain", screen);
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.Contains("\"2 / 2 F\"", screen);
 		var user = Assert.Single(game.Server.State.Users);
 		Assert.Equal(2, user.Player.first_select_num);
-		Assert.NotNull(user.Quest);
+		Assert.Null(user.Quest);
+		Assert.Equal(1u, user.QuestClearCount);
+		// back in the menu, the next guide (its message) is up over the story quest page
+		string last = screen.Substring(screen.LastIndexOf("\nSceneManager\n"));
+		Assert.Contains("PageQuestSelect(Clone)", last);
+		Assert.Contains("TutorialManager\n  TutorialCloseOnly(Clone)", last);
 	}
 
 	[Fact]
