@@ -5,6 +5,7 @@ using UnityEngine;
 // 入力・手札・乱数への差し込み口。チュートリアルのステップが動いていない時は何も変えない。
 // ステップは迷宮とバトルの入力待ちで進める：メッセージはボタンで閉じてから終わり、
 // レイアウトの無いステップ（台本の無いデモ操作も）はすぐ終わる。自由プレイのステップはバトルクリアまで続く。
+// クエストクリア後はクエスト終了の案内を終えてから先へ進む。
 //==============================================
 public static class InGameTutorialUtil
 {
@@ -48,7 +49,26 @@ public static class InGameTutorialUtil
 	//------------------------------------------ 迷宮
 	public static EINGAME_STEP TutorialInGameInputUpdate( EINGAME_STEP eStep )	{ return TutorialStepUpdate( true ) ? EINGAME_STEP.eINGAME_STEP_MAX : eStep; }
 	public static void TutorialInGameMoveFix()										{ }
-	public static EINGAME_STEP TutorialInGameRestart( EINGAME_STEP eStep )		{ return eStep; }
+	//! クエストクリア後：ボス戦の案内が終わっていれば、クエスト終了の案内（もう一度／終了）を終えるまで待つ
+	public static EINGAME_STEP TutorialInGameRestart( EINGAME_STEP eStep )
+	{
+		TutorialManager cTutorial = Singleton<TutorialManager>.Instance;
+		if( cTutorial == null || cTutorial.TutorialChkAllFinish()
+		|| cTutorial.TutorialChkGroupFinish( TUTORIAL_GROUP.GROUP_INGAME_BATTLE_BOSS ) == false
+		|| cTutorial.TutorialChkGroupFinish( TUTORIAL_GROUP.GROUP_INGAME_QUESTOUT ) )
+		{
+			return eStep;
+		}
+		// 始めたフレームはクリアの処理をそのまま通す
+		if( cTutorial.TutorialChkGroupActive( TUTORIAL_GROUP.GROUP_INGAME_QUESTOUT ) == false )
+		{
+			cTutorial.TutorialGroupActive( TUTORIAL_GROUP.GROUP_INGAME_QUESTOUT );
+			cTutorial.TutorialStepStart( cTutorial.m_TutorialStepNext );
+			return eStep;
+		}
+		TutorialStepUpdate( true );
+		return EINGAME_STEP.eINGAME_STEP_MAX;
+	}
 	public static bool TutorialMenuButton( bool bOpen )							{ return IsTutorialRunning() ? false : bOpen; }
 
 	//------------------------------------------ スキルウインドウ
