@@ -200,7 +200,8 @@ public class MenuTests
 	[Fact]
 	public void M11_APresentIsOpened()
 	{
-		var (game, screen) = MenuJob("m11");
+		// the day's login present (it changes with the date) made a stone
+		var (game, screen) = MenuJob("m11", (u, g) => { u.Presents[0].present_type = 3; u.Presents[0].present_value0 = 1; });
 		using (game)
 		{
 			Assert.Empty(game.Server.State.Users[0].Presents);
