@@ -16,7 +16,7 @@ public class DialogShopProduct : Dialog
 	private GameObject m_RetButton = null;
 
 	//購入制御しているスクリプトにデータを投げる
-	private StoreCommonUI m_StoreUI = new StoreCommonUI ();
+	public StoreCommonUI m_StoreUI = new StoreCommonUI ();
 
 	protected override void Start()
 	{

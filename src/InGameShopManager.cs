@@ -134,10 +134,8 @@ public class InGameShopManager : Singleton<InGameShopManager>
 			{
 				break;
 			}
-			// 選択ダイアログと同じく、有効な差し替え商品があればそちらを買う
-			int nProduct = (int)m_Dialog.m_DialogPushButton - (int)EDIALOG_BTN.eDIALOG_BTN_01;
-			StoreProduct cProduct = StoreParam.GetStoreProductChanged( nProduct );
-			MainMenuParam.m_ShopBuyProduct = ( cProduct != null && cProduct.product_active ) ? cProduct : StoreParam.GetStoreProductBase( nProduct );
+			// 選択ダイアログのボタンに出ている商品を買う
+			MainMenuParam.m_ShopBuyProduct = ((DialogShopProduct)m_Dialog).m_StoreUI.m_ShopItems[ (int)m_Dialog.m_DialogPushButton - (int)EDIALOG_BTN.eDIALOG_BTN_01 ];
 			m_Dialog	= null;
 			m_Step		= SHOP_STEP.BUY_TIP;
 			m_BuyTip.StartProcess();

@@ -1,10 +1,8 @@
-// Part of the game-server stand-in: starts it on 127.0.0.1 and answers each proxy-form request by its host (API, patch text, banner list and a blank banner image, asset bundles; others 404).
+// Part of the game-server stand-in: starts it on 127.0.0.1 and answers each proxy-form request by its host (API, patch text, banner list and a blank banner-sized image (data/banner.png), asset bundles; others 404).
 namespace GameServer
 {
 	using System;
-	using System.Buffers.Binary;
 	using System.IO;
-	using System.IO.Compression;
 	using System.Linq;
 	using System.Net;
 	using System.Text;
@@ -40,39 +38,6 @@ namespace GameServer
 			return new StandInServer(cApp, cState, cApi, new Uri(cApp.Urls.First()).Port);		// the bound port (a free one for 0)
 		}
 
-		// 中身の無いバナー画像：バナーの大きさ(600x160)の透明な PNG
-		static readonly byte[] BLANK_BANNER = BlankPng(600, 160);
-
-		static byte[] BlankPng(int nWidth, int nHeight)
-		{
-			MemoryStream cPixels = new MemoryStream();
-			using (ZLibStream cZLib = new ZLibStream(cPixels, CompressionLevel.Optimal, true)) { cZLib.Write(new byte[(1 + nWidth * 2) * nHeight]); }	// 行ごとにフィルタ 0、画素はグレー+アルファの 0
-			byte[] acHeader = new byte[13];
-			BinaryPrimitives.WriteInt32BigEndian(acHeader, nWidth);
-			BinaryPrimitives.WriteInt32BigEndian(acHeader.AsSpan(4), nHeight);
-			acHeader[8] = 8;	// 8 bit
-			acHeader[9] = 4;	// グレー+アルファ
-			MemoryStream cPng = new MemoryStream();
-			cPng.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 0x0D, 0x0A, 0x1A, 0x0A });
-			PngChunk(cPng, "IHDR", acHeader);
-			PngChunk(cPng, "IDAT", cPixels.ToArray());
-			PngChunk(cPng, "IEND", new byte[0]);
-			return cPng.ToArray();
-		}
-
-		static void PngChunk(MemoryStream cPng, string strType, byte[] acData)
-		{
-			byte[] acChunk = Encoding.ASCII.GetBytes(strType).Concat(acData).ToArray();
-			uint uCrc = 0xFFFFFFFF;
-			foreach (byte b in acChunk) { uCrc ^= b; for (int k = 0; k < 8; k++) { uCrc = (uCrc & 1) != 0 ? (uCrc >> 1) ^ 0xEDB88320 : uCrc >> 1; } }
-			byte[] acLength = new byte[4], acCrc = new byte[4];
-			BinaryPrimitives.WriteInt32BigEndian(acLength, acData.Length);
-			BinaryPrimitives.WriteUInt32BigEndian(acCrc, ~uCrc);
-			cPng.Write(acLength);
-			cPng.Write(acChunk);
-			cPng.Write(acCrc);
-		}
-
 		static async Task Answer(HttpContext c, ServerState cState, GameServerApi cApi)
 		{
 			string strHost = c.Request.Host.Host.ToLowerInvariant();
@@ -96,7 +61,7 @@ namespace GameServer
 			}
 			else if (strHost == PATCH_HOST && strPath.StartsWith("/banner/"))
 			{
-				acBody = BLANK_BANNER;
+				acBody = File.ReadAllBytes(Path.Combine(cState.Master.DataDir, "banner.png"));	// 中身の無いバナー画像（バナーの大きさ）
 			}
 			else if (strHost == ASSET_HOST)
 			{

@@ -1,5 +1,5 @@
 // Part of the engine stand-in: a web request through .NET's HttpClient (honours HTTP_PROXY); its texture is
-// blank, of the size in the loaded PNG or JPEG header.
+// blank, of the size in the loaded PNG header.
 // The request runs in the background; it reads as done from the frame after it was made (waiting for it then),
 // so a run takes the same frames each time.
 using System;
@@ -103,7 +103,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The size a PNG or JPEG header gives; other data makes the engine's 8x8 error texture.</summary>
+		/// <summary>The size a PNG header gives; other data makes the engine's 8x8 error texture.</summary>
 		static void ImageSize(byte[] b, out int w, out int h)
 		{
 			w = h = 8;
@@ -111,19 +111,6 @@ namespace UnityEngine
 			{
 				w = BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16));
 				h = BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20));
-				return;
-			}
-			// JPEG: the segments after the start marker, up to a frame header (SOF0-SOF15 but DHT, JPG, DAC): height, then width
-			bool jpeg = b.Length > 2 && b[0] == 0xFF && b[1] == 0xD8;
-			for (int i = 2; jpeg && i + 9 < b.Length && b[i] == 0xFF; i += 2 + BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 2)))
-			{
-				byte m = b[i + 1];
-				if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-				{
-					h = BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 5));
-					w = BinaryPrimitives.ReadUInt16BigEndian(b.AsSpan(i + 7));
-					return;
-				}
 			}
 		}
 
