@@ -138,7 +138,7 @@ public class TitleMenuSeqTransferGoogle : LayoutSwitchSeq {
 					Singleton<TitleMenuManager>.Instance.AddSwitchRequest(TITLEMENU_SEQ.SEQ_TRANSFER_MENU);
 				}
 			}
-			else {
+			else if (m_TransferSnsID != null) {
 				PacketDataResult packdata_info = ServerDataUtilSend.GetPacketResult(m_TransferCheckPacketUniqueID);
 				if (packdata_info != null) {
 					// A failed code or a missing result body are treated alike, with the general
@@ -214,8 +214,9 @@ public class TitleMenuSeqTransferGoogle : LayoutSwitchSeq {
 				}
 			}
 
-			// This resets the menu-wide copy, not this page's m_TransferCheckPacketUniqueID, which
-			// is cleared only when the page is switched in.
+			// This resets the menu-wide copy. This page's m_TransferCheckPacketUniqueID stays set
+			// after the confirm, so the page waits here while the title reloads; the reply is read
+			// once, while the link code waits for it.
 			MainMenuParam.m_TransferCheckPacketUniqueID = 0;
 			return;
 		}

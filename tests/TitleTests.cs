@@ -97,8 +97,9 @@ public class TitleTests
 		using var a = new GameRun(b.Server);
 		string screen = a.Play(OpenSubMenu.Concat(new[] { "wait-for btn_menu_Transfer", "tap btn_menu_Transfer",
 			"wait-for btn_TransferGoogle", "tap btn_TransferGoogle", "wait-for Saved game found", "screen",
-			"tap Button_1", "wait-for The saved game was loaded", "tap Button_1", "wait-for InputCollide" }).ToArray());
+			"tap Button_1", "wait-for The saved game was loaded", "tap Button_1", "wait-for InputCollide", "frames 30", "screen" }).ToArray());
 		Assert.Contains("ID:" + source.UserID.ToString("N0") + " Name:Hero Rank:1", screen);
+		Assert.DoesNotContain("Something went wrong", screen);
 		Assert.Equal(source.Uuid, (string)a.Prefs[LocalSaveManager.LOCALSAVE_UUID]);
 	}
 
