@@ -144,13 +144,27 @@ public class MenuTests
 	{
 		using var game = new GameRun();
 		game.PlayScripts("title", "m7-party", "m15-skip", "m2-tutorial");
-		string screen = game.PlayScripts("m1", "m7");
+		// the server's coins and order while the evolve quest is on (the evolve is paid at its clear)
+		var user = game.Server.State.Users[0];
+		uint before = 0;
+		GameServer.QuestOrder order = null;
+		var run = System.Threading.Tasks.Task.Run(() => game.PlayScripts("m1", "m7"));
+		while (!run.IsCompleted)
+		{
+			lock (game.Server.State.Lock) { if (user.Quest != null && user.Quest.Evol) { order = user.Quest; before = user.Player.have_money; } }
+			System.Threading.Thread.Sleep(10);
+		}
+		string screen = run.Result;
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
 		Assert.DoesNotContain("tap: no active object", screen);
 		Assert.Contains("CharaName \"Ember Knight\"", screen);
-		var units = game.Server.State.Users[0].Player.unit_list;
+		var units = user.Player.unit_list;
 		Assert.Contains(units, u => u.id == Chara(game, "Ember Knight"));
 		Assert.DoesNotContain(units, u => u.id == Chara(game, "Ember Squire"));
+		// the beginner boost's evolve price (the page's "1500"); the clear's coins as the server answered them on the results page
+		uint price = System.Array.Find(game.Server.State.Master.CharaEvol, e => e.fix_id == order.EvolSend.blend_pattern).money * (uint)order.Boost.boost_build_money / 100;
+		uint clear = uint.Parse(System.Text.RegularExpressions.Regex.Match(screen, "GetCoinValue \"(\\d+)\"").Groups[1].Value);
+		Assert.Equal(before - price + clear, user.Player.have_money);
 	}
 
 	[Fact]

@@ -60,9 +60,9 @@ namespace GameServer
 			StandInUser cUser = Need();
 			PacketStructUnit cBase = OwnUnit(cUser, cSend.unique_id_base);
 			List<PacketStructUnit> cParts = Materials(cUser, cBase.unique_id, cSend.unique_id_parts, API_CODE.API_CODE_LINKSYSTEM_EVOL_ERROR);
-			MasterDataParamCharaEvol cEvol = CheckEvol(cUser, cBase, cParts, cSend.blend_pattern, cSend.blend_unit_id);
-			Check(cEvol.quest_id == 0 || cEvol.quest_id == cSend.quest_id, API_CODE.API_CODE_QUEST_START_INVALID);
 			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
+			MasterDataParamCharaEvol cEvol = CheckEvol(cUser, cBase, cParts, cSend.blend_pattern, cSend.blend_unit_id, cBoost);
+			Check(cEvol.quest_id == 0 || cEvol.quest_id == cSend.quest_id, API_CODE.API_CODE_QUEST_START_INVALID);
 			MasterDataQuest cQuest = StartCheck(cUser, cSend.quest_id, cSend.helper_user_id, null, cBoost);
 			cUser.Quest = new QuestOrder { QuestID = cQuest.fix_id, Evol = true, Build = BuildQuest(cUser, cQuest), HelperUserID = cSend.helper_user_id, HelperPointOK = cSend.helper_point_ok != 0, Boost = cBoost, EvolSend = cSend };
 			return new RecvEvolQuestStart { result = new RecvEvolQuestStartValue { stamina_now = cUser.Player.stamina_now, stamina_recover = cUser.Player.stamina_recover, quest = cUser.Quest.Build } };
@@ -374,7 +374,7 @@ namespace GameServer
 			{
 				cEvolBase = OwnUnit(cUser, cOrder.EvolSend.unique_id_base);
 				cEvolParts = Materials(cUser, cEvolBase.unique_id, cOrder.EvolSend.unique_id_parts, API_CODE.API_CODE_LINKSYSTEM_EVOL_ERROR);
-				cEvol = CheckEvol(cUser, cEvolBase, cEvolParts, cOrder.EvolSend.blend_pattern, cOrder.EvolSend.blend_unit_id);
+				cEvol = CheckEvol(cUser, cEvolBase, cEvolParts, cOrder.EvolSend.blend_pattern, cOrder.EvolSend.blend_unit_id, cOrder.Boost);
 			}
 
 			int nExpRate = 100, nCoinRate = 100;
@@ -438,7 +438,7 @@ namespace GameServer
 			AddExp(cUser, unExp);
 			cUser.QuestClearCount++;
 			UseHelper(cUser, (cOrder.HelperUserID != 0) ? m_State.FindUser(cOrder.HelperUserID) : null, cOrder.HelperPointOK);
-			if (bEvol) { DoEvol(cUser, cEvolBase, cEvolParts, cEvol); }
+			if (bEvol) { DoEvol(cUser, cEvolBase, cEvolParts, cEvol, cOrder.Boost); }
 			cUser.Quest = null;
 
 			ClearResult cResult = new ClearResult();

@@ -164,8 +164,8 @@ namespace GameServer
 		//----------------------------------------------------------------
 		// 進化
 		//----------------------------------------------------------------
-		/// <summary>The evolution (MasterDataParamCharaEvol) of a base with these materials, checked: level cap reached, the master's parts, the money.</summary>
-		MasterDataParamCharaEvol CheckEvol(StandInUser cUser, PacketStructUnit cBase, List<PacketStructUnit> cParts, uint unPattern, uint unAfter)
+		/// <summary>The evolution (MasterDataParamCharaEvol) of a base with these materials, checked: level cap reached, the master's parts, the money (beginner boost applied).</summary>
+		MasterDataParamCharaEvol CheckEvol(StandInUser cUser, PacketStructUnit cBase, List<PacketStructUnit> cParts, uint unPattern, uint unAfter, MasterDataBeginnerBoost cBoost)
 		{
 			MasterDataParamCharaEvol cEvol = Array.Find(M.CharaEvol, e => e.fix_id == unPattern && e.active == 2);
 			Check(cEvol != null && cEvol.unit_id_pre == cBase.id, API_CODE.API_CODE_EVOL_UNIT_AFTER_NONE);
@@ -178,15 +178,15 @@ namespace GameServer
 			cNeed.Sort();
 			cHave.Sort();
 			Check(string.Join(",", cNeed) == string.Join(",", cHave), API_CODE.API_CODE_WIDE_API_UNIT_NONE);
-			Check(cUser.Player.have_money >= cEvol.money, API_CODE.API_CODE_WIDE_API_SHORT_COIN);
+			Check(cUser.Player.have_money >= ((cBoost != null) ? Boosted(cEvol.money, cBoost.boost_build_money) : cEvol.money), API_CODE.API_CODE_WIDE_API_SHORT_COIN);
 			return cEvol;
 		}
 
 		/// <summary>Evolves the base into the evolution's unit (first level; plus values and skill level kept) and uses up the materials and money.</summary>
-		void DoEvol(StandInUser cUser, PacketStructUnit cBase, List<PacketStructUnit> cParts, MasterDataParamCharaEvol cEvol)
+		void DoEvol(StandInUser cUser, PacketStructUnit cBase, List<PacketStructUnit> cParts, MasterDataParamCharaEvol cEvol, MasterDataBeginnerBoost cBoost)
 		{
 			MasterDataParamChara cAfter = M.GetChara(cEvol.unit_id_after);
-			UseMoney(cUser.Player, cEvol.money);
+			UseMoney(cUser.Player, (cBoost != null) ? Boosted(cEvol.money, cBoost.boost_build_money) : cEvol.money);
 			cBase.id = cAfter.fix_id;
 			cBase.level = (uint)Math.Max(1, cAfter.level_min);
 			cBase.exp = (uint)UnitExpAt(cAfter, (int)cBase.level);
@@ -202,9 +202,9 @@ namespace GameServer
 			PacketStructUnit cBase = OwnUnit(cUser, cSend.unique_id_base);
 			long[] anParts = Array.ConvertAll(cSend.unique_id_parts ?? new uint[0], u => (long)u);
 			List<PacketStructUnit> cParts = Materials(cUser, cBase.unique_id, anParts, API_CODE.API_CODE_LINKSYSTEM_EVOL_ERROR);
-			MasterDataParamCharaEvol cEvol = CheckEvol(cUser, cBase, cParts, cSend.blend_pattern, cSend.blend_unit_id);
+			MasterDataParamCharaEvol cEvol = CheckEvol(cUser, cBase, cParts, cSend.blend_pattern, cSend.blend_unit_id, null);
 			Check(cEvol.quest_id == 0, API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST2);		// 進化クエストのある進化はクエストで
-			DoEvol(cUser, cBase, cParts, cEvol);
+			DoEvol(cUser, cBase, cParts, cEvol, null);
 			return new RecvUnitBlendEvol { result = new RecvUnitBlendEvolValue { player = cUser.Player, unit_unique = cBase.unique_id } };
 		}
 
