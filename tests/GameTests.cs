@@ -86,6 +86,7 @@ public class GameTests
 		StonesNotPaid(screen, "\"Buy stones\"");
 		var user = game.Server.State.Users[0];
 		Assert.Equal(1u, user.QuestClearCount);
+		Assert.Contains("StoneGetMsg \"1 stones obtained\"", screen);
 		Assert.True(user.Player.exp > 0);
 		Assert.Null(user.Quest);
 		Assert.Equal(0u, user.Player.have_stone);

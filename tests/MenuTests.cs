@@ -226,6 +226,8 @@ public class MenuTests
 			// The last extension the shop offers is taken by the server
 			Assert.Contains("Units 5/1392 (1 extensions left)", screen);
 			Assert.Equal(267u, player.extend_unit);
+			// The friend list's dialog says the extensions left once
+			Assert.Matches("DialogMessage \"Friends: [0-9]+/[0-9]+\\\\n1 extensions left\"", screen);
 			Assert.Equal(30u, player.extend_friend);
 			Assert.Equal(26u, player.stamina_now);
 			Assert.Equal(0u, player.have_stone);
