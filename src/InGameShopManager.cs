@@ -20,6 +20,7 @@ public class InGameShopManager : Singleton<InGameShopManager>
 		RESET_SELECT,			//!< リセット確認
 		RESET_FIX,				//!< リセット最終確認
 		SERVER_WAIT,			//!< サーバー応答待ち
+		BUY_EVENT,				//!< 購入イベントの取得待ち
 		BUY_SELECT,				//!< 購入する魔法石の選択
 		BUY_TIP,				//!< 魔法石の購入
 	}
@@ -124,6 +125,16 @@ public class InGameShopManager : Singleton<InGameShopManager>
 			Finish( bPaid ? INGAME_SHOP_RESAULT.RESULT_OK : INGAME_SHOP_RESAULT.RESULT_NG );
 			break;
 
+		case SHOP_STEP.BUY_EVENT:
+			if( Singleton<StoreManager>.Instance.CntlProductEventApi() )
+			{
+				break;
+			}
+			m_Step		= SHOP_STEP.BUY_SELECT;
+			StoreParam.SetupStoreProductListNow();
+			m_Dialog	= DialogManager.OpenShopBuySelect( false );
+			break;
+
 		case SHOP_STEP.BUY_SELECT:
 			if( m_Dialog == null || m_Dialog.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_RET )
 			{
@@ -151,13 +162,16 @@ public class InGameShopManager : Singleton<InGameShopManager>
 		}
 	}
 
-	//! 魔法石購入：商品選択から
+	//! 魔法石購入：購入イベントを取得してから商品選択へ
 	private void BuyStart( SHOP_STEP eBack )
 	{
 		m_BuyBack	= eBack;
-		m_Step		= SHOP_STEP.BUY_SELECT;
-		StoreParam.SetupStoreProductListNow();
-		m_Dialog	= DialogManager.OpenShopBuySelect( false );
+		m_Step		= SHOP_STEP.BUY_EVENT;
+		if( StoreParam.m_StoreProductEventRenew )
+		{
+			StoreParam.m_StoreProductEventRenew = false;
+			Singleton<StoreManager>.Instance.startApiProductEvent();
+		}
 	}
 
 	//! 購入後、残った魔法石の数で確認に戻る

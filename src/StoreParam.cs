@@ -4,7 +4,7 @@
 public static class StoreParam
 {
 	/// <summary>
-	/// True asks the shop page to fetch the product events again before it shows the list.
+	/// True asks the shop page (and the in-game Buy stones) to fetch the product events again before it shows the list.
 	/// </summary>
 	public static bool				m_StoreProductEventRenew	= true;
 

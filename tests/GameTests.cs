@@ -15,12 +15,14 @@ public class GameTests
 		return screen;
 	}
 
-	/// <summary>Buy stones shows the products, then the age check; the store's answer (unpaid) brings back the dialog, no error. Gives what shows from the age check on.</summary>
+	/// <summary>Buy stones shows the products with the 6-stone pack's event (fetched in the quest; the menu shop was not opened), then the age check; the store's answer (unpaid) brings back the dialog, no error. Gives what shows from the age check on.</summary>
 	static string StonesNotPaid(string screen, string dialog)
 	{
 		int list = screen.IndexOf("\"1 stones 120 yen\"");
 		Assert.True(list > 0);
-		string after = screen.Substring(screen.IndexOf("m_GameObjDialog_Shop_AgeVerification", list));
+		int age = screen.IndexOf("m_GameObjDialog_Shop_AgeVerification", list);
+		Assert.Contains("\"First purchase: +2 stones\"", screen.Substring(list, age - list));
+		string after = screen.Substring(age);
 		Assert.Contains(dialog, after);
 		Assert.DoesNotContain("\"Error\"", after);
 		return after;
