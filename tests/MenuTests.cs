@@ -144,25 +144,18 @@ public class MenuTests
 	{
 		using var game = new GameRun();
 		game.PlayScripts("title", "m7-party", "m15-skip", "m2-tutorial");
-		// the server's coins and order while the evolve quest is on (the evolve is paid at its clear)
-		var user = game.Server.State.Users[0];
-		uint before = 0;
-		GameServer.QuestOrder order = null;
-		var run = System.Threading.Tasks.Task.Run(() => game.PlayScripts("m1", "m7"));
-		while (!run.IsCompleted)
-		{
-			lock (game.Server.State.Lock) { if (user.Quest != null && user.Quest.Evol) { order = user.Quest; before = user.Player.have_money; } }
-			System.Threading.Thread.Sleep(10);
-		}
-		string screen = run.Result;
+		string screen = game.PlayScripts("m1", "m7");
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
 		Assert.DoesNotContain("tap: no active object", screen);
 		Assert.Contains("CharaName \"Ember Knight\"", screen);
+		var user = game.Server.State.Users[0];
 		var units = user.Player.unit_list;
 		Assert.Contains(units, u => u.id == Chara(game, "Ember Knight"));
 		Assert.DoesNotContain(units, u => u.id == Chara(game, "Ember Squire"));
-		// the beginner boost's evolve price (the page's "1500"); the clear's coins as the server answered them on the results page
-		uint price = System.Array.Find(game.Server.State.Master.CharaEvol, e => e.fix_id == order.EvolSend.blend_pattern).money * (uint)order.Boost.boost_build_money / 100;
+		// the server takes the price that the evolve page shows (beginner boost) from the coins in its header, and adds the clear's
+		string page = screen.Substring(0, screen.IndexOf("ValueMoneyBeginner"));
+		uint before = uint.Parse(System.Linq.Enumerable.Last(System.Text.RegularExpressions.Regex.Matches(page, "CoinCounter\n +LabelCount \"([\\d,]+)\"")).Groups[1].Value, System.Globalization.NumberStyles.AllowThousands);
+		uint price = uint.Parse(System.Text.RegularExpressions.Regex.Match(screen, "ValueMoneyBeginner \"(\\d+)\"").Groups[1].Value);
 		uint clear = uint.Parse(System.Text.RegularExpressions.Regex.Match(screen, "GetCoinValue \"(\\d+)\"").Groups[1].Value);
 		Assert.Equal(before - price + clear, user.Player.have_money);
 	}
