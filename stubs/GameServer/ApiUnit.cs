@@ -108,8 +108,7 @@ namespace GameServer
 
 			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
 			uint unMoney = (uint)(cBase.level * 100 * cParts.Count);
-			if (cBoost != null) { unMoney = Boosted(unMoney, cBoost.boost_build_money); }
-			UseMoney(cPlayer, unMoney);
+			UseMoney(cPlayer, BuildMoney(unMoney, cBoost));
 
 			float fBonus = 1.0f;
 			MasterDataParamChara cHelperChara = (cSend.helper_unit != null) ? M.GetChara(cSend.helper_unit.id) : null;
@@ -161,6 +160,12 @@ namespace GameServer
 			cHelper.HelpPoint += unPoint;
 		}
 
+		/// <summary>The coins of a build-up, evolve or link: the price, with the beginner boost's build money when one is on.</summary>
+		static uint BuildMoney(uint unMoney, MasterDataBeginnerBoost cBoost)
+		{
+			return (cBoost != null) ? Boosted(unMoney, cBoost.boost_build_money) : unMoney;
+		}
+
 		//----------------------------------------------------------------
 		// 進化
 		//----------------------------------------------------------------
@@ -178,7 +183,7 @@ namespace GameServer
 			cNeed.Sort();
 			cHave.Sort();
 			Check(string.Join(",", cNeed) == string.Join(",", cHave), API_CODE.API_CODE_WIDE_API_UNIT_NONE);
-			Check(cUser.Player.have_money >= ((cBoost != null) ? Boosted(cEvol.money, cBoost.boost_build_money) : cEvol.money), API_CODE.API_CODE_WIDE_API_SHORT_COIN);
+			Check(cUser.Player.have_money >= BuildMoney(cEvol.money, cBoost), API_CODE.API_CODE_WIDE_API_SHORT_COIN);
 			return cEvol;
 		}
 
@@ -186,7 +191,7 @@ namespace GameServer
 		void DoEvol(StandInUser cUser, PacketStructUnit cBase, List<PacketStructUnit> cParts, MasterDataParamCharaEvol cEvol, MasterDataBeginnerBoost cBoost)
 		{
 			MasterDataParamChara cAfter = M.GetChara(cEvol.unit_id_after);
-			UseMoney(cUser.Player, (cBoost != null) ? Boosted(cEvol.money, cBoost.boost_build_money) : cEvol.money);
+			UseMoney(cUser.Player, BuildMoney(cEvol.money, cBoost));
 			cBase.id = cAfter.fix_id;
 			cBase.level = (uint)Math.Max(1, cAfter.level_min);
 			cBase.exp = (uint)UnitExpAt(cAfter, (int)cBase.level);
@@ -253,7 +258,7 @@ namespace GameServer
 				new uint[] { cLinkChara.link_unit_id_parts1, cLinkChara.link_unit_id_parts2, cLinkChara.link_unit_id_parts3 });
 			Check(!cParts.Exists(p => p == cLink), API_CODE.API_CODE_WIDE_API_UNIT_SAME);
 			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
-			UseMoney(cUser.Player, (cBoost != null) ? Boosted(cBaseChara.link_money, cBoost.boost_build_money) : cBaseChara.link_money);
+			UseMoney(cUser.Player, BuildMoney(cBaseChara.link_money, cBoost));
 
 			cBase.link_info = (uint)LINK_INFO.LINK_INFO_SELF_LINK;
 			cBase.link_unique_id = cLink.unique_id;
@@ -274,7 +279,7 @@ namespace GameServer
 			List<PacketStructUnit> cParts = LinkParts(cUser, cBase.unique_id, cSend.unique_id_parts,
 				new uint[] { cBaseChara.link_del_unit_id_parts1, cBaseChara.link_del_unit_id_parts2, cBaseChara.link_del_unit_id_parts3 });
 			MasterDataBeginnerBoost cBoost = BeginnerBoost(cUser, cSend.beginner_boost_id);
-			UseMoney(cUser.Player, (cBoost != null) ? Boosted(cBaseChara.link_del_money, cBoost.boost_build_money) : cBaseChara.link_del_money);
+			UseMoney(cUser.Player, BuildMoney(cBaseChara.link_del_money, cBoost));
 
 			foreach (PacketStructUnit c in new PacketStructUnit[] { cBase, cLink })
 			{
