@@ -190,6 +190,29 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M5_TheCatalogCountsAllTheUnits()
+	{
+		var (game, screen) = MenuJob("m5-catalog");
+		using (game)
+		{
+			int total = System.Array.FindAll(MasterRows<MasterDataParamChara>(game, "chara"), c => c.fix_id != 0).Length;
+			Assert.Matches("NumMsg \"[0-9]+/" + total + "\"", screen);
+		}
+	}
+
+	[Fact]
+	public void M4_ADrawIntoAFullUnitBoxSaysTheBoxIsFull()
+	{
+		int units = 0;
+		var (game, screen) = MenuJob("m4-full", (u, g) => { units = u.Player.unit_list.Length; u.Player.total_unit = (uint)units; });
+		using (game)
+		{
+			Assert.Contains("Your unit box is full.", screen);
+			Assert.Equal(units, game.Server.State.Users[0].Player.unit_list.Length);
+		}
+	}
+
+	[Fact]
 	public void M10_FriendsRequestAcceptRemoveAndCancelBetweenTwoUsers()
 	{
 		using var a = TutorialDone();
