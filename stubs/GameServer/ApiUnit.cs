@@ -307,7 +307,7 @@ namespace GameServer
 			int nCount = (int)cSend.gacha_ct;
 			bool bOnce = cGacha.type == 5 || cGacha.type == 6 || cSend.gacha_tutorial != 0;
 			Check(nCount >= 1 && nCount <= SCRATCH_MAX && (!bOnce || nCount == 1), API_CODE.API_CODE_WIDE_ERROR_BAD_REQUEST2);
-			Check(cPlayer.unit_list.Length + nCount <= cPlayer.total_unit, API_CODE.API_CODE_WIDE_API_UNIT_EXCESS);
+			Check(cPlayer.unit_list.Length + nCount <= cPlayer.total_unit, API_CODE.API_CODE_QUEST_START_OVER_UNIT2);
 
 			uint unPrice = cGacha.price * (uint)nCount;
 			if (bOnce)
