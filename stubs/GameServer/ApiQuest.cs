@@ -165,7 +165,7 @@ namespace GameServer
 					PacketStructQuestBuildDrop cDrop = new PacketStructQuestBuildDrop { unique_id = ++m_Unique, unit_id = M.GetEnemy(cEnemy[nWho]).chara_id, floor = nFloor };
 					cDrop.plus_pow = (m_Rand.Next(100) < M.ServerInt("drop_plus_rate")) ? 1 : 0;
 					cDrop.plus_hp = (m_Rand.Next(100) < M.ServerInt("drop_plus_rate")) ? 1 : 0;
-					if (M.GetChara(cDrop.unit_id) != null)
+					if (cDrop.unit_id != 0 && M.GetChara(cDrop.unit_id) != null)
 					{
 						Drop.Add(cDrop);
 						cBattle.drop_list[nWho] = cDrop.unique_id;
