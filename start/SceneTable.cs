@@ -1,7 +1,7 @@
 // The scene table: scenes are not written, so each scene name lists the root objects, one a script, that the
 // game's code expects to find in that scene (by class name, as a scene file names its scripts).
 // Their prefab fields are blank placeholders (the skill banner's, whose clips have events, gets its clips and
-// the script those events call). Resident scenes' objects survive later scene loads.
+// the script those events call; the filter dialog's prefab gets its buttons). Resident scenes' objects survive later scene loads.
 using UnityEngine;
 
 public static class SceneTable
@@ -46,6 +46,7 @@ public static class SceneTable
 		else if (c is Input2DManager i) i.m_RaycastLayerMask = ~(dialog | tutorial | 1 << field);
 		else if (c is Input3DManager i3) i3.m_RaycastLayerMask = 1 << field;
 		else if (c is SceneObjReferGameMain g) SetUpGameMain(g, field);
+		else if (c is SceneObjReferMainMenu) SetUpFilterSelect(Resources.Load<GameObject>("Prefab/MainMenu/MainMenuPage/DialogFilterSelect"));
 	}
 
 	// The game-main scene's arrays, one entry a party member (5) unless their users index them by element, rarity,
@@ -99,6 +100,14 @@ public static class SceneTable
 			a.AddClip(clip, name);
 		}
 		anim.AddComponent<SkillCutinAnimEvent>();
+	}
+
+	// The filter dialog prefab: each group's buttons, which the dialog counts before it asks for them by name
+	// (six elements, eight kinds, seven sub kinds, four priorities).
+	static void SetUpFilterSelect(GameObject dialog)
+	{
+		foreach (var (group, n) in new[] { ("Elements", 6), ("Kinds", 8), ("KindsSub", 7), ("Priority", 4) })
+			for (int i = 0; i < n; i++) dialog.transform.Find(group + "/Button_" + i);
 	}
 
 	// The resident text asset: "count<TAB>key<TAB>text..." made from ResidentText.txt (one "key<TAB>text" a line).

@@ -121,6 +121,33 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M5_TheUnitListSortsByRarityAndTheFilterDialogKeepsOneElementAndKind()
+	{
+		var (game, screen) = MenuJob("m5-sort");
+		using (game)
+		{
+			string[] lists = UnitLists(screen);
+			Assert.Equal(" 002 004 006 007 010", lists[0]);
+			Assert.Equal(" 007 002 006 004 010", lists[1]);	// by rarity: Iron Sentinel (3 stars) first
+			Assert.Equal(" 007 010- 006- 002- 004-", lists[2]);	// element "nothing" and kind 7: Iron Sentinel alone, the rest dimmed
+		}
+	}
+
+	/// <summary>The unit list on each screen: its icons' numbers in order, "-" after one that the filter dims.</summary>
+	static string[] UnitLists(string screen)
+	{
+		string[] pages = screen.Split("PagePartyUnitList2(Clone)\n")[1..];
+		for (int i = 0; i < pages.Length; i++)
+		{
+			string list = "";
+			foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(pages[i].Remove(pages[i].IndexOf(" NumMsg")), @"chara_icon_(\d+)|FilterNG"))
+				list += m.Groups[1].Success ? " " + m.Groups[1].Value : "-";
+			pages[i] = list;
+		}
+		return pages;
+	}
+
+	[Fact]
 	public void M6_BuildUpConsumesTheMaterialAndLevelsUp()
 	{
 		var (game, screen) = MenuJob("m6");
