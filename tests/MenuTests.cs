@@ -110,6 +110,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M4_TheThirdTabsScratchTakesStonesAndAddsOneOfItsUnits()
+	{
+		int units = 0;
+		var (game, screen) = MenuJob("m4-tab3", (u, g) => { u.Player.have_stone_free = 5; u.Player.have_stone = 5; units = u.Player.unit_list.Length; });
+		using (game)
+		{
+			var player = game.Server.State.Users[0].Player;
+			Assert.Equal(0u, player.have_stone);
+			Assert.Equal(units + 1, player.unit_list.Length);
+			Assert.Contains(player.unit_list[units].id, new[] { Chara(game, "Ember Knight"), Chara(game, "Gale Monk") });
+		}
+	}
+
+	[Fact]
 	public void M5_APartyFormedIsKeptByTheServer()
 	{
 		var (game, screen) = MenuJob("m5");
