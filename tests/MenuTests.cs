@@ -53,6 +53,18 @@ public class MenuTests
 		Assert.Equal(1u, game.Server.State.Users[0].Quest.QuestID);
 	}
 
+	[Fact]
+	public void M2_QuestEventsAndCollabStartTheirQuests()
+	{
+		using var game = TutorialDone();
+		string screen = game.PlayScripts("m1", "m2-event");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.Equal(7u, game.Server.State.Users[0].Quest.QuestID);
+		screen = game.PlayScripts("m2-collab");
+		Assert.DoesNotContain("wait-for: not on the screen", screen);
+		Assert.Equal(8u, game.Server.State.Users[0].Quest.QuestID);
+	}
+
 	/// <summary>A user who went through the tutorial (party pick, skip, scratch, rename, first quest started).</summary>
 	static GameRun TutorialDone()
 	{
