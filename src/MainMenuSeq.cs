@@ -94,8 +94,8 @@ public class MainMenuSeq : MonoBehaviour
 			if (DialogManager.Instance.CheckDialogActive() == false)
 			{
 				s_DialogGotoTitle = DialogManager.OpenGotoTitle();
+				return true;
 			}
-			return true;
 		}
 		return false;
 	}
