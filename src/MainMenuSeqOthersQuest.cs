@@ -160,7 +160,7 @@ public class MainMenuSeqOthersQuest : MainMenuSeq {
 					bool bQuestPlayable = false;
 					// An empty array leaves bQuestPlayable false and shows the error dialog.
 					for(int aRangeLoop = 0; aRangeLoop < MainMenuParam.m_QuestAreaCateType.Length; aRangeLoop ++){
-						if(MainMenuUtil.ChkQuestPlayableFmAreaCateType(MainMenuParam.m_QuestAreaCateType[aRangeLoop]) == true){
+						if(MainMenuUtil.ChkQuestPlayableFmAreaCateType(MainMenuParam.m_QuestAreaCateType[aRangeLoop], (uint)ServerDataDefine.QUEST_CHK_TYPE.CHK_TYPE_CLEAR) == true){
 							//挑戦可能なエリアがひとつでも含まれていればクリアです
 							bQuestPlayable = true; 
 							break;

@@ -830,7 +830,7 @@ public static class MainMenuUtil
         public bool m_QuestClear;
     }
 
-    public static bool ChkQuestPlayableFmAreaCateType(uint unAreaCateType, uint unChkType = 0)
+    public static bool ChkQuestPlayableFmAreaCateType(uint unAreaCateType, uint unChkType)
     {
         bool bRet = false;
 
