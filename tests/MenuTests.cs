@@ -86,6 +86,36 @@ public class MenuTests
 		Assert.Contains("scene loaded: SceneTitleMenu", game.Log);
 	}
 
+	[Fact]
+	public void M14_StartOverConfirmClosesWithTheBackKeyAndThePageItselfOffersTheTitle()
+	{
+		uint id = 0;
+		var (game, screen) = MenuJob("m14-renew", (u, g) => id = u.UserID);
+		using (game)
+		{
+			string[] dumps = screen.Split("\nSceneModeResident\n");
+			// the first back key closed the confirm dialog and nobody was deleted; the second asks to go to the title
+			Assert.Contains("PageOthersUserRenew(Clone)", dumps[^2]);
+			Assert.DoesNotContain("DialogMessage", dumps[^2]);
+			Assert.Contains("DialogMessage", dumps[^1]);
+			Assert.Equal(id, Assert.Single(game.Server.State.Users).UserID);
+		}
+	}
+
+	[Fact]
+	public void M14_QuestListRefusesACategoryWithNoQuestClearedAndListsTheClearedOnes()
+	{
+		var (game, screen) = MenuJob("m14-questlist");
+		using (game)
+		{
+			string[] dumps = screen.Split("\nSceneModeResident\n");
+			// Evolution: the page's refusal; Story: River Crossing, cleared in the tutorial
+			Assert.Contains("PageOthersQuest(Clone)", dumps[^2]);
+			Assert.Contains("DialogMessage", dumps[^2]);
+			Assert.Contains("ElementLabelQuestNo \"Quest 3\"", dumps[^1]);
+		}
+	}
+
 	/// <summary>Runs one main-menu job's script after the menu's entry on a tutorial-done user.</summary>
 	static (GameRun game, string screen) MenuJob(string script, System.Action<GameServer.StandInUser, GameRun> setUp = null)
 	{
