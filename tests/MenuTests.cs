@@ -35,8 +35,7 @@ public class MenuTests
 	[Fact]
 	public void M1_EnteringTheMenuShowsTheLoginPagesTheTopPageAndEachFooterGroup()
 	{
-		using var game = new GameRun();
-		game.PlayScripts("title", "m15-party", "m15-skip", "m2-tutorial");
+		using var game = TutorialDone();
 		string screen = game.PlayScripts("m1");
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
 		Assert.Contains("PageFriendInfo(Clone)", screen);
@@ -45,8 +44,7 @@ public class MenuTests
 	[Fact]
 	public void M2_FromTheMenuAQuestStartsWithAHelper()
 	{
-		using var game = new GameRun();
-		game.PlayScripts("title", "m15-party", "m15-skip", "m2-tutorial");
+		using var game = TutorialDone();
 		string screen = game.PlayScripts("m1", "m2");
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
 		Assert.Contains("SceneModeGameMain", screen);
