@@ -121,7 +121,7 @@ public class MenuTests
 			string[] dumps = screen.Split("\nSceneModeResident\n");
 			// Evolution: the page's refusal; Story: River Crossing, cleared in the tutorial
 			Assert.Contains("PageOthersQuest(Clone)", dumps[^2]);
-			Assert.Contains("DialogMessage \"No quest here can be played now.\"", dumps[^2]);
+			Assert.Contains("DialogMessage \"No quest in this category is cleared yet.\"", dumps[^2]);
 			Assert.Contains("ElementLabelQuestNo \"Quest 3\"", dumps[^1]);
 		}
 	}
