@@ -61,7 +61,7 @@ namespace GameServer
 			}
 			else if (strHost == PATCH_HOST && strPath.StartsWith("/banner/"))
 			{
-				acBody = File.ReadAllBytes(Path.Combine(cState.Master.DataDir, "banner.png"));	// 中身の無いバナー画像（バナーの大きさ）
+				acBody = cState.Master.BannerImage;		// 中身の無いバナー画像（バナーの大きさ）
 			}
 			else if (strHost == ASSET_HOST)
 			{

@@ -70,6 +70,7 @@ namespace GameServer
 		public MasterDataLoginMonthlyConverted[] LoginMonthly;
 		public string PatchText;			// patch_text.json: PatchManager's PatchStructText[] (key / param), served as written
 		public string Banner;				// banner.json: PatchManager's PatchStructBanner[], served as written
+		public byte[] BannerImage;			// banner.png: a blank banner-sized image, served for each banner
 		public JsonData Server;				// server.json: the stand-in's own settings (starting values, costs)
 
 		public MasterTables(string strDataDir)
@@ -108,6 +109,7 @@ namespace GameServer
 			LoginMonthly = (MasterDataLoginMonthlyConverted[])Load("login_monthly", typeof(MasterDataLoginMonthlyConverted[]));
 			PatchText = ReadArray("patch_text");
 			Banner = ReadArray("banner");
+			BannerImage = File.ReadAllBytes(Path.Combine(DataDir, "banner.png"));
 			Server = JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataDir, "server.json")));
 		}
 
