@@ -1,4 +1,5 @@
 // Main-menu jobs, each run from the start as a user would (device command scripts in tests/scripts/).
+using System.Linq;
 using Xunit;
 
 public class MenuTests
@@ -45,10 +46,17 @@ public class MenuTests
 	public void M2_FromTheMenuAQuestStartsWithAHelper()
 	{
 		using var game = TutorialDone();
+		// Aki, Ren and Sora used just now: the page hides them for an hour, and another helper starts the quest.
+		var used = game.Server.State.Helpers.Take(3).Select(h => h.UserID).ToArray();
+		var prefs = game.Prefs;
+		prefs[LocalSaveManager.LOCALSAVE_FRIEND_USE] = LitJson.JsonMapper.ToJson(new TemplateList<LocalSaveFriendUse>(used.Select(id => new LocalSaveFriendUse { m_FriendID = id, m_FriendUseTime = game.Server.State.Now }).ToArray()));
+		game.Prefs = prefs;
 		string screen = game.PlayScripts("m1", "m2");
 		Assert.DoesNotContain("wait-for: not on the screen", screen);
 		Assert.Contains("SceneModeGameMain", screen);
-		Assert.Equal(1u, game.Server.State.Users[0].Quest.QuestID);
+		var quest = game.Server.State.Users[0].Quest;
+		Assert.Equal(1u, quest.QuestID);
+		Assert.DoesNotContain(quest.HelperUserID, used);
 	}
 
 	[Fact]

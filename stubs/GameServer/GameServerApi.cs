@@ -34,7 +34,7 @@ namespace GameServer
 			JsonData cHelpers = M.Server.ContainsKey("helpers") ? M.Server["helpers"] : null;
 			for (int i = 0; cHelpers != null && i < cHelpers.Count; i++)
 			{
-				m_User = m_State.CreateUser("standin-helper-" + i, (string)cHelpers[i]["user_name"], null);
+				m_User = m_State.CreateUser("standin-helper-" + i, (string)cHelpers[i]["user_name"], null, cHelpers[i].ContainsKey("user_id") ? (uint)(int)cHelpers[i]["user_id"] : 0);
 				m_State.Users.Remove(m_User);
 				m_State.Helpers.Add(m_User);
 				SelectDefParty((uint)(int)cHelpers[i]["party"], false);

@@ -45,14 +45,14 @@ namespace GameServer
 
 		public long NewOtt() { return ++m_NextOtt * 7919 + 17; }
 
-		/// <summary>A new user bound to uuid: rank 1, the starting values of server.json, no units yet (the first party is chosen in the tutorial).</summary>
-		public StandInUser CreateUser(string strUuid, string strName, PacketStructTerminal cTerminal)
+		/// <summary>A new user bound to uuid: rank 1, the starting values of server.json, no units yet (the first party is chosen in the tutorial). unFixedID, where not 0, is taken instead of the next id.</summary>
+		public StandInUser CreateUser(string strUuid, string strName, PacketStructTerminal cTerminal, uint unFixedID = 0)
 		{
 			MasterTables M = Master;
 			StandInUser cUser = new StandInUser();
 			cUser.Uuid = strUuid;
 			cUser.Terminal = cTerminal;
-			uint unUserID = NextUserID++;
+			uint unUserID = (unFixedID != 0) ? unFixedID : NextUserID++;
 			cUser.Rand = new Random((int)unUserID);
 
 			PacketStructPlayer cPlayer = new PacketStructPlayer();
