@@ -616,6 +616,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			// ダウンロード進捗監視.
 			float fUpdateCycle = 0f;
 			float fUpdateProgress = 0f;
+			float fTimeoutProgress = 0f;
 			while(!m_CoroutinePackage.m_AssetBundleWWW.isDone)
 			{
 				if(m_CoroutinePackage.m_AssetBundleWWW.error != null){ break; }
@@ -640,9 +641,9 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 					if(fUpdateCycle >= DEF_TIMEOUT)
 					{
 						// 進捗があれば成功見込みあるのでドロップしないで待つ.
-						if(m_CoroutinePackage.m_AssetBundleWWW.progress >= 1f || m_CoroutinePackage.m_AssetBundleWWW.progress > fUpdateProgress )
+						if(m_CoroutinePackage.m_AssetBundleWWW.progress >= 1f || m_CoroutinePackage.m_AssetBundleWWW.progress > fTimeoutProgress )
 						{
-							fUpdateProgress = m_CoroutinePackage.m_AssetBundleWWW.progress;
+							fTimeoutProgress = m_CoroutinePackage.m_AssetBundleWWW.progress;
 							fUpdateCycle = 0f;
 						}
 						else
