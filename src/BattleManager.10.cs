@@ -101,9 +101,9 @@ public partial class BattleManager : Singleton< BattleManager>
 									UnityUtil.SetObjectEnabledOnce(objPlus, false);
 								}
 							}
-							if(Singleton<EffectManager>.Instance != null){
-								// dropIcon is used here even when AddDropIcon returned null; the
-								// null check above covers only the placement block.
+							if(dropIcon != null && Singleton<EffectManager>.Instance != null){
+								// The effect is placed at the drop icon, so it is created only
+								// when AddDropIcon returned an icon.
 								Vector3 vpos = dropIcon.transform.position;
 								GameObject obj = Singleton<EffectManager>.Instance.CreateEffect2D(ref vpos, Singleton<SceneObjReferGameMain>.Instance.m_2DEffectObjUnitDrop, Singleton<SceneObjReferGameMain>.Instance.m_InstanceGroup2DCamera, Singleton<SceneObjReferGameMain>.Instance.m_InstanceGroup2DRoot);
 								if(null != obj){
