@@ -323,7 +323,7 @@ public partial class BattleManager : Singleton<BattleManager>
 					}
 					targetAilmentMember[i] = m_EnemyParam[i].m_EnemyAilmentID;
 				}
-				targetAilmentMember[0] = Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment;
+				targetAilmentMember[8] = Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment;
 				
 				break;
 			}
