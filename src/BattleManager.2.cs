@@ -67,11 +67,11 @@ public partial class BattleManager : Singleton<BattleManager>
 		m_BattleCollideHand[3] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleHand3.transform;
 		m_BattleCollideHand[4] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleHand4.transform;
 
-		m_BattleCollideHandNext[0] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand0.transform;
-		m_BattleCollideHandNext[1] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand1.transform;
-		m_BattleCollideHandNext[2] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand2.transform;
-		m_BattleCollideHandNext[3] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand3.transform;
-		m_BattleCollideHandNext[4] = Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand4.transform;
+		m_BattleCollideHandNext[0] = (Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand0 != null) ? Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand0.transform : null;
+		m_BattleCollideHandNext[1] = (Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand1 != null) ? Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand1.transform : null;
+		m_BattleCollideHandNext[2] = (Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand2 != null) ? Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand2.transform : null;
+		m_BattleCollideHandNext[3] = (Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand3 != null) ? Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand3.transform : null;
+		m_BattleCollideHandNext[4] = (Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand4 != null) ? Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceBattleNextHand4.transform : null;
 
 		// NEXT位置が登録されていなかったら直接HAND位置と同じ
 		if (m_BattleCollideHandNext[0] == null) {
