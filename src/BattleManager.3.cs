@@ -157,7 +157,10 @@ public partial class BattleManager : Singleton<BattleManager>
 				// Each restore slot is cleared once it is consumed. That way the same saved state
 				// is never applied twice if BattleInitialize runs again before the restore object
 				// is dropped.
-				Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainRestore.m_BattleEnemy[nEnemyParamIdx] = null;
+				if( _cRestoreBattleEnemy != null )
+				{
+					Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainRestore.m_BattleEnemy[nEnemyParamIdx] = null;
+				}
 				
 				RestoreEnemyAilment _cRestoreBattleEnemyAilment = null;
 				_cRestoreBattleEnemyAilment = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainRestore.m_BattleEnemyAilment[nEnemyParamIdx];
