@@ -353,7 +353,7 @@ public partial class BattleManager : Singleton<BattleManager>
         float fValue;
         for (int i = 0; i < m_EnemyParam.Length; i++)
         {
-            if (m_EnemyObjectHPSlider[i] != null)
+            if (m_EnemyObjectHPSlider[i] != null && m_EnemyParam[i] != null)
             {
                 // A max HP of 0 gives an empty bar instead of a division by zero.
                 if (0 == m_EnemyParam[i].m_EnemyHPMax)
