@@ -27,6 +27,8 @@ public partial class BattleManager : Singleton<BattleManager>
             {
                 m_BattleHandCardArray[i] = null;
                 m_BattleHandCardParam[i] = null;
+                m_BattleHandCardArrayNext[i] = null;
+                m_BattleHandCardParamNext[i] = null;
             }
         }
 
@@ -51,8 +53,8 @@ public partial class BattleManager : Singleton<BattleManager>
         }
 
         // The next-hand row is iterated by the length of the hand array, so both rows must be the
-        // same size. Next-hand slots are never nulled here, so they keep their cards even when
-        // bHandClear is true.
+        // same size. Next-hand slots keep their cards when bHandClear is false; with true they
+        // were nulled above and are refilled here.
         for (int i = 0; i < m_BattleHandCardArray.Length; i++)
         {
             if (m_BattleHandCardArrayNext[i] == null || m_BattleHandCardParamNext[i] == null)
