@@ -880,6 +880,7 @@ public static class BattleUtil
 						masterDataStatusAilmentParam.param11,
 						masterDataStatusAilmentParam.param12
 					};
+					canApply = true;
 					// Category 7 applies only if every living enemy has its attack flag set.
 					if (masterDataStatusAilmentParam.category == 7)
 					{
