@@ -55,7 +55,6 @@ public class CtrUIFadeIn : MonoBehaviour
 		else if( fAlpha > 1.0f )
 		{
 			fColor = 1.0f;
-			return;
 		}else{
 			fColor = fAlpha;
 		}
