@@ -271,6 +271,8 @@ public class CutinCharaObject
 				break;
 		}
 		//
+		// The link cut-in has a single text, whatever the owner.
+		if (bCharaLink) { m_TextAccess = 0; }
 		UnityUtil.SetObjectEnabled(m_CutinBack[m_BackAccess], true);
 		UnityUtil.SetObjectEnabled(m_CutinText[m_TextAccess], true);
 	}
