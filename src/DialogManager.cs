@@ -199,6 +199,10 @@ public class DialogManager : Singleton<DialogManager>
 	{
 		// Closes the dialog whose layout object matches the given object; returns false if no slot
 		// holds it.
+		if (m_DialogLayout == null)
+		{
+			return false;
+		}
 		for (int nLoopCnt = 0; nLoopCnt < (int)DIALOG_TYPE.TYPE_MAX; nLoopCnt++)
 		{
 			LayoutSwitchObj sSwitchObj = m_DialogLayout.GetLayoutSwitchObj(nLoopCnt);
@@ -223,7 +227,7 @@ public class DialogManager : Singleton<DialogManager>
 	public bool DialogRequestClose(DIALOG_TYPE eDialogType)
 	{
 		// すでに開いている場合
-		if (m_DialogLayout.ChkLayoutActive((int)eDialogType))
+		if ((m_DialogLayout != null) && m_DialogLayout.ChkLayoutActive((int)eDialogType))
 		{
 			// Closing means switching to the empty layout, so only the active dialog can be closed
 			// and asking to close any other type does nothing.
