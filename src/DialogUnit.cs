@@ -994,11 +994,11 @@ public class DialogUnit : Dialog
 
 		// Requests that are still pending collapse to the latest one, and a null request leaves
 		// the widgets from the last setup in place.
-		m_NowDialogStatus = m_NextDialogStatus;
-
-		if(m_NowDialogStatus == null) {
+		if(m_NextDialogStatus == null) {
 			return;
 		}
+
+		m_NowDialogStatus = m_NextDialogStatus;
 
 		DialogSetup(m_NowDialogStatus);
 	}
