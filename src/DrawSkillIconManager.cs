@@ -239,6 +239,7 @@ public class DrawSkillIconManager : Singleton<DrawSkillIconManager> {
 				if (null == m_SkillIconObject[ii][jj]) {	continue;	}
 				
 				m_SkillIconObject[ii][jj].SetSkillIconAnim("SkillIconUse");
+				m_SkillIconObject[ii][jj].SetSkillIconActive(false);
 				m_SkillIconObject[ii][jj] = null;
 			}
 		}
