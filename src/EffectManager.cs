@@ -165,8 +165,12 @@ public class EffectManager : Singleton<EffectManager>
 			return null;
 		}
 		
-		// The 3D path requires the game-main scene reference to exist, but the parent object is
-		// not null-checked here.
+		// The 3D path requires the game-main scene reference and a parent object to exist.
+		if( null == cParentObject )
+		{
+			Debug.LogError( "Parent Object Instance None!" );
+			return null;
+		}
 		if( null != Singleton<SceneObjReferGameMain>.Instance )
 		{
 			return	CreateEffect( ref vPos,
