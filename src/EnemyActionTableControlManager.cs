@@ -49,6 +49,8 @@ public class EnemyActionTableControlManager : Singleton<EnemyActionTableControlM
   public EnemyActionTableControl GetEnemyActionControl(int enemyID)
   {
     EnemyActionTableControl actionTableControl = (EnemyActionTableControl) null;
+    if (this.m_EnemyActionControl == null)
+      return actionTableControl;
     for (int index = this.CONTROL_ENEMY_MIN; index < this.CONTROL_ENEMY_MAX; ++index)
     {
       if (this.m_EnemyActionControl[index] != null && this.m_EnemyActionControl[index].isUsing() && this.m_EnemyActionControl[index].m_EnemyID == enemyID)
