@@ -212,6 +212,8 @@ public class GachaResourceMaster : Singleton<GachaResourceMaster>
 			else
 			{
 				Debug.LogError( "Scratch Texture Download Error! " + m_GachaTextureStructList[ nWorkIdx ].texURL );
+				m_GachaTextureStructList[ nWorkIdx ].loaded					= true;
+				break;
 			}
 		}
 		m_NowLoading = false;
