@@ -219,7 +219,8 @@ public class InGameAilmentIcon : MonoBehaviour
 		// 指定オブジェクトが選択できるかどうかをチェック
 		if( ( Input2DManager.Instance != null 			) &&
 			( Input2DManager.Instance.m_TouchObject != null ) &&
-			( Input2DManager.Instance.m_TouchObject == m_DetailCollide ) ) {
+			( Input2DManager.Instance.m_TouchObject == m_DetailCollide ) &&
+			( m_AilmentNum >= 0 ) ) {
 				
 			Vector3 Point = m_AilmentDetail.transform.localPosition;
 			

@@ -36,6 +36,7 @@ public class GameTests
 		Assert.Contains("\"1 / 2 F\"", screen);
 		Assert.Contains("\"2 / 2 F\"", screen);
 		Assert.Contains("[ailment_poison]", screen);
+		Assert.DoesNotContain("IndexOutOfRangeException", game.Log);	// the touch on an enemy's ailment area with none yet
 		Assert.Contains("PageResultInfo(Clone)", screen);
 		var user = game.Server.State.Users[0];
 		Assert.Null(user.Quest);
