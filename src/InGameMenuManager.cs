@@ -198,7 +198,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
                  (NextMenu != m_CurrentMenu) )
             {
                 // Window‚ÅŽÀ‘•
-                m_InGameMenu[m_CurrentMenu].CloseWindow();
+                if (m_InGameMenu[m_CurrentMenu] != null) m_InGameMenu[m_CurrentMenu].CloseWindow();
 
                 m_NextMenu = NextMenu;
                 m_CurrentMenu = 0;
