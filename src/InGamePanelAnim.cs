@@ -16,6 +16,9 @@ public class InGamePanelAnim : MonoBehaviour {
 	public MeshRenderer m_cPanelRendererMesh;// パネルのマテリアル
 
 	void Start() {
+		// A panel already started by PanelAnimStart keeps playing.
+		if(m_PanelAnimationState != PANEL_STATE_NONE) return;
+
 		m_PanelAnimation = gameObject.animation;
 
 		m_PanelAnimation.Play("card02_kotae") ;
