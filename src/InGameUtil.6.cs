@@ -760,10 +760,13 @@ public static partial class InGameUtil
 		{
 			return;
 		}
-		// Every slot gets val. No slot is null-checked, so the party array must be fully filled
-		// here.
+		// Every filled slot gets val. Empty slots are skipped.
 		for(int i=0; i<Singleton<InGameManager>.Instance.m_PlayerPartyChara.Length; i++)
 		{
+			if(Singleton<InGameManager>.Instance.m_PlayerPartyChara[i] == null)
+			{
+				continue;
+			}
 			Singleton<InGameManager>.Instance.m_PlayerPartyChara[i].AddCharaLimitBreak(val);																				
 		}
 	}
@@ -809,8 +812,8 @@ public static partial class InGameUtil
 			{
 				return;
 			}
-			// Enemy index 0 is never cleared by this loop, which starts at 1.
-			for(int i=1; i < battleMng.m_EnemyParam.Length; i++)
+			// Every enemy in the list is cleared, starting at index 0.
+			for(int i=0; i < battleMng.m_EnemyParam.Length; i++)
 			{
 				if(battleMng.m_EnemyParam[i] == null)
 				{
@@ -831,7 +834,7 @@ public static partial class InGameUtil
 			{
 				return;
 			}
-			for(int i=1; i < battleMng.m_EnemyParam.Length; i++)
+			for(int i=0; i < battleMng.m_EnemyParam.Length; i++)
 			{
 				if(battleMng.m_EnemyParam[i] == null)
 				{
