@@ -69,9 +69,12 @@ public class LoadingManager : Singleton<LoadingManager> {
 				UnityUtil.SetObjectEnabled( m_LoadingObjNGUITop, true );
 				m_AnimationClipFadeTop.AnimationObjectActive();
 				m_AnimationClipFadeTop.AnimationTriger(true,false);
-				// The input-blocking wall is turned off when no pending request asked for it.
+				// The input-blocking wall is turned off when no pending request asked for it, and on otherwise.
 				if( !bEnableWall ) {
 					UnityUtil.SetObjectEnabled( m_LoadingObjWallCollide, false );
+				}
+				else {
+					UnityUtil.SetObjectEnabled( m_LoadingObjWallCollide, true );
 				}
 			}
 			else {
