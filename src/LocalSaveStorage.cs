@@ -49,7 +49,7 @@ public class LocalSaveStorage : Singleton<LocalSaveStorage>
 		// store, load and delete calls.
 		if(strExState.Contains("mounted"))
 		{
-			string strDirPath = strExState + DIR_NAME;
+			string strDirPath = DeviceInfoUtility.GetExDirPath () + DIR_NAME;
 			DeviceInfoUtility.CreateDir(strDirPath);
 			bResult = true;
 		}
