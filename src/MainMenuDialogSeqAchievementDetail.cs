@@ -173,10 +173,10 @@ public class MainMenuDialogSeqAchievementDetail : LayoutSwitchSeq
 		if(Input2DManager.Instance.m_BackButonInputTrigger)
 		{
 			SoundUtil.PlaySE( SEID.SE_MENU_RET );
-			// Back closes the dialog as if the claim were accepted, unlike the No and Ret buttons,
-			// which record a refusal and waiting.
-			MainMenuParam.m_AchievementDetail_AnswerOpen = true;
-			MainMenuParam.m_AchievementDetail_AnswerWait = false;
+			// Back closes the dialog like the No and Ret buttons, which record a refusal and
+			// waiting.
+			MainMenuParam.m_AchievementDetail_AnswerOpen = false;
+			MainMenuParam.m_AchievementDetail_AnswerWait = true;
 			Singleton<MainMenuDialogManager>.Instance.DialogEnd();
 		}
 
