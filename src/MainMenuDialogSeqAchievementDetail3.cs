@@ -241,10 +241,10 @@ public class MainMenuDialogSeqAchievementDetail3 : LayoutSwitchSeq {
         {
             SoundUtil.PlaySE(SEID.SE_MENU_RET);
 
-            // Back sets AnswerOpen true and AnswerWait false, while No and Ret set the opposite;
+            // Back sets AnswerOpen false and AnswerWait true, as No and Ret do;
             // the caller reads these flags to tell the answers apart.
-            MainMenuParam.m_AchievementDetail_AnswerOpen = true;
-            MainMenuParam.m_AchievementDetail_AnswerWait = false;
+            MainMenuParam.m_AchievementDetail_AnswerOpen = false;
+            MainMenuParam.m_AchievementDetail_AnswerWait = true;
 
             Singleton<MainMenuDialogManager>.Instance.DialogEnd();
         }
