@@ -26,12 +26,17 @@ public class MainMenuDialogSeqFriendRequest : LayoutSwitchSeq
 					Singleton<MainMenuManager>.Instance.AddSwitchRequest( MAINMENU_SEQ.SEQ_SHOP_ROOT, false, false );
 					SoundUtil.PlaySE( SEID.SE_MENU_OK );
 				}
+				else
+				{
+					Singleton<MainMenuDialogManager>.Instance.DialogEnd();
+				}
 				m_DialogFriendMax = null;
 			}
 			else if( Input2DManager.Instance.m_BackButonInputTrigger )
 			{
                 m_DialogFriendMax.Close();
                 m_DialogFriendMax = null;
+                Singleton<MainMenuDialogManager>.Instance.DialogEnd();
 			}
 			return;
 		}

@@ -317,6 +317,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M10_AFullFriendListRefusesARequestAndBackOrTheBackKeyReturnToTheSearch()
+	{
+		var (game, screen) = MenuJob("m10-full", (u, g) => u.Player.total_friend = 0);
+		using (game)
+		{
+			// after the dialog's Back and after the back key the search page took the next search (its request dialog came up)
+			string[] dumps = screen.Split("\nSceneModeResident\n");
+			Assert.Contains("DialogMessage \"Your friend list is full.\"", dumps[^2]);
+			Assert.Contains("DialogMessage \"Send a friend request?\"", dumps[^1]);
+			Assert.Empty(game.Server.State.Users[0].Friends);
+		}
+	}
+
+	[Fact]
 	public void M11_APresentIsOpened()
 	{
 		// the day's login present (it changes with the date) made a stone
