@@ -159,10 +159,10 @@ public class MainMenuSeqFriendListWaitHim : MainMenuSeq
             SortTypeChangeFriend(MainMenuParam.m_DialogEnterSortType, false);
         }
 
-        // This accesses TutorialManager.Instance without the null check used above.
+        // This uses the same tutorial check as above, treating a missing tutorial manager as finished.
         if (Input2DManager.Instance.m_TouchObjectRelease != null
           && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger
-          && TutorialManager.Instance.TutorialChkAllFinish()
+          && (TutorialManager.Instance == null || TutorialManager.Instance.TutorialChkAllFinish())
           )
         {
             for(int i = 0; i < m_FilterInfoList.Length; ++i)
