@@ -286,7 +286,7 @@ public class MainMenuSeqFriendListWaitMe : MainMenuSeq
         // フィルター切り替え.
         if (null != Input2DManager.Instance.m_TouchObjectRelease &&
             Input2DManager.Instance.m_TouchObjectReleaseEqualTriger == true &&
-            Singleton<TutorialManager>.Instance.TutorialChkAllFinish())
+            (null == Singleton<TutorialManager>.Instance || Singleton<TutorialManager>.Instance.TutorialChkAllFinish()))
         {
             for (int i = 0; i < m_FilterInfoList.Length; i++)
             {
