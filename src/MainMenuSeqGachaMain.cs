@@ -761,7 +761,7 @@ public class MainMenuSeqGachaMain : MainMenuSeq
         if (m_ScratchTouchOpenCt >= m_ScratchTouchCt)
         {
             m_ScratchWait = 0.5f;
-            m_ScratchSeq = GACHA_SEQ_END_WAIT;
+            m_ScratchSeq = GACHA_SEQ_ANSWER;
 
             if (Singleton<TutorialManager>.Instance != null &&
                 Singleton<TutorialManager>.Instance.TutorialChkGroupActive(TUTORIAL_GROUP.GROUP_MAINMENU_SCRATCH) == true &&
