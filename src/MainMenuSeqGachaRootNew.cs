@@ -476,6 +476,14 @@ public class MainMenuSeqGachaRootNew : MainMenuSeq
 
 		if( !bActive )
 		{
+			if( m_WebViewObject != null )
+			{
+				m_WebViewObject.SetVisibility(false);
+				GameObject.Destroy(m_WebViewObject);
+				m_WebViewObject = null;
+			}
+			m_IsWebView = false;
+			UnityUtil.SetObjectEnabled( m_LinkerObject[LINKER_GACHA_WEBVIEW_ROOT], false );
 			return;
 		}
 
@@ -553,6 +561,11 @@ public class MainMenuSeqGachaRootNew : MainMenuSeq
 		//ルートにはいってくるとき、リプレイが実行された場合は使用ガチャから始める
 		MainMenuParam.m_GachaPlayed = false;
 		MainMenuParam.m_GachaWindowType = GACHA_TAB_NONE;
+
+		if( nWindowType >= 0 && m_GachaMasterData[nWindowType] == null )
+		{
+			nWindowType = GACHA_TAB_NONE;
+		}
 
 		// The selected tab's banner is requested before the others so it loads first.
 		if( nWindowType >= 0 && m_GachaMasterData[nWindowType] != null  ) 
