@@ -58,8 +58,8 @@ public class MainMenuSeqLoginInformationWeb : MainMenuSeq {
 					SoundUtil.PlaySE(SEID.SE_MENU_RET);
 					m_WebViewObject.SetVisibility(false);
 					// Destroying the component leaves m_WebViewObject as a destroyed Unity object,
-					// which compares equal to null, so a later page entry does not load the URL
-					// again.
+					// which compares equal to null, so a later page entry adds a new component
+					// before loading the URL.
 					Destroy(m_WebViewObject);
 				}
 				m_IsWebView = false;
@@ -99,6 +99,11 @@ public class MainMenuSeqLoginInformationWeb : MainMenuSeq {
 		// The root is hidden first and re-enabled only when the web view exists, so the close
 		// button never appears without a page.
 		UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_WEBVIEW_ROOT], false);
+		if(m_WebViewObject == null && m_WebViewObjectRoot != null)
+		{
+			m_WebViewObject = m_WebViewObjectRoot.AddComponent<WebViewObject>();
+			SetWebView();
+		}
 		if(m_WebViewObject != null)
 		{
 			m_WebViewObject.LoadURL("https://www.google.co.jp/");
