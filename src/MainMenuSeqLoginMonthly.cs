@@ -304,6 +304,9 @@ public class MainMenuSeqLoginMonthly : MainMenuSeq
 		
 		UnityUtil.SetDraggablePanelReset(m_LinkerObject[ LINKER_DRAGGABLEPANEL ]);	//DraggablePanelスクロールの有効化
 		
+		//報酬IDキャッシュを初期化
+		m_PresentBuffer = new TemplateList<int>();
+		
 		//---------------------------------------
 		//	Template.
 		//---------------------------------------
