@@ -694,6 +694,10 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 		// stale party mark.
 		for(int nHaveUnitInitLoop = 0; nHaveUnitInitLoop < m_SortListUnit.m_BufferSize; nHaveUnitInitLoop++)
 		{
+			if(m_SortListUnit[nHaveUnitInitLoop] == null)
+			{
+				continue;
+			}
 			m_SortListUnit[nHaveUnitInitLoop].m_CharaPartyAssign = false;
 			m_SortListUnit[nHaveUnitInitLoop].m_CharaLevelMax = false;
 			m_SortListUnit[nHaveUnitInitLoop].m_CharaSkillMax = false;
