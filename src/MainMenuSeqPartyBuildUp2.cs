@@ -395,8 +395,10 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq{
 					}
 					if(m_IconPartsObjPartsUnit[i].transform.parent != m_EvolWorkUnitParts[i].m_UnitObject.transform){
 						m_IconPartsObjPartsUnit[i].transform.parent = m_EvolWorkUnitParts[i].m_UnitObject.transform;
-						// Only the last slot reparented in this pass is recorded. If several
-						// change at once, only that one has its transform reset on the next call.
+						// Each reparented slot has its transform reset here. Only the last one is
+						// recorded, and that one is reset again on the next call.
+						m_IconPartsObjPartsUnit[i].transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+						m_IconPartsObjPartsUnit[i].transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 						UnityUtil.SetObjectEnabledOnce(m_IconPartsObjPartsUnit[i], true);
 						b_FilterMarkChk = true;
 						m_FilterPartsNum = i;
