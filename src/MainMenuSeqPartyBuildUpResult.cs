@@ -1536,6 +1536,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		if (cTargetUnit.link_info == 2)
 		{
 			ServerDataDefine.PacketStructUnit linkUnit = CharaLinkUtil.GetLinkUnit(cTargetUnit.link_unique_id);
+			num = linkUnit.link_point;
 			float num2 = (float)linkUnit.link_point * 0.01f;
 			UnityUtil.SetUILabelValue(m_ObjectRefer[61], string.Format(GameTextUtil.GetText("UNIT_DETAIL_LINK_POINT_RATE"), num2.ToString("F1")));
 			if (num >= 10000)
