@@ -197,8 +197,8 @@ public class MainMenuSeqPartyUnitList2 : MainMenuSeq
 		}
 		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
-			// This Instance access has no null check, unlike the tutorial check above.
-			if (Singleton<TutorialManager>.Instance.TutorialChkAllFinish())
+			// A missing tutorial manager counts as finished, as in the tutorial check above.
+			if (Singleton<TutorialManager>.Instance == null || Singleton<TutorialManager>.Instance.TutorialChkAllFinish())
 			{
 				for (int i = 0; i < m_FilterInfoList.Length; ++i)
 				{
