@@ -341,8 +341,6 @@ public class MainMenuSeqQuestSelectArea : MainMenuSeq
     /// </summary>
     protected override void PageSwitchSetting(bool bActive, bool bBack)
     {
-        ResidentParam.m_AreaSelectTechnicalMode = false;
-
         base.PageSwitchSetting(bActive, bBack);
         if (!bActive)
             return;
