@@ -241,7 +241,7 @@ public class MainMenuSeqQuestSelectMission : MainMenuSeq
 
 		// An amend value of 100 means 100 percent, so it is treated as no change. Any other value
 		// shows the overwrite label.
-		if (MainMenuParam.m_QuestSelectAreaAmendStamina != 100) {
+		if (MainMenuParam.m_QuestSelectAreaAmendStamina != 100 && BeginnerLabelStamina != null) {
 			// スタミナコスト
 			m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] = BeginnerLabelStamina.GetComponent<CtrUILabelSwitch>();
 			if (m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] == null) {
@@ -253,7 +253,7 @@ public class MainMenuSeqQuestSelectMission : MainMenuSeq
 			m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].IsFadeOne(true);
 		}
 
-		if (MainMenuParam.m_QuestSelectAreaAmendEXP != 100 || MainMenuParam.m_QuestSelectAreaAmendCoin != 100) {
+		if ((MainMenuParam.m_QuestSelectAreaAmendEXP != 100 || MainMenuParam.m_QuestSelectAreaAmendCoin != 100) && BeginnerLabelReward != null) {
 			// 報酬表記
 			m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] = BeginnerLabelReward.GetComponent<CtrUILabelSwitch>();
 			if (m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] == null) {
