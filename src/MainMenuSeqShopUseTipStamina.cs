@@ -130,11 +130,13 @@ public class MainMenuSeqShopUseTipStamina : MainMenuSeq
 			return;
 		}
 
-        // A zero ID means the send failed; the step then stays here logging every frame with no
-        // way out.
+        // A zero ID means the send failed; the page then returns to the shop root.
         if (m_PacketUniqueID == 0)
         {
             Debug.LogError("StoneBuyStep SendPrev Packet Error!");
+            DialogManager.Open1B("ERROR_MSG_USER_TITLE", "ERROR_MSG_USER", "BTN_OK", true);
+            SoundUtil.PlaySE(SEID.SE_MENU_NG);
+            Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_SHOP_ROOT, false, false);
             return;
         }
 
