@@ -169,10 +169,11 @@ public class MainMenuSeqTopPage : MainMenuSeq
         {
             return;
         }
-		// Coming back keeps the textures and text already set, so nothing is reloaded.
+		// Coming back keeps the text already set and reloads the textures cleared on leave.
 		if(bBack)
 		{
-			// 戻った時はなにもしない
+			// 戻った時はテクスチャのみ再ロード
+			StartCoroutine(ResouceLoad(m_TopPageParam));
 			return;
 		}
 
@@ -363,6 +364,10 @@ public class MainMenuSeqTopPage : MainMenuSeq
 					//遷移先がない時はただ音鳴らして終わり
 					btnTouch = false;
 				}
+			}
+			else
+			{
+				btnTouch = false;
 			}
 
 			// With no target the touch is ignored, with no switch and no sound.
