@@ -55,6 +55,7 @@ public class MultiDialogStatus {
 
 		metabon_enable = false;
 		wall_enable = false;
+		tutorial_arrow = false;
 
 		input_enable = false;
 		input_pivot = UIWidget.Pivot.Center;
