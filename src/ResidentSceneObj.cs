@@ -4,6 +4,6 @@ using UnityEngine;
 //----------------------------------------
 // 常駐オブジェクト
 //----------------------------------------
-public class ResidentSceneObj : Singleton<RandManager>
+public class ResidentSceneObj : Singleton<ResidentSceneObj>
 {
 }
