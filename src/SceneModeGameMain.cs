@@ -1007,7 +1007,13 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 		}
 
 		// ステージ取得
-		uint iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		uint iAreaID = 0;
+		if( Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain != null )
+		{
+			iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		}else{
+			iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainRestore.m_QuestAreaID;
+		}
 		MasterDataArea cAreaData = MasterDataUtil.GetAreaParamFromID( iAreaID );
 		if( cAreaData != null )
 		{
@@ -1041,7 +1047,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 		m_ABResourceIconPanel[8] = Singleton<AssetBundleManager>.Instance.Request( "IconPackPanel", "AtlasPanelIcon_9", ASSETBUNDLE_TAG.NONE, typeof( GameObject ) );
 
 		// SE1 - SE28
-		uint iResAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		uint iResAreaID = iAreaID;
 		MasterDataArea cResAreaData = MasterDataUtil.GetAreaParamFromID( iResAreaID );
 		if( cResAreaData != null )
 		{
@@ -1155,7 +1161,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			}
 		}
 
-		uint iResQuestMissionID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestMissionID;
+		uint iResQuestMissionID = iQuestMissionID;
 		MasterDataQuest cResQuestData = MasterDataUtil.GetQuestParamFromID( iResQuestMissionID );
 		// Voice loading goes through SoundManager. Update waits on its isLoeded flag instead of a
 		// request handle.
