@@ -170,8 +170,8 @@ public class TitleMenuManager : Singleton<TitleMenuManager>
 	/// </summary>
 	public bool ChkLayoutRequestNG()
 	{
-		// Only the logo manager is asked, so a pending page change in the main flow does not make
+		// Both the main flow and the logo manager are asked, so a pending change in either makes
 		// this report a refusal.
-		return m_LayoutSwitchLogo.ChkLayoutRequestNG();
+		return m_LayoutSwitchFlow.ChkLayoutRequestNG() || m_LayoutSwitchLogo.ChkLayoutRequestNG();
 	}
 }
