@@ -159,7 +159,7 @@ public class TitleMenuSeqLoadAssetBundle : LayoutSwitchSeq
 				// same as a load error.
 				if (m_MasterAssetResourceData != null)
 				{
-					StartCoroutine(ConvertMasterData());
+					StartCoroutine(ConvertMasterDataGuarded());
 				}
 				else
 				{
@@ -207,7 +207,7 @@ public class TitleMenuSeqLoadAssetBundle : LayoutSwitchSeq
 				m_AssetBundleResourceCreated = false;
 				StartCoroutine(AssetBundleRequest());
 			}
-			else if (!m_AssetBundleResourceCreated)
+			else if (!m_AssetBundleResourceCreated && !m_MasterAssetConvertError)
 			{
 				Debug.Log("AssetBundle Resource List Create Safety");
 			}
@@ -293,6 +293,31 @@ public class TitleMenuSeqLoadAssetBundle : LayoutSwitchSeq
 		m_AssetBundleResourceCreated = false;
 		yield return 0;
 		m_AssetBundleResourceCreated = true;
+	}
+
+	private IEnumerator ConvertMasterDataGuarded()
+	{
+		IEnumerator convert = ConvertMasterData();
+		while (true)
+		{
+			bool next;
+			try
+			{
+				next = convert.MoveNext();
+			}
+			catch (System.Exception e)
+			{
+				Debug.LogError(e);
+				next = false;
+				m_MasterAssetConvertError = true;
+				m_MasterAssetConvertFinish = true;
+			}
+			if (!next)
+			{
+				yield break;
+			}
+			yield return convert.Current;
+		}
 	}
 
 	protected override void LayoutSwitchSetting(bool bActive)
