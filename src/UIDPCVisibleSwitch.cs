@@ -62,6 +62,8 @@ public class UIDPCVisibleSwitch
         // 0 and panel 200 gives 300 - 90 = 210 > 200, so the item is disabled.
         if (fRootPos + fObjectSize < fScroll || fRootPos - fObjectSize > fScroll + fPanelSize)
             bIsEnabled = false;
+        while (0 < m_lComponent.size && null == m_lComponent[0])
+            m_lComponent.RemoveAt(0);
         // Only the first component's state is compared, so the loop runs only when visibility
         // changes; destroyed entries are dropped during that pass.
         if (0 < m_lComponent.size && m_lComponent[0].enabled != bIsEnabled)
