@@ -36,6 +36,8 @@ public class EnemyActionTableControlManager : Singleton<EnemyActionTableControlM
 
   public void RemoveEnemyActionControlAll()
   {
+    if (this.m_EnemyActionControl == null)
+      return;
     for (int index = this.CONTROL_ENEMY_MIN; index < this.CONTROL_ENEMY_MAX; ++index)
     {
       if (this.m_EnemyActionControl[index] != null)
