@@ -324,7 +324,7 @@ public class MainMenuSeqFriendList : MainMenuSeq
 		// フィルター処理.
 		if (Input2DManager.Instance.m_TouchObjectRelease != null
 			&& (Input2DManager.Instance.m_TouchObjectReleaseEqualTriger == true)
-			&& (Singleton<TutorialManager>.Instance.TutorialChkAllFinish() == true ))
+			&& (Singleton<TutorialManager>.Instance == null || Singleton<TutorialManager>.Instance.TutorialChkAllFinish() == true ))
 		{
 			for (int i = 0; i < m_FilterInfoList.Length; ++i)
 			{
