@@ -172,6 +172,8 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
                     if (m_IconPartsObjPartsUnit[i].transform.parent != m_SaleUnitAssign[i].m_UnitObject.transform) {
                         UnityUtil.SetObjectEnabledOnce(m_IconPartsObjPartsUnit[i], true);
                         m_IconPartsObjPartsUnit[i].transform.parent = m_SaleUnitAssign[i].m_UnitObject.transform;
+                        m_IconPartsObjPartsUnit[i].transform.localScale = new Vector3(1f, 1f, 1f);
+                        m_IconPartsObjPartsUnit[i].transform.localPosition = new Vector3(0f, 0f, 0f);
          
                         // フィルター関連のチェック
                         b_FilterMarkChk = true;
