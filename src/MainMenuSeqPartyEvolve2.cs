@@ -1750,8 +1750,7 @@ public class MainMenuSeqPartyEvolve2 : MainMenuSeq
 			return;
 		}
 		for(int posLp = 0 ; posLp < m_SortListUnit.m_BufferSize ; posLp++){
-			// This runs before the null check in the next loop, so every row must be non-null
-			// here.
+			if(m_SortListUnit[posLp] == null){ continue;}
 			m_SortListUnit[posLp].m_CharaPartyAssign			= false;
 			m_SortListUnit[posLp].m_CharaLevelMax				= false;
 			m_SortListUnit[posLp].m_CharaEvolEnable				= false;
