@@ -2552,6 +2552,10 @@ public class MainMenuSeqPartyLink : MainMenuSeq
 		{
 			for(int i = 0; i < m_SortListUnit.m_BufferSize; ++i)
 			{
+				if(null == m_SortListUnit[i])
+				{
+					continue;
+				}
 				m_SortListUnit[i].m_CharaPartyAssign		= false;
 				m_SortListUnit[i].m_CharaLevelMax			= false;
 				m_SortListUnit[i].m_CharaSkillMax			= false;
