@@ -162,8 +162,8 @@ public class MainMenuDialogSeqAchievementDetail2 : LayoutSwitchSeq {
 		if(Input2DManager.Instance.m_BackButonInputTrigger == true) {
 			SoundUtil.PlaySE(SEID.SE_MENU_RET);
 			//アンサーシーケンスに戻る
-			MainMenuParam.m_AchievementDetail_AnswerOpen = true;
-			MainMenuParam.m_AchievementDetail_AnswerWait = false;
+			MainMenuParam.m_AchievementDetail_AnswerOpen = false;
+			MainMenuParam.m_AchievementDetail_AnswerWait = true;
 			Singleton<MainMenuDialogManager>.Instance.DialogEnd();
 		}
 		if(Input2DManager.Instance != null && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger == true) {
