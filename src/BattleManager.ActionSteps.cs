@@ -252,10 +252,9 @@ public partial class BattleManager : Singleton<BattleManager> {
 			return m_BattleStepArray[ (int)m_BattleStep + 1];
 		}
 
-		// Despite its name, LeaderSkillIs holds the passive follow-up check.
-		bool LeaderSkillIs = InGameUtil.PassiveChkFollowAttack(ESKILLTYPE.ePASSIVE);
+		bool bPassiveFollow = InGameUtil.PassiveChkFollowAttack(ESKILLTYPE.ePASSIVE);
 		
-		if(!LeaderSkillIs){
+		if(!bPassiveFollow){
 			return m_BattleStepArray[ (int)m_BattleStep + 1];
 		}
 
@@ -316,8 +315,8 @@ public partial class BattleManager : Singleton<BattleManager> {
 		if(!m_ActiveSkillSuccess){
 			return m_BattleStepArray[ (int)m_BattleStep + 1];
 		}
-		bool LeaderSkillIs = InGameUtil.PassiveChkFollowAttack(ESKILLTYPE.eLINKPASSIVE);
-		if(!LeaderSkillIs){
+		bool bLinkPassiveFollow = InGameUtil.PassiveChkFollowAttack(ESKILLTYPE.eLINKPASSIVE);
+		if(!bLinkPassiveFollow){
 			return m_BattleStepArray[ (int)m_BattleStep + 1];
 		}
 
@@ -530,7 +529,7 @@ public partial class BattleManager : Singleton<BattleManager> {
 			m_EnemyTurnWait += Time.deltaTime;
 			// A counter waits 0.5 seconds of accumulated deltaTime before the counter step takes
 			// over; m_EnemyTurnWait is reset at the enemy end phase.
-			if(0.5f>m_EnemyTurnWait){
+			if(ENEMY_TURN_WAIT_TIME>m_EnemyTurnWait){
 				return EBATTLE_STEP.eBATTLE_STEP_MAX;
 			}
 			
@@ -564,7 +563,7 @@ public partial class BattleManager : Singleton<BattleManager> {
 		}
 
 		m_EnemyTurnWait += Time.deltaTime;
-		if(0.5f > m_EnemyTurnWait){
+		if(ENEMY_TURN_WAIT_TIME > m_EnemyTurnWait){
 			return EBATTLE_STEP.eBATTLE_STEP_MAX;
 		}
 		
