@@ -1068,7 +1068,7 @@ public partial class BattleManager : Singleton<BattleManager>
 		{
 			m_EnemyTurnWait += Time.deltaTime;
 			// Each enemy waits at least 0.5 seconds before it acts.
-			if ( m_EnemyTurnWait < 0.5f ) return false;
+			if ( m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME ) return false;
 
 			enemyIndex = enemyReactIdx[i];
 			enemyParam = m_EnemyParam[enemyIndex];
@@ -1086,7 +1086,7 @@ public partial class BattleManager : Singleton<BattleManager>
 			else
 			{
 				m_EnemyTurnWait += Time.deltaTime;
-				if ( m_EnemyTurnWait < 0.5f ) return false;
+				if ( m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME ) return false;
 
 				enemyActionParam = MasterDataUtil.GetMasterDataEnemyActionParam( m_anEnemyNextActionID[i] );
 			}
