@@ -431,7 +431,7 @@ public partial class BattleManager : Singleton< BattleManager>
 				
 				// 強制行動時はウェイトを挟む
 				this.m_EnemyTurnWait += Time.deltaTime;
-				if(this.m_EnemyTurnWait < 0.5f){
+				if(this.m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME){
 					return false;
 				}
 				
@@ -661,7 +661,7 @@ public partial class BattleManager : Singleton< BattleManager>
 					m_EnemyTextDelta = 0.0f;
 					if(enemyActionParam != null){
 						if(enemyActionParam.skill_name != null){
-							m_EnemyTextDelta = (float)1.5f;
+							m_EnemyTextDelta = 1.5f;
 						}
 					}
 					
