@@ -276,7 +276,7 @@ public partial class BattleManager : Singleton<BattleManager>
         if (m_SkillCounter)
         {
             m_EnemyTurnWait += Time.deltaTime;
-            if (m_EnemyTurnWait < 0.5f)
+            if (m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME)
             {
                 return EBATTLE_STEP.eBATTLE_STEP_MAX;
             }
