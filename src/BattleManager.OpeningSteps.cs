@@ -318,7 +318,7 @@ public partial class BattleManager : Singleton<BattleManager>
 			// before the player counter step.
 			m_EnemyTurnWait += Time.deltaTime;
 			// 敵攻撃前の演出を先に描画するための待ち時間
-			if(m_EnemyTurnWait < 0.5f){
+			if(m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME){
 				return EBATTLE_STEP.eBATTLE_STEP_MAX;
 			}
 			return EBATTLE_STEP.eBATTLE_STEP_GAME_COUNTER_PLAYER;
