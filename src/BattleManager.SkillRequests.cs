@@ -701,7 +701,7 @@ public partial class BattleManager : Singleton<BattleManager>
         // bound) and each nonzero weight is subtracted in index order until it goes negative. With
         // weights 1=10, 2=20, 3=0 and the rest 0, a roll of 15 lands on 2 and a roll of 5 lands on
         // 1. Zero weights are skipped, so they can never be drawn.
-        int randum = (int)m_ObjectCardRand.GetRand((uint)0, (uint)totalCost);
+        int randum = (int)m_ObjectCardRand.GetRand(0, (uint)totalCost);
         // Fallback when the loop never goes negative, for example when every weight is zero. The
         // caller then gets 2 rather than NONE.
         int result = 2;
