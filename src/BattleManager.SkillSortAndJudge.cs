@@ -17,10 +17,6 @@ public partial class BattleManager
 		ref bool[] boostField
 		)
 	{
-		// bactive is the caller's array, so the sorted result written back below replaces the
-		// caller's entries in place.
-		BattleSkillActivity[] bactive = array;
-		
 		int no = 0;
 		BattleSkillActivity[] den1st    = new BattleSkillActivity[array.Length];
 		BattleSkillActivity[] activ1st  = new BattleSkillActivity[den1st.Length];
@@ -40,13 +36,13 @@ public partial class BattleManager
 		// player-targeted and no-damage skills resolve before heals, and heals before attacks.
 		for (int i=0; i<activeSortArray.Length; ++i)
 		{
-			for (int j=0; j<bactive.Length; ++j)
+			for (int j=0; j<array.Length; ++j)
 			{
-				if (bactive[j] == null) {
+				if (array[j] == null) {
 					continue;
 				}
 				
-				if (bactive[j].m_Type != activeSortArray[i])
+				if (array[j].m_Type != activeSortArray[i])
 				{
 					continue;
 				}
@@ -54,19 +50,19 @@ public partial class BattleManager
 				// A type 5 skill with owner 6 goes straight into the result and is not re-ordered
 				// by character. It is counted in reachSkillCount so the copy-back below includes
 				// it.
-				if (bactive[j].m_Type == 5 &&
-					bactive[j].m_SkillParamOwnerNum == 6)
+				if (array[j].m_Type == 5 &&
+					array[j].m_SkillParamOwnerNum == 6)
 				{
-					den1st[no] = bactive[j];
+					den1st[no] = array[j];
 					no++;
 					reachSkillCount++;
 				}
-				else if (bactive[j].m_SkillType == ESKILLTYPE.eLINK) {
-					reach_array [reach_count] = bactive [j];
+				else if (array[j].m_SkillType == ESKILLTYPE.eLINK) {
+					reach_array [reach_count] = array [j];
 					reach_count++;
 				}
 				else {
-					activ1st[activ++] = bactive[j];
+					activ1st[activ++] = array[j];
 				}
 				
 			} // j
@@ -141,7 +137,7 @@ public partial class BattleManager
 		for (int i=0; i<(activ+reachSkillCount+reach_count); ++i)
 		{
 			activ1st[i] = den1st[i];
-			bactive[i] = activ1st[i];
+			array[i] = activ1st[i];
 		}
 
 		// The enemies are copied so that the simulated HP loss from each skill in turn guides
