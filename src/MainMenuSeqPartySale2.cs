@@ -832,11 +832,10 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
         // 確認
         if (m_SortListUnit == null) return;
 
-        // Despite its name, nSaleCount counts the empty slots, not the selected units.
-        uint nSaleCount = 0;
+        uint nEmptySlotCount = 0;
         for (int i = 0; i < m_SaleUnitAssign.Length; i++) {
             if (m_SaleUnitAssign[i] == null) {
-                nSaleCount++;
+                nEmptySlotCount++;
             }
         }
 
@@ -875,7 +874,7 @@ public class MainMenuSeqPartySale2 : MainMenuSeq{
             else if (m_SortListUnit[i].m_UnitStruct.link_info != 0) {
                 // A linked unit needs two free slots. With fewer than two free it stays selectable
                 // only if a unit sharing its link_unique_id is already in the sale list.
-                if (nSaleCount < 2) {
+                if (nEmptySlotCount < 2) {
                     Boolean linkChk = false;
                     for (int j = 0; j < m_SaleUnitAssign.Length; j++) {
                         if (m_SaleUnitAssign[j] == null) continue;
