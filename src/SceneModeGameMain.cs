@@ -432,9 +432,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			}
 			if( m_ABResourceIconPanel != null )
 			{
-				// Despite its name, bBusy stays true only when no panel request is still LOAD_INIT or
-				// LOAD_LOADING. In other words, true means every request has finished.
-				bool bBusy = true;
+				bool bAllFinished = true;
 				uint iLoadSuccessCnt = 0;
 				for( int i=0; i<m_ABResourceIconPanel.Length; i++ )
 				{
@@ -446,12 +444,12 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 					if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 					|| m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 					{
-						bBusy = false;
+						bAllFinished = false;
 					}else if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_SUCCESS ) {
 						iLoadSuccessCnt ++;
 					}
 				}
-				if( bBusy )
+				if( bAllFinished )
 				{
 					// The array is sized to the number of successful loads, and atlases are packed
 					// with no gaps. For example, if 7 of the 9 panel atlases load, the array
