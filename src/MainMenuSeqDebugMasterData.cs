@@ -378,13 +378,13 @@ public class MainMenuSeqDebugMasterData : MainMenuSeq
     private static string EnumerationMemberToString(object obj)
     {
         string returnStr = string.Empty;
-        FieldInfo[] hoge = obj.GetType().GetFields();
+        FieldInfo[] fields = obj.GetType().GetFields();
 
-        foreach (FieldInfo field in hoge) {
-            object fInfo = field.GetValue(obj);
-            if (fInfo.GetType().IsArray) {
+        foreach (FieldInfo field in fields) {
+            object value = field.GetValue(obj);
+            if (value.GetType().IsArray) {
                 int num = 0;
-                foreach (object element in (Array)fInfo) {
+                foreach (object element in (Array)value) {
                     returnStr += field.Name + "[" + num.ToString() + "]:\n " + element.ToString() + "\n";
                     num++;
                 }
