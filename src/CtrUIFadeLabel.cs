@@ -50,10 +50,10 @@ public class CtrUIFadeLabel : MonoBehaviour
 		m_ObjLabel = null;
 		m_TextList = new TemplateList<TextData>();
 		m_CurrentIndex = 0;
-		m_FadeCycle = 1.75f;
+		m_FadeCycle = DEFAULT_CYCLE;
 		m_CurrentTime = Time.time;
 		m_FadeRate = 1f / m_FadeCycle;
-		m_Offset = 5f;
+		m_Offset = DEFAULT_OFFSET;
 	}
 
 	private void Update()
@@ -72,9 +72,9 @@ public class CtrUIFadeLabel : MonoBehaviour
 		else
 		{
 			Color color = m_ObjLabel.color;
-			float num = color.a;
-			float num2 = 1f;
-			float num3 = 1f;
+			float alpha = color.a;
+			float alphaFrom = ALPHA_1;
+			float alphaTo = ALPHA_1;
 			if (m_TextList == null || m_TextList.m_BufferSize <= 0)
 			{
 				return;
@@ -91,17 +91,17 @@ public class CtrUIFadeLabel : MonoBehaviour
 			}
 			else
 			{
-				num2 = 0f;
-				num3 = 1f + m_Offset;
-				float num4 = Time.time - m_CurrentTime;
+				alphaFrom = ALPHA_0;
+				alphaTo = ALPHA_1 + m_Offset;
+				float elapsed = Time.time - m_CurrentTime;
 				Color color2 = m_ObjLabel.color;
 				// Alpha ramps from 0 toward 1 + m_Offset, so with cycle 1.75 and offset 5 the
 				// value passes 1 at about 0.29 s and the label stays fully opaque for the rest of
 				// the cycle.
-				num = Mathf.Lerp(num2, num3, m_FadeRate * num4);
+				alpha = Mathf.Lerp(alphaFrom, alphaTo, m_FadeRate * elapsed);
 				// Once a full cycle has elapsed, the next text is shown with its colour and alpha
 				// restarts at 0, so each entry fades in again.
-				if (num4 >= m_FadeCycle)
+				if (elapsed >= m_FadeCycle)
 				{
 					m_CurrentIndex = (m_CurrentIndex + 1) % m_TextList.m_BufferSize;
 					m_ObjLabel.text = m_TextList[m_CurrentIndex].m_Text;
@@ -109,9 +109,9 @@ public class CtrUIFadeLabel : MonoBehaviour
 					color2.r = m_TextList[m_CurrentIndex].m_Color.r;
 					color2.g = m_TextList[m_CurrentIndex].m_Color.g;
 					color2.b = m_TextList[m_CurrentIndex].m_Color.b;
-					num = 0f;
+					alpha = ALPHA_0;
 				}
-				m_ObjLabel.color = new Color(color2.r, color2.g, color2.b, num);
+				m_ObjLabel.color = new Color(color2.r, color2.g, color2.b, alpha);
 			}
 		}
 	}
@@ -179,7 +179,7 @@ public class CtrUIFadeLabel : MonoBehaviour
 			color.r = m_ObjLabel.color.r;
 			color.g = m_ObjLabel.color.g;
 			color.b = m_ObjLabel.color.b;
-			color.a = 1f;
+			color.a = ALPHA_1;
 			m_ObjLabel.color = color;
 		}
 	}
