@@ -161,14 +161,14 @@ public class StoreCommonUI
 	public void ProductSetupReplace(GameObject cProductIconRoot, StoreProduct cShopProduct, StoreProduct cShopPreProduct, string strDiscountMsg)
 	{
 		// リプレイスなしチェック
-		uint num = cShopProduct.product_num + (uint)cShopProduct.add_chip;
-		uint num2 = cShopPreProduct.product_num + (uint)cShopPreProduct.add_chip;
+		uint nProductNum = cShopProduct.product_num + (uint)cShopProduct.add_chip;
+		uint nPreProductNum = cShopPreProduct.product_num + (uint)cShopPreProduct.add_chip;
 		// A slot keeps the ProductSetup display unless kind is 2, or the price or total count
 		// differs. For example, base 30+0 and changed 25+5 at the same price leave the slot as it
 		// was.
 		if( cShopProduct.kind != 2 && 
 			cShopProduct.product_price == cShopPreProduct.product_price &&
-			num == num2 )
+			nProductNum == nPreProductNum )
 		{
 			return;
 		}
@@ -192,10 +192,10 @@ public class StoreCommonUI
         }
         else
         {
-			num = cShopProduct.product_num + (uint)cShopProduct.add_chip;
+			nProductNum = cShopProduct.product_num + (uint)cShopProduct.add_chip;
 			// The displayed count is product_num plus add_chip, e.g. 30 and 5 show 35.
 			UnityUtil.SetUILabelValue(stone_info, 
-					string.Format(GameTextUtil.GetText("SHOP_ITEM_FORMAT"), num.ToString(), 
+					string.Format(GameTextUtil.GetText("SHOP_ITEM_FORMAT"), nProductNum.ToString(), 
 								cShopProduct.product_price_format));
 			string text1 = GameTextUtil.GetText("SHOP_EVENT_DEFAULT");
 			string text2 = string.Empty;
