@@ -25,7 +25,7 @@ public class StoreManager : Singleton<StoreManager>
 
 	public bool m_UserStoreLock;
 
-	private StoreRequest[] m_RequestParam = new StoreRequest[16];
+	private StoreRequest[] m_RequestParam = new StoreRequest[STORE_REQUEST_MAX];
 
 	private int m_RequestAccessInputted = -1;
 
@@ -145,10 +145,9 @@ public class StoreManager : Singleton<StoreManager>
 			return;
 		}
 		this.m_RequestAccessWork++;
-		// 16 must match the length of m_RequestParam and the modulus in AddStoreRequest.
-		int num = this.m_RequestAccessWork % 16;
+		int nSlot = this.m_RequestAccessWork % STORE_REQUEST_MAX;
 		this.m_CoroutineActive = true;
-		this.m_CoroutineRequest = this.m_RequestParam[num];
+		this.m_CoroutineRequest = this.m_RequestParam[nSlot];
 		base.StartCoroutine(this.StoreRequestCoroutine());
 	}
 
@@ -157,35 +156,35 @@ public class StoreManager : Singleton<StoreManager>
 		// Counters only grow and map to slots by % 16. With m_RequestAccessFinish at -1, this
 		// bound alone refuses once m_RequestAccessInputted is 17. The slot check below refuses
 		// earlier, once 16 requests are waiting.
-		if (this.m_RequestAccessInputted - 16 - 2 >= this.m_RequestAccessFinish)
+		if (this.m_RequestAccessInputted - STORE_REQUEST_MAX - 2 >= this.m_RequestAccessFinish)
 		{
 			Debug.LogError("Store Request Buffer Over! - " + eRequestType);
 			return 0u;
 		}
-		int num = (this.m_RequestAccessInputted + 1) % 16;
+		int nSlot = (this.m_RequestAccessInputted + 1) % STORE_REQUEST_MAX;
 		// A slot is reused only when it is empty or its request has reached one of the seven final
 		// results, so a waiting or running request is never overwritten.
-		if (this.m_RequestParam[num] != null && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_NG && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_NG_LOCK && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_NG_INIT && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_CANCEL && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_OK && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_RESTORE && this.m_RequestParam[num].m_WorkResult != STORE_RESULT.FINISH_TRANSACTION)
+		if (this.m_RequestParam[nSlot] != null && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_NG && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_NG_LOCK && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_NG_INIT && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_CANCEL && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_OK && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_RESTORE && this.m_RequestParam[nSlot].m_WorkResult != STORE_RESULT.FINISH_TRANSACTION)
 		{
-			Debug.LogError("Store Request Buffer Over! - " + this.m_RequestParam[num].m_RequestType + " , " + this.m_RequestParam[num].m_WorkResult);
+			Debug.LogError("Store Request Buffer Over! - " + this.m_RequestParam[nSlot].m_RequestType + " , " + this.m_RequestParam[nSlot].m_WorkResult);
 			return 0u;
 		}
 		this.m_RequestAccessInputted++;
-		num = this.m_RequestAccessInputted % 16;
-		this.m_RequestParam[num] = new StoreRequest();
-		this.m_RequestParam[num].m_RequestType = eRequestType;
+		nSlot = this.m_RequestAccessInputted % STORE_REQUEST_MAX;
+		this.m_RequestParam[nSlot] = new StoreRequest();
+		this.m_RequestParam[nSlot].m_RequestType = eRequestType;
 		// IDs start at 1 because the counter starts at -1, so 0 never names a request and marks a
 		// refused one.
-		this.m_RequestParam[num].m_RequestUniqueID = (uint)(this.m_RequestAccessInputted + 1);
-		this.m_RequestParam[num].m_RequestValue = strRequestValue;
-		this.m_RequestParam[num].m_RequestAgeType = (int)eAgeType;
-		this.m_RequestParam[num].m_WorkResult = STORE_RESULT.NONE;
+		this.m_RequestParam[nSlot].m_RequestUniqueID = (uint)(this.m_RequestAccessInputted + 1);
+		this.m_RequestParam[nSlot].m_RequestValue = strRequestValue;
+		this.m_RequestParam[nSlot].m_RequestAgeType = (int)eAgeType;
+		this.m_RequestParam[nSlot].m_WorkResult = STORE_RESULT.NONE;
 		// The event ID is kept only when a product value is given.
 		if (strRequestValue != null)
 		{
-			this.m_RequestParam[num].m_RequestEeventID = strRequestEeventID;
+			this.m_RequestParam[nSlot].m_RequestEeventID = strRequestEeventID;
 		}
-		return this.m_RequestParam[num].m_RequestUniqueID;
+		return this.m_RequestParam[nSlot].m_RequestUniqueID;
 	}
 
 	public bool ChkStoreRequestFinish(uint unRequestUniqueID)
@@ -243,13 +242,13 @@ public class StoreManager : Singleton<StoreManager>
 			Debug.LogError("Store Product Master None!!");
 			return null;
 		}
-		int num = 1;
-		int num2 = 0;
+		int nPlatform = 1;
+		int nIndex = 0;
 		for (int i = 0; i < Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct.Length; i++)
 		{
-			if (Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == num)
+			if (Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == nPlatform)
 			{
-				if (num2 == nAccess)
+				if (nIndex == nAccess)
 				{
 					StoreProduct storeProduct = new StoreProduct();
 					storeProduct.product = Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i];
@@ -265,7 +264,7 @@ public class StoreManager : Singleton<StoreManager>
 					}
 					return storeProduct;
 				}
-				num2++;
+				nIndex++;
 			}
 		}
 		return null;
@@ -280,10 +279,10 @@ public class StoreManager : Singleton<StoreManager>
 		}
 		// Entries with platform 2 match as well as platform 1, and the first ID match in master
 		// order wins.
-		int num = 1;
+		int nPlatform = 1;
 		for (int i = 0; i < Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct.Length; i++)
 		{
-			if (Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == 2 || Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == num)
+			if (Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == 2 || Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].platform == nPlatform)
 			{
 				if (Singleton<MasterDataManager>.Instance.m_MasterDataStoreProduct[i].id == strProductID)
 				{
