@@ -36,7 +36,7 @@ public class MainMenuSeqPartyUnitCatalog2 : MainMenuSeq
 
 	private UIGrid m_DragNGUIGrid;
 
-	private GameObject[] m_LinkerObject = new GameObject[5];
+	private GameObject[] m_LinkerObject = new GameObject[LINKER_MAX];
 
 	private int m_ListUnitNum;
 
@@ -47,9 +47,9 @@ public class MainMenuSeqPartyUnitCatalog2 : MainMenuSeq
 	protected override void Start()
 	{
 		base.Start();
-		this.m_LinkerObject[2] = UnityUtil.GetChildNode(base.gameObject, "BackPage");
-		this.m_LinkerObject[3] = UnityUtil.GetChildNode(base.gameObject, "NextPage");
-		this.m_LinkerObject[4] = UnityUtil.GetChildNode(base.gameObject, "ListNumMsg");
+		this.m_LinkerObject[LINKER_LISTUNIT_PREV] = UnityUtil.GetChildNode(base.gameObject, "BackPage");
+		this.m_LinkerObject[LINKER_LISTUNIT_NEXT] = UnityUtil.GetChildNode(base.gameObject, "NextPage");
+		this.m_LinkerObject[LINKER_LISTUNIT_GROUP_RATE] = UnityUtil.GetChildNode(base.gameObject, "ListNumMsg");
 		this.m_DragNGUIDragPanelObj = UnityUtil.GetChildNode(base.gameObject, "UIDraggablePanel");
 		this.m_DragNGUIGridObj = UnityUtil.GetChildNode(this.m_DragNGUIDragPanelObj, "UIGrid");
 		if (this.m_DragNGUIDragPanelObj != null)
@@ -219,11 +219,11 @@ public class MainMenuSeqPartyUnitCatalog2 : MainMenuSeq
 			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 			{
 				int num = 0;
-				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[2])
+				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_LISTUNIT_PREV])
 				{
 					num = -1;
 				}
-				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[3])
+				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_LISTUNIT_NEXT])
 				{
 					num = 1;
 				}
@@ -251,7 +251,7 @@ public class MainMenuSeqPartyUnitCatalog2 : MainMenuSeq
 			nListUnitNum = this.m_ListUnitNum - 1;
 		}
 		this.m_ListUnitCurrent = nListUnitNum;
-		UnityUtil.SetUILabelValue(this.m_LinkerObject[4], string.Format(GameTextUtil.GetText("PAGE_NUM_RATE"), this.m_ListUnitCurrent + 1, this.m_ListUnitNum));
+		UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_LISTUNIT_GROUP_RATE], string.Format(GameTextUtil.GetText("PAGE_NUM_RATE"), this.m_ListUnitCurrent + 1, this.m_ListUnitNum));
 		for (int i = 0; i < this.m_UnitList.m_BufferSize; i++)
 		{
 			// Every icon is detached first. Only the current page's icons are parented again
@@ -261,17 +261,17 @@ public class MainMenuSeqPartyUnitCatalog2 : MainMenuSeq
 				this.m_UnitList[i].m_UnitObject.transform.parent = null;
 			}
 		}
-		int num = this.m_ListUnitCurrent * 100;
-		// num2 is the number of entries after the current page, with 0 as the lowest value. For
+		int nFirst = this.m_ListUnitCurrent * 100;
+		// nRest is the number of entries after the current page, with 0 as the lowest value. For
 		// 250 entries on page 1, the shown range is indexes 100 to 199.
-		int num2 = this.m_UnitList.m_BufferSize - (this.m_ListUnitCurrent + 1) * 100;
-		if (num2 < 0)
+		int nRest = this.m_UnitList.m_BufferSize - (this.m_ListUnitCurrent + 1) * 100;
+		if (nRest < 0)
 		{
-			num2 = 0;
+			nRest = 0;
 		}
 		for (int j = 0; j < this.m_UnitList.m_BufferSize; j++)
 		{
-			if (j >= num && j < this.m_UnitList.m_BufferSize - num2)
+			if (j >= nFirst && j < this.m_UnitList.m_BufferSize - nRest)
 			{
 				if (this.m_UnitList[j].m_UnitObject == null)
 				{
