@@ -1389,19 +1389,19 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 										// LocalSaveUtil keys. They are not covered by
 										// ExecDataDelete unless LocalSaveUtil itself uses
 										// PlayerPrefs.
-										PlayerPrefs.SetInt("agree_secondTime_kiyaku", (int)0);
+										PlayerPrefs.SetInt("agree_secondTime_kiyaku", 0);
 										break;
 								case (int)AGREEMENT.FOX_CALLED: // 未同意(サーバ未参照)
 										SaveFuncInformationOK(AGREEMENT.FOX_CALLED);
 
 										PlayerPrefs.SetInt("agree_ok", 0);
-										PlayerPrefs.SetInt("agree_secondTime_kiyaku", (int)0);
+										PlayerPrefs.SetInt("agree_secondTime_kiyaku", 0);
 										break;
 								case (int)AGREEMENT.AGREE_OK:   // 同意済み
 										SaveFuncInformationOK(AGREEMENT.FOX_CALLED);
 
 										PlayerPrefs.SetInt("agree_ok", 0);
-										PlayerPrefs.SetInt("agree_secondTime_kiyaku", (int)1);
+										PlayerPrefs.SetInt("agree_secondTime_kiyaku", 1);
 										break;
 						}
 						// The new version is saved after handling, so the downgrade runs only once
@@ -1432,19 +1432,19 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 						switch (ok)
 						{
 								case (int)AGREEMENT.NONE:       // 未同意
-										PlayerPrefs.SetInt("agree_secondTime_policy", (int)0);
+										PlayerPrefs.SetInt("agree_secondTime_policy", 0);
 										break;
 								case (int)AGREEMENT.FOX_CALLED: // 未同意(サーバ未参照)
 										SaveFuncInformationPolicyOK(AGREEMENT.FOX_CALLED);
 
 										PlayerPrefs.SetInt("agree_ok_policy", 0);
-										PlayerPrefs.SetInt("agree_secondTime_policy", (int)0);
+										PlayerPrefs.SetInt("agree_secondTime_policy", 0);
 										break;
 								case (int)AGREEMENT.AGREE_OK:   // 同意済み
 										SaveFuncInformationPolicyOK(AGREEMENT.FOX_CALLED);
 
 										PlayerPrefs.SetInt("agree_ok_policy", 0);
-										PlayerPrefs.SetInt("agree_secondTime_policy", (int)1);
+										PlayerPrefs.SetInt("agree_secondTime_policy", 1);
 										break;
 						}
 						LocalSaveUtil.SetValueString(LOCALSAVE_INFORMATION_POLICY_VER, new_ver);
@@ -1461,7 +1461,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 		public int LoadFuncQualityLevel()
 		{
 				// -1 means no quality level has been saved.
-				return LocalSaveUtil.GetValueInt(LOCALSAVE_QUALITY, (int)-1);
+				return LocalSaveUtil.GetValueInt(LOCALSAVE_QUALITY, -1);
 		}
 		public void SaveFuncRenewRequestedUUID(string strNewUUID)
 		{
@@ -1484,7 +1484,7 @@ public class LocalSaveManager : Singleton<LocalSaveManager>
 		public int LoadFuncSortType(string strSortTypeKey)
 		{
 				// A sort type that was never saved reads as 0.
-				return LocalSaveUtil.GetValueInt(strSortTypeKey, (int)0);
+				return LocalSaveUtil.GetValueInt(strSortTypeKey, 0);
 		}
 		public void SaveFuncSortTypePartyForm(int nSortType) { SaveFuncSortType(LOCALSAVE_SORT_PARTY_FORM, nSortType); }
 		public void SaveFuncSortTypeBuildUnit(int nSortType) { SaveFuncSortType(LOCALSAVE_SORT_BUILD_UNIT, nSortType); }
