@@ -657,13 +657,13 @@ public static class MainMenuUtil
                     uFriendPoint = 5;
                     break;
                 case (uint)ServerDataDefine.EventFriendState.STATE_LOGIN_LOST:
-                    uFriendPoint = (uint)5;
+                    uFriendPoint = 5;
                     break;
                 case (uint)ServerDataDefine.EventFriendState.STATE_BATTLE:
-                    uFriendPoint = (uint)5;
+                    uFriendPoint = 5;
                     break;
                 case (uint)ServerDataDefine.EventFriendState.STATE_WIN:
-                    uFriendPoint = (uint)50;
+                    uFriendPoint = 50;
                     break;
             }
 
