@@ -32,8 +32,7 @@ public class LocalStorage
 	public static float StorageGetFloat ( string key )
 	{
 		// A missing key reads back as 0.0f.
-		float num = MySharedPreferencesCall.getFloat( key, 0.0f);
-		return num;
+		return MySharedPreferencesCall.getFloat( key, 0.0f);
 	}
 
 	/* ローカルストレージに変数を保存する */
@@ -65,8 +64,7 @@ public class LocalStorage
 	public static bool StorageGetBool ( string key )
 	{
 		// A missing key reads back as false.
-		bool flag = MySharedPreferencesCall.getBoolean(key, false);
-		return flag;
+		return MySharedPreferencesCall.getBoolean(key, false);
 	}
 
 	public static void StorageSave()
