@@ -11,8 +11,7 @@ using UnityEngine;
 public class DrawSkillCutinManager : Singleton<DrawSkillCutinManager>
 {
 	/// <summary>
-	/// Number of banner objects instantiated in Start. Start hard-codes the same value when it
-	/// sizes the array.
+	/// Number of banner objects instantiated in Start.
 	/// </summary>
 	private const int CUTIN_OBJECT_NUM = 3;
 	/// <summary>
@@ -63,7 +62,7 @@ public class DrawSkillCutinManager : Singleton<DrawSkillCutinManager>
 	protected override void Start()
 	{
 		base.Start();
-		this.m_acCutinObject = new CutinObject[3];
+		this.m_acCutinObject = new CutinObject[CUTIN_OBJECT_NUM];
 		for (int i = 0; i < this.m_acCutinObject.Length; i++)
 		{
 			this.m_acCutinObject[i] = new CutinObject();
@@ -81,7 +80,7 @@ public class DrawSkillCutinManager : Singleton<DrawSkillCutinManager>
 				cutinObject.DrawEnable(false, false);
 			}
 		}
-		this.m_acCutinParam = new CutinParam[150];
+		this.m_acCutinParam = new CutinParam[CUTIN_PARAM_NUM];
 		for (int j = 0; j < this.m_acCutinParam.Length; j++)
 		{
 			this.m_acCutinParam[j] = new CutinParam();
