@@ -14,7 +14,7 @@ public class DrawAcquireMsg
 	//==============================================================================
 	// Member Variable
 	//==============================================================================
-	private MsgObject[] m_acAcquireMsg = new MsgObject[4];	//! 獲得表示オブジェクト
+	private MsgObject[] m_acAcquireMsg = new MsgObject[ACQUIRE_MSG_MAX];	//! 獲得表示オブジェクト
 
 	//==============================================================================
 	// Class Private
@@ -105,8 +105,7 @@ public class DrawAcquireMsg
 			return;
 		}
 
-		// One instance per slot from the same source; the array length, not ACQUIRE_MSG_MAX, sets
-		// the count.
+		// One instance per slot from the same source.
 		for(int i=0 ; i< m_acAcquireMsg.Length ; i++)
 		{
 			m_acAcquireMsg[i] = new MsgObject();
