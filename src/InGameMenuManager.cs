@@ -21,15 +21,15 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
     /// Indexed by page ID, so slots 0 and 1 stay null on purpose. Update treats a null slot as
     /// "close everything".
     /// </summary>
-    private InGameMenu[] m_InGameMenu = new InGameMenu[5];
+    private InGameMenu[] m_InGameMenu = new InGameMenu[InGameMenuID.GAMEMENU_MAX];
     private GameObject m_CloseButton = null;
     private GameObject m_MaskCollision = null;
     private UILabel[] m_TabLabel = null;
-    private GameObject[] m_PageButtonSprite = new GameObject[5];
-    private GameObject[] m_PageButton = new GameObject[5];
-    private int m_CurrentMenu = 0;
-    private int m_NextMenu = 0;
-    private int m_CurrentStep = 0;
+    private GameObject[] m_PageButtonSprite = new GameObject[InGameMenuID.GAMEMENU_MAX];
+    private GameObject[] m_PageButton = new GameObject[InGameMenuID.GAMEMENU_MAX];
+    private int m_CurrentMenu = InGameMenuID.GAMEMENU_NONE;
+    private int m_NextMenu = InGameMenuID.GAMEMENU_NONE;
+    private int m_CurrentStep = GAMEMENU_STEP_NONE;
     /// <summary>
     /// Set for the frame in which the menu is opened, so the back key pressed in that same frame
     /// does not close it again right away.
@@ -44,7 +44,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
     {
         base.Awake();
 
-        m_TabLabel = new UILabel[5];
+        m_TabLabel = new UILabel[InGameMenuID.GAMEMENU_MAX];
     }
 
     protected override void Start()
@@ -54,28 +54,28 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
         GameObject InstanceInfoRoot = Singleton<SceneObjReferGameMain>.Instance.m_InstanceGroup2DRoot;
 
         {
-            m_InGameMenu[2] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_questinfo").AddComponent<InGameMenuQuestInfo >();
-            m_InGameMenu[4] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_retire").AddComponent<InGameMenuRetire>();
-            m_InGameMenu[3] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_option").AddComponent<InGameMenuOption>();
+            m_InGameMenu[InGameMenuID.GAMEMENU_QUESTINFO] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_questinfo").AddComponent<InGameMenuQuestInfo >();
+            m_InGameMenu[InGameMenuID.GAMEMENU_RETIRE] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_retire").AddComponent<InGameMenuRetire>();
+            m_InGameMenu[InGameMenuID.GAMEMENU_OPTION] = UnityUtil.GetChildNode(InstanceInfoRoot, "page_option").AddComponent<InGameMenuOption>();
   
             GameObject PageButtonInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "tab0");
-            m_PageButtonSprite[2] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
-            m_PageButton[2] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
+            m_PageButtonSprite[InGameMenuID.GAMEMENU_QUESTINFO] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
+            m_PageButton[InGameMenuID.GAMEMENU_QUESTINFO] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
 
             PageButtonInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "tab1");
-            m_PageButtonSprite[3] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
-            m_PageButton[3] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
+            m_PageButtonSprite[InGameMenuID.GAMEMENU_OPTION] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
+            m_PageButton[InGameMenuID.GAMEMENU_OPTION] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
 
             PageButtonInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "tab2");
-            m_PageButtonSprite[4] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
-            m_PageButton[4] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
+            m_PageButtonSprite[InGameMenuID.GAMEMENU_RETIRE] = UnityUtil.GetChildNode(PageButtonInfo, "Button");
+            m_PageButton[InGameMenuID.GAMEMENU_RETIRE] = UnityUtil.GetChildNode(PageButtonInfo, "Collision");
        
             GameObject LabelRootInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "Text00");
-            m_TabLabel[2] = LabelRootInfo.GetComponent<UILabel>();
+            m_TabLabel[InGameMenuID.GAMEMENU_QUESTINFO] = LabelRootInfo.GetComponent<UILabel>();
             LabelRootInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "Text01");
-            m_TabLabel[3] = LabelRootInfo.GetComponent<UILabel>();
+            m_TabLabel[InGameMenuID.GAMEMENU_OPTION] = LabelRootInfo.GetComponent<UILabel>();
             LabelRootInfo = UnityUtil.GetChildNode(InstanceInfoRoot, "Text02");
-            m_TabLabel[4] = LabelRootInfo.GetComponent<UILabel>();
+            m_TabLabel[InGameMenuID.GAMEMENU_RETIRE] = LabelRootInfo.GetComponent<UILabel>();
 
             m_CloseButton = UnityUtil.GetChildNode(InstanceInfoRoot, "menu_close");
 
@@ -94,12 +94,12 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
 
          // A requested page is only taken up once no page is current. Switching tabs therefore
          // passes through m_CurrentMenu 0 for one frame before the new page activates.
-         if ( (m_CurrentMenu == 0) &&
-              (m_NextMenu != 0) )
+         if ( (m_CurrentMenu == InGameMenuID.GAMEMENU_NONE) &&
+              (m_NextMenu != InGameMenuID.GAMEMENU_NONE) )
          {
              m_CurrentMenu = m_NextMenu;
              m_CurrentStep = GAMEMENU_STEP_ACTIVATE;
-             m_NextMenu = 0;
+             m_NextMenu = InGameMenuID.GAMEMENU_NONE;
          }
 
          if (Singleton<InGameQuestData>.Instance)
@@ -109,8 +109,8 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
              if (Singleton<InGameQuestData>.Instance.m_InGameRetire == true)
              {
                  // ƒŠƒ^ƒCƒA‚·‚é‚Ì‚ÅAƒƒjƒ…[‚Í‚·‚×‚Ä•‚¶‚é
-                 m_CurrentMenu = 0;
-                 m_CurrentStep = 0;
+                 m_CurrentMenu = InGameMenuID.GAMEMENU_NONE;
+                 m_CurrentStep = GAMEMENU_STEP_NONE;
                  CloseAllMenu();
                  return;
              }
@@ -120,10 +120,10 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
          // pages are closed and the state goes back to idle. CloseInGameMenu relies on this by
          // setting menu 1.
          if ((m_InGameMenu[m_CurrentMenu] == null) ||
-             (m_CurrentMenu == 1))
+             (m_CurrentMenu == InGameMenuID.GAMEMENU_CLOSE))
          {
-             m_CurrentMenu = 0;
-             m_CurrentStep = 0;
+             m_CurrentMenu = InGameMenuID.GAMEMENU_NONE;
+             m_CurrentStep = GAMEMENU_STEP_NONE;
              CloseAllMenu();
              return;
          }
@@ -160,7 +160,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
                  // A page may chain to another page through NextMenu. A return of 0 leaves the
                  // menu idle.
                  m_NextMenu = m_InGameMenu[m_CurrentMenu].NextMenu();
-                 m_CurrentMenu = 0;
+                 m_CurrentMenu = InGameMenuID.GAMEMENU_NONE;
                  NextStep();
                  ColorUpdate = true;
              }
@@ -176,20 +176,20 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
             (Input2DManager.Instance.m_TouchObjectRelease!= null))
         {
             int NextMenu = -1;
-            if ((m_PageButton[2] != null) && 
-                (Input2DManager.Instance.m_TouchObjectRelease == m_PageButton[2] ))
+            if ((m_PageButton[InGameMenuID.GAMEMENU_QUESTINFO] != null) && 
+                (Input2DManager.Instance.m_TouchObjectRelease == m_PageButton[InGameMenuID.GAMEMENU_QUESTINFO] ))
             {
-                NextMenu = 2;
+                NextMenu = InGameMenuID.GAMEMENU_QUESTINFO;
             }
-            else if ((m_PageButton[4] != null) &&
-                (Input2DManager.Instance.m_TouchObjectRelease== m_PageButton[4] ))
+            else if ((m_PageButton[InGameMenuID.GAMEMENU_RETIRE] != null) &&
+                (Input2DManager.Instance.m_TouchObjectRelease== m_PageButton[InGameMenuID.GAMEMENU_RETIRE] ))
             {
-                NextMenu = 4;
+                NextMenu = InGameMenuID.GAMEMENU_RETIRE;
             }
-            else if ((m_PageButton[3] != null) &&
-                (Input2DManager.Instance.m_TouchObjectRelease== m_PageButton[3] ))
+            else if ((m_PageButton[InGameMenuID.GAMEMENU_OPTION] != null) &&
+                (Input2DManager.Instance.m_TouchObjectRelease== m_PageButton[InGameMenuID.GAMEMENU_OPTION] ))
             {
-                NextMenu = 3;
+                NextMenu = InGameMenuID.GAMEMENU_OPTION;
             }
             
             // Pressing the tab that is already shown does nothing. Otherwise the current page is
@@ -201,8 +201,8 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
                 if (m_InGameMenu[m_CurrentMenu] != null) m_InGameMenu[m_CurrentMenu].CloseWindow();
 
                 m_NextMenu = NextMenu;
-                m_CurrentMenu = 0;
-                m_CurrentStep = 0;
+                m_CurrentMenu = InGameMenuID.GAMEMENU_NONE;
+                m_CurrentStep = GAMEMENU_STEP_NONE;
                 
                 // change the color of tab!
                 ColorUpdate = true;
@@ -263,7 +263,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
 
     public void OpenInGameMenu()
     {
-        OpenInGameMenu(2);
+        OpenInGameMenu(InGameMenuID.GAMEMENU_QUESTINFO);
     }
 
     /// <summary>
@@ -272,7 +272,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
     /// </summary>
     public void OpenInGameMenu(int menuID)
     {
-        if (m_CurrentMenu != 0)
+        if (m_CurrentMenu != InGameMenuID.GAMEMENU_NONE)
         {
             return;
         }
@@ -292,7 +292,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
     /// </summary>
     public void CloseInGameMenu()
     {
-        m_CurrentMenu = 1;
+        m_CurrentMenu = InGameMenuID.GAMEMENU_CLOSE;
         m_CurrentStep = GAMEMENU_STEP_ACTIVATE;
 
         // menu diactive
@@ -301,7 +301,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
     
     public bool IsOpenGameMenu()
     {
-        if (m_CurrentMenu != 0)
+        if (m_CurrentMenu != InGameMenuID.GAMEMENU_NONE)
         {
             return true;
         }
@@ -339,7 +339,7 @@ public class InGameMenuManager : Singleton<InGameMenuManager>
 
     private void CloseAllMenu () 
     {
-        for (int i = 0; i < 5; i++) 
+        for (int i = 0; i < InGameMenuID.GAMEMENU_MAX; i++) 
         {
             InGameMenu CurrentMenu = m_InGameMenu[i];
             if (!CurrentMenu) continue;
