@@ -170,8 +170,8 @@ public static partial class InGameUtil
 		};
 
 		int rate = param[0];
-		// The stored value is read as a cut rate, so the multiplier handed back is its complement.
-		// For example, a revision value of 0.3 gives 0.7, which leaves 70% of incoming damage.
+		// As with the element and kind cuts, the stored value is the share of damage that remains,
+		// so the cut rate handed back is its complement. For example, 80 (0.8) gives a 0.2 cut.
 		retValue = 1.0f - GetDBRevisionValue(rate);
 
 		return retValue;
