@@ -124,25 +124,25 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 	private void ButtonSwitch()
 	{
 		// The support window hides all three footer buttons.
-		if( m_WindowNow == 0 ){			//サポート
-			UnityUtil.SetObjectEnabled(m_LinkerObject[5], false);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[6], false);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[7], false);
-		}else if( m_WindowNow == 1 ){	//ベースキャラ
+		if( m_WindowNow == WINDOW_UNIT_BASE ){			//サポート
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_CLEAR], false);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_FRIEND], false);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_UNIT_SELECT], false);
+		}else if( m_WindowNow == WINDOW_UNIT_PARTS ){	//ベースキャラ
 			// The activation effect plays only when the button goes from hidden to shown, not on
 			// every refresh.
-			if( UnityUtil.ChkObjectEnabled(m_LinkerObject[6]) == false ){
+			if( UnityUtil.ChkObjectEnabled(m_LinkerObject[LINKER_BUTTON_FRIEND]) == false ){
 				//エフェクト生成
-				Vector3 effectPos = m_LinkerObject[6].transform.position;
+				Vector3 effectPos = m_LinkerObject[LINKER_BUTTON_FRIEND].transform.position;
 				Singleton<EffectManager>.Instance.CreateEffect2D(ref effectPos, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveS, gameObject);
 			}
-			UnityUtil.SetObjectEnabled(m_LinkerObject[5], true);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[6], true);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[7], false);
-		}else if( m_WindowNow == 2 ){	//フレンド
-			UnityUtil.SetObjectEnabled(m_LinkerObject[5], true);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[6], false);
-			UnityUtil.SetObjectEnabled(m_LinkerObject[7], true);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_CLEAR], true);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_FRIEND], true);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_UNIT_SELECT], false);
+		}else if( m_WindowNow == WINDOW_FRIEND ){	//フレンド
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_CLEAR], true);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_FRIEND], false);
+			UnityUtil.SetObjectEnabled(m_LinkerObject[LINKER_BUTTON_UNIT_SELECT], true);
 			//プレミアム介入
 			if( m_EvolWorkUnitBase == null ){
 				// Premium buttons need a base unit, because the request is built from that unit's
@@ -165,7 +165,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 		}
 		
 		// The friend window keeps its own filter selection, separate from the other windows.
-		if( m_WindowNow == 2 ){
+		if( m_WindowNow == WINDOW_FRIEND ){
 			MainMenuUtil.SwitchFilterIcon(MainMenuParam.m_FilterSelectElementFriend, ref m_FilterInfoListFriend, true);
 		}else{
 			MainMenuUtil.SwitchFilterIcon(MainMenuParam.m_FilterSelectElement, ref m_FilterInfoList, false);
