@@ -19,7 +19,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
             && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
         {
             // 実行.
-            if ((!m_ButtonClipExec) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[9])
+            if ((!m_ButtonClipExec) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_BLEND_ON])
             {
                 // msgDetailLimitBreak collects every maxed stat joined by "/", for example
                 // "skill/level/HP". msgDetailSub holds the friend-point warning separately,
@@ -149,7 +149,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
             }
 
             // フィルタリング.
-            if ((!m_ButtonClipSort) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[1])
+            if ((!m_ButtonClipSort) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_SORT])
             {
                 // The order of these 11 entries sets the order of the options in the sort dialog.
                 // The saved unit sort type is then mapped onto this list.
@@ -178,7 +178,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
                 return true;
             }
             
-            if ((!m_ButtonClipSort) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[3])
+            if ((!m_ButtonClipSort) && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_SORT_FRIEND])
             {
                 // The friend list has its own set of 11 sort entries, which include login time and
                 // rank.
@@ -212,7 +212,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
             // クイック絞り込み.
             if((!m_ButtonClipSort) &&
                Singleton<TutorialManager>.Instance.TutorialChkAllFinish() &&
-                m_WindowNow != 2)
+                m_WindowNow != WINDOW_FRIEND)
             {
                 for (int i = 0; i < m_FilterInfoList.Length; i++)
                 {
@@ -265,7 +265,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
             }
 
             // フレンド合成へ進む
-            if ((!m_ButtonClipGoFriend) && m_EvolWorkUnitBase != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[6])
+            if ((!m_ButtonClipGoFriend) && m_EvolWorkUnitBase != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_FRIEND])
             {
                 SelectAssignArea(7);
                 SoundUtil.PlaySE(SEID.SE_MAINMENU_BLEND_SELECT);
@@ -282,7 +282,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
             // 素材を解除.
             if (!m_ButtonClipPartsClear)
             {
-                if (Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[5])
+                if (Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_CLEAR])
                 {
                     // Clearing empties the base, all six materials and the friend, then returns
                     // the focus to the base slot.
@@ -319,7 +319,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
                 // This reaches the friend slot when the go-friend branch above did not take the
                 // tap, for example when no base is held.
-                if ( Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[6])
+                if ( Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_FRIEND])
                 {
                     SoundUtil.PlaySE(SEID.SE_MAINMENU_BLEND_SELECT);
                     SelectAssignArea(7);
@@ -334,8 +334,8 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
         {
             // 詳細へ進む.
             if( (Input2DManager.Instance.m_LongPressObject != null) &&
-                (m_WindowNow != 2)&&((m_DragNGUIDragPanelChkUnit == null)||(! m_DragNGUIDragPanelChkUnit.m_DraggablePanelMoved)) ||
-                (m_WindowNow == 2)&&((m_DragNGUIDragPanelChkFriend == null)||(! m_DragNGUIDragPanelChkFriend.m_DraggablePanelMoved)))
+                (m_WindowNow != WINDOW_FRIEND)&&((m_DragNGUIDragPanelChkUnit == null)||(! m_DragNGUIDragPanelChkUnit.m_DraggablePanelMoved)) ||
+                (m_WindowNow == WINDOW_FRIEND)&&((m_DragNGUIDragPanelChkFriend == null)||(! m_DragNGUIDragPanelChkFriend.m_DraggablePanelMoved)))
             {
                 // Icons 0 to 7 map to the base, materials 1 to 6 and the friend. If none matches,
                 // the value stays -1, convertUnitData stays null and no detail screen opens.
@@ -482,7 +482,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
                 (Input2DManager.Instance.m_TouchObjectRelease != null) &&
                 Input2DManager.Instance.m_TouchObjectReleaseEqualTriger &&
 
-                m_WindowNow == 1 )
+                m_WindowNow == WINDOW_UNIT_PARTS )
             {
                 int selectAccessParts = -1;
 
@@ -815,16 +815,16 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
             switch (m_EvolWorkAccessParts)
             {
-                case 0:WindowSwitch(0);break;
-                case 1:WindowSwitch(1);break;
-                case 2:WindowSwitch(1);break;
-                case 3:WindowSwitch(1);break;
+                case 0:WindowSwitch(WINDOW_UNIT_BASE);break;
+                case 1:WindowSwitch(WINDOW_UNIT_PARTS);break;
+                case 2:WindowSwitch(WINDOW_UNIT_PARTS);break;
+                case 3:WindowSwitch(WINDOW_UNIT_PARTS);break;
 
-                case 4:WindowSwitch(1);break;
-                case 5:WindowSwitch(1);break;
-                case 6:WindowSwitch(1);break;
+                case 4:WindowSwitch(WINDOW_UNIT_PARTS);break;
+                case 5:WindowSwitch(WINDOW_UNIT_PARTS);break;
+                case 6:WindowSwitch(WINDOW_UNIT_PARTS);break;
 
-                case 7:WindowSwitch(2);break;
+                case 7:WindowSwitch(WINDOW_FRIEND);break;
 
                 default:Debug.LogError("Assign Area Index Error!");break;
             }
@@ -844,7 +844,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
         ButtonSwitch();
 
-        if(m_SortListUnitSortType == 99 && m_WindowNow != 2)
+        if(m_SortListUnitSortType == 99 && m_WindowNow != WINDOW_FRIEND)
         {
             LocalSaveFilter localSaveFilter = Singleton<LocalSaveManager>.Instance.LoadFuncFilterTypeBuildUnit();
             if (localSaveFilter != null)
