@@ -174,9 +174,9 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				else
 					UnityUtil.SetObjectEnabledOnce(m_LinkerObject[LINKER_LIST_EMPTY], true);
 
-				// Window 2 is the friend list, so its filter icons use the friend filter state;
+				// The friend window's filter icons use the friend filter state;
 				// other windows use the unit filter.
-				if (m_WindowNow == 2)
+				if (m_WindowNow == WINDOW_FRIEND)
 				{
 					MainMenuUtil.SwitchFilterIcon(MainMenuParam.m_FilterSelectElementFriend, ref m_FilterInfoListFriend, true);
 				}
@@ -249,10 +249,10 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			bool sortButtonReset = true;
 			if (sortButtonReset == true)
 			{
-				// Switching to -1 first makes sure switching to window 0 applies even if window 0
+				// Switching to WINDOW_NONE first makes sure WINDOW_UNIT_BASE applies even if it
 				// was already current.
-				WindowSwitch(-1);
-				WindowSwitch(0);
+				WindowSwitch(WINDOW_NONE);
+				WindowSwitch(WINDOW_UNIT_BASE);
 			}
 
 			// Slot icons are moved off-screen to x = 1000 to mean "unassigned"; the back path
@@ -267,7 +267,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 			m_EvolWorkUnitBase = null;
 			// Six material slots, matching assign parts 1 to 6.
-			m_EvolWorkUnitParts = new SortParamUnit[6];
+			m_EvolWorkUnitParts = new SortParamUnit[UNIT_PARTS_MAX];
 			m_EvolWorkFriend = null;
 			// Selection starts on the base-unit slot.
 			m_EvolWorkAccessParts = 0;
