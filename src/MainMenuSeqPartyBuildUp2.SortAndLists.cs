@@ -77,7 +77,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			MainMenuParam.m_ReqestSort				= false;
 			break;
 		}
-		UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_LinkerObject[3], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE"));
+		UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_LinkerObject[LINKER_BUTTON_SORT_FRIEND], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE"));
 
 		// ソートタイプからしたパネル状態
 		SetupCurrentListFriend(0, bPremium, false);
@@ -327,7 +327,7 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			MainMenuParam.m_ReqestSort				= false;
 			break;
 		}
-		UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_LinkerObject[1], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE"));
+		UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_LinkerObject[LINKER_BUTTON_SORT], "ListSortLabel"), GameTextUtil.GetText("SORT_TITLE"));
 
 		// ソートタイプからしたパネル状態
 		SetupCurrentListUnit(0, false);
