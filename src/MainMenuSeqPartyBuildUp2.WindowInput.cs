@@ -472,9 +472,9 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 					SelectAssignArea(7);
 					SetupFriendListRemake(false);
 				}
-				// The button at linker index 7 moves focus to the first material slot.
+				// The unit-select button moves focus to the first material slot.
 				if((m_ButtonClipGoParts == false)
-				&& (Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[7]))
+				&& (Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BUTTON_UNIT_SELECT]))
 				{
 					SoundUtil.PlaySE(SEID.SE_MAINMENU_BLEND_SELECT);
 					SelectAssignArea(1);
