@@ -335,15 +335,15 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 		ChangeListFriend();
 
 		// The shared dialog window takes priority. The per-window update runs only while it is
-		// closed, and m_WindowNow values other than 0 to 2 run no window update.
+		// closed, and other m_WindowNow values run no window update.
 		bool bWideUseActive = UpdateWindowWideUse();
 		if(false == bWideUseActive)
 		{
 			switch(m_WindowNow)
 			{
-			case 0:	UpdateWindowUnitBase();		break;
-			case 1:	UpdateWindowUnitMaterial();	break;
-			case 2:	UpdateWindowFriend();		break;
+			case WINDOW_UNIT_BASE:	UpdateWindowUnitBase();		break;
+			case WINDOW_UNIT_PARTS:	UpdateWindowUnitMaterial();	break;
+			case WINDOW_FRIEND:	UpdateWindowFriend();		break;
 			}
 		}
 
@@ -352,11 +352,11 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 
 	/// <summary>
 	/// Runs after Update so visibility uses this frame's scroll position. The friend panel is used
-	/// when window 2 is shown, and the unit panel otherwise.
+	/// when the friend window is shown, and the unit panel otherwise.
 	/// </summary>
 	private void LateUpdate()
 	{
-		if(2 == m_WindowNow)
+		if(WINDOW_FRIEND == m_WindowNow)
 		{
 			float fDragPanelListTop = m_DragNGUIDragPanelObjFriend.transform.localPosition.y;
 
