@@ -164,9 +164,9 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_StatusWindow,"ValueLv"), ColorUtil.GetColor(APP_COLOR.LABEL_WHITE));
 			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_StatusWindow,"ValueMoney"), ColorUtil.GetColor(APP_COLOR.LABEL_WHITE));
 
-			if(m_BeginnerLabelSwitch[1] != null)
+			if(m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER] != null)
 			{
-				m_BeginnerLabelSwitch[1].ClrText();
+				m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].ClrText();
 			}
 		}
 		else
@@ -328,18 +328,18 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				// 確定
 				if(bIsBeginnerMoneyNOW == true)
 				{
-					if(m_BeginnerLabelSwitch[1] != null)
+					if(m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER] != null)
 					{
-						m_BeginnerLabelSwitch[1].ClrText();
-						m_BeginnerLabelSwitch[1].AddText(m_BlendMoney.ToString());
-						m_BeginnerLabelSwitch[1].MessageFixUpdate();
+						m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].ClrText();
+						m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].AddText(m_BlendMoney.ToString());
+						m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].MessageFixUpdate();
 					}
 				}
 				else
 				{
-					if(m_BeginnerLabelSwitch[1] != null)
+					if(m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER] != null)
 					{
-						m_BeginnerLabelSwitch[1].ClrText();
+						m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].ClrText();
 					}
 				}
 
@@ -458,9 +458,9 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_StatusWindow,"ValueLv"), ColorUtil.GetColor(APP_COLOR.LABEL_WHITE));
 				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_StatusWindow,"ValueMoney"), ColorUtil.GetColor(APP_COLOR.LABEL_WHITE));
 
-				if(m_BeginnerLabelSwitch[1] != null)
+				if(m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER] != null)
 				{
-					m_BeginnerLabelSwitch[1].ClrText();
+					m_BeginnerLabelSwitch[OBJECT_COST_BEGINNER].ClrText();
 				}
 
 				Debug.LogError("MasterData None!");
