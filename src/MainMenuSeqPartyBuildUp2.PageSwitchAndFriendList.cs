@@ -199,20 +199,20 @@ public partial class MainMenuSeqPartyBuildUp2 : MainMenuSeq
 			if (MainMenuParam.m_BeginnerBoost != null
 			&&  MainMenuParam.m_BeginnerBoost.boost_build_money != 100 )
 			{
-				if (m_BeginnerLabelSwitch[0] != null)
+				if (m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL] != null)
 				{
-					m_BeginnerLabelSwitch[0].ClrText();
-					m_BeginnerLabelSwitch[0].AddText(
+					m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL].ClrText();
+					m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL].AddText(
 						string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_COIN_LABEL"),
 						MasterDataUtil.GetBeginnerBoostDrawBuildMoney(ref MainMenuParam.m_BeginnerBoost))
 					);
-					m_BeginnerLabelSwitch[0].MessageFixUpdate();
+					m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL].MessageFixUpdate();
 				}
 			}
 			else
 			{
-				if (m_BeginnerLabelSwitch[0] != null)
-					m_BeginnerLabelSwitch[0].ClrText();
+				if (m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL] != null)
+					m_BeginnerLabelSwitch[OBJECT_BONUS_LABEL].ClrText();
 			}
 
 			// Event lookups run from the highest ID down and the first match wins. For example, if
