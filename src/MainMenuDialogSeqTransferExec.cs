@@ -27,24 +27,24 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 
 	private SaveTransferExec m_TransferExec;
 
-	private GameObject[] m_ObjectLinker = new GameObject[3];
+	private GameObject[] m_ObjectLinker = new GameObject[LINKER_MAX];
 
-	private GameObject[] m_ObjectAccess = new GameObject[2];
+	private GameObject[] m_ObjectAccess = new GameObject[OBJECT_MAX];
 
 	protected override void Start()
 	{
 		base.Start();
-		this.m_ObjectLinker[0] = UnityUtil.GetChildNode(base.gameObject, "ButtonExec");
-		this.m_ObjectLinker[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonReturn");
-		this.m_ObjectLinker[2] = UnityUtil.GetChildNode(base.gameObject, "_DialogAlpha");
+		this.m_ObjectLinker[LINKER_BUTTON_EXEC] = UnityUtil.GetChildNode(base.gameObject, "ButtonExec");
+		this.m_ObjectLinker[LINKER_BUTTON_RETURN] = UnityUtil.GetChildNode(base.gameObject, "ButtonReturn");
+		this.m_ObjectLinker[LINKER_SAFETY] = UnityUtil.GetChildNode(base.gameObject, "_DialogAlpha");
 		// Return stays hidden until the fade-in ends, so it cannot be tapped mid-animation.
-		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], false);
-		this.m_ObjectAccess[0] = UnityUtil.GetChildNode(base.gameObject, new string[]
+		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], false);
+		this.m_ObjectAccess[OBJECT_VALUE_USER_ID] = UnityUtil.GetChildNode(base.gameObject, new string[]
 		{
 			"GroupUserID",
 			"GroupValue"
 		});
-		this.m_ObjectAccess[1] = UnityUtil.GetChildNode(base.gameObject, new string[]
+		this.m_ObjectAccess[OBJECT_VALUE_PASSWORD] = UnityUtil.GetChildNode(base.gameObject, new string[]
 		{
 			"GroupPassword",
 			"GroupValue"
@@ -57,9 +57,9 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 		{
 			return;
 		}
-		if (this.m_AnimationClipFadeTop.FadeFinishCheck() && !UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[1]))
+		if (this.m_AnimationClipFadeTop.FadeFinishCheck() && !UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[LINKER_BUTTON_RETURN]))
 		{
-			UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], true);
+			UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], true);
 		}
 		// While an error dialog is up, all other input is ignored; a button press lets the dialog
 		// close itself, and Back closes it here.
@@ -136,16 +136,16 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 			return;
 		}
 		// Tapping the dim backdrop closes the dialog like Return.
-		if (Input2DManager.Instance.m_TouchObjectRelease != null && (Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[1] || Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[2]) && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (Input2DManager.Instance.m_TouchObjectRelease != null && (Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_BUTTON_RETURN] || Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_SAFETY]) && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			SoundUtil.PlaySE(SEID.SE_MENU_RET);
 			Singleton<MainMenuDialogManager>.Instance.DialogEnd();
 			return;
 		}
-		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[0] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_BUTTON_EXEC] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
-			string uILabelValue = UnityUtil.GetUILabelValue(this.m_ObjectAccess[0]);
-			string uILabelValue2 = UnityUtil.GetUILabelValue(this.m_ObjectAccess[1]);
+			string uILabelValue = UnityUtil.GetUILabelValue(this.m_ObjectAccess[OBJECT_VALUE_USER_ID]);
+			string uILabelValue2 = UnityUtil.GetUILabelValue(this.m_ObjectAccess[OBJECT_VALUE_PASSWORD]);
 			if (uILabelValue.Length > 0 && uILabelValue2.Length > 0)
 			{
 				uint num = UnityUtil.CreateFriendUserID(uILabelValue);
@@ -196,6 +196,6 @@ public class MainMenuDialogSeqTransferExec : LayoutSwitchSeq
 		{
 			return;
 		}
-		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], false);
+		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], false);
 	}
 }
