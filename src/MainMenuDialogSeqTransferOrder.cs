@@ -23,22 +23,22 @@ public class MainMenuDialogSeqTransferOrder : LayoutSwitchSeq
 
 	private SaveTransferOrder m_TransferOrder;
 
-	private GameObject[] m_ObjectLinker = new GameObject[2];
+	private GameObject[] m_ObjectLinker = new GameObject[LINKER_MAX];
 
-	private GameObject[] m_ObjectAccess = new GameObject[2];
+	private GameObject[] m_ObjectAccess = new GameObject[OBJECT_MAX];
 
 	protected override void Start()
 	{
 		base.Start();
-		this.m_ObjectLinker[0] = UnityUtil.GetChildNode(base.gameObject, "ButtonOrder");
-		this.m_ObjectLinker[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonReturn");
-		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], false);
-		this.m_ObjectAccess[0] = UnityUtil.GetChildNode(base.gameObject, new string[]
+		this.m_ObjectLinker[LINKER_BUTTON_ORDER] = UnityUtil.GetChildNode(base.gameObject, "ButtonOrder");
+		this.m_ObjectLinker[LINKER_BUTTON_RETURN] = UnityUtil.GetChildNode(base.gameObject, "ButtonReturn");
+		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], false);
+		this.m_ObjectAccess[OBJECT_VALUE_USER_ID] = UnityUtil.GetChildNode(base.gameObject, new string[]
 		{
 			"GroupUserID",
 			"GroupValue"
 		});
-		this.m_ObjectAccess[1] = UnityUtil.GetChildNode(base.gameObject, new string[]
+		this.m_ObjectAccess[OBJECT_VALUE_PASSWORD] = UnityUtil.GetChildNode(base.gameObject, new string[]
 		{
 			"GroupPassword",
 			"GroupValue"
@@ -51,9 +51,9 @@ public class MainMenuDialogSeqTransferOrder : LayoutSwitchSeq
 		{
 			return;
 		}
-		if (this.m_AnimationClipFadeTop.AnimationFinishCheckNeglectLoop() && !UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[1]))
+		if (this.m_AnimationClipFadeTop.AnimationFinishCheckNeglectLoop() && !UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[LINKER_BUTTON_RETURN]))
 		{
-			UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], true);
+			UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], true);
 		}
 		// Any button on the rank error quits the application; nothing else runs while it is shown.
 		if (this.m_DialogGachaRankError != null)
@@ -88,18 +88,18 @@ public class MainMenuDialogSeqTransferOrder : LayoutSwitchSeq
 			}
 			else if (this.m_TransferOrder.m_TransferResultValue != null)
 			{
-				UnityUtil.SetUILabelValue(this.m_ObjectAccess[1], this.m_TransferOrder.m_TransferResultValue.password);
+				UnityUtil.SetUILabelValue(this.m_ObjectAccess[OBJECT_VALUE_PASSWORD], this.m_TransferOrder.m_TransferResultValue.password);
 			}
 			this.m_TransferPacketID = 0u;
 			return;
 		}
-		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[1] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_BUTTON_RETURN] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			SoundUtil.PlaySE(SEID.SE_MENU_RET);
 			Singleton<MainMenuDialogManager>.Instance.DialogEnd();
 			return;
 		}
-		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[0] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_BUTTON_ORDER] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			if (this.m_TransferOrder == null)
 			{
@@ -118,11 +118,11 @@ public class MainMenuDialogSeqTransferOrder : LayoutSwitchSeq
 		{
 			return;
 		}
-		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[1], false);
+		UnityUtil.SetObjectEnabledOnce(this.m_ObjectLinker[LINKER_BUTTON_RETURN], false);
 		uint user_id = Singleton<UserDataAdmin>.Instance.m_StructPlayer.user.user_id;
 		string value = UnityUtil.CreateDrawUserID(user_id);
-		UnityUtil.SetUILabelValue(this.m_ObjectAccess[0], value);
+		UnityUtil.SetUILabelValue(this.m_ObjectAccess[OBJECT_VALUE_USER_ID], value);
 		// A single space rather than an empty string shows a blank password until one is fetched.
-		UnityUtil.SetUILabelValue(this.m_ObjectAccess[1], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectAccess[OBJECT_VALUE_PASSWORD], " ");
 	}
 }
