@@ -10,7 +10,7 @@ public class MainMenuSeqCallCollabo : MainMenuSeq
 
 	private Dialog m_Dialog;
 
-	private UnityEngine.GameObject[] m_LinkerObject = new UnityEngine.GameObject[4];
+	private UnityEngine.GameObject[] m_LinkerObject = new UnityEngine.GameObject[LINKER_MAX];
 
 	public MainMenuSeqCallCollabo()
 	{
@@ -20,11 +20,10 @@ public class MainMenuSeqCallCollabo : MainMenuSeq
 	{
 		base.Start();
 		// Resolve the footer first; both buttons are looked up beneath it, so the slot order
-		// matters. Slots 0 and 1 hold the yes and no buttons, slot 3 the footer; slot 2 is never
-		// filled.
-		this.m_LinkerObject[3] = UnityUtil.GetChildNode(base.gameObject, "DialogButton");
-		this.m_LinkerObject[0] = UnityUtil.GetChildNode(this.m_LinkerObject[3], "ButtonYes");
-		this.m_LinkerObject[1] = UnityUtil.GetChildNode(this.m_LinkerObject[3], "ButtonNo");
+		// matters. Slot 2 is never filled.
+		this.m_LinkerObject[LINKER_GROUP_FOOTER] = UnityUtil.GetChildNode(base.gameObject, "DialogButton");
+		this.m_LinkerObject[LINKER_BUTTON_YES] = UnityUtil.GetChildNode(this.m_LinkerObject[LINKER_GROUP_FOOTER], "ButtonYes");
+		this.m_LinkerObject[LINKER_BUTTON_NO] = UnityUtil.GetChildNode(this.m_LinkerObject[LINKER_GROUP_FOOTER], "ButtonNo");
 	}
 
 	public void Update()
@@ -49,7 +48,7 @@ public class MainMenuSeqCallCollabo : MainMenuSeq
 		}
 		else if (Input2DManager.Instance != null && Input2DManager.Instance.m_TouchObjectTriger != null && Input2DManager.Instance.m_TouchInputTriger)
 		{
-			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_LinkerObject[0])
+			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_LinkerObject[LINKER_BUTTON_YES])
 			{
 				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_SWITCH_PAGE, false, false);
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
@@ -73,7 +72,7 @@ public class MainMenuSeqCallCollabo : MainMenuSeq
 					}
 				}
 			}
-			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_LinkerObject[1])
+			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_LinkerObject[LINKER_BUTTON_NO])
 			{
 				Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_SWITCH_PAGE, false, false);
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
