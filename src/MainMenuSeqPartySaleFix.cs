@@ -12,10 +12,10 @@ public class MainMenuSeqPartySaleFix : MainMenuSeq
 	private const int LINKER_BUTTON_NO = 2;
 	private const int LINKER_MAX = 3;
 	private const int UNIT_MAX = 16;
-	private GameObject[] m_LinkerObject = new GameObject[3];
+	private GameObject[] m_LinkerObject = new GameObject[LINKER_MAX];
 	private uint m_PacketUniqueID;
-	private GameObject[] m_SaleUnitIcon = new GameObject[16];
-	private MainMenuPartsCharaIcon[] m_SaleUnitIconParts = new MainMenuPartsCharaIcon[16];
+	private GameObject[] m_SaleUnitIcon = new GameObject[UNIT_MAX];
+	private MainMenuPartsCharaIcon[] m_SaleUnitIconParts = new MainMenuPartsCharaIcon[UNIT_MAX];
 	private bool m_SaleExec;
 	private Dialog m_ServerAPIErrorDialog;
 	private Dialog m_DialogLimitError;
@@ -23,13 +23,13 @@ public class MainMenuSeqPartySaleFix : MainMenuSeq
 	protected override void Start()
 	{
 		base.Start();
-		this.m_LinkerObject[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonOK");
-		this.m_LinkerObject[2] = UnityUtil.GetChildNode(base.gameObject, "ButtonNG");
+		this.m_LinkerObject[LINKER_BUTTON_YES] = UnityUtil.GetChildNode(base.gameObject, "ButtonOK");
+		this.m_LinkerObject[LINKER_BUTTON_NO] = UnityUtil.GetChildNode(base.gameObject, "ButtonNG");
 		GameObject childNode = UnityUtil.GetChildNode(base.gameObject, "SaleUnit");
 		// Slot names are zero-padded to two digits, so i = 3 looks up "CharaParts03" and i = 12
 		// looks up "CharaParts12". A missing node is logged, but AddComponent is still called on
 		// it.
-		for (int i = 0; i < 16; i++)
+		for (int i = 0; i < UNIT_MAX; i++)
 		{
 			string text = "CharaParts";
 			if (i / 10 == 0)
@@ -90,7 +90,7 @@ public class MainMenuSeqPartySaleFix : MainMenuSeq
 		{
 			this.UpdateBlendExec();
 		}
-		else if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[1] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		else if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_YES] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			// Checks whether adding the sale price to the player's coins would pass the coin
 			// limit. The other three limit inputs are zero because a sale changes only coins.
@@ -114,7 +114,7 @@ public class MainMenuSeqPartySaleFix : MainMenuSeq
 			{
 				flag = true;
 			}
-			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[2] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_NO] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 			{
 				flag = true;
 			}
