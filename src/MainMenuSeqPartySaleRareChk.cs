@@ -10,14 +10,14 @@ public class MainMenuSeqPartySaleRareChk : MainMenuSeq
 	private const int LINKER_BUTTON_YES = 1;
 	private const int LINKER_BUTTON_NO = 2;
 	private const int LINKER_MAX = 3;
-	private GameObject[] m_LinkerObject = new GameObject[3];
+	private GameObject[] m_LinkerObject = new GameObject[LINKER_MAX];
 
 	protected override void Start()
 	{
 		base.Start();
-		this.m_LinkerObject[0] = UnityUtil.GetChildNode(base.gameObject, "BackBtn");
-		this.m_LinkerObject[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonOK");
-		this.m_LinkerObject[2] = UnityUtil.GetChildNode(base.gameObject, "ButtonNG");
+		this.m_LinkerObject[LINKER_BACK] = UnityUtil.GetChildNode(base.gameObject, "BackBtn");
+		this.m_LinkerObject[LINKER_BUTTON_YES] = UnityUtil.GetChildNode(base.gameObject, "ButtonOK");
+		this.m_LinkerObject[LINKER_BUTTON_NO] = UnityUtil.GetChildNode(base.gameObject, "ButtonNG");
 	}
 
 	public void Update()
@@ -26,7 +26,7 @@ public class MainMenuSeqPartySaleRareChk : MainMenuSeq
 		{
 			return;
 		}
-		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[1] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_YES] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			SoundUtil.PlaySE(SEID.SE_MENU_OK);
 			Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_PARTY_SALE_FIX, false, false);
@@ -38,12 +38,12 @@ public class MainMenuSeqPartySaleRareChk : MainMenuSeq
 			{
 				flag = true;
 			}
-			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[2] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_NO] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 			{
 				flag = true;
 			}
 			// The back button, NG and the on-screen back node all return to the sale list.
-			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[0] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BACK] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 			{
 				flag = true;
 			}
