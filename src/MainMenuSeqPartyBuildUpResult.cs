@@ -354,12 +354,12 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		m_WindowCurrentSkill = UnityUtil.GetChildNode(base.gameObject, "WindowSkill");
 		m_WindowCurrentStatus = UnityUtil.GetChildNode(base.gameObject, "WindowStatus");
 		m_WindowCurrentLink = UnityUtil.GetChildNode(base.gameObject, "WindowLink");
-		m_ObjectLinker[0] = UnityUtil.GetChildNode(base.gameObject, "SwitchSkill");
-		m_ObjectLinker[1] = UnityUtil.GetChildNode(base.gameObject, "SwitchStatus");
-		m_ObjectLinker[2] = UnityUtil.GetChildNode(base.gameObject, "SwitchLink");
-		m_ObjectLinker[4] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
-		m_ObjectLinker[5] = UnityUtil.GetChildNode(base.gameObject, "TouchBackSpace");
-		m_ObjectLinker[6] = UnityUtil.GetChildNode(base.gameObject, "ButtonSkip");
+		m_ObjectLinker[LINKER_SWITCH_SKILL] = UnityUtil.GetChildNode(base.gameObject, "SwitchSkill");
+		m_ObjectLinker[LINKER_SWITCH_STATUS] = UnityUtil.GetChildNode(base.gameObject, "SwitchStatus");
+		m_ObjectLinker[LINKER_SWITCH_LINK] = UnityUtil.GetChildNode(base.gameObject, "SwitchLink");
+		m_ObjectLinker[LINKER_BACK] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
+		m_ObjectLinker[LINKER_BACK_2] = UnityUtil.GetChildNode(base.gameObject, "TouchBackSpace");
+		m_ObjectLinker[LINKER_STATUS_SKIP] = UnityUtil.GetChildNode(base.gameObject, "ButtonSkip");
 		GameObject childNode = UnityUtil.GetChildNode(m_WindowCurrentStatus, "StatusNo");
 		GameObject childNode2 = UnityUtil.GetChildNode(m_WindowCurrentStatus, "StatusName");
 		GameObject childNode3 = UnityUtil.GetChildNode(m_WindowCurrentStatus, "StatusLV");
@@ -404,80 +404,80 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		GameObject childNode28 = UnityUtil.GetChildNode(childNode25, "LinkCost");
 		GameObject childNode29 = UnityUtil.GetChildNode(childNode25, "LinkRate");
 		GameObject childNode30 = UnityUtil.GetChildNode(childNode25, "LinkCharaIcon");
-		m_ObjectRefer[0] = UnityUtil.GetChildNode(base.gameObject, "CharaMesh");
-		m_ObjectRefer[1] = UnityUtil.GetChildNode(childNode2, "StatusValue");
-		m_ObjectRefer[2] = UnityUtil.GetChildNode(childNode8, "StatusValue");
-		m_ObjectRefer[6] = UnityUtil.GetChildNode(childNode7, "StatusValue");
-		m_ObjectRefer[5] = UnityUtil.GetChildNode(childNode, "StatusValue");
-		m_ObjectRefer[7] = UnityUtil.GetChildNode(childNode6, "StatusValue");
-		m_ObjectRefer[8] = UnityUtil.GetChildNode(childNode9, "StatusValue");
-		m_ObjectRefer[9] = UnityUtil.GetChildNode(childNode3, "StatusValue");
-		m_ObjectRefer[3] = UnityUtil.GetChildNode(childNode5, "StatusValue");
-		m_ObjectRefer[4] = UnityUtil.GetChildNode(childNode4, "StatusValue");
-		m_ObjectRefer[10] = UnityUtil.GetChildNode(childNode10, "StatusValue");
-		m_ObjectRefer[11] = UnityUtil.GetChildNode(childNode10, "ExpBarValue");
-		m_ObjectRefer[12] = UnityUtil.GetChildNode(m_WindowCurrentStatus, "ProfileMessage");
-		m_ObjectRefer[13] = UnityUtil.GetChildNode(childNode11, "SkillName");
-		m_ObjectRefer[14] = UnityUtil.GetChildNode(childNode11, "SkillDetail");
-		m_ObjectRefer[15] = UnityUtil.GetChildNode(childNode12, "SkillName");
-		m_ObjectRefer[16] = UnityUtil.GetChildNode(childNode12, "SkillLevel");
-		m_ObjectRefer[17] = UnityUtil.GetChildNode(childNode12, "SkillTurn");
-		m_ObjectRefer[18] = UnityUtil.GetChildNode(childNode12, "SkillDetail");
-		m_ObjectRefer[19] = UnityUtil.GetChildNode(childNode13, "SkillType");
-		m_ObjectRefer[20] = UnityUtil.GetChildNode(childNode13, "SkillName");
-		m_ObjectRefer[21] = UnityUtil.GetChildNode(childNode13, "SkillDetail");
-		m_ObjectRefer[22] = UnityUtil.GetChildNode(childNode13, "SkillCost0");
-		m_ObjectRefer[23] = UnityUtil.GetChildNode(childNode13, "SkillCost1");
-		m_ObjectRefer[24] = UnityUtil.GetChildNode(childNode13, "SkillCost2");
-		m_ObjectRefer[25] = UnityUtil.GetChildNode(childNode13, "SkillCost3");
-		m_ObjectRefer[26] = UnityUtil.GetChildNode(childNode13, "SkillCost4");
-		m_ObjectRefer[27] = UnityUtil.GetChildNode(childNode13, "LineTitle");
-		m_ObjectRefer[28] = UnityUtil.GetChildNode(childNode14, "SkillType");
-		m_ObjectRefer[29] = UnityUtil.GetChildNode(childNode14, "SkillName");
-		m_ObjectRefer[30] = UnityUtil.GetChildNode(childNode14, "SkillDetail");
-		m_ObjectRefer[31] = UnityUtil.GetChildNode(childNode14, "SkillCost0");
-		m_ObjectRefer[32] = UnityUtil.GetChildNode(childNode14, "SkillCost1");
-		m_ObjectRefer[33] = UnityUtil.GetChildNode(childNode14, "SkillCost2");
-		m_ObjectRefer[34] = UnityUtil.GetChildNode(childNode14, "SkillCost3");
-		m_ObjectRefer[35] = UnityUtil.GetChildNode(childNode14, "SkillCost4");
-		m_ObjectRefer[36] = UnityUtil.GetChildNode(childNode14, "LineTitle");
-		m_ObjectRefer[37] = UnityUtil.GetChildNode(childNode15, "LinkName");
-		m_ObjectRefer[38] = UnityUtil.GetChildNode(childNode19, "LinkBonusValue");
-		m_ObjectRefer[39] = UnityUtil.GetChildNode(childNode20, "LinkBonusValue");
-		m_ObjectRefer[40] = UnityUtil.GetChildNode(childNode21, "LinkBonusValue");
-		m_ObjectRefer[41] = UnityUtil.GetChildNode(childNode22, "LinkBonusValue");
-		m_ObjectRefer[42] = UnityUtil.GetChildNode(childNode23, "LinkBonusValue");
-		m_ObjectRefer[43] = UnityUtil.GetChildNode(childNode24, "CharaIcon");
-		m_ObjectRefer[44] = UnityUtil.GetChildNode(childNode16, "LinkBonusName");
-		m_ObjectRefer[45] = UnityUtil.GetChildNode(childNode16, "LinkBonusDetail");
-		m_ObjectRefer[46] = UnityUtil.GetChildNode(childNode17, "LinkSkillName");
-		m_ObjectRefer[47] = UnityUtil.GetChildNode(childNode17, "LinkSkillDetail");
-		m_ObjectRefer[48] = UnityUtil.GetChildNode(childNode17, "LinkSkillOdds");
-		m_ObjectRefer[49] = UnityUtil.GetChildNode(childNode18, "LinkSkillName");
-		m_ObjectRefer[50] = UnityUtil.GetChildNode(childNode18, "LinkSkillDetail");
-		m_ObjectRefer[51] = UnityUtil.GetChildNode(childNode25, "LinkName");
-		m_ObjectRefer[52] = UnityUtil.GetChildNode(childNode26, "LinkBonusValue");
-		m_ObjectRefer[53] = UnityUtil.GetChildNode(childNode27, "LinkBonusValue");
-		m_ObjectRefer[54] = UnityUtil.GetChildNode(childNode28, "LinkBonusValue");
-		m_ObjectRefer[55] = UnityUtil.GetChildNode(childNode29, "LinkBonusValue");
-		m_ObjectRefer[56] = UnityUtil.GetChildNode(childNode30, "CharaIcon");
-		m_ObjectRefer[57] = UnityUtil.GetChildNode(m_LinkBonusLevelEf, "LinkBonusValue");
-		m_ObjectRefer[58] = UnityUtil.GetChildNode(m_LinkBonusHPEf, "LinkBonusValue");
-		m_ObjectRefer[59] = UnityUtil.GetChildNode(m_LinkBonusAtkEf, "LinkBonusValue");
-		m_ObjectRefer[60] = UnityUtil.GetChildNode(m_LinkBonusCostEf, "LinkBonusValue");
-		m_ObjectRefer[61] = UnityUtil.GetChildNode(m_LinkBonusLinkRateEf, "LinkBonusValue");
-		m_ObjectRefer[62] = UnityUtil.GetChildNode(m_LinkRaceBonusEf, "LinkBonusName");
-		m_ObjectRefer[63] = UnityUtil.GetChildNode(m_LinkRaceBonusEf, "LinkBonusDetail");
-		m_ObjectRefer[64] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillName");
-		m_ObjectRefer[65] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillDetail");
-		m_ObjectRefer[66] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillOdds");
-		m_ObjectRefer[67] = UnityUtil.GetChildNode(m_LinkPassiveEf, "LinkSkillName");
-		m_ObjectRefer[68] = UnityUtil.GetChildNode(m_LinkPassiveEf, "LinkSkillDetail");
-		m_ObjectRefer[71] = UnityUtil.GetChildNode(base.gameObject, "TabLabelLink");
-		m_ObjectRefer[69] = UnityUtil.GetChildNode(m_WindowCurrentLink, "TabActive");
-		m_ObjectRefer[70] = UnityUtil.GetChildNode(base.gameObject, "TabInActive");
-		m_ObjectRefer[72] = UnityUtil.GetChildNode(base.gameObject, "CutinParent");
-		m_ObjectLinker[3] = UnityUtil.GetChildNode(m_ObjectRefer[70], "SwitchLink2");
+		m_ObjectRefer[OBJECT_CHARA_MESH] = UnityUtil.GetChildNode(base.gameObject, "CharaMesh");
+		m_ObjectRefer[OBJECT_CHARA_NAME] = UnityUtil.GetChildNode(childNode2, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_RARE] = UnityUtil.GetChildNode(childNode8, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_COST] = UnityUtil.GetChildNode(childNode7, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_ID] = UnityUtil.GetChildNode(childNode, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_HP] = UnityUtil.GetChildNode(childNode6, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_ATK] = UnityUtil.GetChildNode(childNode9, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_LEVEL] = UnityUtil.GetChildNode(childNode3, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_RACE] = UnityUtil.GetChildNode(childNode5, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_TYPE] = UnityUtil.GetChildNode(childNode4, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_EXP_NEXT] = UnityUtil.GetChildNode(childNode10, "StatusValue");
+		m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE] = UnityUtil.GetChildNode(childNode10, "ExpBarValue");
+		m_ObjectRefer[OBJECT_CHARA_PROFILE] = UnityUtil.GetChildNode(m_WindowCurrentStatus, "ProfileMessage");
+		m_ObjectRefer[OBJECT_SKILL_LEADER_NAME] = UnityUtil.GetChildNode(childNode11, "SkillName");
+		m_ObjectRefer[OBJECT_SKILL_LEADER_DETAIL] = UnityUtil.GetChildNode(childNode11, "SkillDetail");
+		m_ObjectRefer[OBJECT_SKILL_LIMITB_NAME] = UnityUtil.GetChildNode(childNode12, "SkillName");
+		m_ObjectRefer[OBJECT_SKILL_LIMITB_LV] = UnityUtil.GetChildNode(childNode12, "SkillLevel");
+		m_ObjectRefer[OBJECT_SKILL_LIMITB_TURN] = UnityUtil.GetChildNode(childNode12, "SkillTurn");
+		m_ObjectRefer[OBJECT_SKILL_LIMITB_DETAIL] = UnityUtil.GetChildNode(childNode12, "SkillDetail");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_TYPE] = UnityUtil.GetChildNode(childNode13, "SkillType");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_NAME] = UnityUtil.GetChildNode(childNode13, "SkillName");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_DETAIL] = UnityUtil.GetChildNode(childNode13, "SkillDetail");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST1] = UnityUtil.GetChildNode(childNode13, "SkillCost0");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST2] = UnityUtil.GetChildNode(childNode13, "SkillCost1");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST3] = UnityUtil.GetChildNode(childNode13, "SkillCost2");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST4] = UnityUtil.GetChildNode(childNode13, "SkillCost3");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST5] = UnityUtil.GetChildNode(childNode13, "SkillCost4");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_LINE] = UnityUtil.GetChildNode(childNode13, "LineTitle");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_TYPE] = UnityUtil.GetChildNode(childNode14, "SkillType");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_NAME] = UnityUtil.GetChildNode(childNode14, "SkillName");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_DETAIL] = UnityUtil.GetChildNode(childNode14, "SkillDetail");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST1] = UnityUtil.GetChildNode(childNode14, "SkillCost0");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST2] = UnityUtil.GetChildNode(childNode14, "SkillCost1");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST3] = UnityUtil.GetChildNode(childNode14, "SkillCost2");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST4] = UnityUtil.GetChildNode(childNode14, "SkillCost3");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST5] = UnityUtil.GetChildNode(childNode14, "SkillCost4");
+		m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_LINE] = UnityUtil.GetChildNode(childNode14, "LineTitle");
+		m_ObjectRefer[OBJECT_LINK_CHARA_NAME] = UnityUtil.GetChildNode(childNode15, "LinkName");
+		m_ObjectRefer[OBJECT_LINK_CHARA_LEVEL] = UnityUtil.GetChildNode(childNode19, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINK_CHARA_HP] = UnityUtil.GetChildNode(childNode20, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINK_CHARA_ATK] = UnityUtil.GetChildNode(childNode21, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINK_CHARA_COST] = UnityUtil.GetChildNode(childNode22, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINK_CHARA_LINKRATE] = UnityUtil.GetChildNode(childNode23, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINK_CHARA_ICON] = UnityUtil.GetChildNode(childNode24, "CharaIcon");
+		m_ObjectRefer[OBJECT_LINK_RACEBONUS_NAME] = UnityUtil.GetChildNode(childNode16, "LinkBonusName");
+		m_ObjectRefer[OBJECT_LINK_RACEBONUS_DETAIL] = UnityUtil.GetChildNode(childNode16, "LinkBonusDetail");
+		m_ObjectRefer[OBJECT_LINK_SKILL_NAME] = UnityUtil.GetChildNode(childNode17, "LinkSkillName");
+		m_ObjectRefer[OBJECT_LINK_SKILL_DETAIL] = UnityUtil.GetChildNode(childNode17, "LinkSkillDetail");
+		m_ObjectRefer[OBJECT_LINK_SKILL_ODDS] = UnityUtil.GetChildNode(childNode17, "LinkSkillOdds");
+		m_ObjectRefer[OBJECT_LINK_PASSIVE_NAME] = UnityUtil.GetChildNode(childNode18, "LinkSkillName");
+		m_ObjectRefer[OBJECT_LINK_PASSIVE_DETAIL] = UnityUtil.GetChildNode(childNode18, "LinkSkillDetail");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_NAME] = UnityUtil.GetChildNode(childNode25, "LinkName");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_HP] = UnityUtil.GetChildNode(childNode26, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_ATK] = UnityUtil.GetChildNode(childNode27, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_COST] = UnityUtil.GetChildNode(childNode28, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_LINKRATE] = UnityUtil.GetChildNode(childNode29, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKED_CHARA_ICON] = UnityUtil.GetChildNode(childNode30, "CharaIcon");
+		m_ObjectRefer[OBJECT_LINKEF_CHARA_LEVEL] = UnityUtil.GetChildNode(m_LinkBonusLevelEf, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKEF_CHARA_HP] = UnityUtil.GetChildNode(m_LinkBonusHPEf, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKEF_CHARA_ATK] = UnityUtil.GetChildNode(m_LinkBonusAtkEf, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKEF_CHARA_COST] = UnityUtil.GetChildNode(m_LinkBonusCostEf, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE] = UnityUtil.GetChildNode(m_LinkBonusLinkRateEf, "LinkBonusValue");
+		m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_NAME] = UnityUtil.GetChildNode(m_LinkRaceBonusEf, "LinkBonusName");
+		m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_DETAIL] = UnityUtil.GetChildNode(m_LinkRaceBonusEf, "LinkBonusDetail");
+		m_ObjectRefer[OBJECT_LINKEF_SKILL_NAME] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillName");
+		m_ObjectRefer[OBJECT_LINKEF_SKILL_DETAIL] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillDetail");
+		m_ObjectRefer[OBJECT_LINKEF_SKILL_ODDS] = UnityUtil.GetChildNode(m_LinkSkillEf, "LinkSkillOdds");
+		m_ObjectRefer[OBJECT_LINKEF_PASSIVE_NAME] = UnityUtil.GetChildNode(m_LinkPassiveEf, "LinkSkillName");
+		m_ObjectRefer[OBJECT_LINKEF_PASSIVE_DETAIL] = UnityUtil.GetChildNode(m_LinkPassiveEf, "LinkSkillDetail");
+		m_ObjectRefer[OBJECT_LINK_TAB_BASE_ACTIVE] = UnityUtil.GetChildNode(base.gameObject, "TabLabelLink");
+		m_ObjectRefer[OBJECT_LINK_TAB_ACTIVE] = UnityUtil.GetChildNode(m_WindowCurrentLink, "TabActive");
+		m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE] = UnityUtil.GetChildNode(base.gameObject, "TabInActive");
+		m_ObjectRefer[OBJECT_CUTIN_PARENT] = UnityUtil.GetChildNode(base.gameObject, "CutinParent");
+		m_ObjectLinker[LINKER_SWITCH_LINK2] = UnityUtil.GetChildNode(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], "SwitchLink2");
 		m_EffectPosY = UnityUtil.GetChildNode(base.gameObject, "CharaBackGround").transform.position.y;
 		m_cColorActiveSkill = ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW);
 		m_cColorPassiveSkill = ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW2);
@@ -486,8 +486,8 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		m_cColorLightBlue = ColorUtil.GetColor(APP_COLOR.LABEL_LIGHT_BLUE);
 		m_cColorWhite = ColorUtil.GetColor(APP_COLOR.LABEL_WHITE);
 		m_cColorGray = ColorUtil.GetColor(APP_COLOR.LABEL_GRAY);
-		m_LinkTabAnimation = m_ObjectRefer[70].GetComponent<Animation>();
-		UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[70], false);
+		m_LinkTabAnimation = m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE].GetComponent<Animation>();
+		UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], false);
 		for (int i = 0; i < m_SkillCostActive0.Length; i++)
 		{
 			m_SkillCostActive0[i] = false;
@@ -739,7 +739,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		m_LinkTabActive = false;
 		m_LinkTabDefaultNow = 1;
 		SwitchLinkTabTitle();
-		UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[70], false);
+		UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], false);
 		// m_BlendBuildUpUnitPrev and m_BlendBuildUpUnitAfter must both be set before this page
 		// opens. The prev unit is dereferenced with no null check.
 		MainMenuParam.m_BlendBuildUpBaseUnitId = MainMenuParam.m_BlendBuildUpUnitPrev.unique_id;
@@ -764,7 +764,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		SetupUnitStatus(m_UnitBefore);
 		if (m_AssetAutoSet == null)
 		{
-			m_AssetAutoSet = m_ObjectRefer[0].AddComponent<AssetAutoSetCharaMesh>();
+			m_AssetAutoSet = m_ObjectRefer[OBJECT_CHARA_MESH].AddComponent<AssetAutoSetCharaMesh>();
 			m_AssetAutoSet.m_AssetBundleMeshScaleUp = true;
 			m_AssetAutoSet.m_AssetBundleMeshPosition = true;
 		}
@@ -772,7 +772,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		m_CutinFriend = new MainMenuCutin();
 		// The helper cut-in is always created, so m_BlendBuildUpFriend and its unit must not be
 		// null here.
-		m_CutinFriend.Setup(m_ObjectRefer[72], MainMenuParam.m_BlendBuildUpFriend.unit.id, 0);
+		m_CutinFriend.Setup(m_ObjectRefer[OBJECT_CUTIN_PARENT], MainMenuParam.m_BlendBuildUpFriend.unit.id, 0);
 		// m_CutinParts stays null when there are no materials. The material cut-in steps index it
 		// without a check.
 		if (MainMenuParam.m_BlendBuildUpParts != null && MainMenuParam.m_BlendBuildUpParts.m_BufferSize > 0)
@@ -781,11 +781,11 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			for (int i = 0; i < MainMenuParam.m_BlendBuildUpParts.m_BufferSize; i++)
 			{
 				m_CutinParts[i] = new MainMenuCutin();
-				m_CutinParts[i].Setup(m_ObjectRefer[72], MainMenuParam.m_BlendBuildUpParts[i].id, 1);
+				m_CutinParts[i].Setup(m_ObjectRefer[OBJECT_CUTIN_PARENT], MainMenuParam.m_BlendBuildUpParts[i].id, 1);
 			}
 		}
 		WindowSwitch(1);
-		UnityUtil.SetUIAtlasSprite(m_ObjectLinker[4], "page_title_base");
+		UnityUtil.SetUIAtlasSprite(m_ObjectLinker[LINKER_BACK], "page_title_base");
 		m_LayoutCategory.SetLayoutAllDisable();
 		m_LayoutWindow.SetLayoutAllDisable();
 		for (int j = 0; j < m_AnimationShotLogo.Length; j++)
@@ -850,13 +850,13 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		{
 			num += CharaLinkUtil.GetLinkUnitCost(charaOnce.m_LinkParam.m_CharaID);
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[9], string.Empty + level + " / " + charaParamFromID.level_max);
-		UnityUtil.SetUILabelValue(m_ObjectRefer[1], charaParamFromID.name);
-		UnityUtil.SetUILabelValue(m_ObjectRefer[5], charaParamFromID.draw_id);
-		UnityUtil.SetUILabelValue(m_ObjectRefer[7], string.Format(GameTextUtil.GetText("UNIT_STATUS_FORMAT"), text, text3));
-		UnityUtil.SetUILabelValue(m_ObjectRefer[8], string.Format(GameTextUtil.GetText("UNIT_STATUS_FORMAT"), text2, text4));
-		UnityUtil.SetUILabelValue(m_ObjectRefer[6], num);
-		UnityUtil.SetUILabelValue(m_ObjectRefer[12], charaParamFromID.detail);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_LEVEL], string.Empty + level + " / " + charaParamFromID.level_max);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_NAME], charaParamFromID.name);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_ID], charaParamFromID.draw_id);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_HP], string.Format(GameTextUtil.GetText("UNIT_STATUS_FORMAT"), text, text3));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_ATK], string.Format(GameTextUtil.GetText("UNIT_STATUS_FORMAT"), text2, text4));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_COST], num);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_PROFILE], charaParamFromID.detail);
 		string text5 = "RR_01";
 		switch (charaParamFromID.rare)
 		{
@@ -882,7 +882,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			text5 = "RR_07";
 			break;
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[2], Singleton<GameTextManager>.Instance.GetText(text5));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_RARE], Singleton<GameTextManager>.Instance.GetText(text5));
 		string text6 = "ELEM_NAUGHT";
 		switch (charaParamFromID.element)
 		{
@@ -908,13 +908,13 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			text6 = "ELEM_HEAL";
 			break;
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[4], Singleton<GameTextManager>.Instance.GetText(text6));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_TYPE], Singleton<GameTextManager>.Instance.GetText(text6));
 		// At or above max level the gauge is full and the next-exp label shows the max word
 		// instead of a number.
 		if (level >= charaParamFromID.level_max)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[10], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
-			UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], 1f);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
+			UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], 1f);
 		}
 		else
 		{
@@ -938,48 +938,48 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			{
 				num4 = 1f;
 			}
-			UnityUtil.SetUILabelValue(m_ObjectRefer[10], num2);
-			UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], num4);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], num2);
+			UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], num4);
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[3], GameTextUtil.GetKindToText(charaParamFromID.kind, charaParamFromID.sub_kind));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_RACE], GameTextUtil.GetKindToText(charaParamFromID.kind, charaParamFromID.sub_kind));
 		MasterDataSkillLeader leaderSkillParamFromID = MasterDataUtil.GetLeaderSkillParamFromID(charaParamFromID.skill_leader);
 		if (leaderSkillParamFromID != null)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[13], leaderSkillParamFromID.name);
-			UnityUtil.SetUILabelValue(m_ObjectRefer[14], leaderSkillParamFromID.detail);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LEADER_NAME], leaderSkillParamFromID.name);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LEADER_DETAIL], leaderSkillParamFromID.detail);
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[13], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[14], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LEADER_NAME], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LEADER_DETAIL], "-");
 		}
 		MasterDataSkillLimitBreak limitBreakSkillParamFromID = MasterDataUtil.GetLimitBreakSkillParamFromID(charaParamFromID.skill_limitbreak);
 		if (limitBreakSkillParamFromID != null)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[15], limitBreakSkillParamFromID.name);
-			UnityUtil.SetUILabelValue(m_ObjectRefer[18], limitBreakSkillParamFromID.detail);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_NAME], limitBreakSkillParamFromID.name);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_DETAIL], limitBreakSkillParamFromID.detail);
 			// The shown turn count is use_turn minus the current limit-break level. Example: 10
 			// turns at limit-break level 3 shows 7.
 			string s = string.Format(GameTextUtil.GetText("UNIT_DETAIL_LIMITBREAK_TURN"), limitBreakSkillParamFromID.use_turn - (int)cTargetUnit.limitbreak_lv);
 			string text7 = string.Empty;
 			// Shows the next level (current + 1) until level_max is reached, then the max text.
 			text7 = ((limitBreakSkillParamFromID.level_max <= cTargetUnit.limitbreak_lv) ? GameTextUtil.GetText("UNIT_DETAIL_LIMITBREAK_LV_MAX") : string.Format(GameTextUtil.GetText("UNIT_DETAIL_LIMITBREAK_LV"), cTargetUnit.limitbreak_lv + 1));
-			UnityUtil.SetUILabelValue(m_ObjectRefer[16], text7);
-			UnityUtil.SetUILabelValue(m_ObjectRefer[17], s);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_LV], text7);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_TURN], s);
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[15], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[18], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[16], " ");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[17], " ");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_NAME], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_DETAIL], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_LV], " ");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_LIMITB_TURN], " ");
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[19], " ");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[20], " ");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[21], " ");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[28], " ");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[29], " ");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[30], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_TYPE], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_NAME], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_DETAIL], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_TYPE], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_NAME], " ");
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_DETAIL], " ");
 		// The cost-icon and line flags are cleared before each refill. WindowSwitch(0) later hides
 		// every icon or line whose flag is still false.
 		for (int i = 0; i < m_SkillCostActive0.Length; i++)
@@ -1384,51 +1384,51 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		{
 			if (!m_SkillCostActive0[0])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[22], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST1], false);
 			}
 			if (!m_SkillCostActive0[1])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[23], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST2], false);
 			}
 			if (!m_SkillCostActive0[2])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[24], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST3], false);
 			}
 			if (!m_SkillCostActive0[3])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[25], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST4], false);
 			}
 			if (!m_SkillCostActive0[4])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[26], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_COST5], false);
 			}
 			if (!m_SkillCostActive1[0])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[31], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST1], false);
 			}
 			if (!m_SkillCostActive1[1])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[32], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST2], false);
 			}
 			if (!m_SkillCostActive1[2])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[33], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST3], false);
 			}
 			if (!m_SkillCostActive1[3])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[34], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST4], false);
 			}
 			if (!m_SkillCostActive1[4])
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[35], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_COST5], false);
 			}
 			if (!m_LineActive0)
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[27], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_0_LINE], false);
 			}
 			if (!m_LineActive1)
 			{
-				UnityUtil.SetObjectEnabled(m_ObjectRefer[36], false);
+				UnityUtil.SetObjectEnabled(m_ObjectRefer[OBJECT_SKILL_WIDEUSE_1_LINE], false);
 			}
 		}
 	}
@@ -1462,15 +1462,15 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 	{
 		if (m_LinkTabDefaultNow == 2)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[71], GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
-			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[69], "WindowTabLabel"), GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
-			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[70], "WindowTabLabel"), GameTextUtil.GetText("WORD_LINK"));
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINK_TAB_BASE_ACTIVE], GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
+			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[OBJECT_LINK_TAB_ACTIVE], "WindowTabLabel"), GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
+			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], "WindowTabLabel"), GameTextUtil.GetText("WORD_LINK"));
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[71], GameTextUtil.GetText("WORD_LINK"));
-			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[69], "WindowTabLabel"), GameTextUtil.GetText("WORD_LINK"));
-			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[70], "WindowTabLabel"), GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINK_TAB_BASE_ACTIVE], GameTextUtil.GetText("WORD_LINK"));
+			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[OBJECT_LINK_TAB_ACTIVE], "WindowTabLabel"), GameTextUtil.GetText("WORD_LINK"));
+			UnityUtil.SetUILabelValue(UnityUtil.GetChildNode(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], "WindowTabLabel"), GameTextUtil.GetText("UNIT_DETAIL_LINK_EFFECT_TITLE"));
 		}
 	}
 
@@ -1480,9 +1480,9 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		{
 			// The inactive tab object starts disabled in Start and PageSwitchSetting, so it is
 			// enabled once before its in-animation can play.
-			if (!UnityUtil.ChkObjectEnabled(m_ObjectRefer[70]))
+			if (!UnityUtil.ChkObjectEnabled(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE]))
 			{
-				UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[70], true);
+				UnityUtil.SetObjectEnabledOnce(m_ObjectRefer[OBJECT_LINK_TAB_INACTIVE], true);
 			}
 			m_LinkTabAnimation.Play("UnitDetailLinkTabIn");
 		}
@@ -1518,75 +1518,75 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		// colour block at the end follows the same rule.
 		text = ((cTargetUnit.link_info != 2) ? GameTextUtil.GetText("LINK_UNIT_STATUS_GRAY_FORMAT") : GameTextUtil.GetText("LINK_UNIT_STATUS_FORMAT"));
 		string format = GameTextUtil.GetText("CHARA_DETAIL_FORMAT_PLUS");
-		UnityUtil.SetUILabelValue(m_ObjectRefer[57], string.Empty + charaLevel);
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_LEVEL], string.Empty + charaLevel);
 		string text2 = string.Empty;
 		if (charaPlusHP > 0)
 		{
 			text2 = string.Format(format, charaPlusHP);
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[58], string.Format(text, CharaLinkUtil.GetLinkUnitBonusElement(fix_id, charaLevel, 2) + CharaLinkUtil.GetLinkUnitBonusPlus(charaPlusHP, 2), text2));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_HP], string.Format(text, CharaLinkUtil.GetLinkUnitBonusElement(fix_id, charaLevel, 2) + CharaLinkUtil.GetLinkUnitBonusPlus(charaPlusHP, 2), text2));
 		string text3 = string.Empty;
 		if (charaPlusPow > 0)
 		{
 			text3 = string.Format(format, charaPlusPow);
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[59], string.Format(text, CharaLinkUtil.GetLinkUnitBonusElement(fix_id, charaLevel, 0) + CharaLinkUtil.GetLinkUnitBonusPlus(charaPlusPow, 0), text3));
-		UnityUtil.SetUILabelValue(m_ObjectRefer[60], party_cost.ToString());
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_ATK], string.Format(text, CharaLinkUtil.GetLinkUnitBonusElement(fix_id, charaLevel, 0) + CharaLinkUtil.GetLinkUnitBonusPlus(charaPlusPow, 0), text3));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_COST], party_cost.ToString());
 		uint num = 0u;
 		if (cTargetUnit.link_info == 2)
 		{
 			ServerDataDefine.PacketStructUnit linkUnit = CharaLinkUtil.GetLinkUnit(cTargetUnit.link_unique_id);
 			num = linkUnit.link_point;
 			float num2 = (float)linkUnit.link_point * 0.01f;
-			UnityUtil.SetUILabelValue(m_ObjectRefer[61], string.Format(GameTextUtil.GetText("UNIT_DETAIL_LINK_POINT_RATE"), num2.ToString("F1")));
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE], string.Format(GameTextUtil.GetText("UNIT_DETAIL_LINK_POINT_RATE"), num2.ToString("F1")));
 			if (num >= 10000)
 			{
-				UnityUtil.SetUILabelColor(m_ObjectRefer[61], m_cColorLightBlue);
+				UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE], m_cColorLightBlue);
 			}
 			else
 			{
-				UnityUtil.SetUILabelColor(m_ObjectRefer[61], m_cColorWhite);
+				UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE], m_cColorWhite);
 			}
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[61], GameTextUtil.GetText("INFO_EMPTY"));
-			UnityUtil.SetUILabelColor(m_ObjectRefer[61], m_cColorWhite);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE], GameTextUtil.GetText("INFO_EMPTY"));
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_CHARA_LINKRATE], m_cColorWhite);
 		}
-		UnityUtil.SetUILabelValue(m_ObjectRefer[62], GameTextUtil.GetKindToText(cCharaOnce.kind, cCharaOnce.kind_sub));
-		UnityUtil.SetUILabelValue(m_ObjectRefer[63], CharaLinkUtil.GetLinkBonusRaceText(cCharaMasterData));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_NAME], GameTextUtil.GetKindToText(cCharaOnce.kind, cCharaOnce.kind_sub));
+		UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_DETAIL], CharaLinkUtil.GetLinkBonusRaceText(cCharaMasterData));
 		MasterDataSkillActive activeSkillParamFromID = MasterDataUtil.GetActiveSkillParamFromID(cCharaMasterData.link_skill_active);
 		if (activeSkillParamFromID != null)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[64], activeSkillParamFromID.skill_link_name);
-			UnityUtil.SetUILabelValue(m_ObjectRefer[65], activeSkillParamFromID.skill_link_detail);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_NAME], activeSkillParamFromID.skill_link_name);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_DETAIL], activeSkillParamFromID.skill_link_detail);
 			float num3 = (float)CharaLinkUtil.GetLinkSkillOdds(activeSkillParamFromID, (int)num) * 0.01f;
-			UnityUtil.SetUILabelValue(m_ObjectRefer[66], string.Format(GameTextUtil.GetText("UNIT_DETAIL_LINK_ODDS_RATE"), num3.ToString("F1")));
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_ODDS], string.Format(GameTextUtil.GetText("UNIT_DETAIL_LINK_ODDS_RATE"), num3.ToString("F1")));
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[64], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[65], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[66], string.Empty);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_NAME], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_DETAIL], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_SKILL_ODDS], string.Empty);
 		}
 		MasterDataSkillPassive passiveSkillParamFromID = MasterDataUtil.GetPassiveSkillParamFromID(cCharaMasterData.link_skill_passive);
 		if (passiveSkillParamFromID != null)
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[67], passiveSkillParamFromID.name);
-			UnityUtil.SetUILabelValue(m_ObjectRefer[68], passiveSkillParamFromID.detail);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_NAME], passiveSkillParamFromID.name);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_DETAIL], passiveSkillParamFromID.detail);
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(m_ObjectRefer[67], "-");
-			UnityUtil.SetUILabelValue(m_ObjectRefer[68], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_NAME], "-");
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_DETAIL], "-");
 		}
 		if (cTargetUnit.link_info == 2)
 		{
 			string spriteName = "mm_line_white";
-			UnityUtil.SetUILabelColor(m_ObjectRefer[62], m_cColorWhite);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[64], m_cColorWhite);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[66], m_cColorWhite);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[67], m_cColorWhite);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_NAME], m_cColorWhite);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_SKILL_NAME], m_cColorWhite);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_SKILL_ODDS], m_cColorWhite);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_NAME], m_cColorWhite);
 			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_LinkBonusEf, "LinklType"), m_cColorPurple2);
 			UnityUtil.SetUIAtlasSprite(UnityUtil.GetChildNode(m_LinkBonusEf, "LineTitle"), "mm_line_purple_leaderskill");
 			UnityUtil.SetUIAtlasSprite(UnityUtil.GetChildNode(m_LinkBonusEf, "LineLinkBonus"), spriteName);
@@ -1608,10 +1608,10 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		else
 		{
 			string spriteName2 = "mm_line_gray";
-			UnityUtil.SetUILabelColor(m_ObjectRefer[62], m_cColorGray);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[64], m_cColorGray);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[66], m_cColorGray);
-			UnityUtil.SetUILabelColor(m_ObjectRefer[67], m_cColorGray);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_RACEBONUS_NAME], m_cColorGray);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_SKILL_NAME], m_cColorGray);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_SKILL_ODDS], m_cColorGray);
+			UnityUtil.SetUILabelColor(m_ObjectRefer[OBJECT_LINKEF_PASSIVE_NAME], m_cColorGray);
 			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(m_LinkBonusEf, "LinklType"), m_cColorGray);
 			UnityUtil.SetUIAtlasSprite(UnityUtil.GetChildNode(m_LinkBonusEf, "LineTitle"), spriteName2);
 			UnityUtil.SetUIAtlasSprite(UnityUtil.GetChildNode(m_LinkBonusEf, "LineLinkBonus"), spriteName2);
@@ -1680,7 +1680,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 				return;
 			}
 			m_CutinFriend.StartAnimAll("CutinBaseCharaIn");
-			Vector3 position = m_ObjectRefer[0].transform.position;
+			Vector3 position = m_ObjectRefer[OBJECT_CHARA_MESH].transform.position;
 			position.y = m_EffectPosY;
 			Singleton<EffectManager>.Instance.CreateEffect2D(ref position, Singleton<SceneObjReferMainMenu>.Instance.m_EffectEvolCutinFriend, base.gameObject);
 			SoundUtil.PlaySE(SEID.SE_MM_D01_FRIEND_UNIT);
@@ -1764,7 +1764,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			m_CutinParts[m_WorkStepCount].StartAnimAll("CutinLinkCharaIn");
 			m_LastPartsIdx = m_WorkStepCount;
 			m_WorkStepCount++;
-			Vector3 position = m_ObjectRefer[0].transform.position;
+			Vector3 position = m_ObjectRefer[OBJECT_CHARA_MESH].transform.position;
 			position.y = m_EffectPosY;
 			Singleton<EffectManager>.Instance.CreateEffect2D(ref position, Singleton<SceneObjReferMainMenu>.Instance.m_EffectEvolCutinParts, base.gameObject);
 			SoundUtil.PlaySE(SEID.SE_MM_D02_MATERIAL_UNIT);
@@ -1832,10 +1832,10 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		}
 		// The skip button counts only on a release over the same object that was pressed. After a
 		// skip, the remaining exp is applied at once below.
-		if (!m_GaugeSkipped && Input2DManager.Instance != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[6])
+		if (!m_GaugeSkipped && Input2DManager.Instance != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[LINKER_STATUS_SKIP])
 		{
 			m_GaugeSkipped = true;
-			UnityUtil.SetObjectEnabled(m_ObjectLinker[6], false);
+			UnityUtil.SetObjectEnabled(m_ObjectLinker[LINKER_STATUS_SKIP], false);
 		}
 		// The gauge pauses while the level-up logo plays, so each level-up is seen before the
 		// gauge refills.
@@ -1866,8 +1866,8 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			SetupUnitStatus(m_UnitBefore);
 			if (m_UnitBefore.level >= m_UnitMasterData.level_max)
 			{
-				UnityUtil.SetUILabelValue(m_ObjectRefer[10], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
-				UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], 1f);
+				UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
+				UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], 1f);
 			}
 			else
 			{
@@ -1877,8 +1877,8 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 				int num3 = (int)(statusValue2 - m_UnitBefore.exp);
 				int num4 = statusValue2 - statusValue;
 				float num5 = (float)(num4 - num3) / (float)num4;
-				UnityUtil.SetUILabelValue(m_ObjectRefer[10], num3);
-				UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], num5);
+				UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], num3);
+				UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], num5);
 			}
 			if (m_AnimationShotLogo[1] != null)
 			{
@@ -1889,7 +1889,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 				Singleton<EffectManager>.Instance.ReleaseEffect(ref m_GaugeEffect, true);
 				m_GaugeEffect = null;
 			}
-			UnityUtil.SetObjectEnabled(m_ObjectLinker[6], false);
+			UnityUtil.SetObjectEnabled(m_ObjectLinker[LINKER_STATUS_SKIP], false);
 			m_WorkStep++;
 			return;
 		}
@@ -1936,16 +1936,16 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		{
 			if (m_UnitBefore.level >= m_UnitMasterData.level_max)
 			{
-				UnityUtil.SetUILabelValue(m_ObjectRefer[10], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
-				UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], 1f);
+				UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], GameTextUtil.GetText("UNIT_DETAIL_LV_MAX_WORD"));
+				UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], 1f);
 			}
 			else
 			{
 				statusValue3 = CharaUtil.GetStatusValue(m_UnitMasterData, (int)m_UnitBefore.level, 3);
 				statusValue4 = CharaUtil.GetStatusValue(m_UnitMasterData, (int)m_UnitBefore.level + 1, 3);
 				num6 = statusValue4 - statusValue3;
-				UnityUtil.SetUILabelValue(m_ObjectRefer[10], num6);
-				UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], 0f);
+				UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], num6);
+				UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], 0f);
 			}
 			SetupUnitStatus(m_UnitBefore);
 			if (m_AnimationShotLogo[1] != null)
@@ -1968,8 +1968,8 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			int num9 = (int)(statusValue4 - m_UnitBefore.exp);
 			int num10 = statusValue4 - statusValue3;
 			float num11 = (float)(num10 - num9) / (float)num10;
-			UnityUtil.SetUILabelValue(m_ObjectRefer[10], num9);
-			UnityUtil.SetUIGaugeValue(m_ObjectRefer[11], num11);
+			UnityUtil.SetUILabelValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT], num9);
+			UnityUtil.SetUIGaugeValue(m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE], num11);
 			if (!m_GaugeSEPlayed)
 			{
 				m_GaugeSEPlayed = true;
@@ -1979,7 +1979,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 					Singleton<EffectManager>.Instance.ReleaseEffect(ref m_GaugeEffect, true);
 					m_GaugeEffect = null;
 				}
-				Vector3 position2 = m_ObjectRefer[11].transform.position;
+				Vector3 position2 = m_ObjectRefer[OBJECT_CHARA_EXP_NEXT_GAUGE].transform.position;
 				Singleton<EffectManager>.Instance.CreateEffect2D_NGUI(ref position2, Singleton<SceneObjReferMainMenu>.Instance.m_EffectLevelUpGauge, base.gameObject, ref m_GaugeEffect);
 			}
 		}
@@ -2044,8 +2044,8 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 	{
 		if (m_WorkStepTriger)
 		{
-			UnityUtil.SetUIAtlasSprite(m_ObjectLinker[4], "page_title_base_r");
-			UnityUtil.SetObjectEnabled(m_ObjectLinker[6], false);
+			UnityUtil.SetUIAtlasSprite(m_ObjectLinker[LINKER_BACK], "page_title_base_r");
+			UnityUtil.SetObjectEnabled(m_ObjectLinker[LINKER_STATUS_SKIP], false);
 		}
 		// While a tutorial is running, back is blocked except during the GO_EVOL_TAP step, which
 		// ends when back is used.
@@ -2069,7 +2069,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 		}
 		if (Input2DManager.Instance.m_TouchObjectTriger != null && Input2DManager.Instance.m_TouchInputTriger)
 		{
-			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[0])
+			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[LINKER_SWITCH_SKILL])
 			{
 				m_LinkTabActive = false;
 				if (m_WindowNow == 2)
@@ -2079,7 +2079,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 				WindowSwitch(0);
 				SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
 			}
-			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[1])
+			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[LINKER_SWITCH_STATUS])
 			{
 				m_LinkTabActive = false;
 				if (m_WindowNow == 2)
@@ -2089,14 +2089,14 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 				WindowSwitch(1);
 				SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
 			}
-			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[2])
+			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[LINKER_SWITCH_LINK])
 			{
 				SwitchLinkTab(true);
 				SwitchLinkTabAnimation();
 				WindowSwitch(2);
 				SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
 			}
-			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[3])
+			if (Input2DManager.Instance.m_TouchObjectTriger == m_ObjectLinker[LINKER_SWITCH_LINK2])
 			{
 				SwitchLinkTab(true);
 				SwitchLinkTabAnimation();
@@ -2113,7 +2113,7 @@ public class MainMenuSeqPartyBuildUpResult : MainMenuSeq
 			}
 			// Back fires on a release over the back button or the back-space area, or on the
 			// device back button.
-			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && (Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[4] || Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[5]))
+			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && (Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[LINKER_BACK] || Input2DManager.Instance.m_TouchObjectRelease == m_ObjectLinker[LINKER_BACK_2]))
 			{
 				flag2 = true;
 			}
