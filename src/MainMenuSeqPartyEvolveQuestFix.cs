@@ -89,18 +89,18 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 	protected override void Start()
 	{
 		base.Start();
-		m_LinkerObject[0] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
-		m_LinkerObject[2] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabStatus");
-		m_LinkerObject[3] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabLeaderSkill");
-		m_LinkerObject[4] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabFriendSkill");
-		m_LinkerObject[5] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabQuest");
-		m_LinkerObject[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStart");
-		m_LinkerObject[8] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartFix");
-		m_LinkerObject[6] = UnityUtil.GetChildNode(base.gameObject, "PartyHP");
-		m_LinkerObject[7] = UnityUtil.GetChildNode(base.gameObject, "PartyCost");
+		m_LinkerObject[LINKER_BACK] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
+		m_LinkerObject[LINKER_TAB_STATUS] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabStatus");
+		m_LinkerObject[LINKER_TAB_LEADER_SKILL] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabLeaderSkill");
+		m_LinkerObject[LINKER_TAB_FRIEND_SKILL] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabFriendSkill");
+		m_LinkerObject[LINKER_TAB_QUEST] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabQuest");
+		m_LinkerObject[LINKER_START_QUEST] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStart");
+		m_LinkerObject[LINKER_START_QUEST_FIX] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartFix");
+		m_LinkerObject[LINKER_PARTY_HP] = UnityUtil.GetChildNode(base.gameObject, "PartyHP");
+		m_LinkerObject[LINKER_PARTY_COST] = UnityUtil.GetChildNode(base.gameObject, "PartyCost");
 		m_WindowObjectLeaderSkill = UnityUtil.GetChildNode(base.gameObject, "TabWindowLeaderSkill");
 		m_WindowObjectFriendSkill = UnityUtil.GetChildNode(base.gameObject, "TabWindowFriendSkill");
-		m_BtnEvolQuestAnimation = m_LinkerObject[8].GetComponent<Animation>();
+		m_BtnEvolQuestAnimation = m_LinkerObject[LINKER_START_QUEST_FIX].GetComponent<Animation>();
 		GameObject childNode = UnityUtil.GetChildNode(base.gameObject, "PartyGroup0");
 		m_PartyObject[0] = UnityUtil.GetChildNode(childNode, "PartyCharaLeader");
 		m_PartyObject[1] = UnityUtil.GetChildNode(childNode, "PartyChara1");
@@ -321,7 +321,7 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 			{
 				isBack = true;
 			}
-			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[0] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+			if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_BACK] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 			{
 				isBack = true;
 			}
@@ -337,12 +337,12 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 		{
 			if (Input2DManager.Instance.m_TouchInputTriger)
 			{
-				if (Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[3])
+				if (Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_TAB_LEADER_SKILL])
 				{
 					WindowSwitch(1);
 					SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
 				}
-				if (Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[4])
+				if (Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_TAB_FRIEND_SKILL])
 				{
 					WindowSwitch(2);
 					SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
@@ -421,7 +421,7 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
 			}
 		}
-		if (!lockStart && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[1] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (!lockStart && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == m_LinkerObject[LINKER_START_QUEST] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			MasterDataQuest questParamFromID = MasterDataUtil.GetQuestParamFromID(MainMenuParam.m_EvolMasterData.quest_id);
 			int stamina = questParamFromID.quest_stamina;
@@ -959,8 +959,8 @@ public class MainMenuSeqPartyEvolveQuestFix : MainMenuSeq
 		}
 		charaParty.PartySetupMenu(charaList);
 		charaPartyNoFriend.PartySetupMenu(charaListNoFriend);
-		UnityUtil.SetUILabelValue(m_LinkerObject[6], charaParty.m_PartyTotalHPMax);
-		UnityUtil.SetUILabelValue(m_LinkerObject[7], "-");
+		UnityUtil.SetUILabelValue(m_LinkerObject[LINKER_PARTY_HP], charaParty.m_PartyTotalHPMax);
+		UnityUtil.SetUILabelValue(m_LinkerObject[LINKER_PARTY_COST], "-");
 		MasterDataParamChara charaParamFromID = MasterDataUtil.GetCharaParamFromID(MainMenuParam.m_EvolQuestUnitBase.id);
 		if (charaParamFromID != null)
 		{
