@@ -16,8 +16,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 	private const int WINDOW_MAX = 2;
 
 	/// <summary>
-	/// Indexes into m_ObjectLinker, the tappable buttons found in Start. LINKER_MAX must equal that
-	/// array's length (10).
+	/// Indexes into m_ObjectLinker, the tappable buttons found in Start.
 	/// </summary>
 	private const int LINKER_BACK = 0;
 
@@ -105,9 +104,9 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 
 	private MainMenuSeqQuestSelect.QuestSelectPageParam m_QuestSelectParam = new MainMenuSeqQuestSelect.QuestSelectPageParam();
 
-	private GameObject[] m_ObjectLinker = new GameObject[10];
+	private GameObject[] m_ObjectLinker = new GameObject[LINKER_MAX];
 
-	private GameObject[] m_ObjectRefer = new GameObject[20];
+	private GameObject[] m_ObjectRefer = new GameObject[OBJECT_MAX];
 
 	private GameObject m_AreaCateListCurrent;
 
@@ -151,7 +150,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 
 	private GameObject m_BeginnerEvolveCostLabelMsg;
 
-	private CtrUILabelSwitch[] m_BeginnerLabelSwitch = new CtrUILabelSwitch[20];
+	private CtrUILabelSwitch[] m_BeginnerLabelSwitch = new CtrUILabelSwitch[OBJECT_MAX];
 
 	private Dialog m_UnitOverDialog;
 
@@ -210,9 +209,9 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 
 	private TemplateList<MainMenuSeqQuestSelect.QuestParam> m_QuestParamList = new TemplateList<MainMenuSeqQuestSelect.QuestParam>();
 
-	private GameObject[] m_QuestEnemy = new GameObject[6];
+	private GameObject[] m_QuestEnemy = new GameObject[ENEMY_MAX];
 
-	private MainMenuPartsCharaIcon[] m_QuestEnemyParts = new MainMenuPartsCharaIcon[6];
+	private MainMenuPartsCharaIcon[] m_QuestEnemyParts = new MainMenuPartsCharaIcon[ENEMY_MAX];
 
 	private bool m_IsTicketQuest;
 
@@ -265,102 +264,102 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		this.m_WindowCurrentStory = UnityUtil.GetChildNode(base.gameObject, "TabWindowStory");
 		this.m_TabTitleDetail = UnityUtil.GetChildNode(base.gameObject, "TabTitleDetail");
 		this.m_TabTitleStory = UnityUtil.GetChildNode(base.gameObject, "TabTitleStory");
-		this.m_ObjectLinker[0] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
-		this.m_ObjectLinker[1] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestFix");
-		this.m_ObjectLinker[2] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartOn");
-		this.m_ObjectLinker[3] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartOff");
-		this.m_ObjectLinker[4] = UnityUtil.GetChildNode(base.gameObject, "ButtonEvolveQuestOn");
-		this.m_ObjectLinker[5] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabDetail");
-		this.m_ObjectLinker[6] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabStory");
-		this.m_ObjectLinker[7] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestURL");
-		this.m_ObjectLinker[8] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestLimit");
-		this.m_ObjectLinker[9] = UnityUtil.GetChildNode(base.gameObject, "ButtonEnemyAbility");
-		this.m_ObjectRefer[1] = UnityUtil.GetChildNode(base.gameObject, "MarkQuestName");
-		this.m_ObjectRefer[2] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestStory");
-		this.m_ObjectRefer[3] = UnityUtil.GetChildNode(base.gameObject, "LabelFloor");
-		this.m_ObjectRefer[4] = UnityUtil.GetChildNode(base.gameObject, "LabelStamina");
-		this.m_ObjectRefer[13] = UnityUtil.GetChildNode(base.gameObject, "MarkTicket");
-		this.m_ObjectRefer[14] = UnityUtil.GetChildNode(base.gameObject, "MarkStamina");
-		this.m_ObjectRefer[7] = UnityUtil.GetChildNode(base.gameObject, "QuestReward");
-		this.m_ObjectRefer[5] = UnityUtil.GetChildNode(base.gameObject, "LabelAreaName");
-		this.m_ObjectRefer[6] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestName");
-		this.m_ObjectRefer[8] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestReward");
-		this.m_ObjectRefer[12] = UnityUtil.GetChildNode(base.gameObject, "WindowElem");
-		this.m_ObjectRefer[9] = UnityUtil.GetChildNode(base.gameObject, "AreaType");
-		this.m_ObjectRefer[19] = UnityUtil.GetChildNode(base.gameObject, "LineRQuestFix");
-		this.m_ObjectRefer[18] = UnityUtil.GetChildNode(base.gameObject, "LineLQuestFix");
-		this.m_ObjectRefer[10] = UnityUtil.GetChildNode(base.gameObject, "EvolveCost");
-		this.m_ObjectRefer[11] = UnityUtil.GetChildNode(base.gameObject, "LabelEvolveCost");
+		this.m_ObjectLinker[LINKER_BACK] = UnityUtil.GetChildNode(base.gameObject, "ButtonBack");
+		this.m_ObjectLinker[LINKER_QUEST_FIX] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestFix");
+		this.m_ObjectLinker[LINKER_QUEST_ON] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartOn");
+		this.m_ObjectLinker[LINKER_QUEST_OFF] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestStartOff");
+		this.m_ObjectLinker[LINKER_EVOL_QUEST_ON] = UnityUtil.GetChildNode(base.gameObject, "ButtonEvolveQuestOn");
+		this.m_ObjectLinker[LINKER_WINDOW_DETAIL] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabDetail");
+		this.m_ObjectLinker[LINKER_WINDOW_STORY] = UnityUtil.GetChildNode(base.gameObject, "SwitchTabStory");
+		this.m_ObjectLinker[LINKER_OUTLINE_DISP] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestURL");
+		this.m_ObjectLinker[LINKER_LIMIT_DISP] = UnityUtil.GetChildNode(base.gameObject, "ButtonQuestLimit");
+		this.m_ObjectLinker[LINKER_ABILITY_DISP] = UnityUtil.GetChildNode(base.gameObject, "ButtonEnemyAbility");
+		this.m_ObjectRefer[OBJECT_QUEST_SERIAL_NUM] = UnityUtil.GetChildNode(base.gameObject, "MarkQuestName");
+		this.m_ObjectRefer[OBJECT_QUEST_STORY] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestStory");
+		this.m_ObjectRefer[OBJECT_QUEST_FLOOR] = UnityUtil.GetChildNode(base.gameObject, "LabelFloor");
+		this.m_ObjectRefer[OBJECT_QUEST_STAMINA] = UnityUtil.GetChildNode(base.gameObject, "LabelStamina");
+		this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET] = UnityUtil.GetChildNode(base.gameObject, "MarkTicket");
+		this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA] = UnityUtil.GetChildNode(base.gameObject, "MarkStamina");
+		this.m_ObjectRefer[OBJECT_QUEST_REWARD_MSG] = UnityUtil.GetChildNode(base.gameObject, "QuestReward");
+		this.m_ObjectRefer[OBJECT_QUEST_AREA_NAME] = UnityUtil.GetChildNode(base.gameObject, "LabelAreaName");
+		this.m_ObjectRefer[OBJECT_QUEST_NAME] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestName");
+		this.m_ObjectRefer[OBJECT_QUEST_REQARD] = UnityUtil.GetChildNode(base.gameObject, "LabelQuestReward");
+		this.m_ObjectRefer[OBJECT_QUEST_ELEM] = UnityUtil.GetChildNode(base.gameObject, "WindowElem");
+		this.m_ObjectRefer[OBJECT_QUEST_TYPE_NORMAL] = UnityUtil.GetChildNode(base.gameObject, "AreaType");
+		this.m_ObjectRefer[OBJECT_QUEST_LINE_RIGHT] = UnityUtil.GetChildNode(base.gameObject, "LineRQuestFix");
+		this.m_ObjectRefer[OBJECT_QUEST_LINE_LEFT] = UnityUtil.GetChildNode(base.gameObject, "LineLQuestFix");
+		this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_MSG] = UnityUtil.GetChildNode(base.gameObject, "EvolveCost");
+		this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_COST] = UnityUtil.GetChildNode(base.gameObject, "LabelEvolveCost");
 		// A fresh MainMenuPartsCharaIcon is added to each enemy slot. Every other method in this
 		// page reads m_QuestEnemyParts without a null check, so each slot needs its node.
-		this.m_QuestEnemy[0] = UnityUtil.GetChildNode(base.gameObject, "BossCharaIcon");
-		this.m_QuestEnemy[1] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara1");
-		this.m_QuestEnemy[2] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara2");
-		this.m_QuestEnemy[3] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara3");
-		this.m_QuestEnemy[4] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara4");
-		this.m_QuestEnemy[5] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara5");
-		this.m_QuestEnemyParts[0] = this.m_QuestEnemy[0].AddComponent<MainMenuPartsCharaIcon>();
-		this.m_QuestEnemyParts[1] = this.m_QuestEnemy[1].AddComponent<MainMenuPartsCharaIcon>();
-		this.m_QuestEnemyParts[2] = this.m_QuestEnemy[2].AddComponent<MainMenuPartsCharaIcon>();
-		this.m_QuestEnemyParts[3] = this.m_QuestEnemy[3].AddComponent<MainMenuPartsCharaIcon>();
-		this.m_QuestEnemyParts[4] = this.m_QuestEnemy[4].AddComponent<MainMenuPartsCharaIcon>();
-		this.m_QuestEnemyParts[5] = this.m_QuestEnemy[5].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemy[ENEMY_BOSS] = UnityUtil.GetChildNode(base.gameObject, "BossCharaIcon");
+		this.m_QuestEnemy[ENEMY_PICK_1] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara1");
+		this.m_QuestEnemy[ENEMY_PICK_2] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara2");
+		this.m_QuestEnemy[ENEMY_PICK_3] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara3");
+		this.m_QuestEnemy[ENEMY_PICK_4] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara4");
+		this.m_QuestEnemy[ENEMY_PICK_5] = UnityUtil.GetChildNode(base.gameObject, "EnemyChara5");
+		this.m_QuestEnemyParts[ENEMY_BOSS] = this.m_QuestEnemy[ENEMY_BOSS].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemyParts[ENEMY_PICK_1] = this.m_QuestEnemy[ENEMY_PICK_1].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemyParts[ENEMY_PICK_2] = this.m_QuestEnemy[ENEMY_PICK_2].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemyParts[ENEMY_PICK_3] = this.m_QuestEnemy[ENEMY_PICK_3].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemyParts[ENEMY_PICK_4] = this.m_QuestEnemy[ENEMY_PICK_4].AddComponent<MainMenuPartsCharaIcon>();
+		this.m_QuestEnemyParts[ENEMY_PICK_5] = this.m_QuestEnemy[ENEMY_PICK_5].AddComponent<MainMenuPartsCharaIcon>();
 		// The boss uses the large icon size and the five pick-up slots the small one.
-		this.m_QuestEnemyParts[0].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_105;
-		this.m_QuestEnemyParts[1].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
-		this.m_QuestEnemyParts[2].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
-		this.m_QuestEnemyParts[3].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
-		this.m_QuestEnemyParts[4].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
-		this.m_QuestEnemyParts[5].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
+		this.m_QuestEnemyParts[ENEMY_BOSS].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_105;
+		this.m_QuestEnemyParts[ENEMY_PICK_1].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
+		this.m_QuestEnemyParts[ENEMY_PICK_2].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
+		this.m_QuestEnemyParts[ENEMY_PICK_3].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
+		this.m_QuestEnemyParts[ENEMY_PICK_4].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
+		this.m_QuestEnemyParts[ENEMY_PICK_5].m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_051;
 		// The three beginner labels are optional. Each gets a CtrUILabelSwitch, added if missing,
 		// so it can cycle yellow texts. SetQuestInfo repeats the same setup when an area amend
 		// applies.
 		this.m_BeginnerBonusLabelMsg = UnityUtil.GetChildNode(base.gameObject, "LabelStaminaBeginner");
 		if (this.m_BeginnerBonusLabelMsg != null)
 		{
-			this.m_BeginnerLabelSwitch[15] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[15] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerBonusLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[15] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[15].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[15].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[15].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].IsFadeOne(true);
 		}
 		this.m_BeginnerCostLabelMsg = UnityUtil.GetChildNode(base.gameObject, "LabelQuestRewardBeginner");
 		if (this.m_BeginnerCostLabelMsg != null)
 		{
-			this.m_BeginnerLabelSwitch[16] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[16] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerCostLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[16] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[16].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[16].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[16].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].IsFadeOne(true);
 		}
 		this.m_BeginnerEvolveCostLabelMsg = UnityUtil.GetChildNode(base.gameObject, "LabelEvolveCostBeginner");
 		if (this.m_BeginnerEvolveCostLabelMsg != null)
 		{
-			this.m_BeginnerLabelSwitch[17] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[17] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerEvolveCostLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[17] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[17].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[17].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[17].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].IsFadeOne(true);
 		}
 		// The enemy-ability dialog reads its title from MainMenuParam, so it is set once here.
 		MainMenuParam.m_DialogEnemyAbilityTitleText = GameTextUtil.GetText("QUEST_SELECT_ENEMY_ABILITY_TITLE");
 		this.m_ColorWhite = ColorUtil.GetColor(APP_COLOR.LABEL_WHITE);
 		this.m_ColorYellow = ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW);
 		this.m_ColorGray = ColorUtil.GetColor(APP_COLOR.LABEL_GRAY);
-		this.m_BtnQuestSelectAnimation = this.m_ObjectLinker[2].GetComponent<Animation>();
-		this.m_BtnQuestSelectEvolAnimation = this.m_ObjectLinker[4].GetComponent<Animation>();
+		this.m_BtnQuestSelectAnimation = this.m_ObjectLinker[LINKER_QUEST_ON].GetComponent<Animation>();
+		this.m_BtnQuestSelectEvolAnimation = this.m_ObjectLinker[LINKER_EVOL_QUEST_ON].GetComponent<Animation>();
 		// A DraggablePanelMoveCheck sits on each scroll panel. Update checks it so that a drag
 		// ending on an entry is not taken as a tap.
 		this.m_AreaCateDraggablePanelObj = UnityUtil.GetChildNode(this.m_AreaCateListCurrent, "UIDraggablePanel");
@@ -561,9 +560,9 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				if (this.m_DialogCheck.m_DialogPushButton == EDIALOG_BTN.eDIALOG_BTN_01 && MainMenuParam.m_QuestStamina <= Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_now)
 				{
 					UILabel staminaLabel = null;
-					if (this.m_ObjectRefer[4] != null)
+					if (this.m_ObjectRefer[OBJECT_QUEST_STAMINA] != null)
 					{
-						staminaLabel = this.m_ObjectRefer[4].GetComponent<UILabel>();
+						staminaLabel = this.m_ObjectRefer[OBJECT_QUEST_STAMINA].GetComponent<UILabel>();
 					}
 					if (staminaLabel != null)
 					{
@@ -604,12 +603,12 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		// Tab switching is disabled for the whole tutorial, not only for chosen steps.
 		if (!flag2 && Input2DManager.Instance.m_TouchObjectTriger != null && Input2DManager.Instance.m_TouchInputTriger)
 		{
-			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_ObjectLinker[5])
+			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_ObjectLinker[LINKER_WINDOW_DETAIL])
 			{
 				this.WindowSwitch(0);
 				SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
 			}
-			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_ObjectLinker[6])
+			if (Input2DManager.Instance.m_TouchObjectTriger == this.m_ObjectLinker[LINKER_WINDOW_STORY])
 			{
 				this.WindowSwitch(1);
 				SoundUtil.PlaySE(SEID.SE_MM_A03_TAB);
@@ -617,7 +616,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		}
 		// The outline button opens the selected area's web page in the webview dialog.
 		// SetQuestInfo only shows the button when area_url is not empty.
-		if (!udOutLineBtn && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[7])
+		if (!udOutLineBtn && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_OUTLINE_DISP])
 		{
 			MasterDataArea areaParamFromID = MasterDataUtil.GetAreaParamFromID(MainMenuParam.m_QuestSelectAreaID);
 			MainMenuParam.m_DialogWebViewURL = areaParamFromID.area_url;
@@ -626,7 +625,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		}
 		// The limit dialog opens only when the quest has a requirement. SetQuestInfo greys the
 		// button label otherwise.
-		if (!udQuestLimit && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[8])
+		if (!udQuestLimit && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_LIMIT_DISP])
 		{
 			if (this.m_SelectNowQuestNum >= 0 && this.m_QuestParamList != null && this.m_QuestParamList.m_BufferSize > this.m_SelectNowQuestNum)
 			{
@@ -643,7 +642,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				Debug.Log("select quest eroor!");
 			}
 		}
-		if (!udEnemyAbility && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[9])
+		if (!udEnemyAbility && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_ABILITY_DISP])
 		{
 			if (this.m_SelectNowQuestNum >= 0 && this.m_QuestParamList != null && this.m_QuestParamList.m_BufferSize > this.m_SelectNowQuestNum)
 			{
@@ -683,7 +682,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		// Quest start checks, in priority order: unit box full; stamina already at max but still
 		// below the cost, so recovery cannot help; stamina below both max and cost, so the
 		// recovery dialog is offered; too few tickets; otherwise go to friend selection.
-		if (!udQuestStart && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[2] && this.m_SelectNowQuestNum >= 0 && this.m_QuestParamList != null && this.m_QuestParamList.m_BufferSize > this.m_SelectNowQuestNum)
+		if (!udQuestStart && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_QUEST_ON] && this.m_SelectNowQuestNum >= 0 && this.m_QuestParamList != null && this.m_QuestParamList.m_BufferSize > this.m_SelectNowQuestNum)
 		{
 			MasterDataQuest questMasterData2 = this.m_QuestParamList[this.m_SelectNowQuestNum].m_QuestMasterData;
 			// total_unit is compared against the size of unit_list.
@@ -739,7 +738,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		}
 		// The evolve start button only switches page. The quest chosen for evolution travels in
 		// MainMenuParam.
-		if (!udEvolQuestStart && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[4])
+		if (!udEvolQuestStart && Input2DManager.Instance && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_EVOL_QUEST_ON])
 		{
 			Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_PARTY_EVOLVE_QUEST_FIX, false, true);
 			SoundUtil.PlaySE(SEID.SE_MENU_OK);
@@ -839,7 +838,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		{
 			flag = true;
 		}
-		if (!udBtnBack && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[0] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
+		if (!udBtnBack && Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectRelease == this.m_ObjectLinker[LINKER_BACK] && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			flag = true;
 		}
@@ -928,15 +927,15 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			MasterDataQuest questParamFromID = MasterDataUtil.GetQuestParamFromID(MainMenuParam.m_QuestSelectMissionID);
 			if (areaParamFromID == null || areaParamFromID.area_url == string.Empty || !this.m_QuestSelectParam.m_bShowOutLineDispBtn)
 			{
-				this.m_ObjectLinker[7].SetActive(false);
+				this.m_ObjectLinker[LINKER_OUTLINE_DISP].SetActive(false);
 			}
 			else
 			{
-				this.m_ObjectLinker[7].SetActive(true);
+				this.m_ObjectLinker[LINKER_OUTLINE_DISP].SetActive(true);
 			}
 			if (this.m_QuestLimitColor == null)
 			{
-				this.m_QuestLimitColor = this.m_ObjectLinker[8].GetComponent<UIButtonColor>();
+				this.m_QuestLimitColor = this.m_ObjectLinker[LINKER_LIMIT_DISP].GetComponent<UIButtonColor>();
 			}
 			if (questParamFromID != null && questParamFromID.quest_requirement_id != 0U)
 			{
@@ -944,7 +943,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					this.m_QuestLimitColor.enabled = true;
 				}
-				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorYellow);
+				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorYellow);
 			}
 			else
 			{
@@ -952,11 +951,11 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					this.m_QuestLimitColor.enabled = false;
 				}
-				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorGray);
+				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorGray);
 			}
 			if (this.m_EnemyAbilityColor == null)
 			{
-				this.m_EnemyAbilityColor = this.m_ObjectLinker[9].GetComponent<UIButtonColor>();
+				this.m_EnemyAbilityColor = this.m_ObjectLinker[LINKER_ABILITY_DISP].GetComponent<UIButtonColor>();
 			}
 			// This reads m_QuestParamList at the stored index, so it relies on the lists surviving
 			// since the page was left.
@@ -971,7 +970,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 						{
 							this.m_EnemyAbilityColor.enabled = true;
 						}
-						UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorYellow);
+						UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorYellow);
 					}
 					else
 					{
@@ -979,29 +978,29 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 						{
 							this.m_EnemyAbilityColor.enabled = false;
 						}
-						UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorGray);
+						UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorGray);
 					}
 				}
 			}
 			if (this.m_QuestSelectParam.m_bShowEvolBtn)
 			{
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], true);
 			}
 			else if (this.m_QuestSelectParam.m_bShowQuestBtn)
 			{
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], true);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 			}
 			if (this.m_QuestSelectParam.m_bShowBackBtn)
 			{
-				this.m_ObjectLinker[0].SetActive(true);
+				this.m_ObjectLinker[LINKER_BACK].SetActive(true);
 			}
 			else
 			{
-				this.m_ObjectLinker[0].SetActive(false);
+				this.m_ObjectLinker[LINKER_BACK].SetActive(false);
 			}
 			if (this.m_AreaCateParamList != null)
 			{
@@ -1451,91 +1450,91 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 	/// </summary>
 	private void SetQuestInfoWindowInit()
 	{
-		this.m_ObjectLinker[7].SetActive(false);
+		this.m_ObjectLinker[LINKER_OUTLINE_DISP].SetActive(false);
 		if (this.m_QuestLimitColor == null)
 		{
-			this.m_QuestLimitColor = this.m_ObjectLinker[8].GetComponent<UIButtonColor>();
+			this.m_QuestLimitColor = this.m_ObjectLinker[LINKER_LIMIT_DISP].GetComponent<UIButtonColor>();
 		}
 		if (this.m_QuestLimitColor != null)
 		{
 			this.m_QuestLimitColor.enabled = false;
 		}
-		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorGray);
+		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorGray);
 		if (this.m_EnemyAbilityColor == null)
 		{
-			this.m_EnemyAbilityColor = this.m_ObjectLinker[9].GetComponent<UIButtonColor>();
+			this.m_EnemyAbilityColor = this.m_ObjectLinker[LINKER_ABILITY_DISP].GetComponent<UIButtonColor>();
 		}
 		if (this.m_EnemyAbilityColor != null)
 		{
 			this.m_EnemyAbilityColor.enabled = false;
 		}
-		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorGray);
+		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorGray);
 		if (this.m_QuestSelectParam.m_bShowEvolBtn)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], true);
 		}
 		else if (this.m_QuestSelectParam.m_bShowQuestBtn)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 		}
 		else
 		{
 			// When neither start nor evolve button applies, the whole fix button group is hidden.
-			this.m_ObjectLinker[1].SetActive(false);
+			this.m_ObjectLinker[LINKER_QUEST_FIX].SetActive(false);
 		}
 		if (this.m_QuestSelectParam.m_bShowBackBtn)
 		{
-			this.m_ObjectLinker[0].SetActive(true);
+			this.m_ObjectLinker[LINKER_BACK].SetActive(true);
 		}
 		else
 		{
-			this.m_ObjectLinker[0].SetActive(false);
+			this.m_ObjectLinker[LINKER_BACK].SetActive(false);
 		}
 		if (this.m_QuestSelectParam.m_bShowEvolCost)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[7], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[10], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_REWARD_MSG], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_MSG], true);
 		}
 		else
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[7], true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[10], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_REWARD_MSG], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_MSG], false);
 		}
-		if (this.m_BeginnerLabelSwitch[15] != null)
+		if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] != null)
 		{
-			this.m_BeginnerLabelSwitch[15].ClrText();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
 		}
-		if (this.m_BeginnerLabelSwitch[16] != null)
+		if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] != null)
 		{
-			this.m_BeginnerLabelSwitch[16].ClrText();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].ClrText();
 		}
-		if (this.m_BeginnerLabelSwitch[17] != null)
+		if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] != null)
 		{
-			this.m_BeginnerLabelSwitch[17].ClrText();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].ClrText();
 		}
 		// The serial format is filled with an empty string, so the number part is blank.
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[1], string.Format(GameTextUtil.GetText("QUEST_SELECT_QUEST_SERIAL"), string.Empty));
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[2], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[3], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[4], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[5], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[6], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[8], " ");
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[11], " ");
-		this.m_QuestEnemyParts[0].SetObjectIcon(null);
-		this.m_QuestEnemyParts[0].DelObjectQuestion();
-		this.m_QuestEnemyParts[0].SetObjectSelectNG();
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_SERIAL_NUM], string.Format(GameTextUtil.GetText("QUEST_SELECT_QUEST_SERIAL"), string.Empty));
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_STORY], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_FLOOR], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_STAMINA], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_AREA_NAME], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_NAME], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_REQARD], " ");
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_COST], " ");
+		this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectIcon(null);
+		this.m_QuestEnemyParts[ENEMY_BOSS].DelObjectQuestion();
+		this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectSelectNG();
 		MainMenuPartsCharaIcon[] array = new MainMenuPartsCharaIcon[]
 		{
-			this.m_QuestEnemyParts[1],
-			this.m_QuestEnemyParts[2],
-			this.m_QuestEnemyParts[3],
-			this.m_QuestEnemyParts[4],
-			this.m_QuestEnemyParts[5]
+			this.m_QuestEnemyParts[ENEMY_PICK_1],
+			this.m_QuestEnemyParts[ENEMY_PICK_2],
+			this.m_QuestEnemyParts[ENEMY_PICK_3],
+			this.m_QuestEnemyParts[ENEMY_PICK_4],
+			this.m_QuestEnemyParts[ENEMY_PICK_5]
 		};
 		for (uint num = 0U; num < (uint)array.Length; num += 1U)
 		{
@@ -1704,8 +1703,8 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		this.ReleaseAreaListInfo();
 		this.ReleaseQuestListInfo();
 		this.SetQuestInfoWindowInit();
-		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, false);
-		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, true);
+		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, false);
+		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, true);
 		this.m_SelectNowAreaCateId = 0U;
 		this.m_SelectNowAreaId = 0U;
 		this.m_SelectNowQuestId = 0U;
@@ -1859,8 +1858,8 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			return;
 		}
 		// The ticket mark is hidden until a quest list decides otherwise.
-		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, false);
-		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, true);
+		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, false);
+		UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, true);
 		bool flag = false;
 		int num = -1;
 		for (int i = 0; i < this.m_AreaCateParamList.m_BufferSize; i++)
@@ -2529,13 +2528,13 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		}
 		if (this.m_IsTicketQuest)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, false);
 		}
 		else
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, true);
 		}
 		// Only the quest grid is repositioned and reset.
 		this.GridUpdate(false, false, true);
@@ -2623,49 +2622,49 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		MasterDataArea areaParamFromID = MasterDataUtil.GetAreaParamFromID(MainMenuParam.m_QuestSelectAreaID);
 		if (this.m_QuestLimitColor == null)
 		{
-			this.m_QuestLimitColor = this.m_ObjectLinker[8].GetComponent<UIButtonColor>();
+			this.m_QuestLimitColor = this.m_ObjectLinker[LINKER_LIMIT_DISP].GetComponent<UIButtonColor>();
 		}
 		if (this.m_EnemyAbilityColor == null)
 		{
-			this.m_EnemyAbilityColor = this.m_ObjectLinker[9].GetComponent<UIButtonColor>();
+			this.m_EnemyAbilityColor = this.m_ObjectLinker[LINKER_ABILITY_DISP].GetComponent<UIButtonColor>();
 		}
 		// An amend of 100 means unchanged. The beginner labels are set up only for the values an
 		// amend changes.
 		if (MainMenuParam.m_QuestSelectAreaAmendStamina != 100)
 		{
-			this.m_BeginnerLabelSwitch[15] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[15] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerBonusLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[15] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] = this.m_BeginnerBonusLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[15].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[15].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[15].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].IsFadeOne(true);
 		}
 		if (MainMenuParam.m_QuestSelectAreaAmendEXP != 100 || MainMenuParam.m_QuestSelectAreaAmendCoin != 100)
 		{
-			this.m_BeginnerLabelSwitch[16] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[16] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerCostLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[16] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] = this.m_BeginnerCostLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[16].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[16].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[16].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].IsFadeOne(true);
 		}
 		if (MainMenuParam.m_QuestSelectAreaAmendCoin != 100)
 		{
-			this.m_BeginnerLabelSwitch[17] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
-			if (this.m_BeginnerLabelSwitch[17] == null)
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+			if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] == null)
 			{
 				UnityUtil.AddComponent(this.m_BeginnerEvolveCostLabelMsg, "CtrUILabelSwitch");
-				this.m_BeginnerLabelSwitch[17] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] = this.m_BeginnerEvolveCostLabelMsg.GetComponent<CtrUILabelSwitch>();
 			}
-			this.m_BeginnerLabelSwitch[17].SetUILayoutOverwriteParam();
-			this.m_BeginnerLabelSwitch[17].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
-			this.m_BeginnerLabelSwitch[17].IsFadeOne(true);
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].SetUILayoutOverwriteParam();
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+			this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].IsFadeOne(true);
 		}
 		// The reset runs after the label setup, so old label texts are cleared before new ones are
 		// added.
@@ -2714,28 +2713,28 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		string message = string.Empty;
 		if (this.m_QuestSelectParam.m_bShowEvolCost)
 		{
-			UnityUtil.SetUILabelValue(this.m_ObjectRefer[11], string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_COIN"), MainMenuParam.m_EvolPrice));
+			UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_COST], string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_COIN"), MainMenuParam.m_EvolPrice));
 		}
 		else
 		{
 			message = string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_EXP"), num2) + " / " + string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_COIN"), num3);
-			UnityUtil.SetUILabelValue(this.m_ObjectRefer[8], message);
+			UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_REQARD], message);
 		}
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[5], areaParamFromID.area_name);
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[1], string.Format(GameTextUtil.GetText("QUEST_SELECT_QUEST_SERIAL"), this.m_SelectNowQuestNum + 1));
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[2], questMasterData.story);
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[3], this.m_QuestParamList[this.m_SelectNowQuestNum].m_QuestFloor);
-		UnityUtil.SetUILabelValue(this.m_ObjectRefer[6], questMasterData.quest_name);
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_AREA_NAME], areaParamFromID.area_name);
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_SERIAL_NUM], string.Format(GameTextUtil.GetText("QUEST_SELECT_QUEST_SERIAL"), this.m_SelectNowQuestNum + 1));
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_STORY], questMasterData.story);
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_FLOOR], this.m_QuestParamList[this.m_SelectNowQuestNum].m_QuestFloor);
+		UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_NAME], questMasterData.quest_name);
 		// A ticket quest shows and checks the ticket count in place of stamina.
 		if (questMasterData.quest_ticket > 0)
 		{
-			UnityUtil.SetUILabelValue(this.m_ObjectRefer[4], questMasterData.quest_ticket);
+			UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_STAMINA], questMasterData.quest_ticket);
 			num4 = questMasterData.quest_ticket;
 			num5 = Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_ticket;
 		}
 		else
 		{
-			UnityUtil.SetUILabelValue(this.m_ObjectRefer[4], num);
+			UnityUtil.SetUILabelValue(this.m_ObjectRefer[OBJECT_QUEST_STAMINA], num);
 			num4 = (int)num;
 			num5 = Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_now;
 		}
@@ -2745,28 +2744,28 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			// stamina bonus label is cleared, because stamina does not apply.
 			if (MainMenuParam.m_BeginnerBoost == null)
 			{
-				if (this.m_BeginnerLabelSwitch[15] != null)
+				if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] != null)
 				{
-					this.m_BeginnerLabelSwitch[15].ClrText();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
 				}
-				if (this.m_BeginnerLabelSwitch[16] != null)
+				if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER] != null)
 				{
-					this.m_BeginnerLabelSwitch[16].ClrText();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].ClrText();
 				}
-				if (this.m_BeginnerLabelSwitch[17] != null)
+				if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER] != null)
 				{
-					this.m_BeginnerLabelSwitch[17].ClrText();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].ClrText();
 				}
 			}
-			else if (questMasterData.quest_ticket != 0U && this.m_BeginnerLabelSwitch[15] != null)
+			else if (questMasterData.quest_ticket != 0U && this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] != null)
 			{
-				this.m_BeginnerLabelSwitch[15].ClrText();
+				this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
 			}
 		}
 		UILabel uILabel = null;
-		if (this.m_ObjectRefer[4] != null || this.m_ObjectRefer[13] != null)
+		if (this.m_ObjectRefer[OBJECT_QUEST_STAMINA] != null || this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET] != null)
 		{
-			uILabel = this.m_ObjectRefer[4].GetComponent<UILabel>();
+			uILabel = this.m_ObjectRefer[OBJECT_QUEST_STAMINA].GetComponent<UILabel>();
 		}
 		if (uILabel != null && questMasterData != null)
 		{
@@ -2775,9 +2774,9 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			if (num4 > (long)num5)
 			{
 				uILabel.color = Color.red;
-				if (this.m_BeginnerLabelSwitch[15] != null)
+				if (this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER] != null)
 				{
-					this.m_BeginnerLabelSwitch[15].ClrText();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
 				}
 			}
 			else
@@ -2788,13 +2787,13 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					if (questMasterData != null && questMasterData.quest_stamina > 0L)
 					{
-						this.m_BeginnerLabelSwitch[15].ClrText();
-						this.m_BeginnerLabelSwitch[15].AddText(num.ToString());
-						this.m_BeginnerLabelSwitch[15].MessageFixUpdate();
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].AddText(num.ToString());
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].MessageFixUpdate();
 					}
 					else
 					{
-						this.m_BeginnerLabelSwitch[15].ClrText();
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_STAMINA_BEGINNER].ClrText();
 					}
 				}
 			}
@@ -2804,9 +2803,9 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					if (MainMenuParam.m_BeginnerBoost != null && MainMenuParam.m_BeginnerBoost.boost_build_money != 100)
 					{
-						this.m_BeginnerLabelSwitch[17].ClrText();
-						this.m_BeginnerLabelSwitch[17].AddText(string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_COIN"), MainMenuParam.m_EvolPrice));
-						this.m_BeginnerLabelSwitch[17].MessageFixUpdate();
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].ClrText();
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].AddText(string.Format(GameTextUtil.GetText("QUEST_SELECT_REWARD_COIN"), MainMenuParam.m_EvolPrice));
+						this.m_BeginnerLabelSwitch[OBJECT_QUEST_EVOL_COST_BEGINNER].MessageFixUpdate();
 					}
 				}
 				else if ((MainMenuParam.m_QuestSelectAreaAmendEXP != 100 && num2 > 0U) || (MainMenuParam.m_QuestSelectAreaAmendCoin != 100 && num3 > 0U))
@@ -2824,31 +2823,31 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 						text2 = "[ffffff]" + text2 + "[-]";
 						format = " [ffffff]/[-] ";
 					}
-					this.m_BeginnerLabelSwitch[16].ClrText();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].ClrText();
 					message = string.Format(text + format + text2, new object[0]);
-					this.m_BeginnerLabelSwitch[16].AddText(message);
-					this.m_BeginnerLabelSwitch[16].MessageFixUpdate();
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].AddText(message);
+					this.m_BeginnerLabelSwitch[OBJECT_QUEST_REQARD_BEGINNER].MessageFixUpdate();
 				}
 			}
 		}
 		// The outline button shows only when the area has a URL and this mode allows it.
 		if (areaParamFromID.area_url == string.Empty || !this.m_QuestSelectParam.m_bShowOutLineDispBtn)
 		{
-			this.m_ObjectLinker[7].SetActive(false);
+			this.m_ObjectLinker[LINKER_OUTLINE_DISP].SetActive(false);
 		}
 		else
 		{
-			this.m_ObjectLinker[7].SetActive(true);
+			this.m_ObjectLinker[LINKER_OUTLINE_DISP].SetActive(true);
 		}
-		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorGray);
-		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorGray);
+		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorGray);
+		UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorGray);
 		if (questMasterData.quest_requirement_id != 0U)
 		{
 			if (this.m_QuestLimitColor != null)
 			{
 				this.m_QuestLimitColor.enabled = true;
 			}
-			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorYellow);
+			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorYellow);
 		}
 		else
 		{
@@ -2856,7 +2855,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			{
 				this.m_QuestLimitColor.enabled = false;
 			}
-			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[8], "ButtonMsg"), this.m_ColorGray);
+			UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_LIMIT_DISP], "ButtonMsg"), this.m_ColorGray);
 		}
 		MasterDataParamEnemy enemyBossParam = this.m_QuestParamList[this.m_SelectNowQuestNum].m_EnemyBossParam;
 		if (enemyBossParam != null)
@@ -2867,7 +2866,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					this.m_EnemyAbilityColor.enabled = true;
 				}
-				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorYellow);
+				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorYellow);
 			}
 			else
 			{
@@ -2875,7 +2874,7 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 				{
 					this.m_EnemyAbilityColor.enabled = false;
 				}
-				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[9], "ButtonMsg"), this.m_ColorGray);
+				UnityUtil.SetUILabelColor(UnityUtil.GetChildNode(this.m_ObjectLinker[LINKER_ABILITY_DISP], "ButtonMsg"), this.m_ColorGray);
 			}
 		}
 		// Boss icon: a question mark when hidden. Otherwise the boss unit, with a question mark
@@ -2884,36 +2883,36 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		{
 			if (this.m_QuestParamList[this.m_SelectNowQuestNum].m_QuestMasterData.boss_icon_hide == 2)
 			{
-				this.m_QuestEnemyParts[0].SetObjectIconQuestion(false);
+				this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectIconQuestion(false);
 			}
 			else
 			{
-				this.m_QuestEnemyParts[0].SetObjectIcon(this.m_QuestParamList[this.m_SelectNowQuestNum].m_EnemyBossID);
+				this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectIcon(this.m_QuestParamList[this.m_SelectNowQuestNum].m_EnemyBossID);
 			}
 			if (this.m_QuestParamList[this.m_SelectNowQuestNum].m_QuestClear)
 			{
-				this.m_QuestEnemyParts[0].DelObjectQuestion();
-				this.m_QuestEnemyParts[0].DelObjectSelectNG();
+				this.m_QuestEnemyParts[ENEMY_BOSS].DelObjectQuestion();
+				this.m_QuestEnemyParts[ENEMY_BOSS].DelObjectSelectNG();
 			}
 			else
 			{
-				this.m_QuestEnemyParts[0].SetObjectQuestion();
-				this.m_QuestEnemyParts[0].DelObjectSelectNG();
+				this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectQuestion();
+				this.m_QuestEnemyParts[ENEMY_BOSS].DelObjectSelectNG();
 			}
 		}
 		else
 		{
-			this.m_QuestEnemyParts[0].SetObjectIcon(null);
-			this.m_QuestEnemyParts[0].DelObjectQuestion();
-			this.m_QuestEnemyParts[0].SetObjectSelectNG();
+			this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectIcon(null);
+			this.m_QuestEnemyParts[ENEMY_BOSS].DelObjectQuestion();
+			this.m_QuestEnemyParts[ENEMY_BOSS].SetObjectSelectNG();
 		}
 		MainMenuPartsCharaIcon[] array = new MainMenuPartsCharaIcon[]
 		{
-			this.m_QuestEnemyParts[1],
-			this.m_QuestEnemyParts[2],
-			this.m_QuestEnemyParts[3],
-			this.m_QuestEnemyParts[4],
-			this.m_QuestEnemyParts[5]
+			this.m_QuestEnemyParts[ENEMY_PICK_1],
+			this.m_QuestEnemyParts[ENEMY_PICK_2],
+			this.m_QuestEnemyParts[ENEMY_PICK_3],
+			this.m_QuestEnemyParts[ENEMY_PICK_4],
+			this.m_QuestEnemyParts[ENEMY_PICK_5]
 		};
 		if (this.m_SelectNowQuestNum < 0)
 		{
@@ -2968,37 +2967,37 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		// picking another quest does not replay it. The evolve button plays every time.
 		if (!this.m_QuestSelectParam.m_bShowQuestBtn && !this.m_QuestSelectParam.m_bShowEvolBtn)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[1], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_FIX], false);
 		}
 		else if (this.m_SelectNowQuestNum >= 0)
 		{
 			if (this.m_QuestSelectParam.m_bShowEvolBtn)
 			{
-				Vector3 position = this.m_ObjectLinker[4].transform.position;
+				Vector3 position = this.m_ObjectLinker[LINKER_EVOL_QUEST_ON].transform.position;
 				Singleton<EffectManager>.Instance.CreateEffect2D(ref position, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveM, base.gameObject);
 				this.m_BtnQuestSelectEvolAnimation.Play();
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], true);
 			}
 			else
 			{
-				if (!UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[2]))
+				if (!UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON]))
 				{
-					Vector3 position2 = this.m_ObjectLinker[2].transform.position;
+					Vector3 position2 = this.m_ObjectLinker[LINKER_QUEST_ON].transform.position;
 					Singleton<EffectManager>.Instance.CreateEffect2D(ref position2, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveM, base.gameObject);
 					this.m_BtnQuestSelectAnimation.Play();
 				}
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], true);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 			}
 		}
 		else
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 		}
 	}
 
@@ -3021,13 +3020,13 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			// Evolution shows the evolve cost block in place of the reward block.
 			if (this.m_QuestSelectParam.m_bShowEvolCost)
 			{
-				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[7], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[10], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_REWARD_MSG], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_MSG], true);
 			}
 			else
 			{
-				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[7], true);
-				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[10], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_REWARD_MSG], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_EVOLVE_MSG], false);
 			}
 			break;
 		case 1:
@@ -3042,13 +3041,13 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 		}
 		if (this.m_IsTicketQuest)
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, false);
 		}
 		else
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[13].gameObject, false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[14].gameObject, true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_TICKET].gameObject, false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectRefer[OBJECT_QUEST_MARK_STAMINA].gameObject, true);
 		}
 		// For a normal start button with a selected quest, the button is enabled. The effect plays
 		// only if the button was off, as in SetQuestInfo. Evolve mode keeps its button as it was.
@@ -3060,23 +3059,23 @@ public class MainMenuSeqQuestSelect : MainMenuSeq
 			}
 			if (!this.m_QuestSelectParam.m_bShowEvolBtn)
 			{
-				if (!UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[2]))
+				if (!UnityUtil.ChkObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON]))
 				{
-					Vector3 position = this.m_ObjectLinker[2].transform.position;
+					Vector3 position = this.m_ObjectLinker[LINKER_QUEST_ON].transform.position;
 					Singleton<EffectManager>.Instance.CreateEffect2D(ref position, Singleton<SceneObjReferMainMenu>.Instance.m_EffectButtonActiveM, base.gameObject);
 					this.m_BtnQuestSelectAnimation.Play();
 				}
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], false);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], true);
-				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], false);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], true);
+				UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 				return;
 			}
 		}
 		else
 		{
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[3], true);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[2], false);
-			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[4], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_OFF], true);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_QUEST_ON], false);
+			UnityUtil.SetObjectEnabled(this.m_ObjectLinker[LINKER_EVOL_QUEST_ON], false);
 		}
 	}
 
