@@ -40,32 +40,31 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 	private Dialog m_Dialog;
 
 	/// <summary>
-	/// Indexed by the LINKER_* constants; sized to LINKER_MAX, so a new slot needs both a constant
-	/// and a larger array.
+	/// Indexed by the LINKER_* constants.
 	/// </summary>
-	private GameObject[] m_LinkerObject = new GameObject[12];
+	private GameObject[] m_LinkerObject = new GameObject[LINKER_MAX];
 
 	protected override void Start()
 	{
 		base.Start();
 		// The group nodes are looked up first because the button lookups below search inside them.
-		this.m_LinkerObject[9] = UnityUtil.GetChildNode(base.gameObject, "GroupFriendNew");
-		this.m_LinkerObject[10] = UnityUtil.GetChildNode(base.gameObject, "GroupFriendHasBeen");
-		this.m_LinkerObject[0] = UnityUtil.GetChildNode(this.m_LinkerObject[9], "ButtonYes");
-		this.m_LinkerObject[1] = UnityUtil.GetChildNode(this.m_LinkerObject[9], "ButtonNo");
-		this.m_LinkerObject[2] = UnityUtil.GetChildNode(this.m_LinkerObject[10], "ButtonChk");
-		this.m_LinkerObject[3] = UnityUtil.GetChildNode(base.gameObject, "ValueName");
-		this.m_LinkerObject[4] = UnityUtil.GetChildNode(base.gameObject, "ValueRank");
-		this.m_LinkerObject[5] = UnityUtil.GetChildNode(base.gameObject, "ValueID");
-		this.m_LinkerObject[6] = UnityUtil.GetChildNode(base.gameObject, "CharaIconRoot");
-		this.m_LinkerObject[7] = UnityUtil.GetChildNode(base.gameObject, "ValuePlayTime");
-		this.m_LinkerObject[8] = UnityUtil.GetChildNode(base.gameObject, "GroupUnitPlus", "ElemValue");
-		this.m_LinkerObject[11] = UnityUtil.GetChildNode(base.gameObject, "FriendPointGetMsg");
-		if (this.m_LinkerObject[6] != null)
+		this.m_LinkerObject[LINKER_GROUP_FRIEND_NEW] = UnityUtil.GetChildNode(base.gameObject, "GroupFriendNew");
+		this.m_LinkerObject[LINKER_GROUP_FRIEND_HAS_BEEN] = UnityUtil.GetChildNode(base.gameObject, "GroupFriendHasBeen");
+		this.m_LinkerObject[LINKER_BUTTON_YES] = UnityUtil.GetChildNode(this.m_LinkerObject[LINKER_GROUP_FRIEND_NEW], "ButtonYes");
+		this.m_LinkerObject[LINKER_BUTTON_NO] = UnityUtil.GetChildNode(this.m_LinkerObject[LINKER_GROUP_FRIEND_NEW], "ButtonNo");
+		this.m_LinkerObject[LINKER_BUTTON_CHK] = UnityUtil.GetChildNode(this.m_LinkerObject[LINKER_GROUP_FRIEND_HAS_BEEN], "ButtonChk");
+		this.m_LinkerObject[LINKER_FRIEND_NAME] = UnityUtil.GetChildNode(base.gameObject, "ValueName");
+		this.m_LinkerObject[LINKER_FRIEND_RANK] = UnityUtil.GetChildNode(base.gameObject, "ValueRank");
+		this.m_LinkerObject[LINKER_FRIEND_ID] = UnityUtil.GetChildNode(base.gameObject, "ValueID");
+		this.m_LinkerObject[LINKER_FRIEND_ICON] = UnityUtil.GetChildNode(base.gameObject, "CharaIconRoot");
+		this.m_LinkerObject[LINKER_FRIEND_LAST_PLAY] = UnityUtil.GetChildNode(base.gameObject, "ValuePlayTime");
+		this.m_LinkerObject[LINKER_FRIEND_PLUS] = UnityUtil.GetChildNode(base.gameObject, "GroupUnitPlus", "ElemValue");
+		this.m_LinkerObject[LINKER_FP_MSG] = UnityUtil.GetChildNode(base.gameObject, "FriendPointGetMsg");
+		if (this.m_LinkerObject[LINKER_FRIEND_ICON] != null)
 		{
 			// The icon component is added only when the root node exists; later code uses
 			// m_CharaIconParts without a null check.
-			this.m_CharaIconParts = this.m_LinkerObject[6].AddComponent<MainMenuPartsCharaIcon>();
+			this.m_CharaIconParts = this.m_LinkerObject[LINKER_FRIEND_ICON].AddComponent<MainMenuPartsCharaIcon>();
 			this.m_CharaIconParts.m_CharaIconType = MainMenuPartsCharaIcon.CHARAICON.SIZE_105;
 		}
 		this.m_ResumePatchUpdateRequest = false;
@@ -164,7 +163,7 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 			{
 				// The three button checks are independent ifs, so only the released object decides
 				// which action runs.
-				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[0])
+				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_YES])
 				{
 					// The request API takes an array; here it always holds the single helper's ID.
 					uint[] friend_user_id = new uint[]
@@ -174,12 +173,12 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 					this.m_PacketUniqueID = ServerDataUtilSend.SendPacketAPI_FriendRequest(friend_user_id);
 					SoundUtil.PlaySE(SEID.SE_MENU_OK);
 				}
-				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[1])
+				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_NO])
 				{
 					Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_SWITCH_PAGE, false, false);
 					SoundUtil.PlaySE(SEID.SE_MENU_OK);
 				}
-				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[2])
+				if (Input2DManager.Instance.m_TouchObjectRelease == this.m_LinkerObject[LINKER_BUTTON_CHK])
 				{
 					Singleton<MainMenuManager>.Instance.AddSwitchRequest(MAINMENU_SEQ.SEQ_SWITCH_PAGE, false, false);
 					SoundUtil.PlaySE(SEID.SE_MENU_OK);
@@ -229,21 +228,21 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 			}
 			if (!flag)
 			{
-				UnityUtil.SetObjectEnabled(this.m_LinkerObject[9], true);
-				UnityUtil.SetObjectEnabled(this.m_LinkerObject[10], false);
+				UnityUtil.SetObjectEnabled(this.m_LinkerObject[LINKER_GROUP_FRIEND_NEW], true);
+				UnityUtil.SetObjectEnabled(this.m_LinkerObject[LINKER_GROUP_FRIEND_HAS_BEEN], false);
 				MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_RESULT_FRIEND_APPLY"));
 			}
 			else
 			{
-				UnityUtil.SetObjectEnabled(this.m_LinkerObject[9], false);
-				UnityUtil.SetObjectEnabled(this.m_LinkerObject[10], true);
+				UnityUtil.SetObjectEnabled(this.m_LinkerObject[LINKER_GROUP_FRIEND_NEW], false);
+				UnityUtil.SetObjectEnabled(this.m_LinkerObject[LINKER_GROUP_FRIEND_HAS_BEEN], true);
 				MainMenuFixPlayerParam.UnderMsgRequest(Singleton<GameTextManager>.Instance.GetText("MM_UNDERMSG_RESULT_FRIEND_APPLIED"));
 			}
 		}
 		if (MainMenuParam.m_ResultPrevFriend != null)
 		{
-			UnityUtil.SetUILabelValue(this.m_LinkerObject[3], MainMenuParam.m_ResultPrevFriend.user_name);
-			UnityUtil.SetUILabelValue(this.m_LinkerObject[4], MainMenuParam.m_ResultPrevFriend.user_rank);
+			UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_NAME], MainMenuParam.m_ResultPrevFriend.user_name);
+			UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_RANK], MainMenuParam.m_ResultPrevFriend.user_rank);
 			MasterDataParamChara charaParamFromID = MasterDataUtil.GetCharaParamFromID(MainMenuParam.m_ResultPrevFriend.unit.id);
 			if (charaParamFromID != null)
 			{
@@ -287,18 +286,18 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 				// "1 minute".
 				text = string.Format(GameTextUtil.GetText("LAST_PLAY_MINUTE"), 1);
 			}
-			UnityUtil.SetUILabelValue(this.m_LinkerObject[7], text);
+			UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_LAST_PLAY], text);
 			if (MainMenuParam.m_ResultPrevFriend.unit.add_hp + MainMenuParam.m_ResultPrevFriend.unit.add_pow > 0u)
 			{
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[8], "+" + (MainMenuParam.m_ResultPrevFriend.unit.add_hp + MainMenuParam.m_ResultPrevFriend.unit.add_pow));
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_PLUS], "+" + (MainMenuParam.m_ResultPrevFriend.unit.add_hp + MainMenuParam.m_ResultPrevFriend.unit.add_pow));
 			}
 			else
 			{
 				// A single space rather than an empty string is written when there is no bonus.
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[8], " ");
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_PLUS], " ");
 			}
 			string userID = UnityUtil.CreateDrawUserID(MainMenuParam.m_ResultPrevFriend.user_id);
-			UnityUtil.SetUILabelValue(this.m_LinkerObject[5], userID);
+			UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FRIEND_ID], userID);
 			MasterDataQuest questParamFromID = MasterDataUtil.GetQuestParamFromID(MainMenuParam.m_ResultQuestID);
 			LocalSaveQuestFriend localSaveQuestFriend = Singleton<LocalSaveManager>.Instance.LoadFuncQuestFriendPointActive();
 			// On quests where friend points are off, the held total comes from the local save if
@@ -307,7 +306,7 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 			{
 				uint friendPtHave = (localSaveQuestFriend != null) ? localSaveQuestFriend.m_FriendPtHave : Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_friend_pt;
 				string text2 = string.Format(GameTextUtil.GetText("RESULT_FRIEND_PT_NONE"), friendPtHave);
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[11], text2);
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FP_MSG], text2);
 			}
 			else if (localSaveQuestFriend != null && localSaveQuestFriend.m_FriendPt > 0u)
 			{
@@ -324,19 +323,19 @@ public class MainMenuSeqResultFriend : MainMenuSeq
 				{
 					text3 = string.Format(GameTextUtil.GetText("RESULT_FRIEND_PT_GET"), friendPt, num);
 				}
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[11], text3);
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FP_MSG], text3);
 			}
 			else if (localSaveQuestFriend != null)
 			{
 				uint friendPtHave2 = localSaveQuestFriend.m_FriendPtHave;
 				string text4 = string.Format(GameTextUtil.GetText("RESULT_FRIEND_PT_NOTHING"), friendPtHave2);
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[11], text4);
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FP_MSG], text4);
 			}
 			else
 			{
 				uint friendPtHave3 = Singleton<UserDataAdmin>.Instance.m_StructPlayer.have_friend_pt;
 				string text5 = string.Format(GameTextUtil.GetText("RESULT_FRIEND_PT_NOTHING"), friendPtHave3);
-				UnityUtil.SetUILabelValue(this.m_LinkerObject[11], text5);
+				UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_FP_MSG], text5);
 			}
 		}
 		else
