@@ -73,17 +73,17 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
             GameObject oObjEvent = UnityUtil.GetChildNode(oLinkerObj020, "ObjEvent");
             if(oObjEvent != null)
             {
-                m_BeginnerLabelSwitch[0] = oObjEvent.GetComponent<CtrUILabelSwitch>();
-                if(m_BeginnerLabelSwitch[0] == null)
+                m_BeginnerLabelSwitch[LABEL_BUILDUP] = oObjEvent.GetComponent<CtrUILabelSwitch>();
+                if(m_BeginnerLabelSwitch[LABEL_BUILDUP] == null)
                 {
                     UnityUtil.AddComponent(oObjEvent, "CtrUILabelSwitch");
-                    m_BeginnerLabelSwitch[0] = oObjEvent.GetComponent<CtrUILabelSwitch>();
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP] = oObjEvent.GetComponent<CtrUILabelSwitch>();
                 }
 
                 // LINKER_MAX is used here as the label switch cycle value, so it affects timing as
                 // well as the array size.
-                m_BeginnerLabelSwitch[0].m_LabelSwitchCycle = LINKER_MAX;
-                m_BeginnerLabelSwitch[0].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+                m_BeginnerLabelSwitch[LABEL_BUILDUP].m_LabelSwitchCycle = LINKER_MAX;
+                m_BeginnerLabelSwitch[LABEL_BUILDUP].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
             }
         }
         
@@ -93,15 +93,15 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
             GameObject oObjBeginner = UnityUtil.GetChildNode(oLinkerObj040, "ObjBeginner");
             if(oObjBeginner != null)
             {
-                m_BeginnerLabelSwitch[1] = oObjBeginner.GetComponent<CtrUILabelSwitch>();
-                if(m_BeginnerLabelSwitch[1] == null)
+                m_BeginnerLabelSwitch[LABEL_EVOLVE] = oObjBeginner.GetComponent<CtrUILabelSwitch>();
+                if(m_BeginnerLabelSwitch[LABEL_EVOLVE] == null)
                 {
                     UnityUtil.AddComponent(oObjBeginner, "CtrUILabelSwitch");
-                    m_BeginnerLabelSwitch[1] = oObjBeginner.GetComponent<CtrUILabelSwitch>();
+                    m_BeginnerLabelSwitch[LABEL_EVOLVE] = oObjBeginner.GetComponent<CtrUILabelSwitch>();
                 }
 
-                m_BeginnerLabelSwitch[1].m_LabelSwitchCycle = LINKER_MAX;
-                m_BeginnerLabelSwitch[1].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
+                m_BeginnerLabelSwitch[LABEL_EVOLVE].m_LabelSwitchCycle = LINKER_MAX;
+                m_BeginnerLabelSwitch[LABEL_EVOLVE].SetColor(ColorUtil.GetColor(APP_COLOR.LABEL_YELLOW));
             }
         }
 
@@ -110,14 +110,14 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
             GameObject oObjEvent = UnityUtil.GetChildNode(oLinkerObj020, "ObjEventTime");
             if(oObjEvent != null)
             {
-                m_BeginnerLabelSwitch[2] = oObjEvent.GetComponent<CtrUILabelSwitch>();
-                if(m_BeginnerLabelSwitch[2] == null)
+                m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] = oObjEvent.GetComponent<CtrUILabelSwitch>();
+                if(m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] == null)
                 {
                     UnityUtil.AddComponent(oObjEvent, "CtrUILabelSwitch");
-                    m_BeginnerLabelSwitch[2] = oObjEvent.GetComponent<CtrUILabelSwitch>();
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] = oObjEvent.GetComponent<CtrUILabelSwitch>();
                 }
 
-                m_BeginnerLabelSwitch[2].m_LabelSwitchCycle = LINKER_MAX;
+                m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].m_LabelSwitchCycle = LINKER_MAX;
             }
         }
 
@@ -389,19 +389,19 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
 
         // All three labels are cleared each time the page is set up. AddText appends text, so
         // without this the texts would pile up on each visit.
-        if(m_BeginnerLabelSwitch[0] != null)
+        if(m_BeginnerLabelSwitch[LABEL_BUILDUP] != null)
         {
-            m_BeginnerLabelSwitch[0].ClrText();
+            m_BeginnerLabelSwitch[LABEL_BUILDUP].ClrText();
         }
         
-        if(m_BeginnerLabelSwitch[2] != null)
+        if(m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] != null)
         {
-            m_BeginnerLabelSwitch[2].ClrText();
+            m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].ClrText();
         }
         
-        if(m_BeginnerLabelSwitch[1] != null)
+        if(m_BeginnerLabelSwitch[LABEL_EVOLVE] != null)
         {
-            m_BeginnerLabelSwitch[1].ClrText();
+            m_BeginnerLabelSwitch[LABEL_EVOLVE].ClrText();
         }
         
         if(MainMenuParam.m_BeginnerBoost != null)
@@ -409,38 +409,38 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
             // A boost value of 100 is treated as no boost, so its label stays empty.
             if(MainMenuParam.m_BeginnerBoost.boost_build_money != 100)
             {
-                if(m_BeginnerLabelSwitch[0] != null)
+                if(m_BeginnerLabelSwitch[LABEL_BUILDUP] != null)
                 {
-                    m_BeginnerLabelSwitch[0].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_COIN_LABEL"), MasterDataUtil.GetBeginnerBoostDrawBuildMoney(ref MainMenuParam.m_BeginnerBoost)));
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_COIN_LABEL"), MasterDataUtil.GetBeginnerBoostDrawBuildMoney(ref MainMenuParam.m_BeginnerBoost)));
 
-                    m_BeginnerLabelSwitch[0].MessageFixUpdate();
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP].MessageFixUpdate();
                 }
 
-                if(m_BeginnerLabelSwitch[2] != null)
+                if(m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] != null)
                 {
                     // A blank entry is added to the time label so it cycles in step with the coin
                     // label when no event countdown applies.
-                    m_BeginnerLabelSwitch[2].AddText(" ");
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].AddText(" ");
                     
-                    m_BeginnerLabelSwitch[2].MessageFixUpdate();
+                    m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].MessageFixUpdate();
                 }
             }
             
-            if(m_BeginnerLabelSwitch[1] != null)
+            if(m_BeginnerLabelSwitch[LABEL_EVOLVE] != null)
             {
                 // The evolve label can hold both the stamina and the coin boost texts, one after
                 // another.
                 if(MainMenuParam.m_BeginnerBoost.boost_stamina_use != 100)
                 {
-                    m_BeginnerLabelSwitch[1].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_STAMINA_LABEL"), MasterDataUtil.GetBeginnerBoostDrawStamina(ref MainMenuParam.m_BeginnerBoost)));
+                    m_BeginnerLabelSwitch[LABEL_EVOLVE].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_STAMINA_LABEL"), MasterDataUtil.GetBeginnerBoostDrawStamina(ref MainMenuParam.m_BeginnerBoost)));
                 }
 
                 if(MainMenuParam.m_BeginnerBoost.boost_build_money != 100)
                 {
-                    m_BeginnerLabelSwitch[1].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_COIN_LABEL"), MasterDataUtil.GetBeginnerBoostDrawBuildMoney(ref MainMenuParam.m_BeginnerBoost)));
+                    m_BeginnerLabelSwitch[LABEL_EVOLVE].AddText(string.Format(GameTextUtil.GetText("BEGINNER_BOOST_USE_COIN_LABEL"), MasterDataUtil.GetBeginnerBoostDrawBuildMoney(ref MainMenuParam.m_BeginnerBoost)));
                 }
 
-                m_BeginnerLabelSwitch[1].MessageFixUpdate();
+                m_BeginnerLabelSwitch[LABEL_EVOLVE].MessageFixUpdate();
             }
         }
 
@@ -488,15 +488,15 @@ public class MainMenuSeqPartyRoot : MainMenuSeq
                 case 111700: sEventMsg = string.Format(GameTextUtil.GetText("UNIT_ROOT_SLVUP_RATE"), "10");  break; // x10
             }
             
-            if(m_BeginnerLabelSwitch[0] != null)
+            if(m_BeginnerLabelSwitch[LABEL_BUILDUP] != null)
             {
-                m_BeginnerLabelSwitch[0].AddText(sEventMsg);
-                m_BeginnerLabelSwitch[0].MessageFixUpdate();
+                m_BeginnerLabelSwitch[LABEL_BUILDUP].AddText(sEventMsg);
+                m_BeginnerLabelSwitch[LABEL_BUILDUP].MessageFixUpdate();
             }
-            if(m_BeginnerLabelSwitch[2] != null)
+            if(m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME] != null)
             {
-                m_BeginnerLabelSwitch[2].AddText(sTimeLimit);
-                m_BeginnerLabelSwitch[2].MessageFixUpdate();
+                m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].AddText(sTimeLimit);
+                m_BeginnerLabelSwitch[LABEL_BUILDUP_TIME].MessageFixUpdate();
             }
         }
     }
