@@ -32,10 +32,9 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 	private bool m_ResetProducts;
 
 	/// <summary>
-	/// Indexed by the LINKER_* constants: 0-2 are the board buttons, 3-5 their message labels. Size
-	/// must stay LINKER_MAX.
+	/// Indexed by the LINKER_* constants: 0-2 are the board buttons, 3-5 their message labels.
 	/// </summary>
-	private GameObject[] m_LinkerObject = new GameObject[6];
+	private GameObject[] m_LinkerObject = new GameObject[LINKER_MAX];
 
 	private Dialog m_DialogProductError;
 
@@ -146,21 +145,21 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 		if (Input2DManager.Instance.m_TouchObjectRelease != null && Input2DManager.Instance.m_TouchObjectReleaseEqualTriger)
 		{
 			GameObject touchObjectRelease = Input2DManager.Instance.m_TouchObjectRelease;
-			if (touchObjectRelease == this.m_LinkerObject[0])
+			if (touchObjectRelease == this.m_LinkerObject[LINKER_USE_FRIEND_BTN])
 			{
 				this.m_UseTipFriendExt.StartProcess();
 				this.m_PageStep = MainMenuSeqShopRoot.SHOP_ROOT_STEP.STEP_FRIEND_EXT;
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
 				return;
 			}
-			if (touchObjectRelease == this.m_LinkerObject[2])
+			if (touchObjectRelease == this.m_LinkerObject[LINKER_USE_STAMINA_BTN])
 			{
 				this.m_UseTipStamina.StartProcess();
 				this.m_PageStep = MainMenuSeqShopRoot.SHOP_ROOT_STEP.STEP_STAMINA_RECOVERY;
 				SoundUtil.PlaySE(SEID.SE_MENU_OK);
 				return;
 			}
-			if (touchObjectRelease == this.m_LinkerObject[1])
+			if (touchObjectRelease == this.m_LinkerObject[LINKER_USE_UNIT_BTN])
 			{
 				this.m_UseTipUnitExt.StartProcess();
 				this.m_PageStep = MainMenuSeqShopRoot.SHOP_ROOT_STEP.STEP_UNIT_EXT;
@@ -292,12 +291,12 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 			GameObject boardStamina = UnityUtil.GetChildNode(shopBoardAll, "Board_Stamina");
 			GameObject boardFriendExt = UnityUtil.GetChildNode(shopBoardAll, "Board_FriendExt");
 			GameObject boardUnitExt = UnityUtil.GetChildNode(shopBoardAll, "Board_UnitExt");
-			this.m_LinkerObject[0] = UnityUtil.GetChildNode(boardFriendExt, "BoardButton");
-			this.m_LinkerObject[1] = UnityUtil.GetChildNode(boardUnitExt, "BoardButton");
-			this.m_LinkerObject[2] = UnityUtil.GetChildNode(boardStamina, "BoardButton");
-			this.m_LinkerObject[3] = UnityUtil.GetChildNode(boardFriendExt, "BoardMsg");
-			this.m_LinkerObject[4] = UnityUtil.GetChildNode(boardUnitExt, "BoardMsg");
-			this.m_LinkerObject[5] = UnityUtil.GetChildNode(boardStamina, "BoardMsg");
+			this.m_LinkerObject[LINKER_USE_FRIEND_BTN] = UnityUtil.GetChildNode(boardFriendExt, "BoardButton");
+			this.m_LinkerObject[LINKER_USE_UNIT_BTN] = UnityUtil.GetChildNode(boardUnitExt, "BoardButton");
+			this.m_LinkerObject[LINKER_USE_STAMINA_BTN] = UnityUtil.GetChildNode(boardStamina, "BoardButton");
+			this.m_LinkerObject[LINKER_USE_FRIEND_MSG] = UnityUtil.GetChildNode(boardFriendExt, "BoardMsg");
+			this.m_LinkerObject[LINKER_USE_UNIT_MSG] = UnityUtil.GetChildNode(boardUnitExt, "BoardMsg");
+			this.m_LinkerObject[LINKER_USE_STAMINA_MSG] = UnityUtil.GetChildNode(boardStamina, "BoardMsg");
 			// Seeded with 1 more than the value UpdateUseTipUI computes, so its first comparison
 			// differs and the remaining count is set. Example: extend_friend 5 gives 26 here, then
 			// 25 on refresh.
@@ -336,7 +335,7 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 			this.m_RestFriendNum = (uint)(30 - Singleton<UserDataAdmin>.Instance.m_StructPlayer.extend_friend);
 		}
 		string friendMsg = string.Format(Singleton<GameTextManager>.Instance.GetText("SHOP_ROOT_BUY_FRIEND_MSG"), this.m_RestFriendNum, friendNum, Singleton<UserDataAdmin>.Instance.m_StructPlayer.total_friend);
-		UnityUtil.SetUILabelValue(this.m_LinkerObject[3], friendMsg);
+		UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_USE_FRIEND_MSG], friendMsg);
 		uint unitNum = (uint)Singleton<UserDataAdmin>.Instance.m_StructPlayer.unit_list.Length;
 		// Remaining unit extensions are 267 minus extend_unit, with the same wrap if extend_unit
 		// exceeds it.
@@ -345,7 +344,7 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 			this.m_RestUnitNum = (uint)(267 - Singleton<UserDataAdmin>.Instance.m_StructPlayer.extend_unit);
 		}
 		string unitMsg = string.Format(Singleton<GameTextManager>.Instance.GetText("SHOP_ROOT_BUY_UNIT_MSG"), this.m_RestUnitNum, unitNum, Singleton<UserDataAdmin>.Instance.m_StructPlayer.total_unit);
-		UnityUtil.SetUILabelValue(this.m_LinkerObject[4], unitMsg);
+		UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_USE_UNIT_MSG], unitMsg);
 		// The stamina label is rebuilt only when stamina_now changes, unlike the friend and unit
 		// labels, which are rebuilt every frame.
 		if (this.m_ShowStaminaNow != Singleton<UserDataAdmin>.Instance.m_StructPlayer.stamina_now)
@@ -366,7 +365,7 @@ public class MainMenuSeqShopRoot : MainMenuSeq
 				staminaAfter,
 				stamina_max
 			});
-			UnityUtil.SetUILabelValue(this.m_LinkerObject[5], staminaMsg);
+			UnityUtil.SetUILabelValue(this.m_LinkerObject[LINKER_USE_STAMINA_MSG], staminaMsg);
 		}
 	}
 }
