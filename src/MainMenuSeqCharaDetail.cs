@@ -420,7 +420,7 @@ public class MainMenuSeqCharaDetail : MainMenuSeq
       		// showing.
       		if( Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_SWITCH_SKILL] && lTouchSwitchSkill == false )
       		{
-      			lWindowTriger = 0;
+      			lWindowTriger = WINDOW_SKILL;
 				m_LinkTabActive = false;
 				if( m_WindowNow == WINDOW_LINK )
 				{
@@ -429,7 +429,7 @@ public class MainMenuSeqCharaDetail : MainMenuSeq
       		}
       		if( Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_SWITCH_STATUS] && lTouchLinkTab == false )
       		{
-      			lWindowTriger = 1;
+      			lWindowTriger = WINDOW_STATUS;
 				m_LinkTabActive = false;
 				if( m_WindowNow == WINDOW_LINK )
 				{
@@ -438,7 +438,7 @@ public class MainMenuSeqCharaDetail : MainMenuSeq
       		}
       		if( Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_SWITCH_LINK] && lTouchSwitchLink == false )
       		{
-      			lWindowTriger = 2;
+      			lWindowTriger = WINDOW_LINK;
 				// SwitchLinkTab must run before SwitchLinkTabAnimation. The animation reads
 				// m_LinkTabActive, which SwitchLinkTab sets to true.
 				SwitchLinkTab( true );
@@ -446,7 +446,7 @@ public class MainMenuSeqCharaDetail : MainMenuSeq
       		}
       		if( Input2DManager.Instance.m_TouchObjectTriger == m_LinkerObject[LINKER_SWITCH_LINK2] && lTouchLinkTab2 == false )
       		{
-      			lWindowTriger = 2;
+      			lWindowTriger = WINDOW_LINK;
 				SwitchLinkTab( true );
 				SwitchLinkTabAnimation();
       		}
