@@ -432,9 +432,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			}
 			if( m_ABResourceIconPanel != null )
 			{
-				// Despite its name, bBusy stays true only when no panel request is still LOAD_INIT or
-				// LOAD_LOADING. In other words, true means every request has finished.
-				bool bBusy = true;
+				bool bAllFinished = true;
 				uint iLoadSuccessCnt = 0;
 				for( int i=0; i<m_ABResourceIconPanel.Length; i++ )
 				{
@@ -446,12 +444,12 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 					if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_INIT
 					|| m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_LOADING )
 					{
-						bBusy = false;
+						bAllFinished = false;
 					}else if( m_ABResourceIconPanel[i].m_ResultStep == ASSETBUNDLE_STEP.LOAD_SUCCESS ) {
 						iLoadSuccessCnt ++;
 					}
 				}
-				if( bBusy )
+				if( bAllFinished )
 				{
 					// The array is sized to the number of successful loads, and atlases are packed
 					// with no gaps. For example, if 7 of the 9 panel atlases load, the array
@@ -1007,7 +1005,13 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 		}
 
 		// ステージ取得
-		uint iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		uint iAreaID = 0;
+		if( Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain != null )
+		{
+			iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		}else{
+			iAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMainRestore.m_QuestAreaID;
+		}
 		MasterDataArea cAreaData = MasterDataUtil.GetAreaParamFromID( iAreaID );
 		if( cAreaData != null )
 		{
@@ -1041,7 +1045,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 		m_ABResourceIconPanel[8] = Singleton<AssetBundleManager>.Instance.Request( "IconPackPanel", "AtlasPanelIcon_9", ASSETBUNDLE_TAG.NONE, typeof( GameObject ) );
 
 		// SE1 - SE28
-		uint iResAreaID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestAreaID;
+		uint iResAreaID = iAreaID;
 		MasterDataArea cResAreaData = MasterDataUtil.GetAreaParamFromID( iResAreaID );
 		if( cResAreaData != null )
 		{
@@ -1155,7 +1159,7 @@ public class SceneModeGameMain : SceneMode<SceneModeGameMain>
 			}
 		}
 
-		uint iResQuestMissionID = Singleton<SceneGoesParam>.Instance.m_SceneGoesParamToGameMain.m_QuestMissionID;
+		uint iResQuestMissionID = iQuestMissionID;
 		MasterDataQuest cResQuestData = MasterDataUtil.GetQuestParamFromID( iResQuestMissionID );
 		// Voice loading goes through SoundManager. Update waits on its isLoeded flag instead of a
 		// request handle.

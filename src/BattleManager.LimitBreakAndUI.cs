@@ -276,7 +276,7 @@ public partial class BattleManager : Singleton<BattleManager>
         if (m_SkillCounter)
         {
             m_EnemyTurnWait += Time.deltaTime;
-            if (m_EnemyTurnWait < 0.5f)
+            if (m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME)
             {
                 return EBATTLE_STEP.eBATTLE_STEP_MAX;
             }
@@ -353,7 +353,7 @@ public partial class BattleManager : Singleton<BattleManager>
         float fValue;
         for (int i = 0; i < m_EnemyParam.Length; i++)
         {
-            if (m_EnemyObjectHPSlider[i] != null)
+            if (m_EnemyObjectHPSlider[i] != null && m_EnemyParam[i] != null)
             {
                 // A max HP of 0 gives an empty bar instead of a division by zero.
                 if (0 == m_EnemyParam[i].m_EnemyHPMax)

@@ -323,7 +323,7 @@ public partial class BattleManager : Singleton<BattleManager>
 					}
 					targetAilmentMember[i] = m_EnemyParam[i].m_EnemyAilmentID;
 				}
-				targetAilmentMember[0] = Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment;
+				targetAilmentMember[8] = Singleton<InGameManager>.Instance.m_PlayerPartyCharaAilment;
 				
 				break;
 			}
@@ -1068,7 +1068,7 @@ public partial class BattleManager : Singleton<BattleManager>
 		{
 			m_EnemyTurnWait += Time.deltaTime;
 			// Each enemy waits at least 0.5 seconds before it acts.
-			if ( m_EnemyTurnWait < 0.5f ) return false;
+			if ( m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME ) return false;
 
 			enemyIndex = enemyReactIdx[i];
 			enemyParam = m_EnemyParam[enemyIndex];
@@ -1086,7 +1086,7 @@ public partial class BattleManager : Singleton<BattleManager>
 			else
 			{
 				m_EnemyTurnWait += Time.deltaTime;
-				if ( m_EnemyTurnWait < 0.5f ) return false;
+				if ( m_EnemyTurnWait < ENEMY_TURN_WAIT_TIME ) return false;
 
 				enemyActionParam = MasterDataUtil.GetMasterDataEnemyActionParam( m_anEnemyNextActionID[i] );
 			}
