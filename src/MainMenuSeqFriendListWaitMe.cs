@@ -724,8 +724,8 @@ public class MainMenuSeqFriendListWaitMe : MainMenuSeq
         m_FriendFilterList.Release();
         for (int i = 0; i < m_FriendList.m_BufferSize; ++i)
         {
-            // The stored sort type is passed as the filter argument here, the same value that was
-            // just saved by the caller's path.
+            // The second argument is the sort type (the saved one, which the caller also passed as
+            // nSortType); the tapped element is read from MainMenuParam.m_FilterSelectElement.
             if (MainMenuListSort.CheckSimpleFilterTarget(m_FriendList[i].m_UnitMasterData, Singleton<LocalSaveManager>.Instance.LoadFuncSortTypeFriendWaitMe(), false))
             {
                 FilterTarget.Add(m_FriendList[i]);
