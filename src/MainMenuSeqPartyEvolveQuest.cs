@@ -381,18 +381,17 @@ public class MainMenuSeqPartyEvolveQuest : MainMenuSeq
 				UnityUtil.SetUIAtlasSprite( m_Object[Object_Quest_Elem], "chara_detail_elem_mu" ); break;
 		}
 
-		// The type-1 branch is labelled as limited, yet it enables the Normal object and disables
-		// the Limited one. The two objects are always toggled as a pair, so exactly one of them is
-		// visible.
+		// Type 1 is a normal area and shows the Normal object; any other type shows the Limited one.
+		// The two objects are always toggled as a pair, so exactly one of them is visible.
 		if( tMasterDataArea.type == 1 )
 		{
-			// 期間限定
+			// 通常
 			UnityUtil.SetObjectEnabled( m_Object[Object_Quest_Type_Normal], true );
 			UnityUtil.SetObjectEnabled( m_Object[Object_Quest_Type_Limited], false );
 		}
 		else
 		{
-			// 通常
+			// 期間限定
 			UnityUtil.SetObjectEnabled( m_Object[Object_Quest_Type_Normal], false );
 			UnityUtil.SetObjectEnabled( m_Object[Object_Quest_Type_Limited], true );
 		}
