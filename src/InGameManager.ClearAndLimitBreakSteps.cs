@@ -443,9 +443,6 @@ public partial class InGameManager : Singleton<InGameManager>
 			UnityUtil.SetObjectEnabledOnce( Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceGoalTapRestart, true );
 		}
 
-		// UIを待つ
-		UnityUtil.SetObjectEnabledOnce( Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceGoalTapRestart, false );
-
 		// クエスト情報のリセット
 		Singleton<InGameQuestData>.Instance.QuestClear();
 		// These flags and the quest data are reset on every waiting frame; that is harmless
@@ -462,6 +459,9 @@ public partial class InGameManager : Singleton<InGameManager>
 		{
 			return(EINGAME_STEP.eINGAME_STEP_MAX);
 		}
+
+		// UI消去
+		UnityUtil.SetObjectEnabledOnce( Singleton<SceneObjReferGameMain>.Instance.m_UIInstanceGoalTapRestart, false );
 
 		FloorSwitchRequestResetExec();
 
