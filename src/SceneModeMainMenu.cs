@@ -84,8 +84,8 @@ public class SceneModeMainMenu : SceneMode<SceneModeMainMenu>
 			for (int i = s; i < e; ++i) {
 				if (TutorialManager.Instance.TutorialChkGroupActive ((TUTORIAL_GROUP)i) && TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i) == false) {
 					Debug.LogError ("Tutorial Group Safety Finish - " + ((TUTORIAL_GROUP)i));
-					// Same call as in the condition above; the result is not used.
-					TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i);
+					// Finish the group left open (saved as finished).
+					TutorialManager.Instance.TutorialGroupFinish ((TUTORIAL_GROUP)i);
 				}
 			}
 
@@ -94,7 +94,7 @@ public class SceneModeMainMenu : SceneMode<SceneModeMainMenu>
 			for (int i = s; i < e; ++i) {
 				if (TutorialManager.Instance.TutorialChkGroupActive ((TUTORIAL_GROUP)i) && TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i) == false) {
 					Debug.LogError ("Tutorial Group Safety Finish - " + ((TUTORIAL_GROUP)i));
-					TutorialManager.Instance.TutorialChkGroupFinish ((TUTORIAL_GROUP)i);
+					TutorialManager.Instance.TutorialGroupFinish ((TUTORIAL_GROUP)i);
 				}
 			}
 		}
