@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //! 状態異常の種別（MasterDataStatusAilmentParam.category = StatusAilment.nType = bStatus の添字）
-//! 属性毎の並びは属性値 2～7、最後に 1（無）。種族毎の並びは種族値 1～8。
+//! 属性毎の並びは属性値 2～7、最後に 1（無）（ELE_DEFENCE_UP だけは 雷・土 の順）。種族毎の並びは種族値 1～8。
 //! 番号は StatusAilmentUtil.GetStatusAilmentGroup / ConvertCategoryToAilment の番号と同じ。
 public enum EAILMENT_TYPE
 {

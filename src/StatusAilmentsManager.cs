@@ -777,7 +777,7 @@ public class StatusAilmentsManager : Singleton<StatusAilmentsManager>
 		{
 			float fItemRate = InGameUtil.GetDBRevisionValue(ailment.nParam[0]);
 			
-			m_StatusAilmentChara[id].fDefenceRateElem[6] *= fItemRate;
+			m_StatusAilmentChara[id].fDefenceRateElem[5] *= fItemRate;
 			break;
 		}
 		case (int)EAILMENT_TYPE.ELE_DEFENCE_UP_WIND:
@@ -791,7 +791,7 @@ public class StatusAilmentsManager : Singleton<StatusAilmentsManager>
 		{
 			float fItemRate = InGameUtil.GetDBRevisionValue(ailment.nParam[0]);
 			
-			m_StatusAilmentChara[id].fDefenceRateElem[5] *= fItemRate;
+			m_StatusAilmentChara[id].fDefenceRateElem[6] *= fItemRate;
 			break;
 		}
 		case (int)EAILMENT_TYPE.ELE_DEFENCE_UP_NORMAL:
