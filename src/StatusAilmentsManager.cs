@@ -1172,8 +1172,7 @@ public class StatusAilmentsManager : Singleton<StatusAilmentsManager>
 		for(int i=0; i < ailmentList.Length ; i++)
 		{
 			// ステータス異常が発動しているならば.
-			if(!ailmentList[i].bUsed &&
-				ailmentList[i].nLife <= 0) continue;
+			if(!ailmentList[i].bUsed) continue;
 			// ステータス異常の実効.
 			EffectiveStatusAilment(
 				id,

@@ -44,12 +44,12 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_AilmentsLandOnTheirElement()
+	public void G5_AilmentsLandOnTheirElementAndARemovedOneIsNotAppliedAgain()
 	{
 		// No quest's data has these ailments, so the game-main scene's ailment manager is made here as it makes it.
 		var mgr = new UnityEngine.GameObject("ailments").AddComponent<StatusAilmentsManager>();
 		int id = mgr.ReqAddChara(false);
-		foreach (var (type, rate) in new[] { (EAILMENT_TYPE.ELE_DEFENCE_UP_GROUND, 150), (EAILMENT_TYPE.ELE_DEFENCE_UP_THUNDER, 200) })
+		foreach (var (type, rate) in new[] { (EAILMENT_TYPE.ELE_DEFENCE_UP_GROUND, 150), (EAILMENT_TYPE.ELE_DEFENCE_UP_THUNDER, 200), (EAILMENT_TYPE.OFFENCE_UP, 120) })
 		{
 			var a = new StatusAilment();
 			a.SetupData(1, (int)type, 0, 2, 3, 0, 0, new[] { rate });
@@ -58,6 +58,9 @@ public class GameTests
 		var chara = mgr.GetAilmentChara(id);
 		Assert.Equal(1.5f, chara.fDefenceRateElem[5], 3);	// soil, as DEFENCE_RATE_SOIL
 		Assert.Equal(2.0f, chara.fDefenceRateElem[6], 3);	// thunder
+		mgr.ClrStatusAilment(id, (int)EAILMENT_TYPE.OFFENCE_UP);
+		mgr.CheckEffectiveStatusAilment(id);
+		Assert.False(chara.bStatus[(int)EAILMENT_TYPE.OFFENCE_UP]);
 	}
 
 	[Fact]
