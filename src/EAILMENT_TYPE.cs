@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //! 状態異常の種別（MasterDataStatusAilmentParam.category = StatusAilment.nType = bStatus の添字）
-//! 属性毎の並びは属性値 2～7、最後に 1（無）（ELE_DEFENCE_UP だけは 雷・土 の順）。種族毎の並びは種族値 1～8。
+//! 属性毎の並びは属性値 2～7、最後に 1（無）。種族毎の並びは種族値 1～8。
 //! 番号は StatusAilmentUtil.GetStatusAilmentGroup / ConvertCategoryToAilment の番号と同じ。
 public enum EAILMENT_TYPE
 {
@@ -58,8 +58,8 @@ public enum EAILMENT_TYPE
 	ELE_DEFENCE_UP_FIRE		= 53,	// 属性別防御（fDefenceRateElem）
 	ELE_DEFENCE_UP_WATER,
 	ELE_DEFENCE_UP_WIND,
-	ELE_DEFENCE_UP_THUNDER,
 	ELE_DEFENCE_UP_GROUND,
+	ELE_DEFENCE_UP_THUNDER,
 	ELE_DEFENCE_UP_LIGHT,
 	ELE_DEFENCE_UP_NORMAL,
 	SKILL_ATTACK_UP_VO		= 60,	// 種族別攻撃力（fOffenceRateKind[1～7]）
